@@ -1,0 +1,25 @@
+namespace Dorrevia.Core.Tests
+{
+    using Dorrevia.CoreTests;
+    using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+    [TestClass]
+    public class SettingsTests
+    {
+        private Settings mSetting = new Settings();
+        Mock_Core mock = new Mock_Core();
+
+        [TestMethod]
+        public void GetDefaultLanguageTest()
+        {
+            string language;
+            // GetDefaultLanguage's return code is stored on the mock; the out language value is
+            // never checked, only the code.
+            mock.CORE_MOCK_Result = mSetting.GetDefaultLanguage(out language);
+
+            // The test expects exactly 1 as success.
+            Assert.AreEqual(1, mock.CORE_MOCK_Result);
+        }
+    }
+
+}

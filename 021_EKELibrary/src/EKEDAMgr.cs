@@ -1,0 +1,161 @@
+using Dorrevia.Framework;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+
+namespace EKELibrary
+{
+  public class EKEDAMgr:Base2, IDYDAMgr
+  {
+    public int Init(string Name0, string Name1, string Name2, string Name3, string Name4, string Name5, ILogFile ObjILogFile, IProductConfig ObjIProductConfig, ISettings ObjISettings, IMAPMgr ObjIMapMgr, string LicenseKey, IHelpMgr objHelpMgr, IProjectMgr objIProjectMgr)
+    {
+      int num;
+      try
+      {
+        this.mName0 = Name0;
+        this.mName1 = Name1;
+        this.mName2 = Name2;
+        this.mName3 = Name3;
+        this.mName4 = Name4;
+        this.mName5 = Name5;
+        this.mProductConfig = ObjIProductConfig;
+        this.mSettings = ObjISettings;
+        this.mMapMgr = ObjIMapMgr;
+        this.mLogFile = ObjILogFile;
+        this.mHelpMgr = objHelpMgr;
+        num = 1;
+      }
+      catch
+      {
+        num = -111;
+      }
+      return num;
+    }
+
+    public int UnInit()
+    {
+      int num;
+      try
+      {
+        this.mProductConfig = (IProductConfig) null;
+        this.mSettings = (ISettings) null;
+        this.mMapMgr = (IMAPMgr) null;
+        num = 1;
+      }
+      catch (Exception)
+      {
+        num = -106;
+      }
+      finally
+      {
+        // The log file is released in finally so it is cleared even when the other resets fail;
+        // the help manager is not cleared here.
+        this.mLogFile = (ILogFile) null;
+      }
+      return num;
+    }
+
+    public int GetParameterList(
+      string LicenseKey,
+      ref Dictionary<string, IParameter> ParameterCollection)
+    {
+      int num = 0;
+      Dictionary<string, IParameter> parameterCollection = new Dictionary<string, IParameter>();
+      // A null ParameterCollection throws here rather than returning -314; an empty one returns
+      // -314 and is left untouched.
+      if (!string.IsNullOrEmpty(LicenseKey) && ParameterCollection.Count > 0)
+      {
+        string query = "Select UserID from tblUserDetails where UserName=@UserName";
+        SQLiteConnection connection = this.createDatabaseConn("Dorrevia.UserMgr.db3");
+        connection.Open();
+        if (connection.State == ConnectionState.Open)
+        {
+          // The LicenseKey is used as the user name. A missing row gives null, which
+          // Convert.ToString turns into an empty string, so unknown users fall to -321.
+          string str = Convert.ToString(this.getSingleValuefromDB(query, connection, "@UserName", LicenseKey));
+          if (!string.IsNullOrEmpty(str))
+          {
+            foreach (KeyValuePair<string, IParameter> keyValuePair in ParameterCollection)
+            {
+              string columnValue = string.Empty;
+              IParameter parameter1 = keyValuePair.Value;
+              parameter1.GetColumnValue("User", out columnValue);
+              // Substring match on the "User" column: any entry whose text contains the looked-up
+              // ID is kept, so an ID that is part of a longer ID also matches.
+              if (columnValue.Contains(str))
+                parameterCollection.Add(keyValuePair.Key, keyValuePair.Value);
+            }
+            // The caller's reference is replaced with the filtered dictionary; the original
+            // dictionary object is not modified on success.
+            ParameterCollection = parameterCollection;
+          }
+          else
+          {
+            // An unknown user clears the caller's collection in place, so no parameters remain
+            // visible.
+            ParameterCollection.Clear();
+            num = -321;
+          }
+        }
+        else
+          num = -320;
+        // Close is skipped if the lookup or GetColumnValue throws, since there is no finally.
+        connection.Close();
+      }
+      else
+        num = -314;
+      return num;
+    }
+
+    public int GetQuery(string Name1, out string Query)
+    {
+      // Name1 is ignored; the same query is always returned.
+      Query = "select * from tblParameters where Datatype != 'BITS'";
+      return 1;
+    }
+
+    private SQLiteConnection createDatabaseConn(string databaseName)
+    {
+      return new SQLiteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, databaseName));
+    }
+
+    private object getSingleValuefromDB(string query, SQLiteConnection connection, string parameterName, string parameterValue)
+    {
+      SQLiteCommand command = new SQLiteCommand(query, connection);
+      command.Parameters.AddWithValue(parameterName, parameterValue);
+      return command.ExecuteScalar();
+    }
+
+    public void SetName0(string Name)
+    {
+      this.mName0 = Name;
+    }
+
+    public void SetName1(string Name)
+    {
+      this.mName1 = Name;
+    }
+
+    public void SetName2(string Name)
+    {
+      this.mName2 = Name;
+    }
+
+    public void SetName3(string Name)
+    {
+      this.mName3 = Name;
+    }
+
+    public void SetName4(string Name)
+    {
+      this.mName4 = Name;
+    }
+
+    public void SetName5(string Name)
+    {
+      this.mName5 = Name;
+    }
+  }
+}
