@@ -13,6 +13,87 @@ namespace Dorrevia.Framework
         ONLINE = 1,
         SERVICETEST = 2,
         FIRMWARE = 3,
-        COPYTOCONTROLLER = 4
+        COPYTOCONTROLLER = 4,
+
+        /// <summary>
+        /// Other spellings of the modes above.
+        /// </summary>
+        Offline = OFFLINE,
+        OFFLINE_MODE = OFFLINE,
+        Online = ONLINE,
+        ONLINE_MODE = ONLINE,
+        SERVICE = SERVICETEST,
+        Service = SERVICETEST,
+        ServiceTest = SERVICETEST,
+        ST_MODE = SERVICETEST,
+        COPYTO = COPYTOCONTROLLER,
+
+        /// <summary>
+        /// Modes of the views, wizards and product libraries.
+        /// </summary>
+        NEW = 5,
+        SAVE = 6,
+        Normal = 7,
+        EditMode = 8,
+        ALL = 9,
+        WRITE_TO_PRODUCT = 10,
+        SaveConfigurationAsTemplete = 11,
+        ServiceTestV25 = 12,
+        CHART = 13,
+        Chart = CHART,
+        PROGRAMMING = 14,
+        Programming = PROGRAMMING,
+        KOOLPROG = 15,
+        KOOLTOOL = 16,
+        T4C = 17,
+        T4CAutomation = 18,
+        AUTOMATION = 19,
+        AUTOCONNECT = 20,
+        ShareNeedle = 21,
+        Read = 22,
+        Write = 23,
+        Monitor = 24,
+        Compare = 25,
+        Import = 26,
+        Serializer = 27,
+        TreoControl = 28,
+        VirtualController = 29,
+        OnlineService = 30,
+        STANDALONE = 31,
+        PLAIN = 32,
+        NewProject = 33,
+        Project = 34,
+        EditFile = 35,
+        Daily = 36,
+        Extended = 37,
+        SuperExtended = 38,
+        SIMULATION = 39,
+        REALTIME = 40,
+        QuickStart = 41,
+        EasyMode = 42,
+        AdvanceMode = 43,
+        ERCWS = 44,
+        DATALOADER = 45,
+        COPYFROM = 46
+    }
+
+    /// <summary>
+    /// Priority of an alarm, as the controllers report it.
+    /// </summary>
+    public enum Priority : int
+    {
+        Disabled = 0,
+        High = 1,
+        Medium = 2,
+        Low = 3
+    }
+
+    /// <summary>
+    /// Result codes of the serial Modbus transport (values are a choice).
+    /// </summary>
+    public enum General
+    {
+        CONS_RES_SUCESS = 1,
+        CONS_RES_FAILURE = 0
     }
 }

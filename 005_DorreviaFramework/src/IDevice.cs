@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dorrevia.IECHP.Framework;
 namespace Dorrevia.Framework
 {
     /// <summary>

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Drawing;
 using System.Collections.ObjectModel;
-using Dorrevia.IECHP.Framework;
-using Dorrevia.IECHP.EKC;
 
 
 namespace Dorrevia.Framework

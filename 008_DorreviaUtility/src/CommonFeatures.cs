@@ -11,7 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using Dorrevia.Framework;
-using Dorrevia.Framework.AKCCBackup;
+using static Dorrevia.Framework.AKCCBackup;
 using Newtonsoft.Json;
 
 namespace Dorrevia.Utility

@@ -3,7 +3,6 @@ using System.IO;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using Dorrevia.Framework;
-using Dorrevia.Framework.Connectivity;
 using Newtonsoft.Json;
 
 namespace Dorrevia.Utility
