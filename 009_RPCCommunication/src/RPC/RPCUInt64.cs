@@ -9,12 +9,12 @@ namespace RPC
             payload = new byte[8];
         }
 
-        public void SetValue(Int32 value)
+        public void SetValue(UInt64 value)
         {
-            payload[0] = (byte)((value >> 24) & 0xff);
-            payload[1] = (byte)((value >> 16) & 0xff);
-            payload[2] = (byte)((value >> 8) & 0xff);
-            payload[3] = (byte)(value & 0xff);
+            payload[0] = (byte)((value >> 56) & 0xff);
+            payload[1] = (byte)((value >> 48) & 0xff);
+            payload[2] = (byte)((value >> 40) & 0xff);
+            payload[3] = (byte)((value >> 32) & 0xff);
             payload[4] = (byte)((value >> 24) & 0xff);
             payload[5] = (byte)((value >> 16) & 0xff);
             payload[6] = (byte)((value >> 8) & 0xff);
@@ -23,7 +23,10 @@ namespace RPC
 
         public UInt64 GetValue()
         {
-            return (UInt64)((payload[0] << 24) + (payload[1] << 16) + (payload[2] << 8) + payload[3] + (payload[4] << 24) + (payload[5] << 16) + (payload[6] << 8) + payload[7]);
+            UInt64 value = 0;
+            for (int i = 0; i < 8; i++)
+                value = (value << 8) | payload[i];
+            return value;
         }
 
         public override string GetStringValue()

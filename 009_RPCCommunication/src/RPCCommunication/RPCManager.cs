@@ -10,7 +10,6 @@ using System.Diagnostics;
 using RPC;
 
 using System.Net.NetworkInformation;
-using DorreviaCOM;
 
 namespace RPCCommunication
 {
@@ -2661,6 +2660,8 @@ namespace RPCCommunication
     }
 
 
+// These classes are built from their own files in this folder; this repeated copy stays out of the build.
+#if RPC_MANAGER_TAIL
     public class ReadAlarmHistoryResponse
     {
         public UInt32 id { get; set; }
@@ -3016,4 +3017,5 @@ namespace RPCCommunication
         public Int64 msec_elapsed = 0;
 
     }
+#endif
 }

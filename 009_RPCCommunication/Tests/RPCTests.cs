@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using RPC;
+using RPCCommunication;
+
+namespace RPCCommunicationTests
+{
+    [TestClass]
+    public class RPCTests
+    {
+        /// <summary>A device on the channel: it parses each request and answers ReadParameterValues.</summary>
+        private class FakeDevice : IChannelInterface
+        {
+            public event dataReceived DataReceived;
+            public RPCMessage request;
+            public int cutReply;
+
+            public bool Send(byte[] data)
+            {
+                request = new RPCMessage();
+                Assert.IsTrue(request.SetPayload(ref data));
+                Assert.AreEqual(0, data.Length);
+
+                var reply = new RPCMessage();
+                reply.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
+                reply.messageHeader.SetMessageCategory(RPCLTMessageHeader.MessageCategory.Response);
+                reply.messageHeader.msdId.SetValue(request.messageHeader.msdId.GetValue());
+                reply.messageHeader.serviceType.SetValue(6);
+                reply.messageHeader.serviceRequest.SetValue(4);
+                var values = new RPCLTReadParameterValuesResponse();
+                foreach (RPCUInt32 id in ((RPCReadParameterValuesRequest)request.applicationPayload).parameterIdList)
+                {
+                    var record = new RPCReadParameterValuesResponse.RPCParameterRecord();
+                    record.parameterId.SetValue(id.GetValue());
+                    record.dataType.SetValue(17);
+                    var value = new RPCInt32();
+                    value.SetValue(-(int)id.GetValue());
+                    record.value = value;
+                    values.parameterRecordList.Add(record);
+                }
+                values.numberOfItems.SetValue((ushort)values.parameterRecordList.Count);
+                reply.applicationPayload = values;
+
+                byte[] bytes = reply.GetPayload();
+                DataReceived(new ChannelEventArgs(bytes.Take(bytes.Length - cutReply).ToArray(), 10));
+                return true;
+            }
+        }
+
+        private static List<ReadParameterValuesResponseItem> ReadParameters(FakeDevice device)
+        {
+            var manager = new RPCManager();
+            manager.SetRPCCommunicator(device);
+            manager.SetWaitResponseTimeoutMs(100);
+            var items = new List<ReadParameterValueRequestItem> { new ReadParameterValueRequestItem { id = 1048578u }, new ReadParameterValueRequestItem { id = 7u } };
+            return manager.ReadParameterValues(3, 0, 0x1234, items, CancellationToken.None);
+        }
+
+        private static void RoundTrip(RPCField sent, RPCField received, string expected)
+        {
+            byte[] wire = sent.GetPayload().Concat(new byte[] { 0xAA }).ToArray();
+            Assert.IsTrue(received.SetPayload(ref wire), received.GetType().Name);
+            Assert.AreEqual(expected, received.GetStringValue(), received.GetType().Name);
+            CollectionAssert.AreEqual(new byte[] { 0xAA }, wire, received.GetType().Name);
+        }
+
+        [TestMethod]
+        public void EachFieldTypeRoundTrips()
+        {
+            var u8 = new RPCUInt8(); u8.SetValue(0xFE); RoundTrip(u8, new RPCUInt8(), "254");
+            var s8 = new RPCInt8(); s8.SetValue(-5); RoundTrip(s8, new RPCInt8(), "-5");
+            var u16 = new RPCUInt16(); u16.SetValue(0xBEEF); RoundTrip(u16, new RPCUInt16(), "48879");
+            var s16 = new RPCInt16(); s16.SetValue(-300); RoundTrip(s16, new RPCInt16(), "-300");
+            var u32 = new RPCUInt32(); u32.SetValue(0x80000001); RoundTrip(u32, new RPCUInt32(), "2147483649");
+            var s32 = new RPCInt32(); s32.SetValue(-70000); RoundTrip(s32, new RPCInt32(), "-70000");
+            var u64 = new RPCUInt64(); u64.SetValue(0x0102030405060708UL); RoundTrip(u64, new RPCUInt64(), "72623859790382856");
+            var epoch = new RPCEpochTime(); epoch.SetValue(1700000000); RoundTrip(epoch, new RPCEpochTime(), "1700000000");
+            var real = new RPCReal32(); real.SetValue(-1.5f); RoundTrip(real, new RPCReal32(), (-1.5f).ToString());
+            var text = new RPCUtf8(); text.SetValue("Käse"); RoundTrip(text, new RPCUtf8(), "Käse");
+            var bytes = new RPCByteArray(3); bytes.SetValue(new byte[] { 1, 2, 3 }); RoundTrip(bytes, new RPCByteArray(3), "01-02-03");
+        }
+
+        [TestMethod]
+        public void ReadParameterValuesRequestParsesBackAndReplyIsMatched()
+        {
+            var device = new FakeDevice();
+            List<ReadParameterValuesResponseItem> result = ReadParameters(device);
+
+            Assert.AreEqual(RPCMessage.ApplicationType.ReadParameterValuesRequest, device.request.GetApplicationType());
+            Assert.AreEqual(3, device.request.messageHeader.deviceId.GetValue());
+            Assert.AreEqual(0x1234, device.request.messageHeader.sessionId.GetValue());
+            CollectionAssert.AreEqual(new[] { 1048578u, 7u }, result.Select(item => item.id).ToArray());
+            CollectionAssert.AreEqual(new[] { "-1048578", "-7" }, result.Select(item => item.value).ToArray());
+        }
+
+        [TestMethod]
+        public void ShortReplyIsDroppedAsNoReply()
+        {
+            Assert.AreEqual(0, ReadParameters(new FakeDevice { cutReply = 1 }).Count);
+        }
+    }
+}
