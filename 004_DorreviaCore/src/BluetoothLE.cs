@@ -9,7 +9,6 @@ using Windows.Devices.Bluetooth;
 using Windows.Devices.Bluetooth.GenericAttributeProfile;
 using Windows.Devices.Enumeration;
 using Windows.Storage.Streams;
-using Windows.Devices.Bluetooth.Advertisement;
 
 
 namespace Dorrevia.Core

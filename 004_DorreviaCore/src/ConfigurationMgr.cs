@@ -13,8 +13,8 @@ using System.Threading;
 using System.Xml;
 using System.Xml.XPath;
 using Dorrevia.Framework;
-using Dorrevia.Framework.AKCCBackup;
-using Dorrevia.Framework.Constants;
+using static Dorrevia.Framework.AKCCBackup;
+using static Dorrevia.Framework.Constants;
 using Dorrevia.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -297,7 +297,7 @@ namespace Dorrevia.Core
                     // mismatch.
                     if (mDYConfigMgr.ISValidCheckSum(ConfigFilePath))
                     {
-                        status = mDYConfigMgr.OpenConfiguration(ConfigFilePath, ref ParameterCollection, ref Description, productSpecificInfo);
+                        status = mDYConfigMgr.OpenConfiguration(ConfigFilePath, ref ParameterCollection, out Description, productSpecificInfo);
                         if (status == Constants.CORE_SUCCESS)
                         {
                             mDeviceKey = ConfigFilePath;
@@ -452,7 +452,7 @@ namespace Dorrevia.Core
             {
                 mConfigName = ConfigName;
                 mDeviceKey = ConfigFilePath;
-                retValue = mDYConfigMgr.CreateNewConfiguration(ConfigName, ref ParameterCollection, ConfigFilePath, Description, ref ProductSpecificInfo);
+                retValue = mDYConfigMgr.CreateNewConfiguration(ConfigName, out ParameterCollection, ConfigFilePath, Description, ref ProductSpecificInfo);
                 if (retValue == Constants.CORE_SUCCESS)
                 {
                     if (ParameterCollection != null)
@@ -598,7 +598,7 @@ namespace Dorrevia.Core
 
             if (mDYConfigMgr != null)
             {
-                retValue = mDYConfigMgr.LoadImage(ref ImageList);
+                retValue = mDYConfigMgr.LoadImage(out ImageList);
             }
 
             return retValue;
@@ -1444,7 +1444,7 @@ namespace Dorrevia.Core
             DeviceStatus = false;
             int status;
             int variant = -1;
-            status = mDYConfigMgr.ReadDeviceVariant(ref variant);
+            status = mDYConfigMgr.ReadDeviceVariant(out variant);
             if (status == Constants.CORE_SUCCESS)
             {
                 ConnectedDeviceInfo currentDeviceInfo = mDYConfigMgr.GetConnectedDeviceInfo();
@@ -1984,7 +1984,7 @@ namespace Dorrevia.Core
                                                 // and status keeps its previous value.
                                                 if (mIsEKE100FirmwareUpdate == false)           // This is for EKE-100/EKE-110 online FW update
                                                 {
-                                                    status = mDYConfigMgr.ReadInstData(ref mParameterCollection, ObjIParameter, pnus, ref strRegex);
+                                                    status = mDYConfigMgr.ReadInstData(ref mParameterCollection, ObjIParameter, pnus, out strRegex);
                                                 }
                                                 if (status != Constants.CORE_SUCCESS)
                                                 {
@@ -2041,7 +2041,7 @@ namespace Dorrevia.Core
                                                 string strRegex = "";
                                                 if (ObjIParameter != null)
                                                 {
-                                                    status = mDYConfigMgr.ReadInstData(ref mParameterCollection, ObjIParameter, pnus, ref strRegex);
+                                                    status = mDYConfigMgr.ReadInstData(ref mParameterCollection, ObjIParameter, pnus, out strRegex);
                                                     if (status != Constants.CORE_SUCCESS)
                                                     {
                                                         EngineRunning = false;
@@ -2157,7 +2157,7 @@ namespace Dorrevia.Core
                             if (f015_Param != null)
                             {
                                 List<int> pnus = new List<int>();
-                                status = mDYConfigMgr.ReadInstData(ref mMPK_ParameterCollection, f015_Param, pnus, ref variableName);
+                                status = mDYConfigMgr.ReadInstData(ref mMPK_ParameterCollection, f015_Param, pnus, out variableName);
                                 if (status != Constants.CORE_SUCCESS)
                                 {
                                     EngineRunning = false;
@@ -2177,7 +2177,7 @@ namespace Dorrevia.Core
                         else if (mName0.ToUpper() == Constants.ERC11X.ToUpper() && Convert.ToDouble(mConnectedDeviceInfo.Name4, CultureInfo.InvariantCulture.NumberFormat) > 6 && !BleObj.mIsBleConnected)
                         {
 
-                            status = mDYConfigMgr.GetERCActiveAlarms(ref mERCAlarmValue);
+                            status = mDYConfigMgr.GetERCActiveAlarms(out mERCAlarmValue);
                         }
 
                         // Families that were not handled above are read one parameter at a time,
@@ -2210,7 +2210,7 @@ namespace Dorrevia.Core
                                             mParameterCollection.TryGetValue(variableName, out ObjIParameter);
                                             string strRegex = "";
                                             List<int> pnus = new List<int>();
-                                            status = mDYConfigMgr.ReadInstData(ref mParameterCollection, ObjIParameter, pnus, ref strRegex);
+                                            status = mDYConfigMgr.ReadInstData(ref mParameterCollection, ObjIParameter, pnus, out strRegex);
                                             if (status != Constants.CORE_SUCCESS)
                                             {
                                                 EngineRunning = false;
@@ -2247,7 +2247,7 @@ namespace Dorrevia.Core
                                             if (ObjIParameter != null)
                                             {
                                                 List<int> pnus = new List<int>();
-                                                status = mDYConfigMgr.ReadInstData(ref mParameterCollection, ObjIParameter, pnus, ref strRegex);
+                                                status = mDYConfigMgr.ReadInstData(ref mParameterCollection, ObjIParameter, pnus, out strRegex);
                                                 if (status != Constants.CORE_SUCCESS)
                                                 {
                                                     EngineRunning = false;
@@ -3942,13 +3942,13 @@ namespace Dorrevia.Core
         public int ResolveValue(IParameter IPARAMETER, string InputValue, out string OutputValue)
         {
             OutputValue = "";
-            return mDYConfigMgr.ResolveValue(IPARAMETER, InputValue, ref OutputValue);
+            return mDYConfigMgr.ResolveValue(IPARAMETER, InputValue, out OutputValue);
         }
 
         public int GetDepedentBitParameterKeys(IParameter PARAMETER, out string[] ParameterKeys)
         {
             ParameterKeys = null;
-            return mDYConfigMgr.GetDepedentBitParameterKeys(PARAMETER, ref ParameterKeys);
+            return mDYConfigMgr.GetDepedentBitParameterKeys(PARAMETER, out ParameterKeys);
         }
 
         /// <summary>
@@ -3963,7 +3963,7 @@ namespace Dorrevia.Core
         public int GetParameterEDRule(string ParameterKey, float Value, IParameter PARAMETER, ConcurrentDictionary<string, IParameter> WriteParameterCollection, out string[] Rule)
         {
             Rule = null;
-            var retVal = mDYConfigMgr.GetParameterEDRule(ParameterKey, Value, PARAMETER, WriteParameterCollection, ref Rule);
+            var retVal = mDYConfigMgr.GetParameterEDRule(ParameterKey, Value, PARAMETER, WriteParameterCollection, out Rule);
             return retVal;
         }
 
@@ -4036,7 +4036,7 @@ namespace Dorrevia.Core
         public int GetFolderDlgFilter(ConnectedDeviceInfo Projectinfo, string Devicekey, out string Dialogfilter)
         {
             Dialogfilter = string.Empty;
-            return mDYConfigMgr.GetFolderDlgFilter(Projectinfo, Devicekey, ref Dialogfilter);
+            return mDYConfigMgr.GetFolderDlgFilter(Projectinfo, Devicekey, out Dialogfilter);
         }
 
         /// <summary>
@@ -4125,7 +4125,7 @@ namespace Dorrevia.Core
         public int GetDeviceFileModel(string DeviceFileName, out string ModelNumber, ref Dictionary<string, float> deviceFileInfo)
         {
             ModelNumber = string.Empty;
-            return mDYConfigMgr.GetDeviceFileModel(DeviceFileName, ref ModelNumber, ref deviceFileInfo);
+            return mDYConfigMgr.GetDeviceFileModel(DeviceFileName, out ModelNumber, ref deviceFileInfo);
         }
 
         /// <summary>
@@ -4532,7 +4532,7 @@ namespace Dorrevia.Core
             DependantParameterCollection = new Dictionary<string, IParameter>();
             if (mDYConfigMgr != null)
             {
-                status = mDYConfigMgr.GetDependentParameterfromVisibility(GroupName, GroupParameterCollection, ref DependantParameterCollection);
+                status = mDYConfigMgr.GetDependentParameterfromVisibility(GroupName, GroupParameterCollection, out DependantParameterCollection);
             }
             return status;
         }
@@ -4545,7 +4545,7 @@ namespace Dorrevia.Core
         public int GetFullCodeNumber(out string FullCodeNumber)
         {
             FullCodeNumber = string.Empty;
-            int status = mDYConfigMgr.GetFullCodeNumber(ref FullCodeNumber);
+            int status = mDYConfigMgr.GetFullCodeNumber(out FullCodeNumber);
             return status;
         }
 
@@ -4567,7 +4567,7 @@ namespace Dorrevia.Core
         public int ReadRPCActiveAlarms(out ObservableCollection<RPCAlarmData> RPCActiveAlarms)
         {
             RPCActiveAlarms = null;
-            return mDYConfigMgr.ReadRPCActiveAlarms(ref RPCActiveAlarms);
+            return mDYConfigMgr.ReadRPCActiveAlarms(out RPCActiveAlarms);
         }
 
         /// <summary>
@@ -4578,7 +4578,7 @@ namespace Dorrevia.Core
         public int ReadRPCHistoryAlarms(out ObservableCollection<RPCAlarmData> RPCHistoryAlarms)
         {
             RPCHistoryAlarms = null;
-            return mDYConfigMgr.ReadRPCHistoryAlarms(ref RPCHistoryAlarms);
+            return mDYConfigMgr.ReadRPCHistoryAlarms(out RPCHistoryAlarms);
         }
 
         /// <summary>
@@ -4735,7 +4735,7 @@ namespace Dorrevia.Core
         public int GetEnumVisibilityRule(string ParameterKey, float Value, IParameter PARAMETER, Dictionary<string, int> QuicksettingValueCollection, out string[] Rule)
         {
             Rule = null;
-            return mDYConfigMgr.GetEnumVisibilityRule(ParameterKey, Value, PARAMETER, QuicksettingValueCollection, ref Rule);
+            return mDYConfigMgr.GetEnumVisibilityRule(ParameterKey, Value, PARAMETER, QuicksettingValueCollection, out Rule);
         }
 
         public int GetQuickParameterStrings(out Dictionary<string, List<string>> quickSetupParameterStrings)
@@ -4747,7 +4747,7 @@ namespace Dorrevia.Core
         public int EnumVisibilityEval(string parameterKey, float value, string rule, ConcurrentDictionary<string, IParameter> WriteParameterCollection, out List<string> enumVisibility)
         {
             enumVisibility = null;
-            return mDYConfigMgr.EnumVisibilityEval(parameterKey, value, rule, WriteParameterCollection, ref enumVisibility);
+            return mDYConfigMgr.EnumVisibilityEval(parameterKey, value, rule, WriteParameterCollection, out enumVisibility);
         }
 
         /// <summary>
@@ -4775,7 +4775,7 @@ namespace Dorrevia.Core
             {
                 mDAMgr.GetParameterListForConvertSetting(Name0, Name1, Name2, SelectedCN, SelectedSW, ref ParameterCollectionToApplyRule);
             }
-            return mDYConfigMgr.Convertsettingfile(Name0, Name1, Name2, Name3, Name4, SelectedSW, SelectedCN, ref ParameterCollectionToApplyRule, ref ParameterCollection, ref DiffParameterKeyList);
+            return mDYConfigMgr.Convertsettingfile(Name0, Name1, Name2, Name3, Name4, SelectedSW, SelectedCN, ref ParameterCollectionToApplyRule, ref ParameterCollection, out DiffParameterKeyList);
         }
 
         /// <summary>
@@ -4863,7 +4863,7 @@ namespace Dorrevia.Core
         public int GetVisibilityParameterList(out Dictionary<string, IParameter> VisibilityParamterList)
         {
             VisibilityParamterList = new Dictionary<string, IParameter>();
-            int status = mDYConfigMgr.GetVisibilityParameterList(ref VisibilityParamterList);
+            int status = mDYConfigMgr.GetVisibilityParameterList(out VisibilityParamterList);
             return status;
         }
 
@@ -4964,7 +4964,7 @@ namespace Dorrevia.Core
                     string strRegex = "";
                     if (ObjIParameter != null)
                     {
-                        status = mDYConfigMgr.ReadInstData(ref mDeviceParameterCollection, ObjIParameter, pnus, ref strRegex);
+                        status = mDYConfigMgr.ReadInstData(ref mDeviceParameterCollection, ObjIParameter, pnus, out strRegex);
                         if (status != Constants.CORE_SUCCESS)
                         {
                             string description = "Engine Stopped";
@@ -4982,7 +4982,7 @@ namespace Dorrevia.Core
                     if (Iparameter != null)
                     {
                         List<int> pnus = new List<int>();
-                        status = mDYConfigMgr.ReadInstData(ref mDeviceParameterCollection, Iparameter, pnus, ref strRegex);
+                        status = mDYConfigMgr.ReadInstData(ref mDeviceParameterCollection, Iparameter, pnus, out strRegex);
                         if (status != Constants.CORE_SUCCESS)
                         {
                             string description = "Engine Stopped";

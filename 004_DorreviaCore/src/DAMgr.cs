@@ -423,15 +423,15 @@ namespace Dorrevia.Core
                         if (mName0 == CommonDefines.CDF6)
                         {
                             ResponseInfo responseInfo = new ResponseInfo();
-                            mDYDAMgr.GetQuery(mName2, ref queryName);
+                            mDYDAMgr.GetQuery(mName2, out queryName);
 
                             string propertyName = null;
-                            mProductConfig.GetHigherOrderNumberAndName0ByVariant(ref mName2, responseInfo, ref propertyName, ref mName0);
+                            mProductConfig.GetHigherOrderNumberAndName0ByVariant(ref mName2, responseInfo, out propertyName, out mName0);
                             mName1 = mName2;
                         }
                         else
                         {
-                            mDYDAMgr.GetQuery(mName1, ref queryName);
+                            mDYDAMgr.GetQuery(mName1, out queryName);
                         }
 
                         string databaseKey = string.Empty;
@@ -826,7 +826,7 @@ namespace Dorrevia.Core
                     if (NewConvSetCollection != null)
                     {
                         string queryName = "";
-                        mDYDAMgr.GetQuery(mName1, ref queryName);
+                        mDYDAMgr.GetQuery(mName1, out queryName);
 
                         string databaseKey = string.Empty;
                         string mapFileKey = string.Empty;

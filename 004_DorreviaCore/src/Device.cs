@@ -210,7 +210,7 @@ namespace Dorrevia.Core
             if (mConfigMgr != null)
             {
                 // Description is handed on by ref, so the manager can fill it in.
-                Result = mConfigMgr.OpenConfiguration(name0, name1, name2, name3, name4, name5, ConfigFilePath, ref ParameterCollection, ref Description);
+                Result = mConfigMgr.OpenConfiguration(name0, name1, name2, name3, name4, name5, ConfigFilePath, ref ParameterCollection, out Description);
                 if (Result == Constants.RETURN_OK)
                 {
                     // Updates the file names fetched from the configuration name parameters
@@ -1171,7 +1171,7 @@ namespace Dorrevia.Core
             // parameter, which needs an assigned value.
             ModelNumber = string.Empty;
             // This has no initialisation guard and throws before a successful Init.
-            return mConfigMgr.GetDeviceFileModel(DeviceFileModel, ref ModelNumber, ref deviceFileInfo);
+            return mConfigMgr.GetDeviceFileModel(DeviceFileModel, out ModelNumber, ref deviceFileInfo);
         }
 
         /// <summary>
@@ -1794,7 +1794,7 @@ namespace Dorrevia.Core
             // Set to null so that it can be forwarded by ref. Filepath is accepted here but not
             // passed on to the manager.
             DiffParameterKeyList = null;         
-            return mConfigMgr.Convertsettingfile(Name0, Name1, Name2, Name3, Name4, SelectedSW, SelectedCN, ref ParameterCollection, ref DiffParameterKeyList);
+            return mConfigMgr.Convertsettingfile(Name0, Name1, Name2, Name3, Name4, SelectedSW, SelectedCN, ref ParameterCollection, out DiffParameterKeyList);
         }
 
         /// <summary>

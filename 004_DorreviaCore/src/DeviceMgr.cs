@@ -16,8 +16,6 @@ using System.Resources;
 using System.Threading;
 using System.Xml;
 using Dorrevia.Framework;
-using Dorrevia.Framework.UserRights;
-using Dorrevia.Framework.WakeableSPS;
 using Dorrevia.IO;
 using Dorrevia.Utility;
 using Dorrevia.Utility.CDF_Parser;
@@ -544,7 +542,7 @@ namespace Dorrevia.Core
                                 device.SetCBKObject(ref mExtractCBK);
                             }
 
-                            status = device.OpenConfiguration(Name0, Name1, Name2, Name3, Name4, Name5, ConfigFilePath, ref ParameterCollection, ref Description);
+                            status = device.OpenConfiguration(Name0, Name1, Name2, Name3, Name4, Name5, ConfigFilePath, ref ParameterCollection, out Description);
                             if (status == 1)
                             {
                                 String fileName = Path.GetFileNameWithoutExtension(ConfigFilePath);
@@ -1026,7 +1024,7 @@ namespace Dorrevia.Core
 
         /// <summary>
         /// Looks up a localised text for a numeric status code in this assembly's resources. Codes
-        /// above Error.NONE get the generic "InvalidErrorCode" text. If the default language or its
+        /// above Error.NONE get the generic "Invalid Error Code" text. If the default language or its
         /// culture cannot be resolved the result is empty, not English.
         /// </summary>
         public string GetStatusDescription(Int32 errorCode)
@@ -1046,7 +1044,7 @@ namespace Dorrevia.Core
                     Thread.CurrentThread.CurrentCulture = cultureInfo;
                     if (errorCode > (int)Error.NONE)
                     {
-                        description = resourceManger.GetString("InvalidErrorCode", cultureInfo);
+                        description = resourceManger.GetString("Invalid Error Code", cultureInfo);
                     }
                     else
                     {
@@ -1076,7 +1074,7 @@ namespace Dorrevia.Core
                     Thread.CurrentThread.CurrentCulture = cultureInfo;
                     if (String.IsNullOrEmpty(errorCode))
                     {
-                        description = resourceManger.GetString("InvalidErrorCode", cultureInfo);
+                        description = resourceManger.GetString("Invalid Error Code", cultureInfo);
                     }
                     else
                     {
@@ -4619,7 +4617,7 @@ namespace Dorrevia.Core
             LicenseKey = String.Empty;
             if (mLicenseMgr != null)
             {
-                status = mLicenseMgr.GetLicenseKey(ref LicenseKey);
+                status = mLicenseMgr.GetLicenseKey(out LicenseKey);
             }
             else
             {
@@ -4636,7 +4634,7 @@ namespace Dorrevia.Core
             ExpiryDate = String.Empty;
             if (mLicenseMgr != null)
             {
-                status = mLicenseMgr.GetExpiryDate(LicenseKey, InstalledDate, ref NDays, ref ExpiryDate);
+                status = mLicenseMgr.GetExpiryDate(LicenseKey, InstalledDate, out NDays, out ExpiryDate);
             }
             else
             {
@@ -4652,7 +4650,7 @@ namespace Dorrevia.Core
             InstalledDate = String.Empty;
             if (mLicenseMgr != null)
             {
-                status = mLicenseMgr.GetInstalledDate(LicensePath, ref InstalledDate);
+                status = mLicenseMgr.GetInstalledDate(LicensePath, out InstalledDate);
             }
             else
             {
@@ -4771,7 +4769,7 @@ namespace Dorrevia.Core
             getDevice(DeviceKey, ref device);
             if (device != null)
             {
-                status = device.GetDeviceFileModel(DeviceFileName, ref ModelNumber, ref DeviceFileInfo);
+                status = device.GetDeviceFileModel(DeviceFileName, out ModelNumber, ref DeviceFileInfo);
             }
 
             return status;
@@ -5705,7 +5703,7 @@ namespace Dorrevia.Core
             var cdfParser = new CdfParserUtils();
             CdfModels.Header headerInfo = null;
             CdfModels.CDFFileParser cdfFileParser = default(CdfModels.CDFFileParser);
-            status = cdfHeaderParserUtils.GetHeaderInfo(filePath, ref headerInfo, ref cdfFileParser);
+            status = cdfHeaderParserUtils.GetHeaderInfo(filePath, out headerInfo, out cdfFileParser);
             if (status == (int)Error.NONE && headerInfo != null)
             {
                 string swVersion;
@@ -6088,7 +6086,7 @@ namespace Dorrevia.Core
             status = getDevice(Filepath, ref device);
             if (status == (int)Error.NONE && device != null)
             {
-                status = device.Convertsettingfile(Name0, Name1, Name2, Name3, Name4, SelectedSW, SelectedCN, Filepath, ref ParameterCollection, ref DiffParameterKeysList);
+                status = device.Convertsettingfile(Name0, Name1, Name2, Name3, Name4, SelectedSW, SelectedCN, Filepath, ref ParameterCollection, out DiffParameterKeysList);
             }
             else
             {
@@ -6116,7 +6114,7 @@ namespace Dorrevia.Core
 
             var cdfHeaderParserUtils = new CdfHeaderParserUtils();
             CdfModels.Header headerInfo = null;
-            Int32 status = cdfHeaderParserUtils.ReadHeaderInfo(FileName, ref headerInfo);
+            Int32 status = cdfHeaderParserUtils.ReadHeaderInfo(FileName, out headerInfo);
             if (status == (int)Error.NONE && headerInfo != null)
             {
                 HeaderInfo.AppType = headerInfo.AppType;
@@ -6165,7 +6163,7 @@ namespace Dorrevia.Core
             FirmwareData = null;
             CDFFilePath = string.Empty;
             BinaryParserUtils BinParser = new BinaryParserUtils();
-            Int32 status = BinParser.ReadBinaryFile(FileName, ref FirmwareData, ref CDFFilePath);
+            Int32 status = BinParser.ReadBinaryFile(FileName, out FirmwareData, out CDFFilePath);
             return status;
         }
 
@@ -6233,7 +6231,7 @@ namespace Dorrevia.Core
             RealyType = String.Empty;
             CDFFilePath = string.Empty;
             BinaryParserUtils BinParser = new BinaryParserUtils();
-            Int32 status = BinParser.ReadEETBinaryFile(FileName, ref FirmwareData, ref RealyType, ref CDFFilePath);
+            Int32 status = BinParser.ReadEETBinaryFile(FileName, out FirmwareData, out RealyType, out CDFFilePath);
             return status;
         }
         public Int32 WriteEETFirmware(String Filename, FirmwareData FirmwareData, IController Controller)

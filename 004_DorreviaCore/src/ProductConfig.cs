@@ -11,7 +11,7 @@ using System.Xml.Linq;
 using System.Linq;
 using System.Xml.XPath;
 using System.Globalization;
-using Dorrevia.Framework.AKCCBackup;
+using static Dorrevia.Framework.AKCCBackup;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.IO.Compression;

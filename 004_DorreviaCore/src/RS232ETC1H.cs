@@ -253,7 +253,7 @@ namespace Dorrevia.Core
             Thread.Sleep(10);
 
             ResponseInfo = null;
-            mETC1HMaster.Frame40Request(DeviceAddress, PNUNumber, ref request);
+            mETC1HMaster.Frame40Request(DeviceAddress, PNUNumber, out request);
 
             // Up to three tries, repeated only on read failure. A write failure stops at once.
             while (count < 3)
@@ -284,7 +284,7 @@ namespace Dorrevia.Core
             if (ret == Constants.ERR_SUCCESS)
             {
                 // ResponseInfo stays null when the reply does not parse, but ret is still success.
-                if (mETC1HMaster.ParseResponse(response, response.Length, ref ResponseInfo) == 1)
+                if (mETC1HMaster.ParseResponse(response, response.Length, out ResponseInfo) == 1)
                 {
                     ret = Constants.ERR_SUCCESS;
                 }
@@ -301,7 +301,7 @@ namespace Dorrevia.Core
             Thread.Sleep(10);
 
             ResponseInfo = null;
-            mETC1HMaster.Frame41Request(DeviceAddress, PNUNumber, ParameterValue, ref request);
+            mETC1HMaster.Frame41Request(DeviceAddress, PNUNumber, ParameterValue, out request);
 
             // Writes get up to 20 tries, against 3 for reads.
             while (count < 20)
@@ -342,7 +342,7 @@ namespace Dorrevia.Core
             }
             if (ret == Constants.ERR_SUCCESS)
             {
-                if (mETC1HMaster.ParseWriteResponse(response, response.Length, ref ResponseInfo) == 1)
+                if (mETC1HMaster.ParseWriteResponse(response, response.Length, out ResponseInfo) == 1)
                 {
                     ret = Constants.ERR_SUCCESS;
                 }

@@ -313,7 +313,7 @@ namespace Dorrevia.Core
         private int CreateModbusRequest(UInt32 deviceAddress, int registerNumber, UInt32 noOfRegisters, int[] registerValues, out byte[] requestBuffer)
         {
             requestBuffer = null;
-            return mModbusRTUMaster.Frame16Request(deviceAddress, registerNumber, noOfRegisters, registerValues, ref requestBuffer);
+            return mModbusRTUMaster.Frame16Request(deviceAddress, registerNumber, noOfRegisters, registerValues, out requestBuffer);
         }
 
         private int ReadAndProcessResponse(byte[] requestBuffer, out ResponseInfo outResponseInfo)
@@ -331,7 +331,7 @@ namespace Dorrevia.Core
                 mLogFile.LogData(Constants.LOGFILE_PATH, "Read response buffer Response:" + BitConverter.ToString(Buffer));
                 return ReturnValue;
             }
-            ReturnValue = mModbusRTUMaster.ParseResponse(Buffer, Buffer.Length, ref outResponseInfo);
+            ReturnValue = mModbusRTUMaster.ParseResponse(Buffer, Buffer.Length, out outResponseInfo);
             return ReturnValue;
         }
 
@@ -353,12 +353,12 @@ namespace Dorrevia.Core
             outResponseInfo = null;
             if (functionCode.Equals(3))
             {
-                ReturnValue = mModbusRTUMaster.Frame03Request(deviceAddress, registerNumber, noOfRegisters, ref RequestBuffer);
+                ReturnValue = mModbusRTUMaster.Frame03Request(deviceAddress, registerNumber, noOfRegisters, out RequestBuffer);
             }
 
             if (functionCode.Equals(6))
             {
-                ReturnValue = mModbusRTUMaster.Frame06Request(deviceAddress, registerNumber, registerValue, ref RequestBuffer);
+                ReturnValue = mModbusRTUMaster.Frame06Request(deviceAddress, registerNumber, registerValue, out RequestBuffer);
                 // Function 6 gets two extra attempts.
                 Response = Response + 2;
             }
@@ -367,26 +367,26 @@ namespace Dorrevia.Core
                 // The value 255 selects the Frame2BRequest overload without a value argument. Any
                 // other value is sent.
                 if (registerValue.Equals(255))
-                    ReturnValue = mModbusRTUMaster.Frame2BRequest(deviceAddress, registerNumber, ref RequestBuffer);
+                    ReturnValue = mModbusRTUMaster.Frame2BRequest(deviceAddress, registerNumber, out RequestBuffer);
                 else
-                    ReturnValue = mModbusRTUMaster.Frame2BRequest(deviceAddress, registerNumber, registerValue, ref RequestBuffer);
+                    ReturnValue = mModbusRTUMaster.Frame2BRequest(deviceAddress, registerNumber, registerValue, out RequestBuffer);
             }
 
             if (functionCode.Equals(106))
             {
-                ReturnValue = mModbusRTUMaster.Frame6ARequest(deviceAddress, registerNumber, (UInt32)registerValue, ref RequestBuffer);
+                ReturnValue = mModbusRTUMaster.Frame6ARequest(deviceAddress, registerNumber, (UInt32)registerValue, out RequestBuffer);
             }
             if (functionCode.Equals(107))
             {
-                ReturnValue = mModbusRTUMaster.Frame6BRequest(deviceAddress, registerNumber, (UInt32)registerValue, ref RequestBuffer);
+                ReturnValue = mModbusRTUMaster.Frame6BRequest(deviceAddress, registerNumber, (UInt32)registerValue, out RequestBuffer);
             }
             if (functionCode.Equals(20))
             {
-                ReturnValue = mModbusRTUMaster.Frame14Request(deviceAddress, registerNumber, noOfRegisters, ref RequestBuffer);
+                ReturnValue = mModbusRTUMaster.Frame14Request(deviceAddress, registerNumber, noOfRegisters, out RequestBuffer);
             }
             if (functionCode.Equals(7))
             {
-                ReturnValue = mModbusRTUMaster.Frame07Request(deviceAddress, registerNumber, noOfRegisters, ref RequestBuffer);
+                ReturnValue = mModbusRTUMaster.Frame07Request(deviceAddress, registerNumber, noOfRegisters, out RequestBuffer);
             }
             if (ReturnValue == (int)General.CONS_RES_SUCESS)
             {
@@ -452,7 +452,7 @@ namespace Dorrevia.Core
                                         }
                                         else
                                         {
-                                            ReturnValue = mModbusRTUMaster.ParseResponse(ResponseBuffer, ResponseBuffer.Length, ref outResponseInfo);
+                                            ReturnValue = mModbusRTUMaster.ParseResponse(ResponseBuffer, ResponseBuffer.Length, out outResponseInfo);
                                             if (ReturnValue == (int)General.CONS_RES_SUCESS)
                                             {
                                                 // Setting Invoke to Response ends the retry loop.
@@ -608,7 +608,7 @@ namespace Dorrevia.Core
             byte[] DataRead = new byte[1];
             for (int index = 0; index < 5; index++)
             {
-                ReturnValue = mModbusRTUMaster.FrameSyncRequest(ref RequestBuffer);
+                ReturnValue = mModbusRTUMaster.FrameSyncRequest(out RequestBuffer);
                 if (ReturnValue == (int)General.CONS_RES_SUCESS)
                 {
                     ReturnValue = mRS232Sync.WriteData(RequestBuffer, RequestBuffer.Length);
@@ -620,7 +620,7 @@ namespace Dorrevia.Core
                         do
                         {
                             int Data = 0;
-                            ReturnValue = mRS232Sync.ReadByte(ref Data);
+                            ReturnValue = mRS232Sync.ReadByte(out Data);
                             if (ReturnValue == (int)ModbusErrorCodes.CONS_ERROR_READTXT)
                             {
                                 Array.Resize(ref mOutBuffer, mOutLength + 1);
@@ -664,7 +664,7 @@ namespace Dorrevia.Core
             int ReturnValue;
             byte[] RequestBuffer = new byte[2];
             byte[] DataRead = new byte[1];
-            ReturnValue = mModbusRTUMaster.FrameFWWriteCommand(ref RequestBuffer);
+            ReturnValue = mModbusRTUMaster.FrameFWWriteCommand(out RequestBuffer);
             if (ReturnValue == (int)General.CONS_RES_SUCESS)
             {
                 ReturnValue = mRS232Sync.WriteData(RequestBuffer, RequestBuffer.Length);
@@ -673,7 +673,7 @@ namespace Dorrevia.Core
                     do
                     {
                         int Data = 0;
-                        ReturnValue = mRS232Sync.ReadByte(ref Data);
+                        ReturnValue = mRS232Sync.ReadByte(out Data);
                         if (ReturnValue == (int)ModbusErrorCodes.CONS_ERROR_READTXT)
                         {
                             ReturnValue = (int)ModbusErrorCodes.CONS_ERROR_READTXT;
@@ -987,7 +987,7 @@ namespace Dorrevia.Core
                 do
                 {
                     int Data = 0;
-                    Status = mRS232Sync.ReadByte(ref Data);
+                    Status = mRS232Sync.ReadByte(out Data);
                     if (Status == (int)ModbusErrorCodes.CONS_ERROR_READTXT)
                     {
                         Status = (int)ModbusErrorCodes.CONS_ERROR_READTXT;
@@ -1106,7 +1106,7 @@ namespace Dorrevia.Core
             {
                 if (functionCode.Equals(21))
                 {
-                    ReturnValue = mModbusRTUMaster.Frame15Request(deviceAddress, data, blockCount, index, ref RequestBuffer);
+                    ReturnValue = mModbusRTUMaster.Frame15Request(deviceAddress, data, blockCount, index, out RequestBuffer);
                 }
                 if (ReturnValue == (int)Dorrevia.Framework.General.CONS_RES_SUCESS)
                 {

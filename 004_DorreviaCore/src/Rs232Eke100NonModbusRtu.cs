@@ -107,7 +107,7 @@ namespace Dorrevia.Core
             Byte[] rampBufferProgram = new byte[1];
             Byte[] response = new byte[1];
             int count = 0;
-            ret = mEke100ModbusRTUMaster.BootLoaderCommand(deviceAddress, registerNumber, registerValue, ref rampBufferProgram);
+            ret = mEke100ModbusRTUMaster.BootLoaderCommand(deviceAddress, registerNumber, registerValue, out rampBufferProgram);
             if (ret == Constants.ERR_SUCCESS)
             {
                 // Only exceptions are retried, up to three times. A plain failure from WriteFWData
@@ -165,16 +165,16 @@ namespace Dorrevia.Core
             switch (functionCode)
             {
                 case (int)FunctionCode.E100NONMODBUSRTU_UNLOCKCONTROLLER:
-                    ret = mEke100ModbusRTUMaster.UnlockControllerCommand(ref rampBufferProgram);
+                    ret = mEke100ModbusRTUMaster.UnlockControllerCommand(out rampBufferProgram);
                     break;
                 case (int)FunctionCode.E100NONMODBUSRTU_CHECKBOOTLOADERSTATE:
-                    ret = mEke100ModbusRTUMaster.CheckBootLoaderStateCommand(ref rampBufferProgram);
+                    ret = mEke100ModbusRTUMaster.CheckBootLoaderStateCommand(out rampBufferProgram);
                     break;
                 case (int)FunctionCode.E100NONMODBUSRTU_ERASECHIP:
-                    ret = mEke100ModbusRTUMaster.EraseChipCommand(ref rampBufferProgram);
+                    ret = mEke100ModbusRTUMaster.EraseChipCommand(out rampBufferProgram);
                     break;
                 case (int)FunctionCode.E100NONMODBUSRTU_STARTAPPLICATION:
-                    ret = mEke100ModbusRTUMaster.StartApplicationCommand(ref rampBufferProgram);
+                    ret = mEke100ModbusRTUMaster.StartApplicationCommand(out rampBufferProgram);
                     break;
             }
             // count rises only on exceptions, or when mRS232Sync is null. A normal send always

@@ -9,7 +9,6 @@ namespace Dorrevia.Core
     using System.Collections.Generic;
     using System.Linq;
     using Dorrevia.Utility;
-    using Dorrevia.Protocol.CANOpenMngDNW;
     using Dorrevia.Framework;
     using MyKLibrary;
     using System.Threading;

@@ -96,4 +96,29 @@ namespace Dorrevia.Framework
         CONS_RES_SUCESS = 1,
         CONS_RES_FAILURE = 0
     }
+
+    /// <summary>
+    /// Read/write errors of the serial Modbus transport. READ_NO_RESPONSE is RS232Sync.ReadByte's
+    /// timeout (-611); the others are a choice among the core's resource texts ("-610"
+    /// Communication Timeout, "-607" SOF Unavailable, "-609" Invalid CRC, "-605" Handshake).
+    /// </summary>
+    public enum ModbusErrorCodes
+    {
+        CONS_ERROR_READTXT = -610,
+        CONS_ERROR_READ_NO_RESPONSE = -611,
+        CONS_ERROR_READ_WRONG_START_HEADER = -607,
+        CONS_ERROR_READ_WRONG_END_HEADER = -609,
+        CONS_ERROR_WRITE_WRONG_RESPONSE = -605
+    }
+
+    /// <summary>
+    /// Boot-loader commands of the EKE-100 non-Modbus transport (values are a choice).
+    /// </summary>
+    public enum FunctionCode
+    {
+        E100NONMODBUSRTU_UNLOCKCONTROLLER = 1,
+        E100NONMODBUSRTU_CHECKBOOTLOADERSTATE = 2,
+        E100NONMODBUSRTU_ERASECHIP = 3,
+        E100NONMODBUSRTU_STARTAPPLICATION = 4
+    }
 }

@@ -1,5 +1,4 @@
 using Dorrevia.Utility;
-using Dorrevia.Utility.Debugger;
 using System;
 using System.CodeDom;
 using System.Data;
@@ -11,6 +10,14 @@ namespace Dorrevia.Framework
     [ExcludeFromCodeCoverage]
     public class Parameter : IParameter
     {
+        /// <summary>
+        /// Values of the ReadOnly column: 1 marks a read-only parameter, the default above.
+        /// </summary>
+        public enum ParameterStatus
+        {
+            READONLY_ENABLE = 1
+        }
+
         /// <summary>
         /// Defaults to 1 until a caller sets it; the getter falls back to the same 1.
         /// </summary>
