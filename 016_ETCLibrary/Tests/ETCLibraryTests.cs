@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using Dorrevia.Core;
+using Dorrevia.Framework;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace ETCLibraryTests
+{
+    /// <summary>
+    /// The ETC1Hx settings-file jobs through DeviceMgr, joined as the client's Controller joins it:
+    /// create a file, open it, change a parameter and save, export it as .dpf and open the .dpf.
+    /// </summary>
+    [TestClass]
+    public class ETCLibraryTests
+    {
+        private static readonly string mSettingsFile = Path.Combine(Constants.AppDataPath, "SettingsValue.xml");
+        private static DeviceMgr mDeviceMgr;
+        private static string mFolder;
+        private static string mOldFolder;
+
+        [ClassInitialize]
+        public static void ClassInit(TestContext context)
+        {
+            // The working catalogue is copied only when absent; this run uses the one beside the program.
+            Directory.CreateDirectory(Constants.AppDataPath);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProductConfig.xml"), Path.Combine(Constants.AppDataPath, "ProductConfig.xml"), true);
+            // A new file records the version of KoolProg.exe in the working folder: the test program is that host here.
+            File.Copy(typeof(ETCLibraryTests).Assembly.Location, "KoolProg.exe", true);
+
+            mDeviceMgr = new DeviceMgr();
+            Assert.AreEqual(1, mDeviceMgr.Init());
+            mDeviceMgr.SetUser("User");
+            // The project folder is the user setting FILEPATH; its default names drive C:, which Mono does not map.
+            mDeviceMgr.GetDefaultLocation(out mOldFolder);
+            mFolder = Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects")).FullName;
+            Assert.AreEqual(1, mDeviceMgr.SetXMLValue(mFolder, mFolder, "FILEPATH", mSettingsFile));
+        }
+
+        [ClassCleanup]
+        public static void ClassCleanup()
+        {
+            mDeviceMgr.SetXMLValue(mFolder, mOldFolder, "FILEPATH", mSettingsFile);
+        }
+
+        private static string createNew(string name, out Dictionary<string, IParameter> collection)
+        {
+            collection = new Dictionary<string, IParameter>();
+            // What the new-file wizard hands on for ETC1Hx (ETCUIMgr.AddInfo plus the code number).
+            Dictionary<string, string> info = new Dictionary<string, string>
+            {
+                { "Application", "STANDARD" }, { "PowerSupply", "120Vac 60Hz" }, { "Spindle", "Spindle with stop" },
+                { "PartNumber", "" }, { "CodeNumber", "077F0000" },
+            };
+            Assert.AreEqual(1, mDeviceMgr.CreateNewConfiguration("ETC1Hx", "ETC1H1", "STANDARD", "Not Used", "Not Used", "Not Used",
+                name, ref collection, out string path, "ETC1Hx test", info));
+            return path;
+        }
+
+        private static Dictionary<string, IParameter> open(string path, out string name1, out string name2)
+        {
+            Dictionary<string, IParameter> collection = new Dictionary<string, IParameter>();
+            string name0 = "", name3 = "", name4 = "", name5 = "";
+            name1 = name2 = "";
+            mDeviceMgr.CloseDevice(path);
+            Assert.AreEqual(1, mDeviceMgr.OpenConfigurtion(path, ref name0, ref name1, ref name2, ref name3, ref name4, ref name5, ref collection, out _));
+            Assert.AreEqual("ETC1Hx", name0);
+            return collection;
+        }
+
+        [TestMethod]
+        public void CreateNewConfiguration_AppliesWizardChoices()
+        {
+            createNew("ETC_Create", out Dictionary<string, IParameter> collection);
+
+            // ETC1H1 on 120 V is hardware code 406 (the database default is 409, 230 V).
+            Assert.AreEqual(406f, collection["Hardware version"].Value);
+            // Default flag word 3 with the stop bit (11) set for a spindle with stop.
+            Assert.AreEqual(2051f, collection["Stop function"].Value);
+        }
+
+        [TestMethod]
+        public void OpenConfiguration_ReadsCreatedFile()
+        {
+            string path = createNew("ETC_Open", out _);
+
+            Dictionary<string, IParameter> collection = open(path, out string name1, out string name2);
+
+            Assert.AreEqual("ETC1H1", name1);
+            Assert.AreEqual("STANDARD", name2);
+            // The file holds the setpoint as a count (512); opening turns it back into percent.
+            Assert.AreEqual(50f, collection["Default Temp Set"].Value);
+        }
+
+        [TestMethod]
+        public void SaveCollection_ChangedValueIsReadBack()
+        {
+            string path = createNew("ETC_Save", out Dictionary<string, IParameter> collection);
+            IParameter setpoint = collection["Default Temp Set"];
+            setpoint.Value = 25;
+            ConcurrentDictionary<string, IParameter> changed = new ConcurrentDictionary<string, IParameter>();
+            changed["Default Temp Set"] = setpoint;
+
+            Assert.AreEqual(1, mDeviceMgr.SaveCollection(changed, "SAVE", path));
+
+            Assert.AreEqual(25f, open(path, out _, out _)["Default Temp Set"].Value);
+        }
+
+        [TestMethod]
+        public void ExportExtensionFiles_DpfOpensWithSameValues()
+        {
+            string path = createNew("ETC_Export", out Dictionary<string, IParameter> collection);
+            collection["Defrost Terminate Temperature"].Value = 10.5f;
+            string dpfPath = Path.ChangeExtension(path, ".dpf");
+
+            Assert.AreEqual(1, mDeviceMgr.ExportExtensionFiles(path, collection, dpfPath));
+
+            Dictionary<string, IParameter> opened = open(dpfPath, out string name1, out string name2);
+            Assert.AreEqual("ETC1H1", name1);
+            Assert.AreEqual("STANDARD", name2);
+            Assert.AreEqual(50f, opened["Default Temp Set"].Value);
+            Assert.AreEqual(10.5f, opened["Defrost Terminate Temperature"].Value);
+            Assert.AreEqual(2051f, opened["Stop function"].Value);
+        }
+    }
+}
