@@ -119,11 +119,13 @@ namespace Dorrevia.Core
     }
 
     /// <summary>
-    /// Name0 of the CDF 6 controllers.
+    /// CDF6 is the Name0 whose DAMgr query is chosen from the variant in Name2 and whose own Name0
+    /// comes from that variant: the programming key, which carries another family's settings file
+    /// (its DAMgr knows only variant names). The value is a choice; nothing else names it.
     /// </summary>
     public static class CommonDefines
     {
-        public const string CDF6 = "CDF6";
+        public const string CDF6 = "MPK";
     }
 
     public static class BoolExtensions

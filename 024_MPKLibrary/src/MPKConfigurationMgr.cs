@@ -1528,7 +1528,7 @@ namespace MPKLibrary
         }
         public void SetSelectedColumnName(string selectedColumnName, string copyToSelectedOEM, string deviceKey)
         {
-            throw new NotImplementedForMPKException();
+            throw new NotImplementedException();
         }
 
         public class NotImplementedForMPKException : Exception
