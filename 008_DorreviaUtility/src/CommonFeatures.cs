@@ -1217,6 +1217,25 @@ namespace Dorrevia.Utility
                 return -12; // Show Error Message
         }
 
+        /// <summary>Autoes the save. Name5 doubles as the AK-CC column choice above; with
+        /// ValueColumn the value goes to the plain SET value whatever Name5 holds (EKE1x keeps its
+        /// product version there).</summary>
+        /// <returns>1 | -12 | -17</returns>
+        public int AutoSave(string ParameterName, string ParameterValue, ref Dictionary<string, IParameter> ParameterCollection, bool ValueColumn)
+        {
+            string name5 = mName5;
+            if (ValueColumn)
+                mName5 = "Value";
+            try
+            {
+                return AutoSave(ParameterName, ParameterValue, ref ParameterCollection);
+            }
+            finally
+            {
+                mName5 = name5;
+            }
+        }
+
         /// <summary>Creates the new entry in XML save.</summary>
         /// <param name="root"></param>
         /// <param name="xmldoc"></param>

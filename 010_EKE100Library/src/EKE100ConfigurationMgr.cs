@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.Xml;
 
 using Dorrevia.Framework;
+using static Dorrevia.Framework.Constants;
 using Dorrevia.Core;
 using Dorrevia.Utility;
 using System.IO;
@@ -1411,6 +1412,112 @@ namespace EKE100Library
             mCommonFeatureEKE100.InitForCommonFeatures(mNameInfo, mDAMgr, mMapMgr, mProductConfig);
             return mCommonFeatureEKE100.GetVisibilityParameterList(mParameterCollection, out VisibilityParameterList);
         }
+
+        /// <summary>
+        /// Opens the Modbus link to the controller on CommPort with the Modbus settings, and
+        /// registers it under the device key. A link already open (left by DeviceIdentification)
+        /// is used as it is.
+        /// </summary>
+        public int ConnectDevice(string CommName, string ProtocolName, string CommPort, string Devicekey)
+        {
+            int Result = SUCCESS;
+            this.mCommName = CommName;
+            this.mProtocolName = ProtocolName;
+            this.mCommPort = CommPort;
+            this.mDeviceKey = Devicekey;
+            if (objIRS232ModbusRTU == null)
+            {
+                objIRS232ModbusRTU = (IRS232ModbusRTU)mCommObject;
+            }
+            if (!objIRS232ModbusRTU.IsOpen())
+            {
+                GetModbusSettingsValues();
+                Result = objIRS232ModbusRTU.Init(CommPort, mBaudrate, mParitybit, mStopbit, mDatabit, this.mName0, mLogFile, mProductConfig, mSettings, mMapMgr);
+                if (Result == SUCCESS)
+                {
+                    objIRS232ModbusRTU.Register(mDeviceKey);
+                }
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// The baud rate comes from the Modbus settings; a link with a given rate is not offered.
+        /// </summary>
+        public int ConnectDevice(int BaudRate, string CommName, string ProtocolName, string CommPort, string DeviceKey)
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// Counterpart of SkipFactoryResetParameters: makes the skipped parameters writable again.
+        /// </summary>
+        public int AddFactoryResetParameters()
+        {
+            int result;
+            List<string> parameterKeys = new List<string>();
+            result = GetSkipParameterlist(ref parameterKeys);
+            if (mParameterCollection != null && mParameterCollection.Count > 0)
+            {
+                for (int i = 0; i < parameterKeys.Count; i++)
+                {
+                    IParameter objParameter = null;
+                    if (mParameterCollection.TryGetValue(parameterKeys[i], out objParameter))
+                    {
+                        objParameter.ReadOnly = 0;
+                        result = 1;
+                    }
+                }
+            }
+            return result;
+        }
+
+        #region Not supported for EKE-100
+        public string GetConfigName() { throw new NotImplementedForEKE100Exception(); }
+        public string GetConfigFilePath() { throw new NotImplementedForEKE100Exception(); }
+        public Dictionary<string, IParameter> GetParameterCollection() { throw new NotImplementedForEKE100Exception(); }
+        public int LoadImage(out object ImageList) { throw new NotImplementedForEKE100Exception(); }
+        public int ReadBulkData(ref ConcurrentDictionary<string, IParameter> ParameterCollection) { throw new NotImplementedForEKE100Exception(); }
+        public int WriteBulkData(ref ConcurrentDictionary<string, IParameter> ParameterCollection) { throw new NotImplementedForEKE100Exception(); }
+        public int ExportDeviceSpecificExtensionFiles(Dictionary<string, IParameter> ParameterCollection, string DestinationPath) { throw new NotImplementedForEKE100Exception(); }
+        public int BleDeviceIdentification(string CommName, string ProtocolName, string CommPort, ref string DeviceType) { throw new NotImplementedForEKE100Exception(); }
+        public int WriteRPCSingleData(string key, IParameter IPARAMETER) { throw new NotImplementedForEKE100Exception(); }
+        public int Write6BCommand(uint value) { throw new NotImplementedForEKE100Exception(); }
+        public int GetDepedentBitParameterKeys(IParameter PARAMETER, out string[] ParameterKeys) { throw new NotImplementedForEKE100Exception(); }
+        public int GetEnumVisibilityRule(string ParameterKey, float Value, IParameter PARAMETER, Dictionary<string, int> QuicksettingValueCollection, out string[] Rule) { throw new NotImplementedForEKE100Exception(); }
+        public void SetCBKObject(ref IExtractCBK ObjIExtractCBK) { throw new NotImplementedForEKE100Exception(); }
+        public int GetDeviceFileModel(string DeviceFileName, out string ModelNumber, ref Dictionary<string, float> deviceFileInfo) { throw new NotImplementedForEKE100Exception(); }
+        public int GetDeviceSpecificInfoViaUI() { throw new NotImplementedForEKE100Exception(); }
+        public void Migrate(string ConfigFilePath) { throw new NotImplementedForEKE100Exception(); }
+        public int ApplyEKERule(ref Dictionary<string, float> TempParameterCollection) { throw new NotImplementedForEKE100Exception(); }
+        public int MigrateProductSpecificInfo(string Name1, ref Dictionary<string, string> ProductSpecificInfo) { throw new NotImplementedForEKE100Exception(); }
+        public int GetControllerBaudRate(ref int BaudRate) { throw new NotImplementedForEKE100Exception(); }
+        public Dictionary<string, string> GetPrimaryInfoForPrint(Dictionary<string, string> ProductInfo) { throw new NotImplementedForEKE100Exception(); }
+        public Dictionary<string, string> GetAccessoryInfoForPrint(Dictionary<string, string> ProductInfo) { throw new NotImplementedForEKE100Exception(); }
+        public int GetFullCodeNumber(out string FullCodeNumber) { throw new NotImplementedForEKE100Exception(); }
+        public int AutoReadParameterCollection(ref Dictionary<string, IParameter> ReadparameterCollection) { throw new NotImplementedForEKE100Exception(); }
+        public int OpenCDFFile(string filePath) { throw new NotImplementedForEKE100Exception(); }
+        public int OpenCDFFile(string filePath, bool isDBCreated) { throw new NotImplementedForEKE100Exception(); }
+        public int ReadRPCActiveAlarms(out ObservableCollection<RPCAlarmData> RPCActiveAlarms) { throw new NotImplementedForEKE100Exception(); }
+        public int ReadRPCHistoryAlarms(out ObservableCollection<RPCAlarmData> RPCHistoryAlarms) { throw new NotImplementedForEKE100Exception(); }
+        public int ReadCDFFileinRPC(ref string FilePath) { throw new NotImplementedForEKE100Exception(); }
+        public int ResetActiveAlarms() { throw new NotImplementedForEKE100Exception(); }
+        public int WriteAKCCSpecificValue(int PNU, int ParameterValue) { throw new NotImplementedForEKE100Exception(); }
+        public int EnumVisibilityEval(string parameterKey, float value, string rule, ConcurrentDictionary<string, IParameter> WriteParameterCollection, out List<string> enumVisibility) { throw new NotImplementedForEKE100Exception(); }
+        public int WriteFirmwareFile(FirmwareData FirmwareData, IController Controller) { throw new NotImplementedForEKE100Exception(); }
+        public int WriteEETFirmware(FirmwareData FirmwareData, IController Controller) { throw new NotImplementedForEKE100Exception(); }
+        public int GetERCActiveAlarms(out int Value) { throw new NotImplementedForEKE100Exception(); }
+        public void SetSelectedColumnName(string selectedColumnName, string copyToSelectedOEM, string deviceKey) { throw new NotImplementedForEKE100Exception(); }
+
+        [Serializable]
+        public class NotImplementedForEKE100Exception : Exception
+        {
+            public override string Message
+            {
+                get { return "The interface not implemented in EKE100Library"; }
+            }
+        }
+        #endregion Not supported for EKE-100
 
         #endregion Public Methods
         #region Private Methods

@@ -35,17 +35,17 @@ namespace EKELibrary.Tests
             // freshly initialised pc.
             pc.Init();
             //Open
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_Null_String, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_Null_String, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             // A null path returns -4, the same code as an empty path in the next call, so both are
             // checked before the extension check that yields -11.
             Assert.AreEqual(-4, mock.EKE_MOCK_Result); // File found error code
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_Empty_String, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_Empty_String, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-4, mock.EKE_MOCK_Result); // File found error code
             // A path with the wrong directory still returns -11, not a separate directory code, so
             // the extension check is reached before any directory lookup for these inputs.
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_InvalidDirectory_Open, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_InvalidDirectory_Open, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-11, mock.EKE_MOCK_Result); // Wrong extension Error code
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_WrongFilePath_open, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_WrongFilePath_open, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-11, mock.EKE_MOCK_Result); // Wrong extension Error code
 
             #region Empty xml file
@@ -56,7 +56,7 @@ namespace EKELibrary.Tests
             // handle before OpenConfiguration reads it; an open handle could change the result.
             sw.Flush();
             sw.Close();
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_EmptyXmlFile_Open, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_EmptyXmlFile_Open, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             // A zero-length file returns -12, distinct from the -4 and -11 path errors, so an
             // empty file passes the path and extension checks.
             Assert.AreEqual(-12, mock.EKE_MOCK_Result); // File opening error code
@@ -64,9 +64,9 @@ namespace EKELibrary.Tests
 
             // A valid path with a null parameter collection returns -18; the empty collection in
             // the next call returns the same code, so null and empty are treated alike.
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_mParameterCollection_Null, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_mParameterCollection_Null, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_ParameterCollection_Empty, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_ParameterCollection_Empty, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
 
 
@@ -104,15 +104,15 @@ namespace EKELibrary.Tests
             #region Config Validation
             // The result of creation is not asserted; it only prepares the configuration that the
             // following OpenConfiguration calls read.
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 
             // Without Config Integrity and CRC
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             // Success is 1, while every failure code asserted in this test is negative.
             Assert.AreEqual(1, mock.EKE_MOCK_Result); // Success
 
             //With Config Integrity 
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_ModifiedConfigFile, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_ModifiedConfigFile, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             // The modified file also returns 1, so this check tolerates the modification as
             // exercised here.
             Assert.AreEqual(1, mock.EKE_MOCK_Result); // Success          
@@ -152,8 +152,8 @@ namespace EKELibrary.Tests
            , mock.EKE_MOCK_UserName
            , objHelpMgr
             , IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_B, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_B, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(1, mock.EKE_MOCK_Result); // Success  
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
 
@@ -185,8 +185,8 @@ namespace EKELibrary.Tests
            , mock.EKE_MOCK_UserName
            , objHelpMgr
             , IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_C, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_C, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(1, mock.EKE_MOCK_Result); // Success  
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
 
@@ -219,8 +219,8 @@ namespace EKELibrary.Tests
            , mock.EKE_MOCK_UserName
            , objHelpMgr
             , IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_D, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_D, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(1, mock.EKE_MOCK_Result); // Success  
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
 
@@ -256,7 +256,7 @@ namespace EKELibrary.Tests
            , mock.EKE_MOCK_UserName
            , objHelpMgr
             , IPROJECTMGR);
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_C, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_C, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-17, mock.EKE_MOCK_Result);
 
         }
@@ -346,7 +346,7 @@ namespace EKELibrary.Tests
            , mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5
                , nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection
                 , mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             // The parameter collection filled by CreateNewConfiguration is passed in explicitly,
             // so AutoSave works on that collection.
@@ -397,7 +397,7 @@ namespace EKELibrary.Tests
             // Unlike the open test, the B and C blocks create the configuration at their own file
             // path and AutoSave without SetDeviceKey or SetParameterCollection, and still expect
             // 1.
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath_B, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath_B, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.AutoSave(mock.EKE_MOCK_Parameter_Sensorsupplyoverload, mock.EKE_MOCK_Value_String);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
@@ -428,7 +428,7 @@ namespace EKELibrary.Tests
            , mock.EKE_MOCK_UserName
            , objHelpMgr
             , IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath_C, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath_C, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.AutoSave(mock.EKE_MOCK_Parameter_DI1unstableinput, mock.EKE_MOCK_Value_String);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
 
@@ -464,7 +464,7 @@ namespace EKELibrary.Tests
             , IPROJECTMGR);
             // The D block creates with the text file argument, as the open test does, and still
             // expects AutoSave to return 1.
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.AutoSave(mock.EKE_MOCK_Parameter_SHcontrolsignalmissing, mock.EKE_MOCK_Value_String);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             #endregion

@@ -115,7 +115,7 @@ namespace EKELibrary.Tests
             mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             // OpenConfiguration fills the collection and description through ref. The saves below
             // reuse that loaded collection.
-            objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_Product_Info_1A);
+            objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_Product_Info_1A);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.SaveConfigurationAsXML(mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_ConfigFile_1A, mock.EKE_MOCK_Description, mock.EKE_MOCK_Version_No,
             Dorrevia.Framework.FunctionMode.EditMode);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
@@ -158,7 +158,7 @@ namespace EKELibrary.Tests
             pc.Init();
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_B, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3_B, mock.EKE_MOCK_mName4,
                 mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath_B, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_Product_Info_1B);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath_B, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_Product_Info_1B);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.SaveConfigurationAsXML(mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_ConfigFile_1B, mock.EKE_MOCK_Description, mock.EKE_MOCK_Null_String,
             Dorrevia.Framework.FunctionMode.EditMode);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
@@ -168,7 +168,7 @@ namespace EKELibrary.Tests
             pc.Init();
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_C, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3_C, mock.EKE_MOCK_mName4,
                 mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath_C, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_Product_Info_1C);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath_C, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_Product_Info_1C);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.SaveConfigurationAsXML(mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_ConfigFile_1C, mock.EKE_MOCK_Description, mock.EKE_MOCK_Null_String,
             Dorrevia.Framework.FunctionMode.EditMode);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
@@ -180,8 +180,8 @@ namespace EKELibrary.Tests
                 mock.EKE_MOCK_mName5_D, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
             // Variant D first creates a configuration and then opens the D file into the same
             // collection. The save below writes what was loaded, not what was created.
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_ConfigFile_1D, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
-            objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_D, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_ConfigFile_1D, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.OpenConfiguration(mock.EKE_MOCK_mConfigFilePath_D, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_Description, mock.EKE_MOCK_ProductSpecificInfo);
 
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.SaveConfigurationAsXML(mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_CreateXmlFile, mock.EKE_MOCK_Description, mock.EKE_MOCK_Null_String,
             Dorrevia.Framework.FunctionMode.EditMode);
@@ -201,7 +201,7 @@ namespace EKELibrary.Tests
             mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4,
             mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_UserName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_ConfigFile_1A, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_UserName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_ConfigFile_1A, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 
             // Each parameter is paired with the value that should select its rule. The values here
             // are 0.0 or 1.0.

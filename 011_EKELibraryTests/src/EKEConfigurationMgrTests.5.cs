@@ -71,7 +71,7 @@ namespace EKELibrary.Tests
             this.nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, this.nL, this.pc, this.s, this.map, mock.EKE_MOCK_UserName, objHelpMgr, this.IPROJECTMGR);
             // CreateNewConfiguration fills the parameter collection through the ref argument, and
             // that filled collection is what the later calls operate on.
-            this.objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            this.objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             this.objEKEConfigurationMgr.SetParameterCollection(mock.EKE_MOCK_mParameterCollection);
             // With a populated collection the call reports success.
             mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.SkipFactoryResetParameters();
@@ -94,7 +94,7 @@ namespace EKELibrary.Tests
             this.objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, this.nL, this.pc, this.s, this.map, this.nDa, mock.EKE_MOCK_UserName, this.IPROJECTMGR);
             this.pc.Init();
             this.nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, this.nL, this.pc, this.s, this.map, mock.EKE_MOCK_UserName, objHelpMgr, this.IPROJECTMGR);
-            this.objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            this.objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             this.objEKEConfigurationMgr.SetParameterCollection(mock.EKE_MOCK_mParameterCollection);
             // AddFactoryResetParameters mirrors the skip test: populated, empty and null
             // collections all have to return 1.
@@ -171,41 +171,41 @@ namespace EKELibrary.Tests
             this.objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, this.nL, this.pc, this.s, this.map, this.nDa, mock.EKE_MOCK_UserName, this.IPROJECTMGR);
             this.pc.Init();
             this.nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, this.nL, this.pc, this.s, this.map, mock.EKE_MOCK_UserName, objHelpMgr, this.IPROJECTMGR);
-            this.objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            this.objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             // Every known group name returns 1; the output collection passed by ref is shared
             // across all calls, so results from earlier groups may still be in it.
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Reference, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Reference, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Controlbasic, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Controlbasic, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Controladvanced, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Controladvanced, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Controlheatpump, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Controlheatpump, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Defrostsequence, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Defrostsequence, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Alarmconfig, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Alarmconfig, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_IOconfiguration, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_IOconfiguration, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Sensorconfig, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Sensorconfig, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Valveconfig, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Valveconfig, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Service, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Service, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_BUSsettings, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_BUSsettings, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Alarms, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Alarms, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             // The same group is tried again with a second parameter collection to show the result
             // does not depend on which collection is supplied.
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Alarms, mock.EKE_MOCK_ParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Group_Alarms, mock.EKE_MOCK_ParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             // A null or empty group name is the only input here that returns 0.
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Null_String, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Null_String, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
-            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Empty_String, mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_ParameterCollection_Empty);
+            mock.EKE_MOCK_Result = this.objEKEConfigurationMgr.GetDependentParameterfromVisibility(mock.EKE_MOCK_Empty_String, mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_ParameterCollection_Empty);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
         }
 
@@ -214,29 +214,29 @@ namespace EKELibrary.Tests
         {
             // The lookup works in both directions: the version string "1.15" with name1 gives
             // mName2_D, and mName2_D with name1 gives back "1.15".
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, "1.15", ref mock.EKE_MOCK_AttributeValue);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, "1.15", out mock.EKE_MOCK_AttributeValue);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual(mock.EKE_MOCK_mName2_D, mock.EKE_MOCK_AttributeValue);
 
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2_D, ref mock.EKE_MOCK_AttributeValue);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2_D, out mock.EKE_MOCK_AttributeValue);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual("1.15", mock.EKE_MOCK_AttributeValue);
 
             // Empty or null text in either argument returns 0.
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_Empty_String, mock.EKE_MOCK_mName2_D, ref mock.EKE_MOCK_AttributeValue);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_Empty_String, mock.EKE_MOCK_mName2_D, out mock.EKE_MOCK_AttributeValue);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
 
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_Null_String, mock.EKE_MOCK_mName2_D, ref mock.EKE_MOCK_AttributeValue);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_Null_String, mock.EKE_MOCK_mName2_D, out mock.EKE_MOCK_AttributeValue);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
 
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, mock.EKE_MOCK_Empty_String, ref mock.EKE_MOCK_AttributeValue);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, mock.EKE_MOCK_Empty_String, out mock.EKE_MOCK_AttributeValue);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
 
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, mock.EKE_MOCK_Null_String, ref mock.EKE_MOCK_AttributeValue);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, mock.EKE_MOCK_Null_String, out mock.EKE_MOCK_AttributeValue);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
 
             // A version string with no matching entry, such as "1.10", also returns 0.
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, "1.10",ref mock.EKE_MOCK_AttributeValue);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetPVNumber(mock.EKE_MOCK_mName1, "1.10",out mock.EKE_MOCK_AttributeValue);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
         }
 

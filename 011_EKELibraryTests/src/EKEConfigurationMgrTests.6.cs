@@ -24,7 +24,7 @@ namespace EKELibrary.Tests
 		public void GetDeviceFileModelTest()
 		{
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetDeviceFileModel(mock.EKE_MOCK_mName1, ref mock.EKE_MOCK_Value_String, ref mock.EKE_MOCK_DeviceFileInfo);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetDeviceFileModel(mock.EKE_MOCK_mName1, out mock.EKE_MOCK_Value_String, ref mock.EKE_MOCK_DeviceFileInfo);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 
@@ -63,7 +63,7 @@ namespace EKELibrary.Tests
 			pc.Init();
 			nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, "1",
 					 mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
-			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection,
+			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection,
 														  mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 
 			//action
@@ -194,7 +194,7 @@ namespace EKELibrary.Tests
 
 			// The user name serves as the configuration name and the XML source is empty.
 			// GetVisibilityParameterList is still expected to return 1.
-			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_UserName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_EmptyXml,
+			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_UserName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_EmptyXml,
 														  mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 
 
@@ -251,10 +251,10 @@ namespace EKELibrary.Tests
 			pc.Init();
 			nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4,
 					 mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
-			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_Refrigerant_A1", (float)mock.EKE_MOCK_Value, ref mock.EKE_MOCK_FormattedValue);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_Refrigerant_A1", (float)mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 			// For every parameter checked in this test, the input value comes back as a formatted
@@ -263,19 +263,19 @@ namespace EKELibrary.Tests
 			Assert.AreEqual(1f, mock.EKE_MOCK_FormattedValue);
 
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue((mock.EKE_MOCK_Parameter_Alm_low_superheat), (float)mock.EKE_MOCK_Value, ref mock.EKE_MOCK_FormattedValue);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue((mock.EKE_MOCK_Parameter_Alm_low_superheat), (float)mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 			Assert.AreEqual(1f, mock.EKE_MOCK_FormattedValue);
 
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_Overdrive", (float)mock.EKE_MOCK_Value, ref mock.EKE_MOCK_FormattedValue);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_Overdrive", (float)mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 			Assert.AreEqual(1f, mock.EKE_MOCK_FormattedValue);
 
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_BS_P0", (float)mock.EKE_MOCK_Value, ref mock.EKE_MOCK_FormattedValue);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_BS_P0", (float)mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 			Assert.AreEqual(1f, mock.EKE_MOCK_FormattedValue);
@@ -314,7 +314,7 @@ namespace EKELibrary.Tests
 			pc.Init();
 			nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4,
 					 mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
-			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 			// The rule dictionary is shared and changed in place by the ref calls. Each later case
 			// therefore runs on whatever the previous ApplyEKERule call left in it.
 			mock.EKE_MOCK_Result = objEKEConfigurationMgr.ApplyEKERule(ref mock.EKE_MOCK_ParameterCollection_EKERule);
@@ -371,7 +371,7 @@ namespace EKELibrary.Tests
 			pc.Init();
 			nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4,
 					 mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
-			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 
 			// Before Init and a configuration exist, the calculation returns 0. After they are set
 			// up, it returns 1 with the superheat reference mode set to 0.
@@ -409,7 +409,7 @@ namespace EKELibrary.Tests
 			pc.Init();
 			nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4,
 					 mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
-			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 
 			// Heating follows the same setup order as cooling and, with the superheat reference
 			// mode at 0, is also expected to return 1.

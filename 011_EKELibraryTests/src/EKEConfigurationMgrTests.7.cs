@@ -28,7 +28,7 @@ namespace EKELibrary.Tests
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_B, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3_B, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             pc.Init();
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_B, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3_B, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             objEKEConfigurationMgr.Migrate(mock.EKE_MOCK_Migrate);
         }
@@ -152,7 +152,7 @@ namespace EKELibrary.Tests
             pc.Init();
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             objEKEConfigurationMgr.SetParameterCollection(mock.EKE_MOCK_mParameterCollection);
             // The parameter is taken from the collection that CreateNewConfiguration filled. This
             // assumes that collection contains "Par_CAN_baudrate".
@@ -199,7 +199,7 @@ namespace EKELibrary.Tests
             pc.Init();
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
             EKEMgrOnline.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
-            EKEMgrOnline.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            EKEMgrOnline.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             EKEMgrOnline.SetName4("1");
             mock.EKE_MOCK_mParameterCollection.TryGetValue("Par_CAN_baudrate", out mock.EKE_MOCK_objIParameter);
             WriteParameterCollection.TryAdd("Par_CAN_baudrate", mock.EKE_MOCK_objIParameter);
@@ -218,7 +218,7 @@ namespace EKELibrary.Tests
             pc.Init();
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
             EKEMgrOnline2.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
-            EKEMgrOnline2.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            EKEMgrOnline2.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             EKEMgrOnline2.SetName4("1");
             mock.EKE_MOCK_mParameterCollection.TryGetValue("Par_CAN_baudrate", out mock.EKE_MOCK_objIParameter);
             WriteParameterCollection.TryAdd("Par_CAN_baudrate", mock.EKE_MOCK_objIParameter);
@@ -233,15 +233,15 @@ namespace EKELibrary.Tests
             pc.Init();
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             objEKEConfigurationMgr.SetParameterCollection(mock.EKE_MOCK_mParameterCollection);
 
             // The same collection and path are reset under both the SAVE and DOWNLOAD modes, and
             // each must return 1.
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.FactoryReset(mock.EKE_MOCK_mParameterCollection, "SAVE", mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_ParametersToFactoryReset);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.FactoryReset(mock.EKE_MOCK_mParameterCollection, "SAVE", mock.EKE_MOCK_mConfigFilePath, out mock.EKE_MOCK_ParametersToFactoryReset);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
 
-            mock.EKE_MOCK_Result = objEKEConfigurationMgr.FactoryReset(mock.EKE_MOCK_mParameterCollection, "DOWNLOAD", mock.EKE_MOCK_mConfigFilePath, ref mock.EKE_MOCK_ParametersToFactoryReset);
+            mock.EKE_MOCK_Result = objEKEConfigurationMgr.FactoryReset(mock.EKE_MOCK_mParameterCollection, "DOWNLOAD", mock.EKE_MOCK_mConfigFilePath, out mock.EKE_MOCK_ParametersToFactoryReset);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
         }
 

@@ -38,7 +38,7 @@ namespace EKELibrary.Tests
             // below.
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
-            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, ref mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
+            objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             // The collection built by CreateNewConfiguration must already hold "Par_main_switch",
             // otherwise TryGetValue leaves the parameter null and the next line throws.
             mock.EKE_MOCK_mParameterCollection.TryGetValue("Par_main_switch", out mock.EKE_MOCK_objIParameter);
@@ -88,29 +88,29 @@ namespace EKELibrary.Tests
         /// shared mock object, so any output replaces those fields for later calls.
         /// </summary>
         Func<object> autoReadParameterCollection => () => objEKEConfigurationMgr.AutoReadParameterCollection(ref mock.EKE_MOCK_mParameterCollection);
-        Func<object> getFullCodeNumber => () => objEKEConfigurationMgr.GetFullCodeNumber(ref mock.EKE_MOCK_Description);
+        Func<object> getFullCodeNumber => () => objEKEConfigurationMgr.GetFullCodeNumber(out mock.EKE_MOCK_Description);
         Func<object> openCdfFile => () => objEKEConfigurationMgr.OpenCDFFile(mock.EKE_MOCK_mConfigFilePath);
-        Func<object> readRpcActiveAlarms => () => objEKEConfigurationMgr.ReadRPCActiveAlarms(ref mock.EKE_MOCK_RPCHistoryAlarms);
-        Func<object> readRpcHistoryAlarms => () => objEKEConfigurationMgr.ReadRPCHistoryAlarms(ref mock.EKE_MOCK_RPCHistoryAlarms);
+        Func<object> readRpcActiveAlarms => () => objEKEConfigurationMgr.ReadRPCActiveAlarms(out mock.EKE_MOCK_RPCHistoryAlarms);
+        Func<object> readRpcHistoryAlarms => () => objEKEConfigurationMgr.ReadRPCHistoryAlarms(out mock.EKE_MOCK_RPCHistoryAlarms);
         Func<object> readCdfFileInRpc => () => objEKEConfigurationMgr.ReadCDFFileinRPC(ref mock.EKE_MOCK_Description);
         Func<object> resetActiveAlarms => () => objEKEConfigurationMgr.ResetActiveAlarms();
-        Func<object> readAkccMainSwitchValue => () => objEKEConfigurationMgr.ReadAKCCMainSwitchValue(ref mock.EKE_MOCK_Result);
+        Func<object> readAkccMainSwitchValue => () => objEKEConfigurationMgr.ReadAKCCMainSwitchValue(out mock.EKE_MOCK_Result);
         Func<object> writeAkccSpecificValue => () => objEKEConfigurationMgr.WriteAKCCSpecificValue(mock.EKE_MOCK_Result, mock.EKE_MOCK_Result);
         Func<object> writeRpcSingleData => () => objEKEConfigurationMgr.WriteRPCSingleData(mock.EKE_MOCK_Description, mock.EKE_MOCK_objIParameter);
         Func<object> readBulkData => () => objEKEConfigurationMgr.ReadBulkData(ref mock.EKE_MOCK_ParameterCollection_Concurrent);
         Func<object> writeBulkData => () => objEKEConfigurationMgr.WriteBulkData(ref mock.EKE_MOCK_ParameterCollection_Concurrent);
-        Func<object> getEnumVisibilityRule => () => objEKEConfigurationMgr.GetEnumVisibilityRule(mock.EKE_MOCK_ParameterName, (float)mock.EKE_MOCK_Value, mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_QuicksettingValueCollection, ref mock.EKE_MOCK_Rule);
-        Func<object> enumVisibilityEval => () => objEKEConfigurationMgr.EnumVisibilityEval(mock.EKE_MOCK_Description, (float)mock.EKE_MOCK_Value, mock.EKE_MOCK_Description, mock.EKE_MOCK_ParameterCollection_Concurrent, ref mock.EKE_MOCK_enumVisibility);
+        Func<object> getEnumVisibilityRule => () => objEKEConfigurationMgr.GetEnumVisibilityRule(mock.EKE_MOCK_ParameterName, (float)mock.EKE_MOCK_Value, mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_QuicksettingValueCollection, out mock.EKE_MOCK_Rule);
+        Func<object> enumVisibilityEval => () => objEKEConfigurationMgr.EnumVisibilityEval(mock.EKE_MOCK_Description, (float)mock.EKE_MOCK_Value, mock.EKE_MOCK_Description, mock.EKE_MOCK_ParameterCollection_Concurrent, out mock.EKE_MOCK_enumVisibility);
         Func<object> openCdfFileWithProductConfig => () => objEKEConfigurationMgr.OpenCDFFile(mock.EKE_MOCK_ConfigFilePath, pc);
         Action setCbkObject => () => objEKEConfigurationMgr.SetCBKObject(ref mock.EKE_MOCK_ObjIExtractCBK);
         /// <summary>
         /// The same parameter collection is passed for both ref arguments, so whatever the method
         /// writes to either one ends up in the one mock field.
         /// </summary>
-        Func<object> convertSettingFile => () => objEKEConfigurationMgr.Convertsettingfile(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_enumVisibility);
+        Func<object> convertSettingFile => () => objEKEConfigurationMgr.Convertsettingfile(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_mParameterCollection, ref mock.EKE_MOCK_mParameterCollection, out mock.EKE_MOCK_enumVisibility);
         Func<object> writeFirmwareFileToController => () => objEKEConfigurationMgr.WriteFirmwareFile(mock.EKE_MOCK_FirmwareData, mock.EKE_MOCK_Controller);
         Func<object> writeFirmwareFile => () => objEKEConfigurationMgr.WriteFirmwareFile(mock.EKE_MOCK_FirmwareData);
-        Func<object> getErcActiveAlarms => () => objEKEConfigurationMgr.GetERCActiveAlarms(ref mock.EKE_MOCK_Result);
+        Func<object> getErcActiveAlarms => () => objEKEConfigurationMgr.GetERCActiveAlarms(out mock.EKE_MOCK_Result);
         Func<object> writeEetFirmware => () => objEKEConfigurationMgr.WriteEETFirmware(mock.EKE_MOCK_FirmwareData, mock.EKE_MOCK_Controller);
         Func<object> openCdfFileWithFlag => () => objEKEConfigurationMgr.OpenCDFFile(mock.EKE_MOCK_ConfigFilePath, mock.EKE_MOCK_BoolResult);
         Func<object> disableParameterProgramming => () => objEKEConfigurationMgr.DisableParameterProgramming();
@@ -118,14 +118,14 @@ namespace EKELibrary.Tests
         Func<object> getPrimaryInfoForPrint => () => objEKEConfigurationMgr.GetPrimaryInfoForPrint(mock.EKE_MOCK_ProductSpecificInfo);
         Func<object> getConfigName => () => objEKEConfigurationMgr.GetConfigName();
         Func<object> getDeviceSpecificInfoViaUI => () => objEKEConfigurationMgr.GetDeviceSpecificInfoViaUI();
-        Func<object> getDependentBitParameterKeys => () => objEKEConfigurationMgr.GetDepedentBitParameterKeys(mock.EKE_MOCK_objIParameter, ref mock.EKE_MOCK_Rule);
-        Func<object> getParameterEDRule => () => objEKEConfigurationMgr.GetParameterEDRule(mock.EKE_MOCK_DeviceType, mock.EKE_MOCK_Description, mock.EKE_MOCK_val, mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_ParameterCollection_Concurrent, ref mock.EKE_MOCK_Rule);
-        Func<object> loadImage => () => objEKEConfigurationMgr.LoadImage(ref mock.EKE_MOCK_ImageList);
+        Func<object> getDependentBitParameterKeys => () => objEKEConfigurationMgr.GetDepedentBitParameterKeys(mock.EKE_MOCK_objIParameter, out mock.EKE_MOCK_Rule);
+        Func<object> getParameterEDRule => () => objEKEConfigurationMgr.GetParameterEDRule(mock.EKE_MOCK_DeviceType, mock.EKE_MOCK_Description, mock.EKE_MOCK_val, mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_ParameterCollection_Concurrent, out mock.EKE_MOCK_Rule);
+        Func<object> loadImage => () => objEKEConfigurationMgr.LoadImage(out mock.EKE_MOCK_ImageList);
         Func<object> write6BCommand => () => objEKEConfigurationMgr.Write6BCommand(1u);
         Func<object> getConfigFilePath => () => objEKEConfigurationMgr.GetConfigFilePath();
         Func<object> exportDeviceSpecificExtensionFiles => () => objEKEConfigurationMgr.ExportDeviceSpecificExtensionFiles(mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_Description);
         Func<object> writeEke100Firmware => () => objEKEConfigurationMgr.WriteEKE100Firmware(mock.EKE_MOCK_FirmwareData, mock.EKE_MOCK_Controller);
-        Func<object> openEke100ZipFile => () => objEKEConfigurationMgr.OpenEKE100ZipFile(mock.EKE_MOCK_ConfigFilePath, ref mock.EKE_MOCK_FirmwareData);
+        Func<object> openEke100ZipFile => () => objEKEConfigurationMgr.OpenEKE100ZipFile(mock.EKE_MOCK_ConfigFilePath, out mock.EKE_MOCK_FirmwareData);
         Func<object> checkMainSwitchOnStatus => () => objEKEConfigurationMgr.CheckMainSwitchONStatus();
         Func<object> writeBulkValues => () => objEKEConfigurationMgr.WriteBulkValues(mock.EKE_MOCK_Bulk_PNU, mock.EKE_MOCK_Bulk_PNU_Values);
         Action setSelectedColumnName => () => objEKEConfigurationMgr.SetSelectedColumnName(string.Empty, string.Empty, string.Empty);

@@ -323,7 +323,7 @@ namespace EKELibrary.Tests
 
             try
             {
-                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Value, mock.EKE_MOCK_DataType_Int, 1f, ref mock.EKE_MOCK_ParameterValue);
+                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Value, mock.EKE_MOCK_DataType_Int, 1f, out mock.EKE_MOCK_ParameterValue);
             }
             catch (Exception)
             {
@@ -340,7 +340,7 @@ namespace EKELibrary.Tests
             {
                 // With scale 1, a negative raw value is expected to resolve to the mock scale
                 // value, both for Int and for Float.
-                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Negative_Value, mock.EKE_MOCK_DataType_Int, 1f, ref mock.EKE_MOCK_ParameterValue);
+                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Negative_Value, mock.EKE_MOCK_DataType_Int, 1f, out mock.EKE_MOCK_ParameterValue);
             }
             catch (Exception)
             {
@@ -352,7 +352,7 @@ namespace EKELibrary.Tests
 
             try
             {
-                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Value, mock.EKE_MOCK_DataType_Float, 1f, ref mock.EKE_MOCK_ParameterValue);
+                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Value, mock.EKE_MOCK_DataType_Float, 1f, out mock.EKE_MOCK_ParameterValue);
             }
             catch (Exception)
             {
@@ -364,7 +364,7 @@ namespace EKELibrary.Tests
 
             try
             {
-                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Negative_Value, mock.EKE_MOCK_DataType_Float, 1f, ref mock.EKE_MOCK_ParameterValue);
+                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Negative_Value, mock.EKE_MOCK_DataType_Float, 1f, out mock.EKE_MOCK_ParameterValue);
             }
             catch (Exception)
             {
@@ -378,7 +378,7 @@ namespace EKELibrary.Tests
             {
                 // With scale 2, the Double and Enum types are both expected to give the same
                 // converted value. The scale is therefore applied the same way to both types.
-                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Value, mock.EKE_MOCK_DataType_Double, 2f, ref mock.EKE_MOCK_ParameterValue);
+                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Value, mock.EKE_MOCK_DataType_Double, 2f, out mock.EKE_MOCK_ParameterValue);
             }
             catch (Exception)
             {
@@ -390,7 +390,7 @@ namespace EKELibrary.Tests
 
             try
             {
-                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Value, mock.EKE_MOCK_DataType_Enum, 2f, ref mock.EKE_MOCK_ParameterValue);
+                mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveParameterValue(mock.EKE_MOCK_Value, mock.EKE_MOCK_DataType_Enum, 2f, out mock.EKE_MOCK_ParameterValue);
             }
             catch (Exception)
             {

@@ -638,14 +638,14 @@ namespace EKELibrary
                     {
 
 
-                        retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 5003, ref temppvp12);
+                        retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 5003, out temppvp12);
                         if (retVal == (int)Constants.EnumErrors.VALIDATE)
                         {
-                            retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 5004, ref temppvp3);
+                            retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 5004, out temppvp3);
 
                             if (retVal == (int)Constants.EnumErrors.VALIDATE)
                             {
-                                retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 5005, ref temppvp4);
+                                retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 5005, out temppvp4);
 
                                 if (retVal == (int)Constants.EnumErrors.VALIDATE)
                                 {
@@ -657,7 +657,7 @@ namespace EKELibrary
 
                                     // Read the EKE variant Param.
                                     int eke_Variant_PNU = 4073;
-                                    retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), eke_Variant_PNU, ref Variant);
+                                    retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), eke_Variant_PNU, out Variant);
                                     if (retVal == (int)Constants.EnumErrors.VALIDATE)
                                     {
                                         // A variant outside 0 to 3 leaves mName1 as it was.
@@ -689,7 +689,7 @@ namespace EKELibrary
                                         {
                                             this.mName2 = newProductVersion;
 
-                                            retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 1054722, ref controllerVar);
+                                            retVal = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 1054722, out controllerVar);
                                             if (retVal == (int)Constants.EnumErrors.VALIDATE)
                                             {
                                                 // The registration key is mName0 followed by the
@@ -794,7 +794,7 @@ namespace EKELibrary
                         XmlNodeList xmlnode;
                         XmlElement root = doc.DocumentElement;
                         // Name1 is placed inside a single-quoted XPath literal.
-                        string XmLPathName = "PRODUCT[@NAME='" + Name1 + @"']/VersionNo";
+                        string XmLPathName = "PRODUCT[@Label='" + Name1 + @"']/VersionNo";
                         xmlnode = (root.SelectNodes(XmLPathName));
                         if (xmlnode != null)
                         {
@@ -1132,7 +1132,7 @@ namespace EKELibrary
             {
                 // The product configuration is fetched before branching. An exception from it, or
                 // from any later step, returns 0.
-                mProductConfig.GetProductConfigInfo(mName0, "DATABASE", mName1, mName2, "VALUE", ref productConfiguration);
+                mProductConfig.GetProductConfigInfo(mName0, "DATABASE", mName1, mName2, "VALUE", out productConfiguration);
 
                 if (ParameterKey.Trim() == "Par_main_switch")
                 {
@@ -1331,7 +1331,7 @@ namespace EKELibrary
                     {
                         int TempParameterValue = 0;
                         double scaledValue = 0;
-                        iReturn = objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), PNU, ref TempParameterValue);
+                        iReturn = objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), PNU, out TempParameterValue);
                         if (iReturn == (int)Constants.EnumErrors.VALIDATE)
                         {
                             ParameterValue = TempParameterValue.ToString();
@@ -1668,7 +1668,7 @@ namespace EKELibrary
         {
             string ProductTag = "";
             mParameterCollection = ParameterCollection;
-            mProductConfig.GetProductConfigInfo(mName0, Constants.DATABASE, mName1, mName2, mName3, mName4, Constants.STATUSINFO, ref ProductTag);
+            mProductConfig.GetProductConfigInfo(mName0, Constants.DATABASE, mName1, mName2, mName3, mName4, Constants.STATUSINFO, out ProductTag);
             // The status file name comes from product configuration and is resolved under the
             // Configurations folder next to the executable.
             ProductTag = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Configurations\" + ProductTag);
@@ -2592,7 +2592,7 @@ namespace EKELibrary
             ParameterValue = -1;
             if (this.objIUSBMyk != null)
             {
-                iReturn = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 4073, ref ParameterValue);
+                iReturn = this.objIUSBMyk.ReadSingleParameterValue(Convert.ToInt32(mName4), 4073, out ParameterValue);
             }
             return iReturn;
         }
@@ -3356,7 +3356,7 @@ namespace EKELibrary
 
         public void SetSelectedColumnName(string selectedColumnName, string copyToSelectedOEM, string deviceKey)
         {
-            throw new NotImplementedForEKEException();
+            throw new NotImplementedException();
         }
         [Serializable]
         public class NotImplementedForEKEException : Exception

@@ -19,6 +19,7 @@ namespace SevenZipExtractor
 
         public void Extract(string outputFolder, bool overwrite = false)
         {
+            outputFolder = outputFolder.Replace('\\', Path.DirectorySeparatorChar);
             Directory.CreateDirectory(outputFolder);
             foreach (IArchiveEntry entry in mArchive.Entries)
             {
