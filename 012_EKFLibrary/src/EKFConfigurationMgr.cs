@@ -851,7 +851,7 @@ namespace EKFLibrary
             // collection the previous list is kept.
             if (mParameterCollection.Count > 0)
             {
-                mProductConfig.GetProductConfigInfo(mName0, "DATABASE", mName1, mName2, "StatusInfo", ref strStatusPath);
+                mProductConfig.GetProductConfigInfo(mName0, "DATABASE", mName1, mName2, "StatusInfo", out strStatusPath);
                 // The status file path is relative to the Configurations folder under the
                 // executable directory.
                 strStatusPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configurations\\" + strStatusPath);
@@ -1197,7 +1197,7 @@ namespace EKFLibrary
         }
         public void SetSelectedColumnName(string selectedColumnName, string copyToSelectedOEM, string deviceKey)
         {
-            throw new NotImplementedForEKFException();
+            throw new NotImplementedException();
         }
     }
 }

@@ -149,7 +149,7 @@ namespace ERCLibrary
 
         private int openERCFile(ref Dictionary<string, IParameter> ParameterCollection, Dictionary<string, string> ProductSpecificInfo)
         {
-            int iReturn = (int)Status.NoError;
+            int iReturn = (int)Status.Error_NoData;
             Dictionary<string, float> dictDeviceFileInfo = new Dictionary<string, float>();
 
             if (mDAMgr == null)
@@ -2652,7 +2652,7 @@ namespace ERCLibrary
                 // The register is split into low and high bytes so that bit positions 0 to 15 run
                 // from the least significant bit.
                 OutputValue = convertToOnOff(ba[int.Parse(BitPos)]);
-                iReturn = (int)Static.Status.NoError;
+                iReturn = (int)Status.NoError;
             }
             if (IPARAMETER.DataType.ToUpper() == "ENUM")
             {
@@ -3919,7 +3919,7 @@ namespace ERCLibrary
 
             await Task.Run(() =>
             {
-                Controller.UpdateProgress(100, (int)value, message, "FIRMWARE");
+                Controller?.UpdateProgress(100, (int)value, message, "FIRMWARE");
             });
 
         }
@@ -4120,7 +4120,7 @@ namespace ERCLibrary
 
         public void SetSelectedColumnName(string selectedColumnName, string copyToSelectedOEM, string deviceKey)
         {
-            throw new NotImplementedForERCException();
+            throw new NotImplementedException();
         }
     }
     #pragma warning restore IDE1006

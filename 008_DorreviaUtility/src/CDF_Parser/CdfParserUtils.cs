@@ -853,9 +853,7 @@ namespace Dorrevia.Utility.CDF_Parser
         /// <returns></returns>
         private void updateLanguageToDatabase(string databaseName)
         {
-            // This path is fixed and may differ from Constants.AppDataPath used by the other
-            // database methods.
-            string strCon = "Data Source=C:\\ProgramData\\Appdata\\KoolProg\\" + databaseName;
+            string strCon = "Data Source=" + Constants.AppDataPath + '\\' + databaseName;
             string strSQL = "Select * from tblParameters";
             SQLiteConnection cn = new SQLiteConnection(strCon);
             SQLiteCommand cmd = new SQLiteCommand(strSQL, cn);
