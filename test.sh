@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Builds the whole solution, then runs every test program under Mono (from its own output folder)
+# Builds the whole solution, then runs every test program of the solution under Mono (from its own output folder)
 # and ends with one line: "N passed, N failed". Exits non-zero if the build or any test program fails.
 # A test project marked <WindowsOnlyTests>true</WindowsOnlyTests> is built but not run (it needs WPF).
 set -u
@@ -7,7 +7,7 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Dorrevia.sln -nologo -clp:ErrorsOnly || exit 1
 passed=0; failed=0; rc=0
-for proj in $(grep -l "<EnableMSTestRunner>true" */*.csproj */*/*.csproj 2>/dev/null | sort); do
+for proj in $(dotnet sln Dorrevia.sln list | grep '\.csproj$' | xargs grep -l "<EnableMSTestRunner>true"); do
   grep -q "<WindowsOnlyTests>true" "$proj" && { echo "== $proj: built, runs on Windows only"; continue; }
   dir=$(dirname "$proj")
   name=$(sed -n 's:.*<AssemblyName>\(.*\)</AssemblyName>.*:\1:p' "$proj")

@@ -249,7 +249,7 @@ namespace AKCCLibrary {
                 string directoryPath = Path.GetDirectoryName(ConfigFilePath);
                 string combinePath = Path.Combine(directoryPath, "BCKFILE", fileNameWithoutExtension);
                 if (!(Directory.Exists(combinePath))) {
-                    mExtractCBK.ParseCBKFile(mDeviceKey, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                    mExtractCBK.ParseCBKFile(mDeviceKey, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                 }
                 else {
                     mChksumFileName = Path.Combine(directoryPath, "BCKFILE", fileNameWithoutExtension, "CHKSUMS.MD5");
@@ -354,7 +354,7 @@ namespace AKCCLibrary {
                                         // With no extracted folder yet, the extractor sets all
                                         // three file paths. Otherwise they are rebuilt from the
                                         // known layout.
-                                        mExtractCBK.ParseCBKFile(mDeviceKey, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                                        mExtractCBK.ParseCBKFile(mDeviceKey, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                                     }
                                     else if (mColumnName == "OEM Set1" || mColumnName == "OEM Set2" || mCopyToOEM == "OEM Set1" || mCopyToOEM == "OEM Set2") {
                                         // OEM columns edit OPMODE.JSO, and the Value column edits
@@ -367,7 +367,7 @@ namespace AKCCLibrary {
                                         // Delete the folder and re-extract so we have a valid SETTINGS.BCK to write to
                                         if (!File.Exists(mBCKFileName)) {
                                             mCommonFeatureAKCC.DeleteDirectoryWithAttributesReset(combinePath);
-                                            mExtractCBK.ParseCBKFile(mDeviceKey, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                                            mExtractCBK.ParseCBKFile(mDeviceKey, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                                         }
                                     }
                                     // From here mBCKFileName names whichever file is edited, which
@@ -1101,7 +1101,7 @@ namespace AKCCLibrary {
         private void GetModbusSettingsValues() {
             mModbusSettings = new Dictionary<string, string>();
             if (mSettings != null) {
-                mSettings.GetSettingsValues(ref mModbusSettings, true, "AK-CC25");
+                mSettings.GetSettingsValues(out mModbusSettings, true, "AK-CC25");
                 if (mModbusSettings.Count > 0) {
                     mModbusSettings.TryGetValue("MODBUSADDRESS", out string deviceAddress);
                     mDeviceAddress = uint.Parse(deviceAddress);
@@ -1177,7 +1177,7 @@ namespace AKCCLibrary {
                     if (result == 1) {
                         if (!string.IsNullOrEmpty(mName4)) {
                             var applicationVersion = 0;
-                            result = objIUSBMyk.ReadSingleParameterValue(int.Parse(mName4), 2003, ref applicationVersion);
+                            result = objIUSBMyk.ReadSingleParameterValue(int.Parse(mName4), 2003, out applicationVersion);
                             if (result == 1) {
                                 // The version register packs the major number in the high byte and
                                 // the minor in the low byte. For example 532 (0x0214) gives "2"
@@ -1222,7 +1222,7 @@ namespace AKCCLibrary {
                                             result = 1;
                                         }
                                         string db = null;
-                                        mProductConfig.GetProductDatabase(mName0, mName1, mName2, mName3, mName4, mName5, "DATABASE", ref db);
+                                        mProductConfig.GetProductDatabase(mName0, mName1, mName2, mName3, mName4, mName5, "DATABASE", out db);
                                         string databaseName = db;
                                         // A database without the DynMin column in tblParameters is
                                         // treated the same as an unknown product, and the CDF is
@@ -1295,7 +1295,7 @@ namespace AKCCLibrary {
                     mName4 = MinorVersion;
 
                     string db = null;
-                    mProductConfig.GetProductDatabase(mName0, mName1, mName2, mName3, mName4, mName5, "DATABASE", ref db);
+                    mProductConfig.GetProductDatabase(mName0, mName1, mName2, mName3, mName4, mName5, "DATABASE", out db);
                     string databaseName = db;
                     if (!(CheckIfColumnExists("tblParameters", "DynMin", databaseName))) {
                         mName1 = "Reading CDF File..";
@@ -1602,7 +1602,7 @@ namespace AKCCLibrary {
                         string directoryPath = Path.GetDirectoryName(ConfigFilePath);
 
                         if (!(Directory.Exists(directoryPath + @"\BCKFILE\" + fileNameWithoutExtension))) {
-                            mExtractCBK.ParseCBKFile(ConfigFilePath, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                            mExtractCBK.ParseCBKFile(ConfigFilePath, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                         }
                         else {
                             mChksumFileName = directoryPath + @"\BCKFILE\" + fileNameWithoutExtension + @"\CHKSUMS.MD5";
@@ -1610,7 +1610,7 @@ namespace AKCCLibrary {
                             // again, so that the stored checksum comes from the archive.
                             if (File.Exists(mChksumFileName) == false) {
                                 mCommonFeatureAKCC.DeleteDirectoryWithAttributesReset(directoryPath + @"\BCKFILE\" + fileNameWithoutExtension);
-                                mExtractCBK.ParseCBKFile(ConfigFilePath, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                                mExtractCBK.ParseCBKFile(ConfigFilePath, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                             }
                         }
 
@@ -1705,7 +1705,7 @@ namespace AKCCLibrary {
                             string directoryPath = Path.GetDirectoryName(mDeviceKey);
                             string combinePath = Path.Combine(directoryPath, "BCKFILE", fileNameWithoutExtension);
                             if (!(Directory.Exists(combinePath))) {
-                                mExtractCBK.ParseCBKFile(mDeviceKey, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                                mExtractCBK.ParseCBKFile(mDeviceKey, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                             }
                             else {
                                 mBCKFileName = Path.Combine(directoryPath, "BCKFILE", fileNameWithoutExtension, "SETTINGS.BCK");
@@ -1716,7 +1716,7 @@ namespace AKCCLibrary {
                                 // extracted again.
                                 if (!(File.Exists(mBCKFileName))) {
                                     mCommonFeatureAKCC.DeleteDirectoryWithAttributesReset(combinePath);
-                                    mExtractCBK.ParseCBKFile(ConfigFilePath, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                                    mExtractCBK.ParseCBKFile(ConfigFilePath, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                                 }
                             }
                             mBCKFileName = mName0 == "AK-CC25" && mColumnName == "OEM Set1" || mColumnName == "OEM Set2" ? mJSOFileName : mBCKFileName;
@@ -1896,7 +1896,7 @@ namespace AKCCLibrary {
         /// </summary>
         private void readQuickSetupFile(string uniqueID, string datatype, int index, string value) {
             string AppID = string.Empty;
-            mProductConfig.GetAppTypeByName13(mName0, mName1, mName3, ref AppID);
+            mProductConfig.GetAppTypeByName13(mName0, mName1, mName3, out AppID);
             string ApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             string directory = Path.Combine(ApplicationData, @"\Appdata".TrimStart('\\', '/'), "KoolProg");
             // The variant code is the first digit after the dot, so "1.23" gives "2". If
@@ -1981,7 +1981,7 @@ namespace AKCCLibrary {
         private void getQuickSettingParamList(out List<string> QWSettingParamList) {
             QWSettingParamList = new List<string>();
             string AppID = string.Empty;
-            mProductConfig.GetAppTypeByName13(mName0, mName1, mName3, ref AppID);
+            mProductConfig.GetAppTypeByName13(mName0, mName1, mName3, out AppID);
             string ApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             string directory = Path.Combine(ApplicationData, @"\Appdata".TrimStart('\\', '/'), "KoolProg");
             string mVariantCode = (mName2.Split('.')[1][0]).ToString();
@@ -2121,7 +2121,7 @@ namespace AKCCLibrary {
                         }
 
                         try {
-                            objIUSBMyk.ReadSingleParameterValue(Int32.Parse(mName4), PNU, ref UnResolvedValue);
+                            objIUSBMyk.ReadSingleParameterValue(Int32.Parse(mName4), PNU, out UnResolvedValue);
                             string DataType = string.Empty;
                             Result = Parameter.GetColumnValue("Datatype", out DataType);
                             if (DataType == "FLOAT") {
@@ -2516,7 +2516,7 @@ namespace AKCCLibrary {
         public void SetParameterCollection(Dictionary<string, IParameter> ParameterCollection) {
             string fileName = "";
             mParameterCollection = ParameterCollection;
-            mProductConfig.GetProductConfigInfo(mName0, "DATABASE", mName1, mName2, mName3, mName4, "StatusInfo", ref fileName);
+            mProductConfig.GetProductConfigInfo(mName0, "DATABASE", mName1, mName2, mName3, mName4, "StatusInfo", out fileName);
             fileName = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Configurations\\" + fileName);
             if (fileName != "") {
                 XmlDocument xmldoc = new XmlDocument();
@@ -2688,14 +2688,14 @@ namespace AKCCLibrary {
         public int ReadRPCActiveAlarms(out ObservableCollection<RPCAlarmData> RPCActiveAlarms) {
             objIUSBMyk = (IUSBMyK)mCommObject;
             RPCActiveAlarms = new ObservableCollection<RPCAlarmData>();
-            int outcome = objIUSBMyk.RPC_ReadActiveAlarms(ref RPCActiveAlarms);
+            int outcome = objIUSBMyk.RPC_ReadActiveAlarms(out RPCActiveAlarms);
             return outcome;
         }
 
         public int ReadRPCHistoryAlarms(out ObservableCollection<RPCAlarmData> RPCHistoryAlarms) {
             objIUSBMyk = (IUSBMyK)mCommObject;
             RPCHistoryAlarms = new ObservableCollection<RPCAlarmData>();
-            int outcome = objIUSBMyk.RPC_ReadHistoryAlarms(ref RPCHistoryAlarms);
+            int outcome = objIUSBMyk.RPC_ReadHistoryAlarms(out RPCHistoryAlarms);
             return outcome;
         }
 
@@ -3083,14 +3083,14 @@ namespace AKCCLibrary {
                 string directoryPath = Path.GetDirectoryName(mDeviceKey);
                 string combinePath = Path.Combine(directoryPath, "BCKFILE", fileNameWithoutExtension);
                 if (!(Directory.Exists(combinePath))) {
-                    mExtractCBK.ParseCBKFile(mDeviceKey, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                    mExtractCBK.ParseCBKFile(mDeviceKey, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                 }
                 else {
                     mBCKFileName = Path.Combine(directoryPath, "BCKFILE", fileNameWithoutExtension, "SETTINGS.BCK");
                     mJSOFileName = Path.Combine(directoryPath, "BCKFILE", fileNameWithoutExtension, "OPMODE.JSO");
                     if (!(File.Exists(mBCKFileName))) {
                         mCommonFeatureAKCC.DeleteDirectoryWithAttributesReset(combinePath);
-                        mExtractCBK.ParseCBKFile(mDeviceKey, ref mBCKFileName, ref mJSOFileName, ref mChksumFileName);
+                        mExtractCBK.ParseCBKFile(mDeviceKey, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                     }
                 }
                 

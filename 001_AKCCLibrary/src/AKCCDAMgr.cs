@@ -234,10 +234,11 @@ namespace AKCCLibrary
         }
 
         /// <summary>
-        /// The value is discarded; mName5 is set only by Init.
+        /// AK-CC has no Name5 to set afterwards; mName5 is set only by Init.
         /// </summary>
         public void SetName5(string Name)
         {
+            throw new NotImplementedException();
         }
 
         #endregion

@@ -1142,7 +1142,7 @@ namespace AKCCLibrary
 
         private void updateLanguageToDatabase(string databaseName)
         {
-            string connectionString = "Data Source=C:\\ProgramData\\Appdata\\KoolProg\\" + databaseName;
+            string connectionString = "Data Source=" + Constants.AppDataPath + "\\" + databaseName;
             string readQuery = "Select * from tblParameters";
             SQLiteConnection sqlConnection = new SQLiteConnection(connectionString);
             SQLiteCommand sqliteCommand = new SQLiteCommand(readQuery, sqlConnection);

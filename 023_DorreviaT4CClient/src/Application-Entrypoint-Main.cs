@@ -54,7 +54,7 @@ namespace Dorrevia.T4CClient
                 TelemetryConfiguration.Active.InstrumentationKey = "YOUR_INSTRUMENTATION_KEY";
                 TelemetryConfiguration.Active.DisableTelemetry = false;
                 
-                IController ICONTROLLER = new Dorrevia.Framework.Controller();
+                IController ICONTROLLER = new Controller();
                 mSplashScreen = new Splash() { mController = ICONTROLLER };
                 System.Console.WriteLine(DateTime.Now.ToLongTimeString() + "-before splash-App.xaml.cs-#perf");
                 

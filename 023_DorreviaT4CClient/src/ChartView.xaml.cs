@@ -1895,6 +1895,54 @@ namespace Dorrevia.T4CClient
         {
         }
 
+        /// <summary>
+        /// Prints the chart as drawn, on the printer chosen in the print dialog.
+        /// </summary>
+        private void print()
+        {
+            mChart.Printing.Print(true);
+            hideProgress();
+        }
+
+        #region IView members the chart does not serve: the parameter view runs the engine
+
+        public int Init(IHomePage homeUI, IController controller, string name0, string name1, string name2, string name3, string name4, string name5, Dictionary<string, IParameter> parameterCollection, string configFilePath, FunctionMode Mode)
+        {
+            throw new NotSupportedException();
+        }
+
+        public int UpdateSetParameters(IHomePage homeUI, IController controller, ref Dictionary<string, IParameter> ParameterCollection)
+        {
+            throw new NotSupportedException();
+        }
+
+        public int UpdateCopyController(IHomePage homeUI, IController controller)
+        {
+            throw new NotSupportedException();
+        }
+
+        public int UpdateServicandTest(IHomePage homeUI, IController controller)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void ReadParameterUpdated(int Status, string ParameterKey, string Message, DateTime Now)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void UpdateTheEndOfReadingStatus(bool value)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void UpdateDiscoveryStatus(int EngineStatus, int Status, string Message, string[] Name0, string[] Name1, string[] Name2, string[] Name3, string[] Name4, string[] Name5, string[] CommName, string[] ProtocolName, string[] PortNumber, string[] DeviceKey)
+        {
+            throw new NotSupportedException();
+        }
+
+        #endregion
+
         private void UI_Closed(object sender, EventArgs e)
         {
 

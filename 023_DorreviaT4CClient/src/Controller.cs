@@ -922,6 +922,22 @@ namespace Dorrevia.T4CClient
             return mDeviceMgr.GetUSBPorts(out PortNumber);
         }
 
+        public int GetAvailableVCPPorts(ref string[] ComPortList, ref int NumberofPort)
+        {
+            return mDeviceMgr.GetAvailableVCPPorts(ref ComPortList, ref NumberofPort);
+        }
+
+        /// <summary>
+        /// The device manager has no ERC information query (nothing calls this either): it
+        /// reports failure with no response.
+        /// </summary>
+        public int GetERCInformation(string CommName, string ProtocolName, string PortNumber, out ResponseInfo objResponse, out string CommId)
+        {
+            objResponse = null;
+            CommId = string.Empty;
+            return 0;
+        }
+
         public int GetTempratureUnit(out string TempratureUnit)
         {
             return mDeviceMgr.GetTempratureUnit(out TempratureUnit);

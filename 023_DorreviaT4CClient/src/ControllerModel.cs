@@ -80,5 +80,13 @@ namespace Dorrevia.T4CClient
             }
             return retValue;
         }
+
+        /// <summary>
+        /// Stores the six names of objProjectInfo, under the same rule as the overload above.
+        /// </summary>
+        public int SetControllerModel(ref ProjectInfo objProjectInfo)
+        {
+            return SetControllerModel(objProjectInfo.Name0, objProjectInfo.Name1, objProjectInfo.Name2, objProjectInfo.Name3, objProjectInfo.Name4, objProjectInfo.Name5);
+        }
     }
 }

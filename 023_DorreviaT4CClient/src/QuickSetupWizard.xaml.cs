@@ -684,9 +684,9 @@ namespace Dorrevia.T4CClient
 					mHomePage.showProgressText(mResourceMgr.GetString("Pleasewait", mCultureKey));
 				}
 			}
-			// In real-time mode polling is restarted if it is not running, whether or not anything
+			// In service test polling is restarted if it is not running, whether or not anything
 			// was saved.
-			if (mMode == FunctionMode.REALTIME && !mController.IsReadWriteEngineRunning(mDeviceKey))
+			if (mMode == FunctionMode.SERVICETEST && !mController.IsReadWriteEngineRunning(mDeviceKey))
 			{
 				mController.StartReadWriteEngine(mDeviceKey, -1000, paramDisplay, false);
 			}

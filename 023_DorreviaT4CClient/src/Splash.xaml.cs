@@ -53,8 +53,8 @@ namespace Dorrevia.T4CClient
             txtVersion.Text += System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
             // Loading marks the first launch as done and saves it before the window closes.
-            Settings.Default.FirstTime = false;
-            Settings.Default.Save();
+            Properties.Settings.Default.FirstTime = false;
+            Properties.Settings.Default.Save();
             Result = 1;
             closewindow();
         }

@@ -314,12 +314,12 @@ namespace Dorrevia.T4CClient
                     !string.IsNullOrEmpty(controllerStatus) && controllerStatus != "DEVICE_NOT_CONNECTED" && 
                     controllerStatus != "DEVICE_NOT_CONNECTED_PARAMETERDISPLAY")
                 {
-                    // All four branches reduce to controllerStatus being "DISCOVERY_STOPPED" in
-                    // one of these modes. Any other mode gets no notification.
-                    if (((mMode == FunctionMode.PROGRAMMING) && (controllerStatus == "DISCOVERY_STOPPED")) ||
-                        ((mMode == FunctionMode.COPYTO) && (controllerStatus == "DISCOVERY_STOPPED")) ||
+                    // The parameter view (offline, online, service test) and copy to controller (PLAIN)
+                    // notify once discovery has stopped.
+                    if (((mMode == FunctionMode.OFFLINE) && (controllerStatus == "DISCOVERY_STOPPED")) ||
+                        ((mMode == FunctionMode.ONLINE) && (controllerStatus == "DISCOVERY_STOPPED")) ||
                         ((mMode == FunctionMode.PLAIN) && (controllerStatus == "DISCOVERY_STOPPED")) ||
-                        ((mMode == FunctionMode.COPYFROM) && (controllerStatus == "DISCOVERY_STOPPED")))
+                        ((mMode == FunctionMode.SERVICETEST) && (controllerStatus == "DISCOVERY_STOPPED")))
                     {
                         EnableNotificationActivateFromJSON(connectedDeviceInfo);
                     }                    
@@ -496,6 +496,22 @@ namespace Dorrevia.T4CClient
                 }
             }
             return text;            
+        }
+
+        /// <summary>
+        /// Starts a new discovery when a port comes or goes; its results come back to this panel.
+        /// </summary>
+        public void Connect()
+        {
+            mController.StartDiscoveryEngine(this);
+        }
+
+        /// <summary>
+        /// Discovery results are handed to the view this panel belongs to, which shows them here.
+        /// </summary>
+        public void UpdateDiscoveryStatus(int EngineStatus, int Status, string Message, string[] Name0, string[] Name1, string[] Name2, string[] Name3, string[] Name4, string[] Name5, string[] CommName, string[] ProtocolName, string[] PortNumber, string[] DeviceKey)
+        {
+            mView.UpdateDiscoveryStatus(EngineStatus, Status, Message, Name0, Name1, Name2, Name3, Name4, Name5, CommName, ProtocolName, PortNumber, DeviceKey);
         }
 
         public void UpdateStatus(string message)

@@ -20,22 +20,14 @@ namespace Dorrevia.T4CClient
     using System.Windows.Forms;
     using System.Xml.Linq;
 
-    using Dorrevia.T4CClient.Components;
     using Dorrevia.T4CClient.models;
     using Dorrevia.T4CClient.Utility;
     using Dorrevia.Framework;
     using Dorrevia.Utility;
     using System.Globalization;
     
-    using Windows;
-    using Dorrevia.T4CClient.graph;
     using Dorrevia.Core;
-    using Dorrevia.Core.Networking;
     using Newtonsoft.Json;
-    using Dorrevia.T4CClient.Utility.ETC;
-    using Dorrevia.T4CClient.Utility.Resetting;
-    using Dorrevia.T4CClient.Utility.FeedbackBlock;
-    using Dorrevia.T4CClient.Utility.NullTranslation;
     using Microsoft.Win32;
     using System.Windows.Markup;
     using System.Reflection.Emit;
@@ -45,11 +37,8 @@ namespace Dorrevia.T4CClient
     using System.Data;
     using System.Windows.Documents;
     using System.Windows.Annotations;
-    using Microsoft.Reporting.WinForms;
     using System.Text;
     using System.Text.RegularExpressions;
-    using Dorrevia.Utility.Commands;
-    using Dorrevia.Utility.GetAnswer;
     using System.Windows.Interop;
 
     /// <summary>
@@ -60,7 +49,6 @@ namespace Dorrevia.T4CClient
         public List<System.EventHandler> mDelegateList { get; set; } = new List<EventHandler>();
         private CommonUIInfoMgr mCommonUIInfoMgr = null;
         private CommonUIInfo mCommonInfo = null;
-        private LoadingPanelSample.Controls.CircularProgressBar circularProgressBar = null;
 
         public bool mQuickWizardOpen { get; set; } = false;
 
@@ -252,7 +240,6 @@ namespace Dorrevia.T4CClient
         /// variable object for Alarm status model
         /// </summary>
         private Dictionary<string, StatusModel> mAlarmList = new Dictionary<string, StatusModel>();
-        private GetDeviceInfo deviceinfo = new GetDeviceInfo();
         List<string> mQWSettingAllParamList = new List<string>();
         private bool mIsProtectedPopUpEnabled = false;
         private SkipInvisibleGroup skipInvisible = new SkipInvisibleGroup();
@@ -567,9 +554,9 @@ namespace Dorrevia.T4CClient
             {
                 ItemCollection iEnumerable = datagridParameters.Items;
                 // ETC1HX groups by the GroupCode column. This is checked against the project and,
-                // in online service, also the connected device. Every other model uses
+                // in service test, also the connected device. Every other model uses
                 // mGroupColumnName, and the uppercase compare makes both checks case-insensitive.
-                if (mProjectInfo.Name0.ToUpper() == "ETC1HX" || (mMode == FunctionMode.OnlineService && mConnectedDeviceInfo.Name0.ToUpper() == "ETC1HX"))
+                if (mProjectInfo.Name0.ToUpper() == "ETC1HX" || (mMode == FunctionMode.SERVICETEST && mConnectedDeviceInfo.Name0.ToUpper() == "ETC1HX"))
                 {
                     grpColumnName = "GroupCode";
                 }
@@ -601,13 +588,13 @@ namespace Dorrevia.T4CClient
         private void hideInvisibleGroup()
         {
             string controllerName = string.Empty;
-            // Programming and virtual modes use the project's model, and online service uses the
+            // Offline and online use the project's model, and service test uses the
             // connected one. In any other mode the name stays empty and nothing is hidden.
-            if (mMode == FunctionMode.Programming || mMode == FunctionMode.VirtualController)
+            if (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE)
             {
                 controllerName = mProjectInfo.Name0;
             }
-            else if (mMode == FunctionMode.OnlineService)
+            else if (mMode == FunctionMode.SERVICETEST)
             {
                 controllerName = mConnectedDeviceInfo.Name0;
             }
@@ -1059,9 +1046,9 @@ namespace Dorrevia.T4CClient
                 SetSelectedColumnName("Value", CopyToSelectedOEM, mProjectInfo.DeviceKey);
                 mIsExportSettingsClicked = false;
             }
-            // Writing happens only in Programming and VirtualController modes. In online service
+            // Writing happens only offline and online. In service test
             // mode only the closing steps at the end run.
-            if (mWriteParameterCollection != null && (mMode == FunctionMode.Programming || mMode == FunctionMode.VirtualController))
+            if (mWriteParameterCollection != null && (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE))
             {
                 int result = 1;
                 string name0 = mConnectedDeviceInfo.Name0;

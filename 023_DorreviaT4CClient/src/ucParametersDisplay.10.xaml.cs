@@ -44,19 +44,6 @@ namespace Dorrevia.T4CClient
     {
         #region private member variables
 
-        public FunctionMode mMode;
-        private string mDefaultValueColumnName;
-        private string mGroupColumnName;
-        private ConnectedDeviceInfo mPreviousConnectedInfo;
-        private Dictionary<string, IParameter> mParameterCollection;
-
-        public ComboBox CmbOEMs { get; set; }
-
-        internal Image imgProductleft;
-        internal Button btnQuickSetting;
-        internal Button btnConvSetfile;
-        internal TextBlock NotSupportedcontroller;
-
         #endregion
         #region factory reset
         /// <summary>
@@ -178,34 +165,7 @@ namespace Dorrevia.T4CClient
                 Console.WriteLine(ex.Message);
             }
         }
-        private ResourceManager mResourceMgr;
-        private CultureInfo mCultureKey;
         #endregion
-
-        private CommonUIInfo mCommonInfo;
-        private List<string> mListServiceParams;
-        private ILogFile mLogFile;
-        private IController mController;
-        private IChartView mChartView;
-        private IHomePage mHomePage;
-        private IProductConfig mProductConfig;
-        private CreateCbkFile createCbk = new CreateCbkFile();
-        private bool mIsNotSupportedController;
-        private bool mIsUnkownController;
-        private bool IsUnKnownReadTrigreed = false;
-        private string operation = "";
-
-        Dictionary<string, ParameterModel> mParameterModelListToWrite;
-        Dictionary<string, ParameterModel> mParameterModelListToRead;
-
-        Dictionary<string, IParameter> mDependantParameterCollection;
-        private ConcurrentDictionary<string, IParameter> mWriteParameterCollection;
-        private ConcurrentDictionary<string, IParameter> tempmWriteParameterCollection;
-        private bool mIsChartOpen;
-        private IStatusView mStatusView;
-        private ConnectedDeviceInfo mConnectedDeviceInfo, mProjectInfo;
-        private Dorrevia.Core.BluetoothLE BleObject;
-        private HomePage mmHomePage;
 
         /// <summary>
         /// Connects only when asked to. ConnectDevice fills DeviceKey through its out parameter. On
@@ -239,7 +199,7 @@ namespace Dorrevia.T4CClient
         private int getParameterList()
         {
             int result = (int)FunctionReturnCode.Success;
-            if (mMode == FunctionMode.KOOLTOOL && !string.IsNullOrEmpty(mConnectedDeviceInfo.DeviceKey))
+            if (mMode == FunctionMode.OFFLINE && !string.IsNullOrEmpty(mConnectedDeviceInfo.DeviceKey))
             {
                 result = isProjectCompatibleWithDevice();
                 if (result == (int)FunctionReturnCode.Success)
@@ -251,11 +211,11 @@ namespace Dorrevia.T4CClient
                     Dictionary<string, IParameter> tmpCollection = new Dictionary<string, IParameter>();
                     result = mController.GetParameterList(mConnectedDeviceInfo.DeviceKey, ref tmpCollection);
                 }
-                // Service-only parameters are stripped in KOOLTOOL and KOOLPROG after either
+                // Service-only parameters are stripped offline and online after either
                 // branch. SERVICE mode keeps them.
                 removeServiceOnlyParams();
             }
-            if (mMode == FunctionMode.KOOLPROG)
+            if (mMode == FunctionMode.ONLINE)
             {
                 if (string.IsNullOrEmpty(mProjectInfo.DeviceKey))
                 {
@@ -558,7 +518,7 @@ namespace Dorrevia.T4CClient
                                     NotSupportedcontroller.Visibility = Visibility.Visible;
                                     NotSupportedcontroller.Text =
                                         mResourceMgr.GetString("Msg_NotSupported_CodeNumber", mCultureKey);
-                                    if (mMode == FunctionMode.KOOLPROG)
+                                    if (mMode == FunctionMode.ONLINE)
                                     {
                                         await Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background,
                                             new Action(() => startHeartBeat()));
@@ -586,7 +546,7 @@ namespace Dorrevia.T4CClient
                                     mIsNotSupportedController = true;
                                     NotSupportedcontroller.Visibility = Visibility.Visible;
 
-                                    if (mMode == FunctionMode.KOOLPROG)
+                                    if (mMode == FunctionMode.ONLINE)
                                     {
                                         await Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background,
                                             new Action(() => startHeartBeat()));
@@ -616,7 +576,7 @@ namespace Dorrevia.T4CClient
                                     new Action(() =>
                                         mHomePage.UpdateMenuStateFor("NotSupported")));
 
-                                if (mMode == FunctionMode.KOOLPROG)
+                                if (mMode == FunctionMode.ONLINE)
                                 {
                                     await Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background,
                                         new Action(() => startHeartBeat()));
@@ -626,7 +586,7 @@ namespace Dorrevia.T4CClient
                         }
 
 
-                        if (mMode == FunctionMode.KOOLTOOL && !string.IsNullOrEmpty(mProjectInfo.DeviceKey))
+                        if (mMode == FunctionMode.OFFLINE && !string.IsNullOrEmpty(mProjectInfo.DeviceKey))
                         {
                             loadParameters(mMode);
                             addAllToReadDataGridRowCollection();
@@ -639,7 +599,7 @@ namespace Dorrevia.T4CClient
                                     new Action(() => startHeartBeat()));
                             }
                         }
-                        if (mMode == FunctionMode.KOOLPROG && string.IsNullOrEmpty(mProjectInfo.DeviceKey))
+                        if (mMode == FunctionMode.ONLINE && string.IsNullOrEmpty(mProjectInfo.DeviceKey))
                         {
                             loadParameters(mMode);
                         }
@@ -676,7 +636,7 @@ namespace Dorrevia.T4CClient
                                 getDynamicMinMaxDependency(mParameterCollection);
                             }
                         }
-                        if (mMode == FunctionMode.KOOLPROG)
+                        if (mMode == FunctionMode.ONLINE)
                         {
                             if (!string.IsNullOrEmpty(mProjectInfo.DeviceKey))
                             {
@@ -685,7 +645,7 @@ namespace Dorrevia.T4CClient
                             }
                             else
                             {
-                                // KOOLPROG without a project reads the device values. With a
+                                // Online without a project reads the device values. With a
                                 // project, only the heartbeat starts.
                                 readRefresh();
                             }
@@ -774,9 +734,9 @@ namespace Dorrevia.T4CClient
                                 }
                             }
                         }
-                        // The help image comes from the project info, always in KOOLTOOL and in
-                        // KOOLPROG only when a project is open.
-                        if (mMode == FunctionMode.KOOLTOOL)
+                        // The help image comes from the project info, always offline and
+                        // online only when a project is open.
+                        if (mMode == FunctionMode.OFFLINE)
                         {
                             System.Drawing.Image img = null;
                             mController.GetProductHelpImage(mProjectInfo.Name0, mProjectInfo.Name1, mProjectInfo.Name2,
@@ -786,7 +746,7 @@ namespace Dorrevia.T4CClient
                                 imgProductleft.Source = this.BitmapToImageSource(((System.Drawing.Bitmap)img));
                             }
                         }
-                        if (mMode == FunctionMode.KOOLPROG && !string.IsNullOrEmpty(mProjectInfo.DeviceKey))
+                        if (mMode == FunctionMode.ONLINE && !string.IsNullOrEmpty(mProjectInfo.DeviceKey))
                         {
                             System.Drawing.Image img = null;
                             mController.GetProductHelpImage(mProjectInfo.Name0, mProjectInfo.Name1, mProjectInfo.Name2,
@@ -799,7 +759,7 @@ namespace Dorrevia.T4CClient
                     }
                     else
                     {
-                        if (mMode == FunctionMode.KOOLTOOL || mMode == FunctionMode.KOOLPROG ||
+                        if (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE ||
                             mMode == FunctionMode.SERVICE)
                         {
                             if (!string.IsNullOrEmpty(mProjectInfo.DeviceKey))
@@ -825,7 +785,7 @@ namespace Dorrevia.T4CClient
                     // The list failed. An open project is still shown from its own data. A
                     // connected device without a project is marked not supported, and MPK gets the
                     // no-file text. Without a device, only the progress text is cleared.
-                    if (mMode == FunctionMode.KOOLTOOL || mMode == FunctionMode.KOOLPROG || mMode == FunctionMode.SERVICE)
+                    if (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE || mMode == FunctionMode.SERVICE)
                     {
                         if (!string.IsNullOrEmpty(mProjectInfo.DeviceKey))
                         {

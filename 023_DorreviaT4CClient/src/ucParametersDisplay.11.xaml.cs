@@ -1,7 +1,4 @@
 using Dorrevia.Framework;
-using Dorrevia.T4CClient.Dialogs.Connectivity;
-using Dorrevia.T4CClient.Models;
-using Dorrevia.T4CClient.Printdialog;
 using Dorrevia.T4CClient.Utility;
 using Dorrevia.Utility;
 using System;
@@ -80,7 +77,7 @@ namespace Dorrevia.T4CClient
                         // showParametersUI is only queued here, while updateOfflineState runs at
                         // once on the calling thread, so the state update may finish before the
                         // parameters UI is built.
-                        Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)(() => showParametersUI(isEdit: false)));
+                        Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)(() => showParametersUI(isAlreadyDeviceConnected: false)));
                         updateOfflineState();
                     }
                 }
@@ -110,7 +107,7 @@ namespace Dorrevia.T4CClient
                         mConnectedDeviceInfo.ProtocolName = ProtocolName[0].ToString();
                         mConnectedDeviceInfo.DeviceKey = DeviceKey[0].ToString();
 
-                        Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)(() => showParametersUI(isEdit: false)));
+                        Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)(() => showParametersUI(isAlreadyDeviceConnected: false)));
 
                         if (mMode == FunctionMode.ONLINE_MODE)
                         {

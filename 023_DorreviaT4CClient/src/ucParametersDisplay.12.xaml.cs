@@ -1,6 +1,4 @@
-using DataAccessLayer;
 using Dorrevia.Framework;
-using Dorrevia.T4CClient.CustomControls;
 using Dorrevia.T4CClient.Utility;
 using Dorrevia.Utility;
 using Microsoft.Win32;
@@ -144,7 +142,7 @@ namespace Dorrevia.T4CClient
         #region [ViewClose]
         /// <summary>
         /// Tears down the connection and view depending on mode and status, and always returns 0.
-        /// In AUTOCONNECT, port and controller errors close only the device, and any other status
+        /// Offline, port and controller errors close only the device, and any other status
         /// except PROJECT_UNDER_COMPARE clears the whole view and closes the project. In ONLINE and
         /// SERVICETEST, SUCCESS and unlisted codes change nothing.
         /// </summary>
@@ -152,8 +150,8 @@ namespace Dorrevia.T4CClient
         {
             int retVal = 0;
             // PROJECT_FAMILY_MISMATCH is left out here because the last branch of this method
-            // handles it for AUTOCONNECT.
-            if (mMode == FunctionMode.AUTOCONNECT && status != (int)ErrorCodes.PROJECT_FAMILY_MISMATCH)
+            // handles it offline.
+            if (mMode == FunctionMode.OFFLINE && status != (int)ErrorCodes.PROJECT_FAMILY_MISMATCH)
             {
                 if (status == (int)ErrorCodes.PORT_OPEN_ERROR
                     || status == (int)ErrorCodes.CANT_SET_BAUD_RATE
@@ -325,7 +323,7 @@ namespace Dorrevia.T4CClient
                     }
                 }
             }
-            else if (mMode == FunctionMode.AUTOCONNECT && status == (int)ErrorCodes.PROJECT_FAMILY_MISMATCH)
+            else if (mMode == FunctionMode.OFFLINE && status == (int)ErrorCodes.PROJECT_FAMILY_MISMATCH)
             {
                 this.CloseDevice();
                 this.mController.StartAutoConnectEngine(this);
@@ -380,7 +378,7 @@ namespace Dorrevia.T4CClient
 
         /// <summary>
         /// The device is closed and the archive is written while mProjectInfo.DeviceKey still holds
-        /// its value. The key is cleared afterwards only in AUTOCONNECT and ONLINE mode, so in
+        /// its value. The key is cleared afterwards only in OFFLINE and ONLINE mode, so in
         /// SERVICETEST the project key survives.
         /// </summary>
         private void closeProject()
@@ -388,7 +386,7 @@ namespace Dorrevia.T4CClient
             mController.closeDevice(this.mProjectInfo.DeviceKey);
             this.createCbk.CreateCBKFromZip(this.mProjectInfo);
 
-            if (mMode == FunctionMode.AUTOCONNECT)
+            if (mMode == FunctionMode.OFFLINE)
             {
                 this.mProjectInfo.DeviceKey = string.Empty;
             }
@@ -442,7 +440,7 @@ namespace Dorrevia.T4CClient
                 this.mHomePage.hideProgressText();
             }
 
-            if (mMode == FunctionMode.AUTOCONNECT)
+            if (mMode == FunctionMode.OFFLINE)
             {
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
                 {

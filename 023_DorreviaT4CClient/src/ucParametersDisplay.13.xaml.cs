@@ -1,6 +1,4 @@
 using Dorrevia.Framework;
-using Dorrevia.Queue;
-using Dorrevia.T4CClient.InfoText;
 using Dorrevia.Utility;
 using System;
 using System.Collections.Generic;
@@ -21,7 +19,6 @@ namespace Dorrevia.T4CClient
 {
     using System.Collections.Concurrent;
 
-    using IAPHelper;
 
     using Button = System.Windows.Controls.Button;
     using DataGrid = System.Windows.Controls.DataGrid;
@@ -52,7 +49,7 @@ namespace Dorrevia.T4CClient
             IEnumerable<IParameter> appModelParameters = null;
             string deviceKey = getDeviceKey();
             this.updateValues(appKey, value, "Enum");
-            if (mIsMainSwitchProtected == 0 || mMode == FunctionMode.Normal)
+            if (mIsMainSwitchProtected == 0 || mMode == FunctionMode.OFFLINE)
             {
                 // For ERC21X with dynamic limit dependencies, limits are reset to the data-row
                 // Min/Max before defaults are applied. Parameters are then handled in descending
@@ -154,7 +151,7 @@ namespace Dorrevia.T4CClient
                         }
                     }
 
-                    if (isValueChanged && mMode == FunctionMode.Normal && !isFactoryReset)
+                    if (isValueChanged && mMode == FunctionMode.OFFLINE && !isFactoryReset)
                     {
                         MessageBoxDisplay.Show(mResourceMgr.GetString("Msg_DynamicAppSelection", mCultureKey),
                                                                                             "KoolProg"
@@ -238,9 +235,9 @@ namespace Dorrevia.T4CClient
         {
             string deviceName1;
 
-            // The connected device's name is used in service test and ERCWS modes, and the
+            // The connected device's name is used in service test and online, and the
             // project's name otherwise.
-            if (mMode == FunctionMode.ServiceTestV25 || mMode == FunctionMode.ERCWS)
+            if (mMode == FunctionMode.SERVICETEST || mMode == FunctionMode.ONLINE)
             {
                 deviceName1 = mConnectedDeviceInfo.Name1;
             }
@@ -313,7 +310,7 @@ namespace Dorrevia.T4CClient
             // AK-CC25/AK-CC55 in service test (except keys containing Id_1056768) and EKC22X in
             // service test write only the changed key. Everything else writes all pending
             // quick-setup values. getName0() is compared with "EKC22X" case-sensitively.
-            if (ShouldHandleAKCC25ServiceTest(key) || ((getName0() == "EKC22x".ToUpper()) && mMode == FunctionMode.ServiceTestV25))
+            if (ShouldHandleAKCC25ServiceTest(key) || ((getName0() == "EKC22x".ToUpper()) && mMode == FunctionMode.SERVICETEST))
             {
                 writeStatus = HandleAKCC25Update(key, iParameter);
             }
@@ -324,7 +321,7 @@ namespace Dorrevia.T4CClient
 
             // Any status other than 1 counts as a failed write, and the pending write collection
             // is discarded.
-            if (mMode == FunctionMode.ServiceTestV25 && writeStatus != 1)
+            if (mMode == FunctionMode.SERVICETEST && writeStatus != 1)
             {
                 mWriteParameterCollection.Clear();
             }
@@ -338,7 +335,7 @@ namespace Dorrevia.T4CClient
         
         private bool ShouldHandleAKCC25ServiceTest(string key)
         {
-            return mMode == FunctionMode.ServiceTestV25 && (getName0() == "AK-CC25" || getName0() == "AK-CC55") && !key.Contains("Id_1056768");
+            return mMode == FunctionMode.SERVICETEST && (getName0() == "AK-CC25" || getName0() == "AK-CC55") && !key.Contains("Id_1056768");
         }
 
         private int HandleAKCC25Update(string key, IParameter param)
@@ -379,13 +376,13 @@ namespace Dorrevia.T4CClient
                 var name0 = getName0();
 
                 // Not updating the QW for Read Only Parameter
-                if (isParamReadOnly && !(name0 == "AK-CC25" && mMode == FunctionMode.Normal))
+                if (isParamReadOnly && !(name0 == "AK-CC25" && mMode == FunctionMode.OFFLINE))
                     continue;
 
                 int writeCountStatus = this.UpdateQuickSetup(k, v, quickSetupDataType, mMode, "DatagridQWParameters");
                 // In service test the first failure stops the remaining writes and clears both
                 // collections. In other modes failures are ignored and 1 is still returned.
-                if (mMode == FunctionMode.ServiceTestV25 && writeCountStatus != 1)
+                if (mMode == FunctionMode.SERVICETEST && writeCountStatus != 1)
                 {
                     this.mTempQWCollection.Clear();
                     mWriteParameterCollection.Clear();
@@ -458,7 +455,7 @@ namespace Dorrevia.T4CClient
 
         private void HandleServiceTestStart(string name0, string key)
         {
-            if (mMode == FunctionMode.ServiceTestV25)
+            if (mMode == FunctionMode.SERVICETEST)
             {
                 LastSelectedParameterKey = key;
 
@@ -504,7 +501,7 @@ namespace Dorrevia.T4CClient
 
         private void HandleServiceTestEnd(string name0)
         {
-            if (name0 == "AK-CC25" && mMode == FunctionMode.ServiceTestV25)
+            if (name0 == "AK-CC25" && mMode == FunctionMode.SERVICETEST)
             {
                 mIsAutomationParse = false;
                 mController.UpdateAutomationDataParse(mConnectedDeviceInfo.DeviceKey, ref mIsAutomationParse);
@@ -516,7 +513,7 @@ namespace Dorrevia.T4CClient
 
             // In service test, command parameters (ItemType "C") are remembered as the last
             // selected key, except on ETC1HX.
-            if (TriggedByCode && mMode == FunctionMode.ServiceTestV25 && getName0().ToUpper() != "ETC1HX")
+            if (TriggedByCode && mMode == FunctionMode.SERVICETEST && getName0().ToUpper() != "ETC1HX")
             {
                 var key = cmbEnums.Tag.ToString();
                 mParameterCollection.TryGetValue(key, out IParameter para);
@@ -584,7 +581,7 @@ namespace Dorrevia.T4CClient
             // For PNU families, the first end-of-reading signal with value false while
             // startChartBeat is set starts the chart once. Any other signal reloads parameters
             // instead.
-            if (mMode == FunctionMode.ServiceTestV25 && Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0)) //for PNU Family
+            if (mMode == FunctionMode.SERVICETEST && Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0)) //for PNU Family
             {
                 if (startChartBeat && !value)
                 {

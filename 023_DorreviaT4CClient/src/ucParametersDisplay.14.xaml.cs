@@ -1,13 +1,6 @@
-using Dorrevia.FileComparision.FileComparision;
 using Dorrevia.Framework;
-using Dorrevia.T4CClient.addDevice;
-using Dorrevia.T4CClient.communication;
-using Dorrevia.T4CClient.constants;
 using Dorrevia.T4CClient.models;
-using Dorrevia.T4CClient.UserControl;
-using Dorrevia.T4CClient.utility;
 using Dorrevia.Utility;
-using Dorrevia.Utility.CDFDataAccess;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -62,10 +55,10 @@ namespace Dorrevia.T4CClient
                     // value. Values {"Alarms","Alarms"} give true, {"Alarms","Temp"} give false,
                     // and an empty dictionary also gives true.
                     var groupValueCount = !favoriteParameters.Select(item => item.Value).Where(x => !string.IsNullOrEmpty(x)).Distinct().Skip(1).Any();
-                    // In Serializer mode, favourites are refused when their only group is
+                    // Offline, favourites are refused when their only group is
                     // "Alarms". An empty favourites list still passes here and is reported by the
                     // Count check further down.
-                    if ((mMode == FunctionMode.Serializer && !(groupValueCount && favoriteParameters.Values.Contains("Alarms"))) || mMode == FunctionMode.TreoControl || mMode == FunctionMode.T4C)
+                    if ((mMode == FunctionMode.OFFLINE && !(groupValueCount && favoriteParameters.Values.Contains("Alarms"))) || mMode == FunctionMode.ONLINE || mMode == FunctionMode.SERVICETEST)
                     {
                         if (favoriteParameters.Count > 0)
                         {
@@ -267,8 +260,8 @@ namespace Dorrevia.T4CClient
             }
             else if (mResourceMgr.GetString("All", mCultureKey) == value)
             {
-                // In T4C mode, showing all parameters restarts the heartbeat.
-                if (mMode == FunctionMode.T4C)
+                // In service test, showing all parameters restarts the heartbeat.
+                if (mMode == FunctionMode.SERVICETEST)
                 {
                     stopHeartBeat();
                     startHeartBeat();
@@ -333,7 +326,7 @@ namespace Dorrevia.T4CClient
                 // Every parameter is dropped from the controller's read list first.
                 // getSelectedlogsList then adds back only the logged ones, so this order must
                 // stay.
-                if (mMode == FunctionMode.T4C && mListServiceParams.Count > 0)
+                if (mMode == FunctionMode.SERVICETEST && mListServiceParams.Count > 0)
                 {
                     var key = string.Empty;
                     foreach (var parameter in mParameterCollection.Values.ToList<IParameter>())
@@ -350,7 +343,7 @@ namespace Dorrevia.T4CClient
                 // Read parameters are kept while a chart is open or for families in
                 // pnuSupportedFamilies. Otherwise everything is removed before the group's own
                 // parameters are fetched.
-                if (mMode == FunctionMode.T4C && !Dorrevia.Framework.Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0) && !mIsChartOpen)
+                if (mMode == FunctionMode.SERVICETEST && !Dorrevia.Framework.Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0) && !mIsChartOpen)
                 {
                     foreach (var parameter in mParameterCollection.Values.ToList<IParameter>())
                     {
@@ -469,11 +462,11 @@ namespace Dorrevia.T4CClient
         {
             if (result == -619 && !mISCompareSettingClicked)
             {
-                if (mMode == FunctionMode.Serializer || mMode == FunctionMode.TreoControl)
+                if (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE)
                 {
                     enableState();
                 }
-                else if (mMode == FunctionMode.T4C)
+                else if (mMode == FunctionMode.SERVICETEST)
                 {
                     // Posted to the UI thread because this method runs on a worker thread.
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => mHomePage.UpdateMenuStateFor("STDeviceNotConnected")));
@@ -493,7 +486,7 @@ namespace Dorrevia.T4CClient
         public void UpdateAutoConnectPortDetectStatus(string Status, int Result)
         {
             ConnectedDeviceInfo deviceInfo = null;
-            if (mMode == FunctionMode.Serializer)
+            if (mMode == FunctionMode.OFFLINE)
             {
                 if (Status == "DISCOVERY_STARTED")
                 {
@@ -524,7 +517,7 @@ namespace Dorrevia.T4CClient
                         else
                         {
                             Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => connectAndShowDevice(true)));
-                            if (mMode == FunctionMode.Serializer && !string.IsNullOrEmpty(mConnectedDeviceInfo.DeviceKey))
+                            if (mMode == FunctionMode.OFFLINE && !string.IsNullOrEmpty(mConnectedDeviceInfo.DeviceKey))
                             {
                                 int statusCode = isProjectCompatibleWithDevice();
                                 // The parameter list is pushed to the device only when the project
@@ -560,7 +553,7 @@ namespace Dorrevia.T4CClient
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => StopEngine()));
                 }
             }
-            else if (mMode == FunctionMode.TreoControl)
+            else if (mMode == FunctionMode.ONLINE)
             {
                 if (Status == "DISCOVERY_STARTED")
                 {
@@ -599,7 +592,7 @@ namespace Dorrevia.T4CClient
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => StopEngine()));
                 }
             }
-            else if (mMode == FunctionMode.T4C)
+            else if (mMode == FunctionMode.SERVICETEST)
             {
                 if (Status == "DISCOVERY_STARTED")
                 {

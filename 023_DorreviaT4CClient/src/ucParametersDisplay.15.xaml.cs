@@ -1,6 +1,5 @@
 using Dorrevia.T4CClient.models;
 using Dorrevia.Framework;
-using Dorrevia.Framework.Wizard;
 using Dorrevia.T4CClient.Views;
 using Dorrevia.Utility;
 using System;
@@ -16,9 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using Dorrevia.T4CClient.utils;
 using Key = System.Windows.Input.Key;
-using ObjectCloner.Extensions;
 using DataGridCell = System.Windows.Controls.DataGridCell;
 using TextBox = System.Windows.Controls.TextBox;
 
@@ -224,9 +221,9 @@ namespace Dorrevia.T4CClient
             {
                 string key = "Id_1053441"; // for NC Default appl.
                 // Offline reads the code number from the project and online from the device.
-                // Import uses the project only when the project has a device name.
-                string strCodenumber = mMode == FunctionMode.Offline ? mProjectInfo.Name3 : mConnectedDeviceInfo.Name3;
-                if (mMode == FunctionMode.Import && !string.IsNullOrEmpty(mProjectInfo.Name0))
+                // Online uses the project only when the project has a device name.
+                string strCodenumber = mMode == FunctionMode.OFFLINE ? mProjectInfo.Name3 : mConnectedDeviceInfo.Name3;
+                if (mMode == FunctionMode.ONLINE && !string.IsNullOrEmpty(mProjectInfo.Name0))
                 {
                     strCodenumber = mProjectInfo.Name3;
                 }
@@ -341,7 +338,7 @@ namespace Dorrevia.T4CClient
 
             // A failed start closes the view as disconnected and shows the returned error code on
             // the connection panel.
-            int result = mController.StartReadWriteEngine(mConnectedDeviceInfo.DeviceKey, -1000, this);
+            int result = mController.StartReadWriteEngine(mConnectedDeviceInfo.DeviceKey, -1000, this, false);
             if (result != (int)ErrorCodes.Success)
             {
                 handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Disconnect");
@@ -360,7 +357,7 @@ namespace Dorrevia.T4CClient
 
             // Offline reads the main switch key from the project device name; every other mode
             // reads it from the connected device.
-            string deviceNameToGetMainSwith = mMode == FunctionMode.Offline ? mProjectInfo.Name0.ToString() : mConnectedDeviceInfo.Name0.ToString();
+            string deviceNameToGetMainSwith = mMode == FunctionMode.OFFLINE ? mProjectInfo.Name0.ToString() : mConnectedDeviceInfo.Name0.ToString();
 
             getMainswitch(deviceNameToGetMainSwith, out mMainswitch_key);
             txtApplicationManual.Text = readAKCCApplicationValue();
@@ -599,7 +596,7 @@ namespace Dorrevia.T4CClient
                 {
                     showProgress();
 
-                    int result = mController.StartReadWriteEngine(mConnectedDeviceInfo.DeviceKey, -1000, this);
+                    int result = mController.StartReadWriteEngine(mConnectedDeviceInfo.DeviceKey, -1000, this, false);
                     if (result != (int)ErrorCodes.Success)
                     {
                         handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Disconnect");
@@ -660,8 +657,8 @@ namespace Dorrevia.T4CClient
                 string applicationUniqueGroupName = string.Empty;
                 string applicationUniqueID = string.Empty;
                 string groupNameValue = string.Empty;
-                String codeNumber = mMode == FunctionMode.Offline ? mProjectInfo.Name3 : mConnectedDeviceInfo.Name3;
-                if (mMode == FunctionMode.Import && !string.IsNullOrEmpty(mProjectInfo.Name0))
+                String codeNumber = mMode == FunctionMode.OFFLINE ? mProjectInfo.Name3 : mConnectedDeviceInfo.Name3;
+                if (mMode == FunctionMode.ONLINE && !string.IsNullOrEmpty(mProjectInfo.Name0))
                 {
                     codeNumber = mProjectInfo.Name3;
                 }
@@ -750,18 +747,18 @@ namespace Dorrevia.T4CClient
                 showParametersForSelectedGroup(mResourceMgr.GetString("All", mCultureKey), (int)enSortingColumn.SortByMenuOrder);
 
 
-                // In Offline and Import mode, pending edits are saved before the wizard opens so
+                // Offline and online, pending edits are saved before the wizard opens so
                 // it starts from the edited values.
                 if (mWriteParameterCollection.Count > 0)
                 {
                     getColumnNames();
-                    if (mMode == FunctionMode.Offline || mMode == FunctionMode.Import)
+                    if (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE)
                     {
                         checkConfigParamsSavecollection(mWriteParameterCollection, "SAVE");
                     }
                 }
 
-                if (mMode == FunctionMode.Online)
+                if (mMode == FunctionMode.SERVICETEST)
                 {
                     //Get the parameters
                     getTreeViewItems();
@@ -875,7 +872,7 @@ namespace Dorrevia.T4CClient
                         addToWriteCollection(skey, value, dep, dep_utem);
                         checkAndShowEclipse(value, dep, dep_utem);
 
-                        if (mMode == FunctionMode.Online)
+                        if (mMode == FunctionMode.SERVICETEST)
                         {
                             getResultForSaveCollection(ref result);
                         }
@@ -967,8 +964,8 @@ namespace Dorrevia.T4CClient
 
                 addAllToReadDataGridRowCollection();
 
-                // Import mode skips the rule pass here.
-                if (mMode == FunctionMode.Online)
+                // Online skips the rule pass here.
+                if (mMode == FunctionMode.SERVICETEST)
                 {
                     if (Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0))
                     {
@@ -978,7 +975,7 @@ namespace Dorrevia.T4CClient
                         if (mIsChartOpen)
                         {
                             startChartBeat = true;
-                            UpdateTheEndOfReadingStatus();
+                            UpdateTheEndOfReadingStatus(false);
                         }
                     }
 
@@ -987,7 +984,7 @@ namespace Dorrevia.T4CClient
                         Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => executeRuleForAllParameters()));
                     }
                 }
-                else if (mMode != FunctionMode.Import)
+                else if (mMode != FunctionMode.ONLINE)
                 {
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => executeRuleForAllParameters()));
                 }
@@ -998,12 +995,12 @@ namespace Dorrevia.T4CClient
                 expandFirstGroup();
 
                 // Offline hides the wait text unless an export, OEM selection or unknown read is
-                // in progress. Import instead replaces it with the import progress text.
-                if (mMode == FunctionMode.Offline && !mIsExportSettingsClicked && !IsOEMSelectionTrigreed && !IsUnKnownReadTrigreed)
+                // in progress. Online instead replaces it with the import progress text.
+                if (mMode == FunctionMode.OFFLINE && !mIsExportSettingsClicked && !IsOEMSelectionTrigreed && !IsUnKnownReadTrigreed)
                 {
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => mHomePage.hideProgressText()));
                 }
-                else if (mMode == FunctionMode.Import)
+                else if (mMode == FunctionMode.ONLINE)
                 {
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => ((HomePage)(mHomePage)).showProgressText(mResourceMgr.GetString("ImportingSettingsFromController", mCultureKey))));
                 }
@@ -1029,7 +1026,7 @@ namespace Dorrevia.T4CClient
             if (comparisonFound)
             {
                 CompareReport report = null;
-                if (mMode == FunctionMode.Offline)
+                if (mMode == FunctionMode.OFFLINE)
                 {
                     report = new CompareReport(mController, mProjectInfo, mMode, mParameterCollection, filteredDeviceParameterCollection, mParameterModelListToRead, mHomePage);
                 }
@@ -1058,7 +1055,7 @@ namespace Dorrevia.T4CClient
 
                 // Offline reports that the comparison file has no change; other modes report that
                 // the compared values are identical.
-                if (mMode == FunctionMode.Offline)
+                if (mMode == FunctionMode.OFFLINE)
                 {
                     MessageBoxDisplay.Show(msg, info, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                 }

@@ -3,7 +3,7 @@ using Dorrevia.T4CClient.Utility;
 using Dorrevia.T4CClient.Views;
 using Dorrevia.Utility;
 using Newtonsoft.Json;
-using ObjectCloner;
+using Force.DeepCloner;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -59,9 +59,9 @@ namespace Dorrevia.T4CClient
         {
             btnCompareSetfile.IsEnabled = false;
             mISCompareSettingClicked= true;
-            if (this.mMode == FunctionMode.T4CAutomation)
+            if (this.mMode == FunctionMode.ONLINE)
             {
-                // Automation mode builds the collection from the project values and sets the parse
+                // Online, the comparison builds the collection from the project values and sets the parse
                 // flag. The flag is cleared again after the read in the click handler.
                 mDeviceParameterCollection = mParameterCollection.DeepClone();
                 mIsAutomationParse = true;
@@ -100,7 +100,7 @@ namespace Dorrevia.T4CClient
             Dictionary<String, IParameter> mDeviceParameterCollection=new Dictionary<String,IParameter>();
             // The check is case-sensitive. "ERC11x".ToUpper() is "ERC11X", so only the upper-case
             // name matches here, while the check further down ignores case.
-            if ((name0 == "AK-CC55" || name0 == "AK-CC25" || name0 == "ERC11x".ToUpper() || name0 == "ERC21X") && this.mMode == FunctionMode.T4CAutomation)
+            if ((name0 == "AK-CC55" || name0 == "AK-CC25" || name0 == "ERC11x".ToUpper() || name0 == "ERC21X") && this.mMode == FunctionMode.ONLINE)
             {
                 string pleaseWaitString = mResourceMgr.GetString("Pleasewait", mCultureKey);
                 // Awaiting the Render-priority operation makes the wait text appear before the
@@ -144,7 +144,7 @@ namespace Dorrevia.T4CClient
                 // The controller read runs on a pool thread. A return of 1 means success, and
                 // generateComparisonReport branches on it.
                 result = await Task.Run(() => mController.getControllerValues(mConnectedDeviceInfo.DeviceKey, mController, ref filteredDeviceParameterCollection));
-                if (mMode == FunctionMode.T4CAutomation)
+                if (mMode == FunctionMode.ONLINE)
                 {
                     // Clears the parse flag that getDeviceParameterCollection set to true before
                     // the read.
@@ -195,7 +195,7 @@ namespace Dorrevia.T4CClient
                     serverParameterRow.GetColumnValue("CopyType", out readWrite);
                     // Rows are skipped when ReadOnly is 1 or 9, when CopyType is "N" outside
                     // automation, or when the row is collapsed (except on ERC11X).
-                    if (serverParameterRow.ReadOnly == 1 || serverParameterRow.ReadOnly == 9 || ((readWrite == "N") && (this.mMode != FunctionMode.T4CAutomation)) || (parameterModelObj.Visibility == Visibility.Collapsed && this.getName0().ToUpper() != "ERC11x".ToUpper()))
+                    if (serverParameterRow.ReadOnly == 1 || serverParameterRow.ReadOnly == 9 || ((readWrite == "N") && (this.mMode != FunctionMode.ONLINE)) || (parameterModelObj.Visibility == Visibility.Collapsed && this.getName0().ToUpper() != "ERC11x".ToUpper()))
                         continue;
                     else if (skipInvisible.skipInvisibleGroup(mGroupColumnName, mParameterCollection, serverParameterRow, this.getName0()))
                     {
@@ -265,11 +265,11 @@ namespace Dorrevia.T4CClient
                         strTransmittedValue = parameterValue.Value.Value.ToString();
                         strdefaultValue = deafultvalue.ToString();                        
                     }
-                    // In automation mode the device value is checked against the default value;
+                    // Online the device value is checked against the default value;
                     // otherwise it is checked against the project value. The loop stops at the
                     // first difference, so the flag only says whether at least one difference
                     // exists.
-                    if ((this.mMode == FunctionMode.T4CAutomation && strdefaultValue != strTransmittedValue) || (this.mMode != FunctionMode.T4CAutomation && strlocalValue != strTransmittedValue))
+                    if ((this.mMode == FunctionMode.ONLINE && strdefaultValue != strTransmittedValue) || (this.mMode != FunctionMode.ONLINE && strlocalValue != strTransmittedValue))
                     {
 
                         comparisonFound = true;
@@ -365,7 +365,7 @@ namespace Dorrevia.T4CClient
                     btnQuickSetting.Visibility = System.Windows.Visibility.Collapsed;
                 }
 
-                if (mMode == FunctionMode.NewProject)
+                if (mMode == FunctionMode.OFFLINE)
                 {
                     mIsFav_Search_Logs_Clicked = false;
                     updateCollectionBasedOnDropDownSelectedForAKCC25(columnName);                      
@@ -449,7 +449,7 @@ namespace Dorrevia.T4CClient
 
         private void updateQuickSetupWhileOpen()
         {
-            if (this.getName0() == "AK-CC25" && mMode == FunctionMode.NewProject)
+            if (this.getName0() == "AK-CC25" && mMode == FunctionMode.OFFLINE)
             {
 
 

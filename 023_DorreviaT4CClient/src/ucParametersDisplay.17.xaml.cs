@@ -1,6 +1,4 @@
 using Dorrevia.Framework;
-using Dorrevia.T4CClient.DataAccessLayer;
-using Dorrevia.T4CClient.KoolProgModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 
-using ESP.ObjectCloner.MemoryLeakTest;
 using System.Windows.Interop;
 using System.IO.Compression;
 using Dorrevia.Framework;

@@ -456,8 +456,8 @@ namespace Dorrevia.T4CClient
 				parameterCollection.TryGetValue(id, out IParameter iParameter);
 				if (iParameter.ParameterDataRow.Table.Columns.Contains("DynMin"))
 				{
-					iParameter.GetColumnValue("DynMin", out var dynmin);
-					iParameter.GetColumnValue("DynMax", out var dynmax);
+					iParameter.GetColumnValue("DynMin", out string dynmin);
+					iParameter.GetColumnValue("DynMax", out string dynmax);
                     if (!string.IsNullOrEmpty(dynmin))
                     {
                         // Each entry is "<dependency>,Min#<id>" or "<dependency>,Max#<id>". A

@@ -2,8 +2,6 @@ using Dorrevia.Framework;
 using Dorrevia.T4CClient.models;
 using Dorrevia.T4CClient.Utility;
 using Dorrevia.T4CClient.Views;
-using Dorrevia.T4CClient.Views.DataImports;
-using Dorrevia.T4CClient.Views.Reports;
 using Dorrevia.Utility;
 using Microsoft.Win32;
 using System;

@@ -1,24 +1,13 @@
 #region Using Directives
 
 using Dorrevia.Framework;
-using Dorrevia.Framework.Constant;
-using Dorrevia.Framework.Constants;
-using Dorrevia.Framework.Constants.Base;
-using Dorrevia.Framework.Constants.T4C;
-using Dorrevia.Framework.Events;
-using Dorrevia.Framework.Models;
-using Dorrevia.Framework.Models.Rule;
-using Dorrevia.T4CClient.Controls;
-using Dorrevia.T4CClient.Entities;
-using Dorrevia.T4CClient.Events;
+using static Dorrevia.Framework.Constants;
 using Dorrevia.T4CClient.models;
 using Dorrevia.T4CClient.Utility;
 using Dorrevia.Utility;
-using KoolProg_v5._6.Utility;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.DataContracts;
 using Microsoft.ApplicationInsights.Extensibility;
-using ObjectCloner.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -37,7 +26,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Parameter = Dorrevia.Framework.Parameter;
-using static Dorrevia.Framework.FileReader;
 
 #endregion Using Directives
 

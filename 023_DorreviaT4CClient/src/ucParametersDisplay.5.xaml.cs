@@ -1,10 +1,6 @@
 using Dorrevia.Framework;
 using Dorrevia.Utility;
 using Dorrevia.T4CClient.models;
-using Dorrevia.T4CClient.ViewModels;
-using EnchargeOEMtool;
-using GridExport;
-using Microsoft.Reporting.WinForms;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;
@@ -25,7 +21,6 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
-using vistrolController;
 using Button = System.Windows.Controls.Button;
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using DataGrid = System.Windows.Controls.DataGrid;
@@ -36,11 +31,8 @@ using Panel = System.Windows.Controls.Panel;
 using Point = System.Drawing.Point;
 using TextBox = System.Windows.Controls.TextBox;
 using System.Resources;
-using Dorrevia.Framework.Controller;
 using System.Windows.Threading;
-using Dorrevia.Parameter.Data;
 using System.Data;
-using Dorrevia.T4CClient.Controls;
 using System.Security.AccessControl;
 using System.CodeDom;
 
@@ -84,7 +76,7 @@ namespace Dorrevia.T4CClient
         {
             // This is true unless the device is online and its family is PNU-supported. Once all
             // rules have been evaluated more than once, it is true in every mode.
-            return !(mMode == FunctionMode.ONLINE &&
+            return !(mMode == FunctionMode.SERVICETEST &&
                      Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0)) ||
                    mCountForEvalAllRule > 1;
         }
@@ -262,12 +254,12 @@ namespace Dorrevia.T4CClient
             {
                 IParameter parameter = mParameterCollection[key];
                 // Current Mode is StandAlone and Family is AK-system.
-                if (mFirstTimeRuleReading && mMode == FunctionMode.ONLINE &&
+                if (mFirstTimeRuleReading && mMode == FunctionMode.SERVICETEST &&
                     Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0))
                 {
                     parameter.IsVisible = false;
                 }
-                else if (mParameterModelListToRead.ContainsKey(key) && (!(mMode == FunctionMode.ONLINE && Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0) && !mIsChartOpen) || (mCountForEvalAllRule > 1)))
+                else if (mParameterModelListToRead.ContainsKey(key) && (!(mMode == FunctionMode.SERVICETEST && Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0) && !mIsChartOpen) || (mCountForEvalAllRule > 1)))
                 {
                     ParameterModel parameterModel = mParameterModelListToRead[key];
                     parameterModel.ForegroundBrush = (SolidColorBrush)new BrushConverter().ConvertFrom("#000000");
@@ -362,7 +354,7 @@ namespace Dorrevia.T4CClient
                 mController.GetEnumName(deviceKey, enumValuestoInsert, (int)defaultValue, out string deafultEnumValue);
 
                 // Tracker_1072139_Default_Value_UI.To fix the issue of certain controllers like AK-CC25 and AK-CC55, which do not support the GetEnumName function in the parameter KEY,an additional check was introduced to handle like existing one.
-                if ((getName0() == "AK-CC55" || getName0() == "AK-CC25") && mMode == FunctionMode.ONLINE)
+                if ((getName0() == "AK-CC55" || getName0() == "AK-CC25") && mMode == FunctionMode.SERVICETEST)
                 {
                     setEnumBasedOnOnlineModeForCCController(deafultEnumValue, parameterModel, lstEnumListtoAdd);
                 }
@@ -770,7 +762,7 @@ namespace Dorrevia.T4CClient
             {
                 IParameter parameter = mParameterCollection[key];
                 // Current Mode is StandAlone and Family is AK-system.
-                if (mFirstTimeRuleReading && mMode == FunctionMode.ONLINE &&
+                if (mFirstTimeRuleReading && mMode == FunctionMode.SERVICETEST &&
                     Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0))
                 {
                     // In the first online rule reading on a PNU family, only the parameter flag is
@@ -783,7 +775,7 @@ namespace Dorrevia.T4CClient
                     // mIsChartOpen - Value will be false when Switch To used in chart page.
                     // mCountForEvalAllRule -> only for SelectMenu
                     // check whether it contains item in the visibility list
-                    if (mParameterModelListToRead.ContainsKey(key) && (!(mMode == FunctionMode.ONLINE && Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0) && !mIsChartOpen) || (mCountForEvalAllRule > 1)))
+                    if (mParameterModelListToRead.ContainsKey(key) && (!(mMode == FunctionMode.SERVICETEST && Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0) && !mIsChartOpen) || (mCountForEvalAllRule > 1)))
                     {
                         // get the selected object
                         ParameterModel parameterModel = mParameterModelListToRead[key];
@@ -951,10 +943,10 @@ namespace Dorrevia.T4CClient
 
         private void getResultForSaveCollectionInQuickWizard(ref int result, string key_1, ParameterModel parameterModel, IParameter iParameter, string from)
         {
-            // Only quick-wizard writes in offline or automation mode check the saved collection
+            // Only quick-wizard writes offline or online check the saved collection
             // here, and a result other than 1 resets the value. Online writes use the save result
             // whatever the caller. Other offline writes leave result unchanged.
-            if (from == "QUICKWIZARD" && (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.AUTOMATION))
+            if (from == "QUICKWIZARD" && (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE))
             {
                 operation = getMode();
                 result = checkConfigParamsSavecollection(mWriteParameterCollection, operation);
@@ -963,7 +955,7 @@ namespace Dorrevia.T4CClient
                     handleResetValue(parameterModel, key_1, iParameter);
                 }
             }
-            else if (mMode == FunctionMode.ONLINE)
+            else if (mMode == FunctionMode.SERVICETEST)
             {
                 getResultForSaveCollection(ref result);
             }
@@ -971,7 +963,7 @@ namespace Dorrevia.T4CClient
 
         private void setVisibilityForQuickSetup()
         {
-            if (mMode == FunctionMode.ONLINE)
+            if (mMode == FunctionMode.SERVICETEST)
             {
                 if (dataGridActiveAlarm.Items.Count > 0)
                 {
@@ -1069,7 +1061,7 @@ namespace Dorrevia.T4CClient
         {
             // && binds tighter than ||. Online, AK-CC25 always matches, while AK-CC55 matches only
             // with a non-empty protocol other than MYK.
-            if (key == "Id_1054564" && mMode == FunctionMode.ONLINE && (getName0() == "AK-CC25" || getName0() == "AK-CC55" && !string.IsNullOrEmpty(mProtocol) && mProtocol != "MYK"))
+            if (key == "Id_1054564" && mMode == FunctionMode.SERVICETEST && (getName0() == "AK-CC25" || getName0() == "AK-CC55" && !string.IsNullOrEmpty(mProtocol) && mProtocol != "MYK"))
             {
                 mConnectedDeviceInfo.Name4 = value;
                 mStatusView.updateAddress(value);

@@ -1,11 +1,8 @@
 namespace Dorrevia.T4CClient
 {
     #region Using
-    using Dorrevia.CommDLL.Common;
     using Dorrevia.Framework;
     using Dorrevia.T4CClient.Utility;
-    using Dorrevia.T4CClient.Validation;
-    using Dorrevia.T4CClient.ViewModels;
     using Dorrevia.Utility;
     using Microsoft.ApplicationInsights.DataContracts;
     using Microsoft.Win32;
@@ -60,7 +57,7 @@ namespace Dorrevia.T4CClient
 
             // The connected device's identity is used only outside project mode and only when it
             // has a device key. Otherwise the project's identity is used.
-            if (mMode != FunctionMode.Project && !string.IsNullOrEmpty(mConnectedDeviceInfo.DeviceKey))
+            if (mMode != FunctionMode.OFFLINE && !string.IsNullOrEmpty(mConnectedDeviceInfo.DeviceKey))
             {
                 projecttype = mConnectedDeviceInfo.Name3;
                 name2 = mConnectedDeviceInfo.Name2;
@@ -78,7 +75,7 @@ namespace Dorrevia.T4CClient
             }
 
             // When this check returns true, no quick setup values are collected.
-            if (this.checkQuickSettingSupportedController(name0))
+            if (checkQuickSettingSupportedController(name0))
             {
                 return;
             }

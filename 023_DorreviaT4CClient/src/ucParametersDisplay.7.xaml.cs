@@ -19,11 +19,9 @@ using Dorrevia.Framework;
 using Dorrevia.Utility;
 using Microsoft.Win32;
 using System.Globalization;
-using ObjectCloner;
 
 namespace Dorrevia.T4CClient
 {
-    [ExcludeFromCodeCoverage]
     public partial class ucParametersDisplay : UserControl, IView, IDiscoveryStatus, IMainUI, IPortDetectStatus, INotifyPropertyChanged
     {
         #region Private Members
@@ -108,7 +106,7 @@ namespace Dorrevia.T4CClient
                         mChartView.SetParameterCollection(mParameterCollection);
                         mChartView.SetICONROLLER(mController);
                         mChartView.SetDeviceKey(deviceKey);
-                        mChartView.SetMode(FunctionMode.Offline);
+                        mChartView.SetMode(FunctionMode.CHART);
                         mChartView.Init();
                         mChartView.DisplayDialog();
                         #endregion
@@ -225,7 +223,7 @@ namespace Dorrevia.T4CClient
         /// searched before its later siblings. Returns null when no match exists or the parent has
         /// no children.
         /// </summary>
-        private T GetVisualChild<T>(Visual parent) where T : Visual
+        private T FindVisualChild<T>(Visual parent) where T : Visual
         {
             T child = default(T);
             int numVisuals = VisualTreeHelper.GetChildrenCount(parent);
@@ -235,7 +233,7 @@ namespace Dorrevia.T4CClient
                 child = v as T;
                 if (child == null)
                 {
-                    child = GetVisualChild<T>(v);
+                    child = FindVisualChild<T>(v);
                 }
                 if (child != null)
                 {
@@ -306,7 +304,7 @@ namespace Dorrevia.T4CClient
         }
 
         /// <summary>
-        /// Disable controls in Share Needle and Offline modes based on the condition
+        /// Disable controls offline and online based on the condition
         /// </summary>
         /// <param name="IHOMEPAGE"></param>
         /// <returns></returns>
@@ -319,9 +317,9 @@ namespace Dorrevia.T4CClient
             {
                 ((HomePage)IHOMEPAGE).sepHome.IsEnabled = true;
 
-                // Only ShareNeedle also disables Copy to OEM. In Chart mode controls are disabled
+                // Only offline also disables Copy to OEM. In service test controls are disabled
                 // only while a chart is open.
-                if (mMode == FunctionMode.ShareNeedle)
+                if (mMode == FunctionMode.OFFLINE)
                 {
                     btnSearchParameters.IsEnabled = false;
                     txtSearch.IsEnabled = false;
@@ -330,7 +328,7 @@ namespace Dorrevia.T4CClient
                     btnConvSetfile.IsEnabled = false;
                     btnCopyToOEM.IsEnabled = false;
                 }
-                if (mMode == FunctionMode.Offline)
+                if (mMode == FunctionMode.ONLINE)
                 {
                     btnSearchParameters.IsEnabled = false;
                     txtSearch.IsEnabled = false;
@@ -338,7 +336,7 @@ namespace Dorrevia.T4CClient
                     btnQuickSetting.IsEnabled = false;
                     btnConvSetfile.IsEnabled = false;
                 }
-                if (mMode == FunctionMode.Chart && mIsChartOpen)
+                if (mMode == FunctionMode.SERVICETEST && mIsChartOpen)
                 {
                     btnSearchParameters.IsEnabled = false;
                     txtSearch.IsEnabled = false;
@@ -354,7 +352,7 @@ namespace Dorrevia.T4CClient
         }
 
         /// <summary>
-        /// Enbale controls in Offline and Share Needle modes based on the current conditions
+        /// Enbale controls offline and online based on the current conditions
         /// </summary>
         /// <param name="IHOMEPAGE"></param>
         /// <returns></returns>
@@ -364,7 +362,7 @@ namespace Dorrevia.T4CClient
             int returnValue = 0;
             if (IHOMEPAGE != null)
             {
-                if (mMode == FunctionMode.ShareNeedle || mMode == FunctionMode.Offline)
+                if (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE)
                 {
                     btnSearchParameters.IsEnabled = true;
                     txtSearch.IsEnabled = true;
@@ -377,12 +375,12 @@ namespace Dorrevia.T4CClient
                     }
 
                 }
-                if (mMode == FunctionMode.Chart)
+                if (mMode == FunctionMode.SERVICETEST)
                 {
                     btnSearchParameters.IsEnabled = true;
                     txtSearch.IsEnabled = true;
                     btnServiceTestMain.IsEnabled = true;
-                    // In Chart mode these two buttons are hidden rather than disabled. Quick
+                    // In service test these two buttons are hidden rather than disabled. Quick
                     // setting returns only when no chart is open.
                     btnConvSetfile.Visibility = System.Windows.Visibility.Collapsed;
                     btnCopyToOEM.Visibility = System.Windows.Visibility.Collapsed;
@@ -485,8 +483,8 @@ namespace Dorrevia.T4CClient
             mDelegateList.Add(new EventHandler(ucParametersDisplay_Disable));
             mDelegateList.Add(new EventHandler(ucParametersDisplay_ToggleReadEngine));
 
-            // Save, Download and Upload are wired only in ShareNeedle and Offline modes.
-            if (mMode == FunctionMode.ShareNeedle)
+            // Save, Download and Upload are wired only offline and online.
+            if (mMode == FunctionMode.OFFLINE)
             {
                 ((HomePage)mHomePage).Save += new EventHandler(ucParametersDisplay_Save);
                 ((HomePage)mHomePage).Download += new EventHandler(ucParametersDisplay_Download);
@@ -503,7 +501,7 @@ namespace Dorrevia.T4CClient
                 mDelegateList.Add(new EventHandler(ucParametersDisplay_Disable));
                 mDelegateList.Add(new EventHandler(ucParametersDisplay_ToggleReadEngine));
             }
-            if (mMode == FunctionMode.Offline)
+            if (mMode == FunctionMode.ONLINE)
             {
                 ((HomePage)mHomePage).Download += new EventHandler(ucParametersDisplay_Download);
                 ((HomePage)mHomePage).Upload += new EventHandler(ucParametersDisplay_Upload);
@@ -535,8 +533,8 @@ namespace Dorrevia.T4CClient
             Application.Current.Dispatcher.BeginInvoke(
                 DispatcherPriority.Background,
                     new Action(() => StopEngine()));
-            // Over BLE in Chart mode the chart view is also closed.
-            if (BleObject.mIsBleConnected && mMode == FunctionMode.Chart)
+            // Over BLE in service test the chart view is also closed.
+            if (BleObject.mIsBleConnected && mMode == FunctionMode.SERVICETEST)
             {
                 handleCloseView(-217, "Disconnect");
             }
@@ -743,11 +741,11 @@ namespace Dorrevia.T4CClient
                                 hideProgress();
                                 enableState();
                                 // The message text comes from the controller's result code. In
-                                // ShareNeedle mode the menu also returns to its not-connected
+                                // offline mode the menu also returns to its not-connected
                                 // state.
                                 string error = mController.GetErrorDescription(result);
                                 MessageBoxDisplay.Show(error, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
-                                if (mMode == FunctionMode.ShareNeedle)
+                                if (mMode == FunctionMode.OFFLINE)
                                 {
                                     mHomePage.UpdateMenuStateFor("OnlineDeviceNotConnected");
                                 }
@@ -790,9 +788,9 @@ namespace Dorrevia.T4CClient
 
             string PrintOn;
 
-            // Pending writes in ShareNeedle mode must be saved or dismissed first. A result of 0
+            // Pending writes offline must be saved or dismissed first. A result of 0
             // aborts printing.
-            if (mWriteParameterCollection.Count > 0 && mMode == FunctionMode.ShareNeedle)
+            if (mWriteParameterCollection.Count > 0 && mMode == FunctionMode.OFFLINE)
             {
                 int result;
                 result = checkAndSave(mMode);
@@ -801,9 +799,9 @@ namespace Dorrevia.T4CClient
             }
 
             PrintOn = string.Empty;
-            // In ShareNeedle mode these three families choose between an engineering sheet and a
+            // Offline, these three families choose between an engineering sheet and a
             // parameter sheet. Any other choice hides the progress display and prints nothing.
-            if (mMode == FunctionMode.ShareNeedle
+            if (mMode == FunctionMode.OFFLINE
                 &&
                 (mProjectInfo.Name0.ToUpper() == "ERC11X"
                 || mProjectInfo.Name0.ToUpper() == "ERC21X" || mProjectInfo.Name0.ToUpper() == "ETC1HX"))
@@ -895,9 +893,9 @@ namespace Dorrevia.T4CClient
                     showParametersForSelectedGroup(mResourceMgr.GetString("All", mCultureKey), 0);
                     mHomePage.showProgressText(mResourceMgr.GetString("Pleasewait", mCultureKey));
                 });
-                if (mMode == FunctionMode.Chart)
+                if (mMode == FunctionMode.SERVICETEST)
                 {
-                    // Blocks the calling thread for 10 seconds in Chart mode.
+                    // Blocks the calling thread for 10 seconds in service test.
                     Thread.Sleep(10000); //wait for chart comparing parameters refresh to complete
                 }
                 

@@ -34,12 +34,6 @@ namespace Dorrevia.T4CClient
     public partial class ucParametersDisplay : UserControl, IView, IDiscoveryStatus, IMainUI, INotifyPropertyChanged, IPortDetectStatus
     {
         #region Fields
-        public FunctionMode mMode;
-        private string mUnitColumnName;
-        private string mGroupColumnName;
-        private string mDecimalColumnName;
-        private Dictionary<string, IParameter> mParameterCollection;
-        Views.Notification mNotification;
         #endregion
 
         /// <summary>

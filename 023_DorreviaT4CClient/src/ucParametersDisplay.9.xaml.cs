@@ -1,5 +1,4 @@
 using Dorrevia.Framework;
-using Dorrevia.T4CClient.Helper;
 using Dorrevia.T4CClient.models;
 using System;
 using System.Collections.Generic;
@@ -196,7 +195,7 @@ namespace Dorrevia.T4CClient
                     if (IsChartOpen)
                     {
                         Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => DisableControls(mHomePage)));
-                        mChartView.UpdateStatus(EngineStatus, Status, Message, Now);
+                        ((IView)mChartView).UpdateStatus(EngineStatus, Status, Message, Now);
                     }
                     mCycleCount = 0;
                 }
@@ -208,7 +207,7 @@ namespace Dorrevia.T4CClient
                     mCycleStopWatch.Start();
                     if (IsChartOpen)
                     {
-                        mChartView.UpdateStatus(EngineStatus, Status, Message, Now);
+                        ((IView)mChartView).UpdateStatus(EngineStatus, Status, Message, Now);
                     }
                     else
                     {
@@ -222,7 +221,7 @@ namespace Dorrevia.T4CClient
                     mCycleStopWatch.Stop();
                     if (IsChartOpen)
                     {
-                        mChartView.UpdateStatus(EngineStatus, Status, Message, Now);
+                        ((IView)mChartView).UpdateStatus(EngineStatus, Status, Message, Now);
                     }
                     hideProgress();
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => updateReadCycleUI(mCycleStopWatch.ElapsedMilliseconds.ToString())));
@@ -246,7 +245,7 @@ namespace Dorrevia.T4CClient
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-service update status engine stopped-UcParameterDisplay.xaml.cs-#perf");
                     if (IsChartOpen)
                     {
-                        mChartView.UpdateStatus(EngineStatus, Status, Message, Now);
+                        ((IView)mChartView).UpdateStatus(EngineStatus, Status, Message, Now);
                     }
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => EnableControls(mHomePage)));
                     hideProgress();

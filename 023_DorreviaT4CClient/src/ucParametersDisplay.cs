@@ -103,7 +103,7 @@ namespace Dorrevia.T4CClient
 
 		private void saveMainSwitchToWriteCollection(ConcurrentDictionary<string, IParameter> writeCollection, string Mainswitch_key, IParameter objParamColletn)
 		{
-			if (mMode == FunctionMode.Write)
+			if (mMode == FunctionMode.SERVICETEST)
 			{
 				int result = mController.EnableParameterProgramming(mConnectedDeviceInfo.DeviceKey);
 				// Only a result of 1 removes anything, and the removal applies to
@@ -175,7 +175,7 @@ namespace Dorrevia.T4CClient
 			// The Tag must hold a key that has a row model, or the indexer throws.
 			ParameterModel paramModel = mParameterModelListToRead[textBox.Tag.ToString().Trim()];
 			mParameterCollection.TryGetValue(textBox.Tag.ToString().Trim(), out var value2);
-			value2.GetColumnValue(mParameterNameColumnName, out var value3);
+			value2.GetColumnValue(mParameterNameColumnName, out string value3);
 			string string2 = mResourceMgr.GetString("PleaseEnter", mCultureKey);
 			string string3 = mResourceMgr.GetString("ValueWithInMinAndMaxRange", mCultureKey);
 			Dorrevia.Utility.MessageBoxDisplay.Show(string2 + " " + value3 + " " + string3, "KoolProg", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -184,8 +184,8 @@ namespace Dorrevia.T4CClient
 
 		private void imgCollapse_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			// Expanding and collapsing is allowed only in Read and Monitor modes.
-			if (mMode == FunctionMode.Read || mMode == FunctionMode.Monitor)
+			// Expanding and collapsing is allowed only offline and online, not in service test.
+			if (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE)
 			{
 				if (!mIsExpanded)
 				{
@@ -227,7 +227,7 @@ namespace Dorrevia.T4CClient
 
 		/// <summary>
 		/// This returns 0 only when the dialog returns Cancel, and 1 otherwise, including when
-		/// nothing is pending or the mode is not Read.
+		/// nothing is pending or the mode is not offline.
 		/// </summary>
 		private int checkAndSave(FunctionMode mode)
 		{
@@ -236,7 +236,7 @@ namespace Dorrevia.T4CClient
 			{
 				hideProgress();
 			}
-			if (mWriteParameterCollection.Count > 0 && mode == FunctionMode.Read)
+			if (mWriteParameterCollection.Count > 0 && mode == FunctionMode.OFFLINE)
 			{
 				switch (DoYouWantToSavePopup())
 				{
@@ -305,7 +305,7 @@ namespace Dorrevia.T4CClient
 			int result = 1;
 			if (!mController.IsDiscoveryEngineRunning())
 			{
-				if (mMode == FunctionMode.Read)
+				if (mMode == FunctionMode.OFFLINE)
 				{
 					if (!mIsHomePressed)
 					{
@@ -358,7 +358,7 @@ namespace Dorrevia.T4CClient
 						}
 					}
 				}
-				if (mMode == FunctionMode.Monitor || mMode == FunctionMode.Write)
+				if (mMode == FunctionMode.ONLINE || mMode == FunctionMode.SERVICETEST)
 				{
 					if (!IsChartOpen)
 					{
@@ -434,7 +434,7 @@ namespace Dorrevia.T4CClient
 			List<string> list2 = null;
 			foreach (KeyValuePair<string, IParameter> item in mParameterCollection.ToList())
 			{
-				item.Value.GetColumnValue("GroupVisibility", out var value);
+				item.Value.GetColumnValue("GroupVisibility", out string value);
 				if (value != "")
 				{
 					list.Add(value);
@@ -476,7 +476,7 @@ namespace Dorrevia.T4CClient
 			}
 			showProgress();
 			string deviceKey = mConnectedDeviceInfo.DeviceKey;
-			if (mMode == FunctionMode.Monitor || mMode == FunctionMode.Read)
+			if (mMode == FunctionMode.ONLINE || mMode == FunctionMode.OFFLINE)
 			{
 				resetWriteData();
 				num = mController.RemoveAllSpecialpollingParameter(deviceKey);
@@ -485,7 +485,7 @@ namespace Dorrevia.T4CClient
 			{
 				addAllToReadDataGridRowCollection();
 			}
-			if (mMode == FunctionMode.Read || mMode == FunctionMode.Monitor)
+			if (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE)
 			{
 				foreach (KeyValuePair<string, IParameter> item in mParameterCollection)
 				{
@@ -502,11 +502,11 @@ namespace Dorrevia.T4CClient
 					}
 				}
 			}
-			else if (mMode == FunctionMode.Write)
+			else if (mMode == FunctionMode.SERVICETEST)
 			{
 				Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(delegate
 				{
-					mHomePage.UpdateMenuStateFor("Proccessing");
+					mHomePage.UpdateMenuStateFor("Processing");
 				}));
 				updateSpecialParameterList();
 				updateVariantParameterCollection();
@@ -521,7 +521,7 @@ namespace Dorrevia.T4CClient
 					foreach (KeyValuePair<string, IParameter> item2 in mParameterCollection)
 					{
 						mParameterCollection.TryGetValue(item2.Key, out value);
-						item2.Value.GetColumnValue(mGroupColumnName, out var value2);
+						item2.Value.GetColumnValue(mGroupColumnName, out string value2);
 						string text2 = "";
 						// A group value of "A|B|C" drops its first part and becomes "B-C". It is
 						// then matched as a substring of the first '#' segment of the expanded
@@ -568,8 +568,8 @@ namespace Dorrevia.T4CClient
 					}
 				}
 				string deviceType = "-1";
-				// Parsing "-1" gives -1, so Write mode starts the engine with -1000 ms. Read and
-				// Monitor keep 0.
+				// Parsing "-1" gives -1, so service test starts the engine with -1000 ms. Offline and
+				// online keep 0.
 				int.TryParse(deviceType, NumberStyles.Float, CultureInfo.InvariantCulture, out readWriteTimeoutPeriod);
 				readWriteTimeoutPeriod *= 1000;
 			}
@@ -717,11 +717,11 @@ namespace Dorrevia.T4CClient
 					addToReadDataGridRowCollection(item);
 					// Yields the thread between rows.
 					Thread.Sleep(0);
-					if (mMode == FunctionMode.Read && (mProjectInfo.Name0.ToUpper() == "EKE1X" || mProjectInfo.Name0.ToUpper() == "AK-CC55" || mProjectInfo.Name0.ToUpper() == "AK-CC25"))
+					if (mMode == FunctionMode.OFFLINE && (mProjectInfo.Name0.ToUpper() == "EKE1X" || mProjectInfo.Name0.ToUpper() == "AK-CC55" || mProjectInfo.Name0.ToUpper() == "AK-CC25"))
 					{
 						processParameter(item);
 					}
-					if (FunctionMode.Monitor == mMode || FunctionMode.Write == mMode)
+					if (FunctionMode.ONLINE == mMode || FunctionMode.SERVICETEST == mMode)
 					{
 						// Compatibility is checked again for each row.
 						int num = isProjectCompatibleWithDevice();
@@ -740,7 +740,7 @@ namespace Dorrevia.T4CClient
 			mParameterCollection.TryGetValue(key, out var value);
 			if (value != null)
 			{
-				value.GetColumnValue("Visibility", out var value2);
+				value.GetColumnValue("Visibility", out string value2);
 				// Only the exact text "0" hides a row. Any other value leaves it visible.
 				if (value2 == "0")
 				{

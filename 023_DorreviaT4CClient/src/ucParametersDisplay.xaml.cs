@@ -18,7 +18,6 @@ using Dorrevia.T4CClient.Views;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Runtime.CompilerServices;
-using Dorrevia.T4CClient.Commands;
 
 #endregion
 

@@ -1,6 +1,5 @@
 using System;
 using System.Security.Cryptography;
-using Dorrevia.PPPDCCLib;
 
 namespace Dorrevia.T4CClientTests
 {

@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
-using ObjectCloner;
 using System.Security.Cryptography;
 
 namespace Dorrevia.T4CClient.Utility

@@ -1,5 +1,4 @@
 using Dorrevia.Framework;
-using Dorrevia.T4CClient.UIConfig;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;

@@ -250,39 +250,46 @@ namespace Dorrevia.T4CClient.Utility
                 if (size > 0)
                 {
                     productConfig.Load(productConfigPath);
+                    // A family missing from the catalogue is not moved.
                     string productFamilyName = "ERC21x";
                     XmlNode familyName = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='EKF']");
                     XmlNode erc21x = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='" + productFamilyName + "']");
-                    familyName.ParentNode.InsertAfter(familyName, erc21x);
+                    if (familyName != null && erc21x != null)
+                        familyName.ParentNode.InsertAfter(familyName, erc21x);
 
                     string productFamilyName1 = "EKE1x";
                     XmlNode familyName1 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='AK-CC55']");
                     XmlNode erc21x1 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='" + productFamilyName1 + "']");
-                    familyName1.ParentNode.InsertAfter(familyName1, erc21x1);
+                    if (familyName1 != null && erc21x1 != null)
+                        familyName1.ParentNode.InsertAfter(familyName1, erc21x1);
 
                     // Move EKE-100 family below AK-CC55 family
                     string productFamilyName2 = "AK-CC55";
                     XmlNode erc21x2 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='EKE-100']");
                     XmlNode erc21x3 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='" + productFamilyName2 + "']");
-                    erc21x2.ParentNode.InsertAfter(erc21x2, erc21x3);
+                    if (erc21x2 != null && erc21x3 != null)
+                        erc21x2.ParentNode.InsertAfter(erc21x2, erc21x3);
 
                     // Move EKC22x family below EKE-100 family
                     string productFamilyName3 = "EKE-100";
                     XmlNode familyName4 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='EKC22x']");
                     XmlNode erc21x4 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='" + productFamilyName3 + "']");
-                    familyName4.ParentNode.InsertAfter(familyName4, erc21x4);
+                    if (familyName4 != null && erc21x4 != null)
+                        familyName4.ParentNode.InsertAfter(familyName4, erc21x4);
 
                     // Move EKE-110 family below EKC22x family
                     string productFamilyName4 = "EKC22x";
                     XmlNode familyName5 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='EKE-110']");
                     XmlNode erc21x5 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='" + productFamilyName4 + "']");
-                    familyName4.ParentNode.InsertAfter(familyName5, erc21x5);
+                    if (familyName5 != null && erc21x5 != null)
+                        familyName4.ParentNode.InsertAfter(familyName5, erc21x5);
 
                     // Move AK-CC25 family below EKE-110 family
                     string productFamilyName5 = "EKE-110";
                     XmlNode familyName6 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='AK-CC25']");
                     XmlNode erc21x6 = productConfig.SelectSingleNode("/PRODUCTS/PRODUCT[@NAME0 ='" + productFamilyName5 + "']");
-                    familyName4.ParentNode.InsertAfter(familyName6, erc21x6);
+                    if (familyName4 != null && familyName6 != null && erc21x6 != null)
+                        familyName4.ParentNode.InsertAfter(familyName6, erc21x6);
                     productConfig.Save(productConfigPath);
                 }
             }

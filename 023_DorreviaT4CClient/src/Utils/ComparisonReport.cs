@@ -137,9 +137,9 @@ namespace Dorrevia.T4CClient.Utils
 
 
             // Set value titles differently depending on the function mode.
-            if (mode == FunctionMode.EditFile)
+            if (mode == FunctionMode.OFFLINE)
             {
-                // In EditFile mode the first value column holds file values. Otherwise it holds
+                // Offline the first value column holds file values. Otherwise it holds
                 // defaults. The second column is always the controller value.
                 printDetails.defaultValueTitle = mResourceMgr.GetString("FileValue", mCultureKey);
                 printDetails.valueTitle = mResourceMgr.GetString("ControllerValue", mCultureKey);

@@ -1,4 +1,3 @@
-using AxAcroPDFLib;
 using Dorrevia.Framework;
 using Dorrevia.T4CClient.models;
 using Dorrevia.T4CClient.Properties;
@@ -161,6 +160,15 @@ namespace Dorrevia.T4CClient.Utils
             }
             return false;
         }
+        /// <summary>
+        /// The engineering sheet of an ERC or ETC project: its parameters in the print viewer,
+        /// laid out as the parameter sheet.
+        /// </summary>
+        internal void printEngineeringSheet()
+        {
+            printReportViewerSheet(FunctionMode.OFFLINE, mProjectInfo.Name0, mProjectInfo.Name1, mProjectInfo.Name2, mProjectInfo.DeviceKey);
+        }
+
         internal void printReportViewerSheet(Dorrevia.Framework.FunctionMode mode, string name0, string name1, string name2,string deviceKey)
         {
             PrintDetails details = new PrintDetails();
@@ -178,7 +186,7 @@ namespace Dorrevia.T4CClient.Utils
             string description = string.Empty;
             string strBase64 = string.Empty;
 
-            if (mode == FunctionMode.EasyMode || mode == FunctionMode.AdvanceMode)
+            if (mode == FunctionMode.OFFLINE || mode == FunctionMode.ONLINE)
             {
                 codeNoTitle = mResourceMgr.GetString("ControllerCode",mCultureKey);
                 codenumber = name0.ToUpper() == "AK-CC55" ? dict.ElementAt(0).Value.ToString().Substring(0, 8) : dict.ElementAt(0).Value.ToString();
@@ -188,7 +196,7 @@ namespace Dorrevia.T4CClient.Utils
                     description = dict["Description"];
                 }
             }
-            else if (mode == FunctionMode.QuickStart)
+            else if (mode == FunctionMode.SERVICETEST)
             {
                 codeNoTitle = mResourceMgr.GetString("ControllerCode",mCultureKey);
                 ConnectedDeviceInfo device = mController.GetConnectedDeviceInfo();

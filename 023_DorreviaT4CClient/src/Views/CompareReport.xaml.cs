@@ -158,7 +158,7 @@ namespace Dorrevia.T4CClient.Views
                     {
                         parameterPrint.MinValue = string.Empty;
                         parameterPrint.MaxValue = string.Empty;
-                        if (mode == FunctionMode.Compare)
+                        if (mode == FunctionMode.OFFLINE)
                         {
                             mController.GetEnumName(mProjectInfo.DeviceKey, parameterModelToRead.EnumText, (int)iParameter.Value, out strDefaultValueLocal);
                             parameterPrint.DefaultValue = strDefaultValueLocal;
@@ -184,7 +184,7 @@ namespace Dorrevia.T4CClient.Views
                         float.TryParse(strControllerValue.Trim(), out floatVal);
                         parameterPrint.Value = floatVal.ToString("F2");
 
-                        if (mode == FunctionMode.Compare)
+                        if (mode == FunctionMode.OFFLINE)
                         {
                             mController.ConvertToF(strUnitType, strUnitUniqueId, iParameter.Value, strNoOfDecimal, out strDefaultValueLocal);
 
@@ -205,7 +205,7 @@ namespace Dorrevia.T4CClient.Views
                         mController.ResolveValue(mProjectInfo.DeviceKey, deviceValues, deviceValues.Value.ToString(), out strResolvedValue);
                         parameterPrint.Value = strResolvedValue;
 
-                        if (mode == FunctionMode.Compare)
+                        if (mode == FunctionMode.OFFLINE)
                         {
                             string strParameterValue;
                             mController.ResolveValue(mProjectInfo.DeviceKey, iParameter, iParameter.Value.ToString(), out strParameterValue);
@@ -229,7 +229,7 @@ namespace Dorrevia.T4CClient.Views
                         float.TryParse(strControllerValue.Trim(), out floatVal);
                         parameterPrint.Value = floatVal.ToString();
 
-                        if (mode == FunctionMode.Compare)
+                        if (mode == FunctionMode.OFFLINE)
                         {
                             mController.ConvertToF(strUnitType, strUnitUniqueId, iParameter.Value, strNoOfDecimal, out strDefaultValueLocal);
 
@@ -252,8 +252,8 @@ namespace Dorrevia.T4CClient.Views
                     }
                 }
             }
-            dgCompareReport.Columns[5].Visibility = mode == FunctionMode.Write ? Visibility.Visible : Visibility.Collapsed;
-            dgCompareReport.Columns[6].Visibility = mode == FunctionMode.Compare ? Visibility.Visible : Visibility.Collapsed;
+            dgCompareReport.Columns[5].Visibility = mode == FunctionMode.ONLINE ? Visibility.Visible : Visibility.Collapsed;
+            dgCompareReport.Columns[6].Visibility = mode == FunctionMode.OFFLINE ? Visibility.Visible : Visibility.Collapsed;
             dgCompareReport.ItemsSource = reportModelList;
             homeWindow.hideProgressText();
         }
@@ -282,7 +282,7 @@ namespace Dorrevia.T4CClient.Views
             int nReadOnly;
             iParameter.GetColumnValue("ReadOnly", out nReadOnly);
 
-            if (nReadOnly == 1 || (mode == FunctionMode.Compare && nReadOnly == 9) || (strCopyType == "N" && mode != FunctionMode.Write))
+            if (nReadOnly == 1 || (mode == FunctionMode.OFFLINE && nReadOnly == 9) || (strCopyType == "N" && mode != FunctionMode.ONLINE))
             {
                 return true;
             }
@@ -315,7 +315,7 @@ namespace Dorrevia.T4CClient.Views
             string fileValue = string.Empty;
             string controllerValue = string.Empty;
 
-            if (mode == FunctionMode.Compare)
+            if (mode == FunctionMode.OFFLINE)
             {
                 fileValue = parameterPrint.DefaultValue;
                 controllerValue = parameterPrint.Value;

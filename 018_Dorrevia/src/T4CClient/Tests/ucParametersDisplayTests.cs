@@ -1,12 +1,11 @@
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Dorrevia.T4CApp;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Forms;
 using Dorrevia.T4CClientTests;
 
 namespace Dorrevia.T4CClient.Tests
 {
-    [TestClass]
+    [STATestClass]
     public class ucParametersDisplayTests
     {
         /// <summary>
