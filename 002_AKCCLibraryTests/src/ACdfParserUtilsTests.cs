@@ -206,9 +206,9 @@ namespace AKCCLibrary.Tests
             Assert.AreEqual(mock.AKCC_MOCK_Alphabetics, mock.AKCC_MOCK_Text);
 
             mock.AKCC_MOCK_Text = System.Convert.ToString(obj.Invoke("handleSingleQuoteString", "'", mock.AKCC_MOCK_Alphabetics));
-            // A lone single quote is doubled, so "'" becomes "''". In that case the fallback text
-            // is ignored.
-            Assert.AreEqual("''", mock.AKCC_MOCK_Text);
+            // A lone single quote is kept as it is (the parser's SQL takes values as parameters).
+            // In that case the fallback text is ignored.
+            Assert.AreEqual("'", mock.AKCC_MOCK_Text);
 
             mock.AKCC_MOCK_Text = System.Convert.ToString(obj.Invoke("handleSingleQuoteString", mock.AKCC_MOCK_Alphabetics, mock.AKCC_MOCK_NotCdfFilePath));
             Assert.AreEqual(mock.AKCC_MOCK_Alphabetics, mock.AKCC_MOCK_Text);

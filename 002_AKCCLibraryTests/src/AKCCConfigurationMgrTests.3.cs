@@ -128,7 +128,7 @@ namespace AKCCLibrary.Tests
             var mockLogFile = new Mock<IUSBMyK>();
             // ReadOEMSFile is mocked so the template save reads the OEMS data through
             // ReadDeviceOEMFile_CallBack and a result of 1 instead of a real USB device.
-            mockLogFile.Setup(o => o.ReadOEMSFile(out It.Ref<string>.IsAny)).Callback(new ReadDeviceOEMFileDelegate(ReadDeviceOEMFile_CallBack)).Returns(1);
+            mockLogFile.Setup(o => o.ReadOEMSFile(ref It.Ref<string>.IsAny)).Callback(new ReadDeviceOEMFileDelegate(ReadDeviceOEMFile_CallBack)).Returns(1);
             // A separate manager is built around the mocked reader; objAKCCConfigurationMgr is
             // left alone, so its state from Case4 does not carry into this case.
             AKCCConfigurationMgr configuration = new AKCCConfigurationMgr(mockLogFile.Object);

@@ -67,9 +67,10 @@ namespace AKCCLibrary.Tests
             settcommObj.Setup(i => i.Init(It.IsAny<int>(), It.IsAny<string>(), It.IsAny<string>(), It.IsAny<Dictionary<string, string>>())).Returns(1);
             // IsOpen returns false, so the manager sees the simulated USB link as closed.
             settcommObj.Setup(o => o.IsOpen()).Returns(false);
-            // Moq hands this same dictionary back through the out parameter on every call, so
-            // entries added to readcollection later are what the manager reads back.
-            settcommObj.Setup(r => r.ReadBulkParameterValue(out readcollection)).Returns(1);
+            // A ref argument is matched by value, so this setup answers only for readcollection; the
+            // manager reads into its own dictionary holding a copy of the main switch, which
+            // carries the value set below.
+            settcommObj.Setup(r => r.ReadBulkParameterValue(ref readcollection)).Returns(1);
 
             AKCCConfigurationMgr akccObj = new AKCCConfigurationMgr(settcommObj.Object);
 
@@ -107,7 +108,7 @@ namespace AKCCLibrary.Tests
         /// Sets the OEM file path to the one the mock supplies, matching the ref signature of
         /// ReadDeviceOEMFileDelegate.
         /// </summary>
-        private void ReadDeviceOEMFile(ref string path)
+        private void ReadDeviceOEMFile_CallBack(ref string path)
         {
             path = mock.AKCC25_OEMS_FILEPATH;
         }

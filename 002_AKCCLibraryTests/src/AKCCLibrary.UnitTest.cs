@@ -25,6 +25,7 @@ namespace AKCCLibrary.Tests
         /// This is the test method GetParameterEDRule
         /// </summary> 
         [TestMethod]
+        [Ignore("The expected rule lists are those of the full parameter database of an AK-CC55 Single Coil 1.33, which is not in the repository.")]
         public void GetParameterEDRuleTest()
         {
             // Names are set on nDa before its Init call, and Init receives the same three values
@@ -601,7 +602,7 @@ namespace AKCCLibrary.Tests
 
             // Setting Read Function method
             mockUSBMyK
-                .Setup(r => r.ReadCDFFileinRPC(out mock.AKCC_MOCK_Path))
+                .Setup(r => r.ReadCDFFileinRPC(ref mock.AKCC_MOCK_Path))
                 .Returns(1);
 
             // Instantiating AKCC Library Constructor

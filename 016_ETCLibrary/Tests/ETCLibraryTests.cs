@@ -26,8 +26,6 @@ namespace ETCLibraryTests
             // The working catalogue is copied only when absent; this run uses the one beside the program.
             Directory.CreateDirectory(Constants.AppDataPath);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProductConfig.xml"), Path.Combine(Constants.AppDataPath, "ProductConfig.xml"), true);
-            // A new file records the version of KoolProg.exe in the working folder: the test program is that host here.
-            File.Copy(typeof(ETCLibraryTests).Assembly.Location, "KoolProg.exe", true);
 
             mDeviceMgr = new DeviceMgr();
             Assert.AreEqual(1, mDeviceMgr.Init());

@@ -188,7 +188,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// Variable holds AKCC_MOCK_WrongFilePath
         /// </summary>
-        public string AKCC_MOCK_WrongFilePath = "Mock_Data_AKCC/abcde231";
+        public string AKCC_MOCK_WrongFilePath = "./Mock_Data_AKCC/abcde231";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_WrongFilePath_Header
@@ -198,82 +198,82 @@ namespace AKCCLibraryTests
         /// <summary>
         /// Variable holds AKCC_MOCK_WrongCbkFilePath
         /// </summary>
-        public string AKCC_MOCK_WrongCbkFilePath = "Mock_Data_AKCC/123abc";
+        public string AKCC_MOCK_WrongCbkFilePath = "./Mock_Data_AKCC/123abc";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_EmptyCdfFile
         /// </summary>
-        public string AKCC_MOCK_EmptyCdfFile = "Mock_Data_AKCC/DEVICE1.CDF";
+        public string AKCC_MOCK_EmptyCdfFile = "./Mock_Data_AKCC/DEVICE1.CDF";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_NotCdfFilePath
         /// </summary>
-        public string AKCC_MOCK_NotCdfFilePath = "Mock_Data_AKCC/OT1.PDF";
+        public string AKCC_MOCK_NotCdfFilePath = "./Mock_Data_AKCC/OT1.PDF";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Multi_Coil_CdfFilePath
         /// </summary>
-        public string AKCC_MOCK_Multi_Coil_CdfFilePath = "Mock_Data_AKCC/AK-CC55 Multi Coil_1.72.cdf";
+        public string AKCC_MOCK_Multi_Coil_CdfFilePath = "./Mock_Data_AKCC/AK-CC55 Multi Coil_1.72.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Single_Coil_CdfFilePath
         /// </summary>
-        public string AKCC_MOCK_Single_Coil_CdfFilePath = "Mock_Data_AKCC/AK-CC55 Single Coil_1.40.cdf";
+        public string AKCC_MOCK_Single_Coil_CdfFilePath = "./Mock_Data_AKCC/AK-CC55 Single Coil_1.40.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Compact_CdfFilePath
         /// </summary>
-        public string AKCC_MOCK_Compact_CdfFilePath = "Mock_Data_AKCC/AK-CC55 Compact_1.90.cdf";
+        public string AKCC_MOCK_Compact_CdfFilePath = "./Mock_Data_AKCC/AK-CC55 Compact_1.90.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_SpecialCharacterFilePath
         /// </summary>
-        public string AKCC_MOCK_SpecialCharacterFilePath = "Mock_Data_AKCC/@#$%&.txt";
+        public string AKCC_MOCK_SpecialCharacterFilePath = "./Mock_Data_AKCC/@#$%&.txt";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Deleted_DeviceFile
         /// </summary>
-        public string AKCC_MOCK_Deleted_DeviceFile = "Mock_Data_AKCC/AK-CC55_Deleted_device.cdf";
+        public string AKCC_MOCK_Deleted_DeviceFile = "./Mock_Data_AKCC/AK-CC55_Deleted_device.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_DeviceFileCDF
         /// </summary>
-        public string AKCC_MOCK_DeviceFileCDF = "Mock_Data_AKCC/AKCC_1_22.cdf";
+        public string AKCC_MOCK_DeviceFileCDF = "./Mock_Data_AKCC/AKCC_1_22.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_CDFFile_ExtractCBK
         /// </summary>
-        public string AKCC_MOCK_CDFFile_ExtractCBK = "Mock_Data_AKCC/AKCC1.321.cbk";
+        public string AKCC_MOCK_CDFFile_ExtractCBK = "./Mock_Data_AKCC/AKCC1.321.cbk";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Modified_Apptype
         /// </summary>
-        public string AKCC_MOCK_Modified_Apptype = "Mock_Data_AKCC/AK-CC55 Single Coil_1.40_modified_apptype.cdf";
+        public string AKCC_MOCK_Modified_Apptype = "./Mock_Data_AKCC/AK-CC55 Single Coil_1.40_modified_apptype.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_ModifiedSW_device
         /// </summary>
-        public string AKCC_MOCK_ModifiedSW_device = "Mock_Data_AKCC/device_SW.jso";
+        public string AKCC_MOCK_ModifiedSW_device = "./Mock_Data_AKCC/device_SW.jso";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Empty_CodeNumberCDF
         /// </summary>
-        public string AKCC_MOCK_Empty_CodeNumberCDF = "Mock_Data_AKCC/AK-CC55 Single Coil_1.40_emptyCodeNumber.cdf";
+        public string AKCC_MOCK_Empty_CodeNumberCDF = "./Mock_Data_AKCC/AK-CC55 Single Coil_1.40_emptyCodeNumber.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Empty_device
         /// </summary>
-        public string AKCC_MOCK_Empty_DeviceFile = "Mock_Data_AKCC/AK-CC55 Single Coil_1.40._emptydevice.cdf";
+        public string AKCC_MOCK_Empty_DeviceFile = "./Mock_Data_AKCC/AK-CC55 Single Coil_1.40._emptydevice.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_NumericFilePath
         /// </summary>
-        public string AKCC_MOCK_NumericFilePath = "Mock_Data_AKCC/12345.txt";
+        public string AKCC_MOCK_NumericFilePath = "./Mock_Data_AKCC/12345.txt";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_AlphaNumericSpecialCharPath
         /// </summary>
-        public string AKCC_MOCK_AlphaNumericSpecialCharPath = "Mock_Data_AKCC/12345_numeric_@#$.CDF";
+        public string AKCC_MOCK_AlphaNumericSpecialCharPath = "./Mock_Data_AKCC/12345_numeric_@#$.CDF";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_SpecialCharacter
@@ -288,7 +288,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// Variable holds AKCC_MOCK_LangFile
         /// </summary>
-        public string AKCC_MOCK_LangFile = "Mock_Data_AKCC/help-ru-RU.jso";
+        public string AKCC_MOCK_LangFile = "./Mock_Data_AKCC/help-ru-RU.jso";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Text
@@ -298,27 +298,27 @@ namespace AKCCLibraryTests
         /// <summary>
         /// Variable holds AKCC_MOCK_DeviceJsoFilePath
         /// </summary>
-        public string AKCC_MOCK_DeviceJsoFilePath = "Mock_Data_AKCC/device.jso";
+        public string AKCC_MOCK_DeviceJsoFilePath = "./Mock_Data_AKCC/device.jso";
 
         /// <summary>
         /// AKCC_MOCK_EmptyJsoFile
         /// </summary>
-        public string AKCC_MOCK_EmptyJsoFile = "Mock_Data_AKCC/empty_device.jso";
+        public string AKCC_MOCK_EmptyJsoFile = "./Mock_Data_AKCC/empty_device.jso";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Empty_Code_device
         /// </summary>
-        public string AKCC_MOCK_Empty_Code_deviceFile = "Mock_Data_AKCC/device_emptyCode.jso";
+        public string AKCC_MOCK_Empty_Code_deviceFile = "./Mock_Data_AKCC/device_emptyCode.jso";
 
         /// <summary>
         /// AKCC_MOCK_Compact_deviceFile.
         /// </summary>
-        public string AKCC_MOCK_Compact_deviceFile = "Mock_Data_AKCC/Compact_device.jso";
+        public string AKCC_MOCK_Compact_deviceFile = "./Mock_Data_AKCC/Compact_device.jso";
 
         /// <summary>
         /// AKCC_MOCK_MultiCoil_deviceFile.
         /// </summary>
-        public string AKCC_MOCK_MultiCoil_deviceFile = "Mock_Data_AKCC/MultiCoil_device.jso";
+        public string AKCC_MOCK_MultiCoil_deviceFile = "./Mock_Data_AKCC/MultiCoil_device.jso";
 
         /// <summary>
         /// AKCC_MOCK_Alphabetics
@@ -333,7 +333,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_EmptyBCKFile
         /// </summary>
-        public string AKCC_MOCK_EmptyBCKFile = "Mock_Data_AKCC/AKCC1.32-Emptybck.cbk";
+        public string AKCC_MOCK_EmptyBCKFile = "./Mock_Data_AKCC/AKCC1.32-Emptybck.cbk";
 
         /// <summary>
         /// AKCC_MOCK_Value
@@ -368,12 +368,12 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_Empty_HelpFileCDF
         /// </summary>
-        public string AKCC_MOCK_Empty_HelpFileCDF = "Mock_Data_AKCC/AK-CC55 Compact_1.90_emptyHelp.cdf";
+        public string AKCC_MOCK_Empty_HelpFileCDF = "./Mock_Data_AKCC/AK-CC55 Compact_1.90_emptyHelp.cdf";
 
         /// <summary>
         /// AKCC_MOCK_ModifiedParseParameter
         /// </summary>
-        public string AKCC_MOCK_ModifiedParseParameter = "Mock_Data_AKCC/AK-CC55 Single Coil_1.40_modifiedParameter.cdf";
+        public string AKCC_MOCK_ModifiedParseParameter = "./Mock_Data_AKCC/AK-CC55 Single Coil_1.40_modifiedParameter.cdf";
 
         /// <summary>
         /// AKCC_MOCK_Correct_AKCC_MultiCoil
@@ -398,7 +398,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_EmptyCbk_AutoSave
         /// </summary>
-        public string AKCC_MOCK_EmptyCbk_AutoSave = "Mock_Data_AKCC/EmptyCbk_Autosave.cbk";
+        public string AKCC_MOCK_EmptyCbk_AutoSave = "./Mock_Data_AKCC/EmptyCbk_Autosave.cbk";
 
         /// <summary>
         /// AKCC_MOCK_Wrong_DatabaseName
@@ -418,7 +418,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_RemovedLangFile
         /// </summary>
-        public string AKCC_MOCK_RemovedLangFile = "Mock_Data_AKCC/AK-CC55 Single Coil_1.40_removedLangFile.cdf";
+        public string AKCC_MOCK_RemovedLangFile = "./Mock_Data_AKCC/AK-CC55 Single Coil_1.40_removedLangFile.cdf";
 
         /// <summary>
         /// AKCC_MOCK_AppEnumValues_SingleCoil
@@ -448,12 +448,12 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_Modified_Cdf
         /// </summary>
-        public string AKCC_MOCK_Modified_Cdf = "Mock_Data_AKCC/AK-CC55 Multi Coil_1.72_modified.cdf";
+        public string AKCC_MOCK_Modified_Cdf = "./Mock_Data_AKCC/AK-CC55 Multi Coil_1.72_modified.cdf";
 
         /// <summary>
         /// AKCC_MOCK_ModifiedSwVersionCDF
         /// </summary>
-        public string AKCC_MOCK_ModifiedSwVersionCDF = "Mock_Data_AKCC/AK-CC55 Single Coil_1.40_modified_SWVersion.cdf";
+        public string AKCC_MOCK_ModifiedSwVersionCDF = "./Mock_Data_AKCC/AK-CC55 Single Coil_1.40_modified_SWVersion.cdf";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_HeaderInfo_Empty
@@ -513,7 +513,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_mConfigFilePath
         /// </summary>
-        public string AKCC_MOCK_mConfigFilePath = "Mock_Data_AKCC/AK_CC55SingleCoil1.3.cbk";
+        public string AKCC_MOCK_mConfigFilePath = "./Mock_Data_AKCC/AK_CC55SingleCoil1.3.cbk";
 
         /// <summary>
         /// AKCC_MOCK_mEnumParameterName
@@ -633,37 +633,37 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_SingleCoil_ConfigFile
         /// </summary>
-        public string AKCC_MOCK_SingleCoil_ConfigFile = "Mock_Data_AKCC/AK_CC55SingleCoil1.3.cbk";
+        public string AKCC_MOCK_SingleCoil_ConfigFile = "./Mock_Data_AKCC/AK_CC55SingleCoil1.3.cbk";
 
         /// <summary>
         /// AKCC_MOCK_SingleCoil_IsValidChecksum
         /// </summary>
-        public string AKCC_MOCK_SingleCoil_IsValidChecksum = "Mock_Data_AKCC/AKCC5SingleCoil_ISValid.cbk";
+        public string AKCC_MOCK_SingleCoil_IsValidChecksum = "./Mock_Data_AKCC/AKCC5SingleCoil_ISValid.cbk";
 
         /// <summary>
         /// AKCC_MOCK_ConfigFile_SaveAs
         /// </summary>
-        public string AKCC_MOCK_ConfigFile_SaveAs = "Mock_Data_AKCC/AKCC5SingleCoil_Save.cbk";
+        public string AKCC_MOCK_ConfigFile_SaveAs = "./Mock_Data_AKCC/AKCC5SingleCoil_Save.cbk";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_Compact_ConfigFile
         /// </summary>
-        public string AKCC_MOCK_Compact_ConfigFile = "Mock_Data_AKCC/AK-CC55Compact1.90.cbk";
+        public string AKCC_MOCK_Compact_ConfigFile = "./Mock_Data_AKCC/AK-CC55Compact1.90.cbk";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_EmptyCbkFile
         /// </summary>
-        public string AKCC_MOCK_EmptyCbkFile = "Mock_Data_AKCC/empty_cbk.cbk";
+        public string AKCC_MOCK_EmptyCbkFile = "./Mock_Data_AKCC/empty_cbk.cbk";
 
         /// <summary>
         /// AKCC_MOCK_EmptyCbkFile_AddCheckSum
         /// </summary>
-        public string AKCC_MOCK_EmptyCbkFile_AddCheckSum = "Mock_Data_AKCC/EmptyCBK_AddCheckSum.cbk";
+        public string AKCC_MOCK_EmptyCbkFile_AddCheckSum = "./Mock_Data_AKCC/EmptyCBK_AddCheckSum.cbk";
 
         /// <summary>
         /// AKCC_MOCK_EmptyCbkFile_OpenConfiguration
         /// </summary>
-        public string AKCC_MOCK_EmptyCbkFile_OpenConfiguration = "Mock_Data_AKCC/EmptyCBK_OpenConfiguration.cbk";
+        public string AKCC_MOCK_EmptyCbkFile_OpenConfiguration = "./Mock_Data_AKCC/EmptyCBK_OpenConfiguration.cbk";
 
         /// <summary>
         /// AKCC_MOCK_User_Id
@@ -688,7 +688,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// Variable holds AKCC_MOCK_Pdf_file
         /// </summary>
-        public string AKCC_MOCK_Pdf_file = "Mock_Data_AKCC/OT1.pdf";
+        public string AKCC_MOCK_Pdf_file = "./Mock_Data_AKCC/OT1.pdf";
 
         /// <summary>
         /// AKCC_MOCK_ConfigName
@@ -698,7 +698,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_ConfigFilePath
         /// </summary>
-        public string AKCC_MOCK_ConfigFilePath = "Mock_Data_AKCC/AKCCSingleCoilw.cbk";
+        public string AKCC_MOCK_ConfigFilePath = "./Mock_Data_AKCC/AKCCSingleCoilw.cbk";
 
         /// <summary>
         /// Variable holds AKCC_MOCK_ParameterName
@@ -878,7 +878,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_Compact_Coil
         /// </summary>
-        public string AKCC_MOCK_Compact_Coil = "Mock_Data_AKCC/AK-CC55Compact1.90.cbk";
+        public string AKCC_MOCK_Compact_Coil = "./Mock_Data_AKCC/AK-CC55Compact1.90.cbk";
 
         /// <summary>
         /// AKCC_MOCK_Path
@@ -948,7 +948,7 @@ namespace AKCCLibraryTests
         /// <summary>
         /// Variable holds AKCC_MOCK_CorruptedCbkFile
         /// </summary>
-        public string AKCC_MOCK_CorruptedCbkFile = "Mock_Data_AKCC/corrupted.cbk";
+        public string AKCC_MOCK_CorruptedCbkFile = "./Mock_Data_AKCC/corrupted.cbk";
 
         /// <summary>
         /// mock values of AKCC_MOCK_TempParameterCollection
@@ -968,17 +968,17 @@ namespace AKCCLibraryTests
         /// <summary>
         /// AKCC_MOCK_AKCC_SingleCoil_CDF
         /// </summary>
-        public string AKCC_MOCK_AKCC_SingleCoil_CDF = "Mock_Data_AKCC/084B4082-AK-CC55 Single Coil_1.53.cdf";
+        public string AKCC_MOCK_AKCC_SingleCoil_CDF = "./Mock_Data_AKCC/084B4082-AK-CC55 Single Coil_1.53.cdf";
 
         /// <summary>
         /// AKCC_MOCK_AKCC_MultiCoil_CDF
         /// </summary>
-        public string AKCC_MOCK_AKCC_MultiCoil_CDF = "Mock_Data_AKCC/084B4084-AK-CC55 Multi Coil_1.83.cdf";
+        public string AKCC_MOCK_AKCC_MultiCoil_CDF = "./Mock_Data_AKCC/084B4084-AK-CC55 Multi Coil_1.83.cdf";
 
         /// <summary>
         /// AKCC_MOCK_AKCC_CompactCoil_CDF
         /// </summary>
-        public string AKCC_MOCK_AKCC_CompactCoil_CDF = "Mock_Data_AKCC/084B4081-AK-CC55 Compact_2.02.cdf";
+        public string AKCC_MOCK_AKCC_CompactCoil_CDF = "./Mock_Data_AKCC/084B4081-AK-CC55 Compact_2.02.cdf";
 
         /// <summary>
         /// AKCC_MOCK_CheckSumValue
@@ -1018,17 +1018,17 @@ namespace AKCCLibraryTests
         /// <summary>
         /// XML FilePath
         /// </summary>
-        public string AKCC25_MOCK_XMLFilePath = "Mock_Data_AKCC/AKCC25XML.xml";
+        public string AKCC25_MOCK_XMLFilePath = "./Mock_Data_AKCC/AKCC25XML.xml";
 
         /// <summary>
         /// CBK FilePath
         /// </summary>
-        public string AKCC25_MOCK_CBKFilePath = "Mock_Data_AKCC/AKCC25XML.cbk";
+        public string AKCC25_MOCK_CBKFilePath = "./Mock_Data_AKCC/AKCC25XML.cbk";
 
         /// <summary>
         /// AKCC25_OEMS_FILEPATH
         /// </summary>
-        public string AKCC25_OEMS_FILEPATH = "Mock_Data_AKCC/OPMODE.JSO";
+        public string AKCC25_OEMS_FILEPATH = "./Mock_Data_AKCC/OPMODE.JSO";
 
         /// <summary>
         /// AKCC_MOCK_Modbus

@@ -1,0 +1,1 @@
+if (RuleId == 0) return 1;
