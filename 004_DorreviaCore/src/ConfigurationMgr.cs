@@ -2670,7 +2670,7 @@ namespace Dorrevia.Core
             // Returns false while writes are pending for families outside the listed ones. That
             // keeps the one-at-a-time loop going. True means the collection is empty or the family
             // uses the keyed or bulk path.
-            if (mWriteParameterCollection.Count > 0 && (mName0.ToUpper() != Constants.EKF.ToUpper() && mName0.ToUpper() != Constants.EKE1X.ToUpper() && mName0.ToUpper() != Constants.ERC21X.ToUpper() && mName0.ToUpper() != Constants.MPK.ToUpper() && mName0.ToUpper() != Constants.EKE100.ToUpper() && mName0.ToUpper() != Constants.EKE110.ToUpper() && mName0.ToUpper() != Constants.EKC22x))
+            if (mWriteParameterCollection.Count > 0 && (mName0.ToUpper() != Constants.EKF.ToUpper() && mName0.ToUpper() != Constants.EKE1X.ToUpper() && mName0.ToUpper() != Constants.ERC21X.ToUpper() && mName0.ToUpper() != Constants.MPK.ToUpper() && mName0.ToUpper() != Constants.EKE100.ToUpper() && mName0.ToUpper() != Constants.EKE110.ToUpper() && mName0.ToUpper() != Constants.EKC22x.ToUpper()))
             {
                 return false;
             }

@@ -209,7 +209,7 @@ namespace Dorrevia.Core
 
             if (mConfigMgr != null)
             {
-                // Description is handed on by ref, so the manager can fill it in.
+                // The manager fills Description in.
                 Result = mConfigMgr.OpenConfiguration(name0, name1, name2, name3, name4, name5, ConfigFilePath, ref ParameterCollection, out Description);
                 if (Result == Constants.RETURN_OK)
                 {
@@ -1167,8 +1167,6 @@ namespace Dorrevia.Core
         /// <returns>int; OK::1/DEVICE_NOT_INITIALIZED::-113/INVALID_INPUT::-1</returns>
         public int GetDeviceFileModel(string DeviceFileModel, out string ModelNumber, ref Dictionary<string, float> deviceFileInfo)
         {
-            // Set before the call because an out parameter is forwarded to the manager's ref
-            // parameter, which needs an assigned value.
             ModelNumber = string.Empty;
             // This has no initialisation guard and throws before a successful Init.
             return mConfigMgr.GetDeviceFileModel(DeviceFileModel, out ModelNumber, ref deviceFileInfo);
@@ -1791,8 +1789,7 @@ namespace Dorrevia.Core
         /// <returns>int; OK::1/DEVICE_NOT_INITIALIZED::-113</returns>
         public int Convertsettingfile(string Name0, string Name1, string Name2, string Name3, string Name4, string SelectedSW, string SelectedCN, string Filepath, ref Dictionary<string, IParameter> ParameterCollection, out List<String> DiffParameterKeyList)
         {
-            // Set to null so that it can be forwarded by ref. Filepath is accepted here but not
-            // passed on to the manager.
+            // Filepath is accepted here but not passed on to the manager.
             DiffParameterKeyList = null;         
             return mConfigMgr.Convertsettingfile(Name0, Name1, Name2, Name3, Name4, SelectedSW, SelectedCN, ref ParameterCollection, out DiffParameterKeyList);
         }

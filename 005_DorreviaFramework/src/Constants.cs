@@ -113,7 +113,7 @@ namespace Dorrevia.Framework
         public const string PARAMETERDISPLAY = "PARAMETERDISPLAY";
         public const string VALUE = "VALUE";
         public const string DATABASE = "DATABASE";
-        public const string STATUSINFO = "StatusInfo";
+        public const string STATUSINFO = STATUS_INFO;
 
         /// <summary>
         /// Data type of alarm bits (the core checks the literal "BIT") and the EKE1x CAN baud rate parameter.
@@ -246,7 +246,8 @@ namespace Dorrevia.Framework
         }
 
         /// <summary>
-        /// Family names (Name0) as ProductConfig.xml and the libraries write them.
+        /// Family names (Name0) as ProductConfig.xml and the libraries write them; EKE1X is
+        /// upper case because DAMgr compares it with Name0.ToUpper() (the other sites upper both sides).
         /// </summary>
         public const string AKCC25 = "AK-CC25";
         public const string AKCC55 = "AK-CC55";
@@ -264,9 +265,9 @@ namespace Dorrevia.Framework
 
         /// <summary>
         /// Families whose parameters are read by PNU (all but the AK-CC ones, which use unique
-        /// ids), with both spellings of Name0 the code uses (choice).
+        /// ids), as Name0 is written: the callers match Name0 case-sensitively.
         /// </summary>
-        public static readonly List<string> pnuSupportedFamilies = new List<string> { "ERC11x", "ERC11X", "ERC21x", "ERC21X", "EET", "ETC1HX", "EKE1X", "EKE-100", "EKE-110", "EKF", "EIM", "EKC22x", "MPK" };
+        public static readonly List<string> pnuSupportedFamilies = new List<string> { "ERC11x", "ERC21x", "EET", "ETC1Hx", "EKE1x", "EKE-100", "EKE-110", "EKF", "EIM", "EKC22x", "MPK" };
 
         /// <summary>
         /// Part of an advertised BLE name -> Name0 (choice; BLE is used by ERC21x only).
@@ -286,7 +287,7 @@ namespace Dorrevia.Framework
         public const string ACCESS_CONTROL = "ACCESSCONTROL";
         public const string PARAMETER_ACCESS = "PARAMETERACCESS";
         public const string LANGUAGE = "LANGUAGE";
-        public const string Language = "LANGUAGE";
+        public const string Language = LANGUAGE;
         public const string iscategorySeBytitle = "ISCATEGORYSEBY";
         public const string RESULT = "RESULT";
         public const string language_title = "LANGUAGETITLE";
@@ -302,7 +303,7 @@ namespace Dorrevia.Framework
         public const string DatatypeColumn = "Datatype";
         public const string GroupnameColumn = "GroupName";
         public const string ReadOnly = "ReadOnly";
-        public const string GROUP_NAME = "GroupName";
+        public const string GROUP_NAME = GroupnameColumn;
         public const string NAME_TAG = "Name";
         public const string MENUCODE = "MenuCode";
 

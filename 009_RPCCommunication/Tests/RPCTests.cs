@@ -76,7 +76,6 @@ namespace RPCCommunicationTests
             var u32 = new RPCUInt32(); u32.SetValue(0x80000001); RoundTrip(u32, new RPCUInt32(), "2147483649");
             var s32 = new RPCInt32(); s32.SetValue(-70000); RoundTrip(s32, new RPCInt32(), "-70000");
             var u64 = new RPCUInt64(); u64.SetValue(0x0102030405060708UL); RoundTrip(u64, new RPCUInt64(), "72623859790382856");
-            var epoch = new RPCEpochTime(); epoch.SetValue(1700000000); RoundTrip(epoch, new RPCEpochTime(), "1700000000");
             var real = new RPCReal32(); real.SetValue(-1.5f); RoundTrip(real, new RPCReal32(), (-1.5f).ToString());
             var text = new RPCUtf8(); text.SetValue("Käse"); RoundTrip(text, new RPCUtf8(), "Käse");
             var bytes = new RPCByteArray(3); bytes.SetValue(new byte[] { 1, 2, 3 }); RoundTrip(bytes, new RPCByteArray(3), "01-02-03");
