@@ -577,7 +577,7 @@ namespace Dorrevia.Core
                                 else
                                 {
                                     XmlNode obj2 = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
-                                    if (obj2 != null)
+                                    if (obj2 != null && obj2["CodeNumber"] != null)
                                     {
                                         Name3 = obj2["CodeNumber"].InnerText;
                                     }

@@ -13,7 +13,7 @@ namespace EKE100Library.Tests
     [TestClass]
     public class EKE100LibraryTests
     {
-        private const string Name0 = "EKE-100", Name1 = "EKE 100 1V", CodeNumber = "080G5300";
+        private const string Name0 = "EKE-100", Name1 = "EKE-100 1V", CodeNumber = "080G5300";
         private static readonly string ProjectFolder = Path.Combine(Directory.GetCurrentDirectory(), "Projects");
         private static DeviceMgr mDeviceMgr;
 

@@ -1,4 +1,4 @@
--- Parameters of the EKE-100 "EKE 100 1V", software 3.10 (made into Dorrevia.EKE100_EKE100_3.10.db3 at
+-- Parameters of the EKE-100 "EKE-100 1V", software 3.10 (made into Dorrevia.EKE100_EKE100_3.10.db3 at
 -- build time), in the shape the CDF import gives an EKE-100 database (CdfParserUtils.saveToDatabase).
 -- Decimal is the divisor between the controller's raw value and the shown value; the Alm_ rows are
 -- bits (BitPosition) of the alarm register; ReadOnly 1 rows are not written to settings files.
@@ -6,7 +6,7 @@
 CREATE TABLE tblParameters (
   VariableName TEXT, Name TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL,
   Min REAL, Max REAL, Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER,
-  ReadOnly INTEGER, Visibility TEXT, User TEXT DEFAULT '1,2,3');
+  ReadOnly INTEGER, Visibility TEXT, User TEXT DEFAULT '1,2,3', QuickParameters TEXT);
 INSERT INTO tblParameters (VariableName, Name, GroupName, PNU, MenuCode, DefaultValue, Min, Max, Unit,
   Decimal, Datatype, Enum, BitPosition, ReadOnly) VALUES
   ('Par_Main_switch', 'Main switch', 'EKE-100|Service', 3001, 'r12', 0, 0, 1, '', 1, 'ENUM', '0:Stop,1:Start', NULL, 0),
@@ -21,3 +21,10 @@ INSERT INTO tblParameters (VariableName, Name, GroupName, PNU, MenuCode, Default
   ('Par_StartUp_Time', 'Start-up time', 'EKE-100|Control', 3060, 'n15', 30, 0, 600, 's', 1, 'INT', '', NULL, 0),
   ('Alm_Sensor_Error', 'Sensor error', 'EKE-100|Alarms', 1501, 'A01', 0, 0, 1, '', 1, 'BIT', '0:Off,1:On', 0, 1),
   ('Alm_Low_SH', 'Low superheat', 'EKE-100|Alarms', 1501, 'A02', 0, 0, 1, '', 1, 'BIT', '0:Off,1:On', 1, 1);
+-- QuickParameters: 'QuickScreen<s>Parameter<n>' puts the row on screen s of the new-file setup wizard at
+-- place n (DAMgr.GetQuickParameterStrings): 1 circuit A, 2 circuit A sensors (3 and 4, circuit B, are
+-- for 2V models); the wizard turns on the first row of screen 1, the operation mode.
+UPDATE tblParameters SET QuickParameters = 'QuickScreen1Parameter1' WHERE VariableName = 'Par_Operation_mode_A';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen1Parameter2' WHERE VariableName = 'Par_Refrigerant';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen1Parameter3' WHERE VariableName = 'Par_SH_Reference';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen2Parameter1' WHERE VariableName = 'Par_Pressure_Max';

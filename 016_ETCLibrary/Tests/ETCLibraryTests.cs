@@ -45,11 +45,11 @@ namespace ETCLibraryTests
         private static string createNew(string name, out Dictionary<string, IParameter> collection)
         {
             collection = new Dictionary<string, IParameter>();
-            // What the new-file wizard hands on for ETC1Hx (ETCUIMgr.AddInfo plus the code number).
+            // What the new-file wizard hands on for ETC1Hx (ETCUIMgr.AddInfo).
             Dictionary<string, string> info = new Dictionary<string, string>
             {
                 { "Application", "STANDARD" }, { "PowerSupply", "120Vac 60Hz" }, { "Spindle", "Spindle with stop" },
-                { "PartNumber", "" }, { "CodeNumber", "077F0000" },
+                { "PartNumber", "" },
             };
             Assert.AreEqual(1, mDeviceMgr.CreateNewConfiguration("ETC1Hx", "ETC1H1", "STANDARD", "Not Used", "Not Used", "Not Used",
                 name, ref collection, out string path, "ETC1Hx test", info));

@@ -4,10 +4,13 @@
 -- The Alm_ rows are bits of the alarm word PNU 1500 (BitPosition, ResolveValue).
 -- Visibility/EnumVisibility: rules of VisibilityRule; '0' hides a row, 'n$rule' shows choice n.
 -- LockedByMainSwitch: changed only with the main switch off. User: user IDs that see the row.
+-- QuickParameters: 'QuickScreen<s>Parameter<n>' puts the row on screen s (1 application, 2 superheat
+-- control, 3 inputs, 4 outputs) of the new-file setup wizard at place n (DAMgr.GetQuickParameterStrings).
 CREATE TABLE tblParameters (
   VariableName TEXT, Name TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL,
   Min REAL, Max REAL, Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER,
-  ReadOnly INTEGER, Visibility TEXT, EnumVisibility TEXT, LockedByMainSwitch TEXT, User TEXT);
+  ReadOnly INTEGER, Visibility TEXT, EnumVisibility TEXT, LockedByMainSwitch TEXT, User TEXT,
+  QuickParameters TEXT);
 INSERT INTO tblParameters (VariableName, Name, GroupName, PNU, DefaultValue, Min, Max, Unit, Decimal,
   Datatype, Enum, BitPosition, ReadOnly) VALUES
   ('Par_main_switch', 'Main switch', 'Service', 3001, 0, 0, 1, '', 1, 'ENUM', '0:Stop,1:Start', NULL, 0),
@@ -57,6 +60,13 @@ INSERT INTO tblParameters (VariableName, Name, GroupName, PNU, DefaultValue, Min
   ('Alm_DI1Unstable', 'DI1 unstable input', 'Alarms', 1500, 0, 0, 1, '', 1, 'BIT', '0:Off,1:On', 9, 1),
   ('Alm_ValveEmSpeed', 'Valve emergency speed too fast', 'Alarms', 1500, 0, 0, 1, '', 1, 'BIT', '0:Off,1:On', 11, 1),
   ('Alm_SensorSupply', 'Sensor supply overload', 'Alarms', 1500, 0, 0, 1, '', 1, 'BIT', '0:Off,1:On', 12, 1);
+-- The setup wizard's own inputs (EKEConfigurationMgr.ApplyEKERule derives the gains, start-up opening and
+-- superheat limits from them). A rule '0' would hide them in the wizard too, so they have none.
+INSERT INTO tblParameters (VariableName, Name, GroupName, PNU, DefaultValue, Min, Max, Unit, Decimal,
+  Datatype, Enum, BitPosition, ReadOnly) VALUES
+  ('Par_Wizard_valve_dim', 'Valve size', 'Wizard', 3090, 20, 1, 100, '', 1, 'INT', '', NULL, 0),
+  ('Par_Wizard_temp_diff', 'Temperature difference', 'Wizard', 3091, 10, 2, 30, 'K', 1, 'INT', '', NULL, 0),
+  ('Par_Wizard_heat_valve_dim', 'Heating valve size', 'Wizard', 3092, 20, 1, 100, '', 1, 'INT', '', NULL, 0);
 UPDATE tblParameters SET Visibility = '0' WHERE VariableName = 'Par_Apply_defaults';
 UPDATE tblParameters SET Visibility = 'Par_ShRef_Mode != 0' WHERE VariableName = 'Par_ShMin';
 UPDATE tblParameters SET Visibility = 'Par_Startup_Mode == 0' WHERE VariableName = 'Par_StartUpTime';
@@ -66,3 +76,16 @@ UPDATE tblParameters SET EnumVisibility = '2$Par_EKE_1V_Variant == 3' WHERE Vari
 UPDATE tblParameters SET LockedByMainSwitch = '1'
   WHERE VariableName IN ('Par_ApplicationSelect', 'Par_Refrigerant_A1', 'Par_SensorSelect');
 UPDATE tblParameters SET User = '1,2,3';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen1Parameter1' WHERE VariableName = 'Par_ApplicationSelect';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen1Parameter2' WHERE VariableName = 'Par_Refrigerant_A1';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen2Parameter1' WHERE VariableName = 'Par_ShRef_Mode';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen2Parameter2' WHERE VariableName = 'Par_ShMin';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen2Parameter3' WHERE VariableName = 'Par_Wizard_valve_dim';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen2Parameter4' WHERE VariableName = 'Par_Wizard_temp_diff';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen2Parameter5' WHERE VariableName = 'Par_Wizard_heat_valve_dim';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen3Parameter1' WHERE VariableName = 'Par_SensorSelect';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen3Parameter2' WHERE VariableName = 'Par_Mapping_AI4_AB';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen3Parameter3' WHERE VariableName = 'Par_Mapping_AI4_C';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen3Parameter4' WHERE VariableName = 'Par_DI3_Config';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen4Parameter1' WHERE VariableName = 'Par_ExtRef_Config';
+UPDATE tblParameters SET QuickParameters = 'QuickScreen4Parameter2' WHERE VariableName = 'Par_DriverRef_Config';
