@@ -21,11 +21,8 @@ namespace Dorrevia.T4CClient
     public partial class AlarmView : UserControl
     {
         private IController mController = null;
-        private IHomePage mHomePage = null;
-        private string mTempUnit = string.Empty;
         private ConnectedDeviceInfo mConnectedDeviceInfo = null;
         private Dictionary<string, ParameterModel> mParameterModelListToRead = null;
-        private Dictionary<string, IParameter> mParameterCollection = null;
         private ResourceManager mResourceMgr = null;
         private CultureInfo mCultureKey = null;
 
@@ -45,11 +42,8 @@ namespace Dorrevia.T4CClient
             Dictionary<string, ParameterModel> parameterModelListToRead, Dictionary<string, IParameter> parameterCollection, IHomePage homePage)
         {
             mController = controller;
-            mTempUnit = tempUnit;
             mConnectedDeviceInfo = connectedDeviceInfo;
             mParameterModelListToRead = parameterModelListToRead;
-            mParameterCollection = parameterCollection;
-            mHomePage = homePage;
             new LangaugeCulture().GetLanuageCulture(mController, out mResourceMgr, out mCultureKey);
             activeTreeViewItem.Header = mResourceMgr.GetString("ActiveAlarms", mCultureKey);
             historyTreeViewItem.Header = mResourceMgr.GetString("Alarms", mCultureKey);

@@ -19,12 +19,8 @@ namespace Dorrevia.T4CClient
     [ExcludeFromCodeCoverage]
     public partial class IOView : UserControl
     {
-        private IController mController = null;
-        private FunctionMode mMode;
-        private ConnectedDeviceInfo mConnectedDeviceInfo = null;
         private Dictionary<string, IParameter> mParameterCollection = null;
         private ucParametersDisplay mParametersDisplay = null;
-        private IHomePage mHomePage = null;
         private IOViewModel mIOViewModel = null;
         private ResourceManager mResourceMgr = null;
         private CultureInfo mCultureKey = null;
@@ -47,13 +43,9 @@ namespace Dorrevia.T4CClient
             Dictionary<string, ParameterModel> parameterModelListToRead, Dictionary<string, IParameter> parameterCollection,
             ucParametersDisplay parametersDisplay, IHomePage homePage)
         {
-            mController = controller;
-            mMode = mode;
-            mConnectedDeviceInfo = connectedDeviceInfo;
             mParameterCollection = parameterCollection;
             mParametersDisplay = parametersDisplay;
-            mHomePage = homePage;
-            new LangaugeCulture().GetLanuageCulture(mController, out mResourceMgr, out mCultureKey);
+            new LangaugeCulture().GetLanuageCulture(controller, out mResourceMgr, out mCultureKey);
             mIOViewModel = new IOViewModel(controller, connectedDeviceInfo, tempUnitSettings, tempUnitSettings, parameterModelListToRead, ref parameterCollection);
 
             treeViewManualIO.Items.Clear();
@@ -85,8 +77,8 @@ namespace Dorrevia.T4CClient
         }
 
         /// <summary>
-        /// An override chosen from the list is queued for the read/write engine, which writes it
-        /// to the controller; the row keeps the chosen value while the write is pending.
+        /// An override chosen from the list is written by the parameter view, as an edit of its
+        /// own grid; the row keeps the chosen value while the write is pending.
         /// </summary>
         private void cmbManual_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -99,14 +91,8 @@ namespace Dorrevia.T4CClient
             IParameter parameter;
             if (mParameterCollection.TryGetValue(key, out parameter))
             {
-                string enumText;
-                parameter.GetColumnValue("Enum", out enumText);
-                int enumValue;
-                if (mController.GetEnumValue(mConnectedDeviceInfo.DeviceKey, enumText, comboBox.SelectedItem.ToString(), out enumValue) == 1)
-                {
-                    mIOViewModel.mIOLastSelectedKey = key;
-                    mController.AddWriteParameter(mConnectedDeviceInfo.DeviceKey, key, enumValue);
-                }
+                mIOViewModel.mIOLastSelectedKey = key;
+                mParametersDisplay.manualLostFocus(comboBox, parameter.DataType);
             }
         }
     }

@@ -864,7 +864,7 @@ namespace Dorrevia.T4CClient
                     value = valueToReturn.ToString();
 
                     // Only values that pass validation get rules, highlight colour and queuing.
-                    // Online, each one is written immediately; in other modes it stays queued.
+                    // In service test each one is written immediately; in other modes it stays queued.
                     if (validateChangedValue(value, value, data, dep, dep_utem, skey, string.Empty, string.Empty, ref index))
                     {
                         executeRule(skey, value, dep);

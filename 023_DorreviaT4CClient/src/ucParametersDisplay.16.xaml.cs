@@ -59,10 +59,10 @@ namespace Dorrevia.T4CClient
         {
             btnCompareSetfile.IsEnabled = false;
             mISCompareSettingClicked= true;
-            if (this.mMode == FunctionMode.ONLINE)
+            if (this.mMode == FunctionMode.SERVICETEST)
             {
-                // Online, the comparison builds the collection from the project values and sets the parse
-                // flag. The flag is cleared again after the read in the click handler.
+                // In service test the comparison builds the collection from the shown values and
+                // sets the parse flag. The flag is cleared again after the read in the click handler.
                 mDeviceParameterCollection = mParameterCollection.DeepClone();
                 mIsAutomationParse = true;
                 mController.UpdateAutomationDataParse(mConnectedDeviceInfo.DeviceKey, ref mIsAutomationParse);
@@ -100,7 +100,7 @@ namespace Dorrevia.T4CClient
             Dictionary<String, IParameter> mDeviceParameterCollection=new Dictionary<String,IParameter>();
             // The check is case-sensitive. "ERC11x".ToUpper() is "ERC11X", so only the upper-case
             // name matches here, while the check further down ignores case.
-            if ((name0 == "AK-CC55" || name0 == "AK-CC25" || name0 == "ERC11x".ToUpper() || name0 == "ERC21X") && this.mMode == FunctionMode.ONLINE)
+            if ((name0 == "AK-CC55" || name0 == "AK-CC25" || name0 == "ERC11x".ToUpper() || name0 == "ERC21X") && this.mMode == FunctionMode.SERVICETEST)
             {
                 string pleaseWaitString = mResourceMgr.GetString("Pleasewait", mCultureKey);
                 // Awaiting the Render-priority operation makes the wait text appear before the
@@ -144,7 +144,7 @@ namespace Dorrevia.T4CClient
                 // The controller read runs on a pool thread. A return of 1 means success, and
                 // generateComparisonReport branches on it.
                 result = await Task.Run(() => mController.getControllerValues(mConnectedDeviceInfo.DeviceKey, mController, ref filteredDeviceParameterCollection));
-                if (mMode == FunctionMode.ONLINE)
+                if (mMode == FunctionMode.SERVICETEST)
                 {
                     // Clears the parse flag that getDeviceParameterCollection set to true before
                     // the read.
@@ -195,7 +195,7 @@ namespace Dorrevia.T4CClient
                     serverParameterRow.GetColumnValue("CopyType", out readWrite);
                     // Rows are skipped when ReadOnly is 1 or 9, when CopyType is "N" outside
                     // automation, or when the row is collapsed (except on ERC11X).
-                    if (serverParameterRow.ReadOnly == 1 || serverParameterRow.ReadOnly == 9 || ((readWrite == "N") && (this.mMode != FunctionMode.ONLINE)) || (parameterModelObj.Visibility == Visibility.Collapsed && this.getName0().ToUpper() != "ERC11x".ToUpper()))
+                    if (serverParameterRow.ReadOnly == 1 || serverParameterRow.ReadOnly == 9 || ((readWrite == "N") && (this.mMode != FunctionMode.SERVICETEST)) || (parameterModelObj.Visibility == Visibility.Collapsed && this.getName0().ToUpper() != "ERC11x".ToUpper()))
                         continue;
                     else if (skipInvisible.skipInvisibleGroup(mGroupColumnName, mParameterCollection, serverParameterRow, this.getName0()))
                     {
@@ -265,11 +265,11 @@ namespace Dorrevia.T4CClient
                         strTransmittedValue = parameterValue.Value.Value.ToString();
                         strdefaultValue = deafultvalue.ToString();                        
                     }
-                    // Online the device value is checked against the default value;
+                    // In service test the device value is checked against the default value;
                     // otherwise it is checked against the project value. The loop stops at the
                     // first difference, so the flag only says whether at least one difference
                     // exists.
-                    if ((this.mMode == FunctionMode.ONLINE && strdefaultValue != strTransmittedValue) || (this.mMode != FunctionMode.ONLINE && strlocalValue != strTransmittedValue))
+                    if ((this.mMode == FunctionMode.SERVICETEST && strdefaultValue != strTransmittedValue) || (this.mMode != FunctionMode.SERVICETEST && strlocalValue != strTransmittedValue))
                     {
 
                         comparisonFound = true;

@@ -63,6 +63,12 @@ namespace Dorrevia.T4CClient
                 return;
             }
             saveWriteCollection();
+            // A failed save leaves the edits pending.
+            if (mWriteParameterCollection.Count > 0)
+            {
+                showUnableToSaveMsg();
+                return;
+            }
             string message = mResourceMgr.GetString("SavedSuccessfully", mCultureKey);
             MessageBoxDisplay.Show(message, "KoolProg", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }

@@ -47,10 +47,10 @@ namespace Dorrevia.T4CClient
         /// <param name="key"></param>
         private void addParameterToGroupParameterCollection(FunctionMode mMode, out Dictionary<string, IParameter> mGroupParameterCollection, string key)
         {
-            // The out dictionary is always a new one. It stays empty in offline mode, while a
+            // The out dictionary is always a new one. It stays empty outside service test, while a
             // chart is open, or when the key is unknown.
             mGroupParameterCollection = new Dictionary<string, IParameter>();
-            if (mMode == FunctionMode.ONLINE && !mIsChartOpen)
+            if (mMode == FunctionMode.SERVICETEST && !mIsChartOpen)
             {
                 // The read request is registered before the lookup, so it is queued even when the
                 // key is absent from mParameterCollection.

@@ -74,7 +74,7 @@ namespace Dorrevia.T4CClient
         /// <returns>True if visibility rules should be evaluated; otherwise, false.</returns>
         private bool ShouldEvaluateVisibilityRules()
         {
-            // This is true unless the device is online and its family is PNU-supported. Once all
+            // This is true unless in service test and the device family is PNU-supported. Once all
             // rules have been evaluated more than once, it is true in every mode.
             return !(mMode == FunctionMode.SERVICETEST &&
                      Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0)) ||
@@ -765,7 +765,7 @@ namespace Dorrevia.T4CClient
                 if (mFirstTimeRuleReading && mMode == FunctionMode.SERVICETEST &&
                     Constants.pnuSupportedFamilies.Contains(mConnectedDeviceInfo.Name0))
                 {
-                    // In the first online rule reading on a PNU family, only the parameter flag is
+                    // In the first service-test rule reading on a PNU family, only the parameter flag is
                     // set and the grid row is not touched.
                     parameter.IsVisible = true;
                     mParameterCollection[key] = parameter;
@@ -944,7 +944,7 @@ namespace Dorrevia.T4CClient
         private void getResultForSaveCollectionInQuickWizard(ref int result, string key_1, ParameterModel parameterModel, IParameter iParameter, string from)
         {
             // Only quick-wizard writes offline or online check the saved collection
-            // here, and a result other than 1 resets the value. Online writes use the save result
+            // here, and a result other than 1 resets the value. Service-test writes use the save result
             // whatever the caller. Other offline writes leave result unchanged.
             if (from == "QUICKWIZARD" && (mMode == FunctionMode.OFFLINE || mMode == FunctionMode.ONLINE))
             {
@@ -1059,7 +1059,7 @@ namespace Dorrevia.T4CClient
 
         private void updateDeviceAddress(string key, string value)
         {
-            // && binds tighter than ||. Online, AK-CC25 always matches, while AK-CC55 matches only
+            // && binds tighter than ||. In service test AK-CC25 always matches, while AK-CC55 matches only
             // with a non-empty protocol other than MYK.
             if (key == "Id_1054564" && mMode == FunctionMode.SERVICETEST && (getName0() == "AK-CC25" || getName0() == "AK-CC55" && !string.IsNullOrEmpty(mProtocol) && mProtocol != "MYK"))
             {

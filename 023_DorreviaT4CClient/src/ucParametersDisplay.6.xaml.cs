@@ -806,7 +806,7 @@ namespace Dorrevia.T4CClient
         {
             //result save the check time validation get result pass or fail.
             int result = 0;
-            if (this.mMode == FunctionMode.Online)
+            if (this.mMode == FunctionMode.SERVICETEST)
             {
                 // The automation parse flag is raised before the save and lowered after it on BLE
                 // connections, and the two calls must stay paired.
@@ -945,7 +945,7 @@ namespace Dorrevia.T4CClient
                     }
 
                     this.updateDeviceAddress(key_1, value);
-                    // In online mode on these families, the first key's values are copied to every
+                    // In service test on these families, the first key's values are copied to every
                     // '#' alias, so the loop stops instead of processing and writing each alias
                     // separately.
                     if (this.updateDuplicateparamInOnline(keyList, iParameter, parameterModel))
@@ -976,7 +976,7 @@ namespace Dorrevia.T4CClient
             var isKeyDuplicated = false;
             // This applies only when the edit produced more than one key. Entries without '#' are
             // the base key itself and are skipped.
-            if (this.mMode == FunctionMode.Online && (this.getName0() == "AK-CC25" || this.getName0() == "AK-CC55" || this.getName0().ToUpper() == "EKC22x".ToUpper()) && keyList.Count > 1)
+            if (this.mMode == FunctionMode.SERVICETEST && (this.getName0() == "AK-CC25" || this.getName0() == "AK-CC55" || this.getName0().ToUpper() == "EKC22x".ToUpper()) && keyList.Count > 1)
             {
                 foreach (var secondaryKey in keyList)
                 {

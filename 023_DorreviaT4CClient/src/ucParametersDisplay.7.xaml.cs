@@ -85,7 +85,7 @@ namespace Dorrevia.T4CClient
 
                         #region launch chart engine
                         // Every dependency and name is set before Init. The chart is always
-                        // created in Offline mode, whatever the current mode.
+                        // created in its live CHART mode, whatever the current mode.
                         mChartView = new ChartView();
                         mChartView.SetHomePage(mHomePage);
                         mChartView.SetIPRODUCTCONFIG(mProductConfig);

@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using Dorrevia.Framework;
+using Dorrevia.Utility;
 
 namespace Dorrevia.T4CClient.Utility
 {
@@ -53,12 +54,7 @@ namespace Dorrevia.T4CClient.Utility
                 File.Delete(cbkFilePath);
             }
             File.Move(zipFilePath, cbkFilePath);
-            // A recursive delete fails on read-only files.
-            foreach (string file in Directory.GetFiles(bckDirectoryPath, "*", SearchOption.AllDirectories))
-            {
-                File.SetAttributes(file, FileAttributes.Normal);
-            }
-            Directory.Delete(bckDirectoryPath, true);
+            new CommonFeatures().DeleteDirectoryWithAttributesReset(bckDirectoryPath);
         }
     }
 }

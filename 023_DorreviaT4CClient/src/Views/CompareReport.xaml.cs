@@ -252,7 +252,7 @@ namespace Dorrevia.T4CClient.Views
                     }
                 }
             }
-            dgCompareReport.Columns[5].Visibility = mode == FunctionMode.ONLINE ? Visibility.Visible : Visibility.Collapsed;
+            dgCompareReport.Columns[5].Visibility = mode == FunctionMode.SERVICETEST ? Visibility.Visible : Visibility.Collapsed;
             dgCompareReport.Columns[6].Visibility = mode == FunctionMode.OFFLINE ? Visibility.Visible : Visibility.Collapsed;
             dgCompareReport.ItemsSource = reportModelList;
             homeWindow.hideProgressText();
@@ -282,7 +282,7 @@ namespace Dorrevia.T4CClient.Views
             int nReadOnly;
             iParameter.GetColumnValue("ReadOnly", out nReadOnly);
 
-            if (nReadOnly == 1 || (mode == FunctionMode.OFFLINE && nReadOnly == 9) || (strCopyType == "N" && mode != FunctionMode.ONLINE))
+            if (nReadOnly == 1 || (mode == FunctionMode.OFFLINE && nReadOnly == 9) || (strCopyType == "N" && mode != FunctionMode.SERVICETEST))
             {
                 return true;
             }
