@@ -4,7 +4,8 @@ namespace Dorrevia.Core
     /// Status codes of DeviceMgr. NONE is 1: DeviceMgr compares it with the 1 that ProductConfig,
     /// Settings and MAPMgr return on success. DEVICE_NOT_FOUND is -200, which the client tests
     /// after GetVCPPorts; -31 and -42 are the licence codes the client's start-up names; the
-    /// discovery codes are the resource texts "-404" Discovering and "-405" Discovery Stopped.
+    /// discovery codes are the engine's started/stopped codes -212 and -213
+    /// (Constants.CORE_ENGINESTARTED/STOPPED), which the client's discovery receivers test.
     /// The other numbers are a choice among the generic resource keys "-2" ... "-43".
     /// </summary>
     public enum Error
@@ -39,8 +40,8 @@ namespace Dorrevia.Core
         INVALID_LICENSE_KEY = -31,
         LICENSE_INFO_NOT_PRESENT = -42,
         DEVICE_NOT_FOUND = -200,
-        DISCOVERY_STARTED = -404,
-        DISCOVERY_STOPPED = -405
+        DISCOVERY_STARTED = -212,
+        DISCOVERY_STOPPED = -213
     }
 
     /// <summary>

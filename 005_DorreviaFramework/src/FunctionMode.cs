@@ -26,6 +26,9 @@ namespace Dorrevia.Framework
         Service = SERVICETEST,
         ServiceTest = SERVICETEST,
         ST_MODE = SERVICETEST,
+        Daily = OFFLINE,
+        Extended = ONLINE,
+        SuperExtended = SERVICETEST,
 
         /// <summary>
         /// Modes of the views, wizards and product libraries.
@@ -40,9 +43,6 @@ namespace Dorrevia.Framework
         CHART = 12,
         STANDALONE = 13,
         PLAIN = 14,
-        Daily = 15,
-        Extended = 16,
-        SuperExtended = 17,
         SIMULATION = 18,
         DATALOADER = 19
     }

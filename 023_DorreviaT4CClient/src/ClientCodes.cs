@@ -48,13 +48,13 @@ namespace Dorrevia.T4CClient
     }
 
     /// <summary>
-    /// The discovery engine's start and stop (the core's -404 and -405). A user disconnect
+    /// The discovery engine's start and stop (the core's -212 and -213). A user disconnect
     /// closes the device and the view like a failed read.
     /// </summary>
     public enum Errors
     {
-        DISCOVERY_STARTED = -404,
-        DISCOVERY_STOPPED = -405,
+        DISCOVERY_STARTED = -212,
+        DISCOVERY_STOPPED = -213,
         USER_DISCONNECTED = -207
     }
 

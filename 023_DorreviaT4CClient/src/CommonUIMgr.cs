@@ -68,9 +68,9 @@ namespace Dorrevia.T4CClient
             int _returnValue = 0;
             string defaultLocation = string.Empty;
             string projectLocation = string.Empty;
-            // Only AK-CC55 uses .cbk. Every other model, including a different letter case, gives
-            // .xml.
-            string extension = Name0 == "AK-CC55" ? ".cbk" : ".xml";
+            // AK-CC55 and AK-CC25 use .cbk, as the core names new files. Every other model,
+            // including a different letter case, gives .xml.
+            string extension = Name0 == "AK-CC55" || Name0 == "AK-CC25" ? ".cbk" : ".xml";
 
             if (!string.IsNullOrEmpty(ProjectName) && mobjIController != null &&
                 mobjIController.GetDefaultLocation(out defaultLocation) == 1)

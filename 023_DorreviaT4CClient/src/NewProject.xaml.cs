@@ -221,18 +221,30 @@ namespace Dorrevia.T4CClient
         }
 
         /// <summary>
-        /// The setup wizard writes its answers into the new file and the shared collection.
+        /// The setup wizard writes its answers into the new file and the shared collection. Its
+        /// product panel shows the model, code number and version; the wizard reads the model
+        /// (Name1) back from that panel on its first screen.
         /// </summary>
         private void openWizard(ProjectInfo model, ref Dictionary<string, IParameter> parameterCollection, string configFilePath)
         {
             Window wizard;
             if (model.Name0 == "EKE1x")
             {
-                wizard = new NewWizard_LatestFW(mController, mHomePage, ref parameterCollection, configFilePath, model.Name1, model.Name0);
+                NewWizard_LatestFW eke1xWizard = new NewWizard_LatestFW(mController, mHomePage, ref parameterCollection, configFilePath, model.Name1, model.Name0);
+                eke1xWizard.txtProductNumber.Text = model.Name1;
+                eke1xWizard.txtCodeNumber.Text = model.Name3;
+                eke1xWizard.txtVersionNumber.Text = model.Name2;
+                eke1xWizard.stackProductInfo.Visibility = Visibility.Visible;
+                wizard = eke1xWizard;
             }
             else
             {
-                wizard = new EKE100_NewWizard_LatestFW(mController, mHomePage, ref parameterCollection, configFilePath, model.Name1, model.Name0);
+                EKE100_NewWizard_LatestFW eke100Wizard = new EKE100_NewWizard_LatestFW(mController, mHomePage, ref parameterCollection, configFilePath, model.Name1, model.Name0);
+                eke100Wizard.txtProductNumber.Text = model.Name1;
+                eke100Wizard.txtCodeNumber.Text = model.Name3;
+                eke100Wizard.txtVersionNumber.Text = model.Name2;
+                eke100Wizard.stackProductInfo.Visibility = Visibility.Visible;
+                wizard = eke100Wizard;
             }
             wizard.Owner = mHomePage;
             wizard.ShowDialog();

@@ -181,9 +181,12 @@ namespace Dorrevia.T4CClient
             name5 = info.Name5;
         }
 
+        /// <summary>
+        /// The family name upper-cased ("ERC11X", "EKE1X", "ETC1HX"), as its callers compare it.
+        /// </summary>
         private string getName0()
         {
-            return mMode == FunctionMode.OFFLINE ? mProjectInfo.Name0 : mConnectedDeviceInfo.Name0;
+            return (mMode == FunctionMode.OFFLINE ? mProjectInfo.Name0 : mConnectedDeviceInfo.Name0)?.ToUpper();
         }
 
         private string getName1()

@@ -1,10 +1,13 @@
 namespace Dorrevia.CoreTests
 {
     using System.IO;
+    using System.Linq;
+    using System.Threading;
     using System.Xml;
     using Dorrevia.Core;
     using Dorrevia.Framework;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
+    using Moq;
 
     /// <summary>
     /// The start job and the core rules the other jobs rest on, through the program's own code.
@@ -76,6 +79,19 @@ namespace Dorrevia.CoreTests
         {
             Assert.AreEqual("Communication Timeout", mDeviceMgr.GetStatusDescription(Constants.READ_TIMEOUT));
             Assert.AreEqual("Invalid Error Code", mDeviceMgr.GetStatusDescription(5));
+        }
+
+        [TestMethod]
+        public void DiscoveryReportsTheEngineStartedAndStoppedCodes()
+        {
+            Mock<IController> controller = new Mock<IController>();
+            Mock<IDiscoveryStatus> receiver = controller.As<IDiscoveryStatus>();
+
+            Assert.AreEqual(1, mDeviceMgr.StartDiscoveryEngine(controller.Object));
+            SpinWait.SpinUntil(() => receiver.Invocations.Count == 2, 60000);
+
+            CollectionAssert.AreEqual(new[] { Constants.CORE_ENGINESTARTED, Constants.CORE_ENGINESTOPPED },
+                receiver.Invocations.Select(call => (int)call.Arguments[0]).ToArray());
         }
 
         [TestMethod]
