@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Dorrevia.Core;
 using Dorrevia.Framework;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -16,10 +17,74 @@ namespace AKCCLibrary.Tests
         /// <summary>
         /// A new settings file (.cbk) opens with its names, converts to software 1.40 (one
         /// parameter added, one range changed) and is saved as a 1.40 file that keeps the value.
-        /// The project folder is set as on the settings page, and set back afterwards.
         /// </summary>
         [TestMethod]
         public void CreateOpenConvertSaveAsTest()
+        {
+            inProjectFolder(createOpenConvertSaveAs);
+        }
+
+        /// <summary>
+        /// Factory reset in the parameter view resets each returned key together with its base key
+        /// (the part before '#'), so every alias row has its base row.
+        /// </summary>
+        [TestMethod]
+        public void FactoryResetFindsBaseRowsTest()
+        {
+            inProjectFolder(dm =>
+            {
+                var collection = new Dictionary<string, IParameter>();
+                string path;
+                Dictionary<string, IParameter> reset;
+                Assert.AreEqual(1, dm.CreateNewConfiguration("AK-CC55", "AK-CC55 Single Coil", "1.33", "084B4082-AK-CC55 Single Coil", "", "", "ResetTest", ref collection, out path, "", new Dictionary<string, string>()));
+                Assert.AreEqual(1, dm.FactoryReset(collection, "SAVE", path, out reset));
+                Assert.IsTrue(reset.Keys.All(k => collection.ContainsKey(k.Split('#')[0])));
+                dm.CloseDevice(path);
+            });
+        }
+
+        /// <summary>
+        /// Importing the controller definition again over its shipped database (re-reading its
+        /// texts) reads GroupId and EnumId of every row.
+        /// </summary>
+        [TestMethod]
+        public void ReimportDefinitionTest()
+        {
+            var dm = new DeviceMgr();
+            Assert.AreEqual(1, dm.Init());
+            Assert.AreEqual(1, dm.OpenCDFFile("", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Mock_Data_AKCC", "AK-CC55 Single Coil_1.40.cdf")));
+        }
+
+        /// <summary>
+        /// The files an import writes beside an AK-CC database are shipped: a new AK-CC25 file
+        /// gets the cut-out its application (Cabinet) sets in the quick-setup script, the IO tab
+        /// finds its pins, and the status list the catalogue names for a connected controller's
+        /// code number is in the program's Configurations folder.
+        /// </summary>
+        [TestMethod]
+        public void QuickSetupManualIOStatusListsTest()
+        {
+            inProjectFolder(dm =>
+            {
+                var collection = new Dictionary<string, IParameter>();
+                string path;
+                string[] ai, ao, di, dout, virt;
+                Assert.AreEqual(1, dm.CreateNewConfiguration("AK-CC25", "AK-CC25 Pro", "1.06", "084B4022-AK-CC25 Pro", "", "", "QuickSetupTest", ref collection, out path, "", new Dictionary<string, string>()));
+                Assert.AreEqual(4f, collection["Id_1053671"].Value);
+                dm.GetManualIOInfoList(path, out ai, out ao, out di, out dout, out virt);
+                CollectionAssert.AreEqual(new[] { "DI1#1056200" }, di);
+                var productConfig = new ProductConfig();
+                Assert.AreEqual(1, productConfig.Init());
+                Assert.AreEqual(1, productConfig.GetProductConfigInfo("AK-CC25", "DATABASE", "AK-CC25 Pro", "1.06", "084B4022", "", "StatusInfo", out string statusFile));
+                Assert.IsTrue(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configurations", statusFile)));
+                dm.CloseDevice(path);
+            });
+        }
+
+        /// <summary>
+        /// Runs a job with the project folder set as on the settings page, and sets it back afterwards.
+        /// </summary>
+        private static void inProjectFolder(Action<DeviceMgr> job)
         {
             var dm = new DeviceMgr();
             Assert.AreEqual(1, dm.Init());
@@ -29,7 +94,7 @@ namespace AKCCLibrary.Tests
             settings.SetXMLValue(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Mock_Data_AKCC"), "FILEPATH", settingsFile);
             try
             {
-                createOpenConvertSaveAs(dm);
+                job(dm);
             }
             finally
             {

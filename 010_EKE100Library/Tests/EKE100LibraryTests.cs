@@ -76,6 +76,16 @@ namespace EKE100Library.Tests
             Assert.IsTrue(parameters.ContainsKey("Par_StartUp_Time"));
         }
 
+        /// <summary>The compare view unboxes each row's PNU as int (ucParametersDisplay.16).</summary>
+        [TestMethod]
+        public void ParameterRowsGivePnuAsInt()
+        {
+            foreach (KeyValuePair<string, IParameter> parameter in Open(CreateProject("Pnu"), out _))
+            {
+                Assert.IsInstanceOfType(parameter.Value.ParameterDataRow["PNU"], typeof(int), parameter.Key);
+            }
+        }
+
         [TestMethod]
         public void ChangedParameterIsSavedAndOpensAgain()
         {

@@ -4,7 +4,7 @@
 -- bits (BitPosition) of the alarm register; ReadOnly 1 rows are not written to settings files.
 -- User: IDs of the users who see the row (Dorrevia.UserMgr.db3).
 CREATE TABLE tblParameters (
-  VariableName TEXT, Name TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL,
+  VariableName TEXT, Name TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL,
   Min REAL, Max REAL, Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER,
   ReadOnly INTEGER, Visibility TEXT, User TEXT DEFAULT '1,2,3', QuickParameters TEXT);
 INSERT INTO tblParameters (VariableName, Name, GroupName, PNU, MenuCode, DefaultValue, Min, Max, Unit,

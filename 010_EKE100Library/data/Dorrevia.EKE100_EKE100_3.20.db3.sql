@@ -2,7 +2,7 @@
 -- for 3.10. Against 3.10: the maximum superheat range widens, the start-up time is gone
 -- and a start-up delay is new.
 CREATE TABLE tblParameters (
-  VariableName TEXT, Name TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL,
+  VariableName TEXT, Name TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL,
   Min REAL, Max REAL, Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER,
   ReadOnly INTEGER, Visibility TEXT, User TEXT DEFAULT '1,2,3', QuickParameters TEXT);
 INSERT INTO tblParameters (VariableName, Name, GroupName, PNU, MenuCode, DefaultValue, Min, Max, Unit,

@@ -1,7 +1,7 @@
 -- Parameters of the EKE-110 "EKE-110 1V", software 3.10 (Dorrevia.EKE110_EKE110_3.10.db3); columns
 -- as in the EKE-100 databases.
 CREATE TABLE tblParameters (
-  VariableName TEXT, Name TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL,
+  VariableName TEXT, Name TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL,
   Min REAL, Max REAL, Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER,
   ReadOnly INTEGER, Visibility TEXT, User TEXT DEFAULT '1,2,3', QuickParameters TEXT);
 INSERT INTO tblParameters (VariableName, Name, GroupName, PNU, MenuCode, DefaultValue, Min, Max, Unit,

@@ -3,7 +3,7 @@
 -- Visibility: "Evap Temp" is shown while S2 is the evaporator sensor, "Condenser Temp" while it
 -- is the condenser sensor. "Relay 1 Switch" is bit 0 of the relay test word, PNU 340.
 CREATE TABLE tblParameters (
-  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
+  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
   Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER, ReadOnly INTEGER, Visibility TEXT,
   ModelCodeValue INTEGER, User TEXT);
 INSERT INTO tblParameters VALUES

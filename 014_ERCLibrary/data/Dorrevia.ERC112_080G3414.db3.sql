@@ -1,7 +1,7 @@
 -- Parameters of the ERC112D VSC, code number 080G3414 (made into Dorrevia.ERC112_080G3414.db3 at build time).
 -- Key column: VariableName. ModelCodeValue: bit 8 = variant D (ERCDAMgr.GetQuery).
 CREATE TABLE tblParameters (
-  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
+  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
   Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER, ReadOnly INTEGER, Visibility TEXT,
   ModelCodeValue INTEGER, User TEXT);
 INSERT INTO tblParameters VALUES

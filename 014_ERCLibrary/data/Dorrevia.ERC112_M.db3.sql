@@ -4,7 +4,7 @@
 -- "Access Set point" (32868 = 32768 + 100) is the access level of "Set point", on the ERC112 only.
 -- User: the user IDs that may see the row (ERCDAMgr.GetParameterList).
 CREATE TABLE tblParameters (
-  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
+  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
   Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER, ReadOnly INTEGER, Visibility TEXT,
   ModelCodeValue INTEGER, User TEXT);
 INSERT INTO tblParameters VALUES

@@ -1,7 +1,7 @@
 -- Parameters of the ERC113 (made into Dorrevia.ERC113_M.db3 at build time).
 -- Key column: VariableName. ModelCodeValue: bit 4 = variant C, 8 = D (ERCDAMgr.GetQuery).
 CREATE TABLE tblParameters (
-  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
+  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
   Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER, ReadOnly INTEGER, Visibility TEXT,
   ModelCodeValue INTEGER, User TEXT);
 INSERT INTO tblParameters VALUES

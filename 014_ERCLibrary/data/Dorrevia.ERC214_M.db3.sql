@@ -2,7 +2,7 @@
 -- Key column: VariableName. ModelCodeValue (ERCDAMgr.GetWSQuery): 7 = all three, 6 = ERC213 and ERC214.
 -- Main switch: 1 = stop (programming), 2 = start (normal operation).
 CREATE TABLE tblParameters (
-  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
+  Name TEXT, VariableName TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
   Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER, ReadOnly INTEGER, Visibility TEXT,
   ModelCodeValue INTEGER, User TEXT);
 INSERT INTO tblParameters VALUES

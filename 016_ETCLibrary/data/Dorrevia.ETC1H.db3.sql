@@ -5,7 +5,7 @@
 -- "Default Temp Set" is the setpoint in percent of the knob range; files store it as a 10-bit count.
 -- User: the user IDs that may see the row (ETCDAMgr.GetParameterList).
 CREATE TABLE tblParameters (
-  Name TEXT, GroupCode TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
+  Name TEXT, GroupCode TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL, Min REAL, Max REAL,
   Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER, ReadOnly INTEGER,
   ModelCodeValue INTEGER, User TEXT);
 INSERT INTO tblParameters VALUES

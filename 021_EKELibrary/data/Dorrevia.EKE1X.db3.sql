@@ -7,7 +7,7 @@
 -- QuickParameters: 'QuickScreen<s>Parameter<n>' puts the row on screen s (1 application, 2 superheat
 -- control, 3 inputs, 4 outputs) of the new-file setup wizard at place n (DAMgr.GetQuickParameterStrings).
 CREATE TABLE tblParameters (
-  VariableName TEXT, Name TEXT, GroupName TEXT, PNU INTEGER, MenuCode TEXT, DefaultValue REAL,
+  VariableName TEXT, Name TEXT, GroupName TEXT, PNU INT, MenuCode TEXT, DefaultValue REAL,
   Min REAL, Max REAL, Unit TEXT, Decimal INTEGER, Datatype TEXT, Enum TEXT, BitPosition INTEGER,
   ReadOnly INTEGER, Visibility TEXT, EnumVisibility TEXT, LockedByMainSwitch TEXT, User TEXT,
   QuickParameters TEXT);
