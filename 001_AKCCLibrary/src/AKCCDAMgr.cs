@@ -6,6 +6,7 @@ using Dorrevia.Framework;
 using Dorrevia.Utility;
 using System.Security.Cryptography;
 using System.Data.SQLite;
+using System.Text.RegularExpressions;
 
 
 namespace AKCCLibrary
@@ -59,7 +60,8 @@ namespace AKCCLibrary
             if (!string.IsNullOrEmpty(LicenseKey) && ParameterCollection.Count > 0)
             {
                 string queryStr = "Select UserID from tblUserDetails where UserName=@UserName";
-                SQLiteConnection dbConnection = createDatabaseConn("Dorrevia.UserMgr.db3");
+                using (SQLiteConnection dbConnection = createDatabaseConn("Dorrevia.UserMgr.db3"))
+                {
                 dbConnection.Open();
                 if (dbConnection.State == System.Data.ConnectionState.Open)
                 {
@@ -74,11 +76,10 @@ namespace AKCCLibrary
                             string valueReceived1 = string.Empty;
                             Dorrevia.Framework.IParameter iparameter = parameter.Value;
                             iparameter.GetColumnValue("User", out valueReceived1);
-                            // The User column is matched by substring, so an ID that is contained
-                            // in a longer ID (such as 1 inside 12) also keeps the entry; a column
-                            // that was never filled leaves valueReceived1 at string.Empty, and the
-                            // entry is dropped.
-                            if (valueReceived1.Contains(valueReceived))
+                            // The User column must hold the ID as a whole value, not inside a
+                            // longer ID (such as 1 inside 12); a column that was never filled
+                            // leaves valueReceived1 at string.Empty, and the entry is dropped.
+                            if (Regex.IsMatch(valueReceived1, "(?<![0-9A-Za-z])" + Regex.Escape(valueReceived) + "(?![0-9A-Za-z])"))
                             {
                                 parameterCollectionFetched.Add(parameter.Key, parameter.Value);
                             }
@@ -100,6 +101,7 @@ namespace AKCCLibrary
                 {
                     //Database connection could not be opened.
                     RetValue = -320;
+                }
                 }
             }
             else
