@@ -268,6 +268,7 @@ namespace AKCCLibrary
             {
                 string except = ex.Message.ToString();
                 Console.WriteLine(except);
+                result = 0;
             }
             finally
             {
@@ -722,7 +723,7 @@ namespace AKCCLibrary
                             }
 
                             parentGroupId = tblParam.UniqueID.ToString();
-                            var result = uniqueIdCollection.Count(x => x.StartsWith(parentGroupId));
+                            var result = uniqueIdCollection.Count(x => x == parentGroupId);
 
                             if (result > 0)
                             {
@@ -762,7 +763,7 @@ namespace AKCCLibrary
                             {
                                 mQuickSetupParameterList.Add("Id_" + parentGroupId);
                             }
-                            var result = uniqueIdCollection.Count(x => x.StartsWith(parentGroupId));
+                            var result = uniqueIdCollection.Count(x => x == parentGroupId);
 
                             if (result > 0)
                             {
@@ -801,8 +802,8 @@ namespace AKCCLibrary
                         if(text != "")
                         {
                             collection.Add(index.ToString(), item.ToString());
-                            index++;
                         }
+                        index++;
                     }
                 }
                 catch (Exception ex)
@@ -831,8 +832,8 @@ namespace AKCCLibrary
                         if (text != "")
                         {
                             collection.Add(index.ToString(), item.ToString());
-                            index++;
                         }
+                        index++;
                     }
                 }
                 catch (Exception ex)
@@ -917,15 +918,15 @@ namespace AKCCLibrary
             {
                 if (mENGBLanguageTextCollection.Count == textCollection.Count)
                 {
-                    for (int index = 0; index < mENGBLanguageTextCollection.Count; index++)
+                    foreach (string index in mENGBLanguageTextCollection.Keys)
                     {
                         string culformatString = string.Empty;
                         string culTextString = string.Empty;
-                        mENGBLanguageTextCollection.TryGetValue(index.ToString(), out culformatString);
+                        mENGBLanguageTextCollection.TryGetValue(index, out culformatString);
 
-                        textCollection.TryGetValue(index.ToString(), out culTextString);
+                        textCollection.TryGetValue(index, out culTextString);
 
-                        tempCollection[index.ToString()] = culTextString;
+                        tempCollection[index] = culTextString;
                     }
                 }
             }
@@ -1679,7 +1680,10 @@ namespace AKCCLibrary
                         {
 
                             groupName = t1[1];
-                            item.GroupVisibilityIdx = GroupVisibilityIDwitName[groupName];
+                            if (!string.IsNullOrEmpty(groupName))
+                            {
+                                item.GroupVisibilityIdx = GroupVisibilityIDwitName[groupName];
+                            }
                             uniqueIDSpecialCase = tempUniqueId;
                             break;
                         }
@@ -1768,7 +1772,7 @@ namespace AKCCLibrary
                         helpRU,
                         helpIT,
                         "LIC001",
-                        "0",
+                        item.BitPosition.ToString(),
                         item.ExpScale.ToString(),
                         item.Decimals.ToString(),
                         item.VisibilityIdx.ToString(),

@@ -1,6 +1,7 @@
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using System.IO;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Diagnostics.CodeAnalysis;
 using Dorrevia.Framework;
 using AKCCLibraryTests;
@@ -496,6 +497,123 @@ namespace AKCCLibrary.Tests
             // assertion.
             obj.Invoke("addIOParameters");
 
+        }
+
+        /// <summary>
+        /// Description file text with the given parameters, thermostatItems in the group
+        /// "Thermostat", one alarm at bit 3 in the group "Alarms", and rootItems placed directly in
+        /// the root group.
+        /// </summary>
+        private static string deviceFileText(string parameters, string rootItems, string thermostatItems)
+        {
+            return "{\"Header\":{\"AppType\":\"56\",\"CodeNumbers\":[{\"CodeNumber\":\"084B4084\",\"Text\":\"AK-CC55 Multi Coil\"}],\"Description\":\"AK-CC55 Multi Coil\",\"SWVersion\":172,\"Name\":\"084B4084\"}," +
+                "\"Alarms\":[{\"Idx\":0,\"UniqueID\":1054591,\"Vid\":1010,\"Bit\":3,\"Label\":\"A01\",\"Text\":\"High temp. alarm\",\"TextIdx\":-1}]," +
+                "\"Parameters\":[" + parameters + "]," +
+                "\"Enumerations\":[],\"EngUnitTypes\":[{\"Idx\":0,\"Text\":\"°C\",\"UniqueID\":1,\"Factor\":1,\"Offset\":0}]," +
+                "\"Groups\":[{\"Idx\":0,\"Text\":\"Main menu\",\"TextIdx\":-1,\"Items\":[" + rootItems + "{\"Index\":1,\"ItemType\":\"G\"},{\"Index\":2,\"ItemType\":\"G\"}]}," +
+                "{\"Idx\":1,\"Text\":\"Thermostat\",\"TextIdx\":-1,\"Items\":[" + thermostatItems + "]}," +
+                "{\"Idx\":2,\"Text\":\"Alarms\",\"TextIdx\":-1,\"Items\":[{\"Index\":0,\"ItemType\":\"A\"}]}]}";
+        }
+
+        private static string parameterText(int idx, int uniqueId, string label)
+        {
+            return "{\"Idx\":" + idx + ",\"UniqueID\":" + uniqueId + ",\"EngUnitIdx\":0,\"StorageType\":7,\"EnumIdx\":-1,\"ItemType\":\"S\",\"CopyType\":\"\",\"Default\":2,\"Min\":-50,\"Max\":50,\"Decimals\":1,\"DynMinIdx\":-1,\"DynMaxIdx\":-1,\"Vid\":" + (100 + idx) + ",\"Label\":\"" + label + "\",\"Text\":\"Cutout temp.\",\"TextIdx\":-1}";
+        }
+
+        /// <summary>
+        /// Runs the steps of parseCDfFile that build the parameter list from an unpacked
+        /// description file, up to the grouping, on a parser of its own.
+        /// </summary>
+        private static PrivateObject groupDeviceFile(string deviceText)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "AKCC_cdf_" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "device.jso"), deviceText);
+            File.WriteAllText(Path.Combine(folder, "visib.js"), "if (RuleId == 0) return 1;");
+            PrivateObject parser = new PrivateObject(typeof(CdfParserUtils));
+            cdf_models.CdfModels.Header header;
+            Assert.AreEqual(1, ((CdfParserUtils)parser.Target).parseHeaderInfo(Path.Combine(folder, "device.jso"), out header));
+            parser.Invoke("intializeCollections");
+            parser.Invoke("intializeFilesPath", folder);
+            parser.Invoke("addAlarmCollection");
+            parser.Invoke("addParameterCollection");
+            parser.Invoke("addGroupParameters");
+            return parser;
+        }
+
+        private static string saveDeviceFile(PrivateObject parser, string databaseName)
+        {
+            string databasePath = Path.Combine(Constants.AppDataPath, databaseName);
+            File.Delete(databasePath);
+            parser.Invoke("saveToDatabase", databaseName);
+            return "Data Source=" + databasePath;
+        }
+
+        /// <summary>
+        /// A parameter whose unique ID is the start of an earlier one (1053671 after 10536710)
+        /// appears once, so it keeps its plain key and gets no '#' suffix.
+        /// </summary>
+        [TestMethod]
+        public void AddGroupParametersPrefixUniqueIdTest()
+        {
+            PrivateObject parser = groupDeviceFile(deviceFileText(parameterText(0, 10536710, "r01") + "," + parameterText(1, 1053671, "r00"), "",
+                "{\"Index\":0,\"ItemType\":\"P\"},{\"Index\":1,\"ItemType\":\"P\"}"));
+
+            var keys = ((Dictionary<string, cdf_models.CdfModels.TblParameters>)parser.GetField("mgroupParameterCollection")).Keys;
+            CollectionAssert.Contains(keys, "1053671");
+            CollectionAssert.DoesNotContain(keys, "1053671#1");
+        }
+
+        /// <summary>
+        /// A parameter placed directly in the root group has no group name. It is left out of the
+        /// database, and the parameters in named groups are still saved.
+        /// </summary>
+        [TestMethod]
+        public void SaveToDatabaseRootGroupParameterTest()
+        {
+            PrivateObject parser = groupDeviceFile(deviceFileText(parameterText(0, 1048586, "r12") + "," + parameterText(1, 1053671, "r00"),
+                "{\"Index\":0,\"ItemType\":\"P\"},", "{\"Index\":1,\"ItemType\":\"P\"}"));
+
+            using (SQLiteConnection connection = new SQLiteConnection(saveDeviceFile(parser, "Dorrevia.AKCC_RootGroupTest.db3")))
+            {
+                connection.Open();
+                SQLiteCommand command = new SQLiteCommand("select count(*) from tblParameters where VariableName = 'Id_1053671'", connection);
+                Assert.AreEqual(1, System.Convert.ToInt32(command.ExecuteScalar()));
+            }
+        }
+
+        /// <summary>
+        /// An alarm row keeps the bit position given in the description file.
+        /// </summary>
+        [TestMethod]
+        public void SaveToDatabaseAlarmBitPositionTest()
+        {
+            PrivateObject parser = groupDeviceFile(deviceFileText(parameterText(0, 1053671, "r00"), "", "{\"Index\":0,\"ItemType\":\"P\"}"));
+
+            using (SQLiteConnection connection = new SQLiteConnection(saveDeviceFile(parser, "Dorrevia.AKCC_BitPositionTest.db3")))
+            {
+                connection.Open();
+                SQLiteCommand command = new SQLiteCommand("select BitPosition from tblParameters where VariableName = 'Id_1054591'", connection);
+                Assert.AreEqual(3, System.Convert.ToInt32(command.ExecuteScalar()));
+            }
+        }
+
+        /// <summary>
+        /// An empty phrase still takes its place, so the phrase after it keeps the key of its
+        /// position in the file, in help, language and translated texts alike.
+        /// </summary>
+        [TestMethod]
+        public void ParseTextEmptyPhraseTest()
+        {
+            string englishFile = Path.GetTempFileName();
+            string danishFile = Path.GetTempFileName();
+            File.WriteAllText(englishFile, "{\"Phrases\":[\"First\",\"\",\"Third\"]}");
+            File.WriteAllText(danishFile, "{\"Phrases\":[\"Første\",\"\",\"Tredje\"]}");
+
+            Assert.AreEqual("Third", ((Dictionary<string, string>)obj.Invoke("parseHelpText", englishFile))["2"]);
+            obj.SetField("mENGBLanguageTextCollection", obj.Invoke("parseLanguageText", englishFile));
+            Dictionary<string, string> danish = (Dictionary<string, string>)obj.Invoke("addLanguageTextToCollection", obj.Invoke("parseLanguageText", danishFile));
+            Assert.AreEqual("Tredje", danish["2"]);
         }
 
     }
