@@ -43,6 +43,10 @@ namespace Dorrevia.Core
             BLEDeviceInfo = deviceInfo;
 
             device = await BluetoothLEDevice.FromIdAsync(deviceInfo.Id);
+            if (device == null)
+            {
+                return;
+            }
             var result = await device.GetGattServicesAsync(BluetoothCacheMode.Uncached);
             if (result.Status == GattCommunicationStatus.Success)
             {
@@ -441,12 +445,16 @@ namespace Dorrevia.Core
                                 else
                                 {
                                     await unPair();
+                                    mIsBleConnected = false;
+                                    mServiceAvailable = false;
                                     readResultValue = Constants.READ_TIMEOUT;
                                 }
                             }
                             else
                             {
                                 await unPair();
+                                mIsBleConnected = false;
+                                mServiceAvailable = false;
                                 readResultValue = Constants.READ_TIMEOUT;
                             }
                         }
@@ -461,6 +469,8 @@ namespace Dorrevia.Core
             if (exception_count == 1)
             {
                 await unPair();
+                mIsBleConnected = false;
+                mServiceAvailable = false;
                 readResultValue = Constants.READ_TIMEOUT;
             }
 
