@@ -2005,11 +2005,11 @@ namespace Dorrevia.Core
                                         mLogFile.LogData(Constants.LOGFILE_PATH, "mSpecialPollingParameterList Ended: ");
                                         mLogFile.LogData(Constants.LOGFILE_PATH, "mReadParameterCollection Started: ");
                                         var buckets = mReadPNUBuckets.ToList();
-                                        // The buckets are taken as a copy and the field is nulled.
+                                        // The buckets are taken as a copy and the field is emptied.
                                         // updateReadPNUBuckets rebuilds the field at the start of
                                         // the next cycle, and only when the read list is not
                                         // empty.
-                                        mReadPNUBuckets = null;
+                                        mReadPNUBuckets = new List<List<int>>();
 
 
                                         if (((mParameterCollectionModification == false) || (mIsChartOpen == true)))
@@ -2998,7 +2998,7 @@ namespace Dorrevia.Core
                     // write status was, so a failed bucket is not retried. The status returned is
                     // that of the last bucket.
                     mDictPNUKeys.TryGetValue(pnu.ToString(), out key);
-                    mParameterCollection.TryGetValue(key, out P);
+                    WriteParCollection.TryGetValue(key, out P);
                     mParameterCollection[key].Value = P.Value;
                     WriteParCollection.TryRemove(key, out P);
 
@@ -4947,7 +4947,7 @@ namespace Dorrevia.Core
                 }
 
                 var pnuBuckets = mReadPNUBuckets.ToList();
-                mReadPNUBuckets = null;
+                mReadPNUBuckets = new List<List<int>>();
                 foreach (var pnus in pnuBuckets)
                 {
                     string variableName = string.Empty;
