@@ -48,6 +48,7 @@ namespace Dorrevia.Core
                     mconnectedDeviceInfo.Name5 = !string.IsNullOrEmpty(objectName[9].ToString()) ? objectName[9].ToString() : "Not Used";
                     mconnectedDeviceInfo.Address = objectName[8].ToString();
                     mconnectedDeviceInfo.CommName = objectName[10].ToString();
+                    mconnectedDeviceInfo.ProtocolName = objectName[11].ToString();
                     mconnectedDeviceInfo.CommPort = objectName[12].ToString();
                 }
                 else
