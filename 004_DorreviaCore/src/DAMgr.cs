@@ -485,7 +485,7 @@ namespace Dorrevia.Core
                                                 string strDefaultValue = dataTable.Rows[counter][defaultValueColumn].ToString();
                                                 // A comma is read as a German decimal separator, so
                                                 // "2,5" becomes 2.5. Any other text is parsed with
-                                                // the current culture, and text that cannot be
+                                                // the invariant culture, and text that cannot be
                                                 // parsed throws a FormatException, which is not
                                                 // caught here.
                                                 if (strDefaultValue.Contains(","))
@@ -494,7 +494,7 @@ namespace Dorrevia.Core
                                                 }
                                                 else
                                                 {
-                                                    defaultValue = float.Parse(strDefaultValue);
+                                                    defaultValue = float.Parse(strDefaultValue, CultureInfo.InvariantCulture);
                                                 }
                                                 string parameterGroup = dataTable.Rows[counter][iscategorySeBy].ToString().Trim();
                                                 tmpParameter.Value = defaultValue;
