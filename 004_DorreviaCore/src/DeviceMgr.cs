@@ -1247,10 +1247,8 @@ namespace Dorrevia.Core
                                                     commport.Add(commPorts[j].ToString());
                                                     if (obj.ToUpper() == "EET" || obj.ToUpper() == "EKF" || obj.ToUpper() == "EIM" || obj.ToUpper() == "EKE-100" || obj.ToUpper() == "EKE-110" || obj == "EKC22x")
                                                     {
-                                                        // Indexes commPorts by the count of identified
-                                                        // controllers, not by j. The key matches j only
-                                                        // while every earlier port produced a controller.
-                                                        deviceKey.Add(productInfo[1] + commPorts[objectID].ToString());
+                                                        // Uses the port that answered, index j.
+                                                        deviceKey.Add(productInfo[1] + commPorts[j].ToString());
                                                     }
                                                     else
                                                     {
@@ -1259,7 +1257,7 @@ namespace Dorrevia.Core
                                                         // "084B4001", port "COM5" gives "084B4x" + "COM5" =
                                                         // "084B4xCOM5". A Name1 shorter than five characters
                                                         // throws.
-                                                        deviceKey.Add(productInfo[1].Substring(0, 5).ToString() + "x" + commPorts[objectID].ToString());
+                                                        deviceKey.Add(productInfo[1].Substring(0, 5).ToString() + "x" + commPorts[j].ToString());
                                                     }
 
                                                     // Appends Name5, comm mode, protocol and port so the
@@ -4356,8 +4354,8 @@ namespace Dorrevia.Core
         /// <summary>
         /// Formats a float with 1 to 3 decimals according to the scale or pattern given. The
         /// decimal separator of the user's configured language is used to split the text. If no
-        /// separator is found the value is formatted with formattingValue directly, as a .NET
-        /// pattern.
+        /// separator is found, a "0.0"-style pattern is applied directly; a scale value keeps the
+        /// text formatted above.
         /// </summary>
         private string formatDecimalPlace(float value, string formattingValue)
         {
@@ -4447,7 +4445,7 @@ namespace Dorrevia.Core
                     units = "0";
                 }
             }
-            else
+            else if (formattingValue != null && formattingValue.StartsWith("0."))
             {
                 units = value.ToString(formattingValue);
             }
@@ -5730,9 +5728,8 @@ namespace Dorrevia.Core
                 configPath = Constants.AppDataPath + "\\ProductConfig.xml";
                 Name0 = cdfHeaderParserUtils.getName0FromDescription(Description, headerInfo.AppFamilyName);
 
-                // CRO families are matched here, so the CRO-specific branch below, which adds the
-                // PV suffix, is never reached.
-                if (Name0 == "EKF" || Name0 == "EKE-100" || Name0 == "EKE-110" || Name0 == "EKC22x" || Constants.CROControllerFamilies.Contains(Name0))
+                // CRO families are handled by their own branch below, which adds the PV suffix.
+                if (Name0 == "EKF" || Name0 == "EKE-100" || Name0 == "EKE-110" || Name0 == "EKC22x")
                 {
                     List<CdfModels.CodeNumbers> codenum = headerInfo.CodeNumbers;
                     CodeNumber = codenum[0].CodeNumber;
@@ -5760,7 +5757,7 @@ namespace Dorrevia.Core
                     getName1ForCDF(Name0, headerInfo, out Name1);
                     String pvVersion = parsePVVersionFromDescription(headerInfo.Description);
 
-                    codeNumWithSW = codenum[0].CodeNumber + "-" + swVersion + "-" + pvVersion;
+                    codeNumWithSW = codenum[0].CodeNumber + "-" + swVersion + "_" + pvVersion;
 
                     status = this.mProductConfig.GetAKCCSWVerion(Name0, Name1, configPath, out code_string, out version_encrypt_string, out encrypt_string);
                 }

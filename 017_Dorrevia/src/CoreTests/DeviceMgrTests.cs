@@ -1,5 +1,7 @@
 namespace Dorrevia.CoreTests
 {
+    using System.Data;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Threading;
@@ -72,6 +74,63 @@ namespace Dorrevia.CoreTests
             Assert.AreEqual(1, productConfig.GetProductConfigInfo(name0, "ASSEMBLY", "CONFIGASSEMBLY", "VALUE", out string className));
             Assert.AreEqual(expected, className);
             Assert.AreEqual(0, productConfig.GetProductConfigInfo("NO-SUCH-FAMILY", "ASSEMBLY", "CONFIGASSEMBLY", "VALUE", out className));
+        }
+
+        [TestMethod]
+        public void ProductConfigFindsTheVersionRangeDatabaseUnderACommaCulture()
+        {
+            CultureInfo kept = Thread.CurrentThread.CurrentCulture;
+            ProductConfig productConfig = new ProductConfig();
+            Assert.AreEqual(1, productConfig.Init());
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                // No entry of ERC112D has this code, so the 6.0 to 9.0 version range decides.
+                Assert.AreEqual(1, productConfig.GetProductConfigInfo("ERC11x", "DATABASE", "ERC112D", "080G0000", "VALUE", out string database));
+                Assert.AreEqual("Dorrevia.ERC112_M.db3", database);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = kept;
+            }
+        }
+
+        [TestMethod]
+        public void FahrenheitOfAWholeScaleKeepsTheValue()
+        {
+            DataTable table = new DataTable();
+            foreach (string column in new[] { "Unit", "DefaultValue", "Min", "Max", "ReadOnly", "Decimal" })
+            {
+                table.Columns.Add(column);
+            }
+            table.Rows.Add("°C", "5", "0", "10", "0", "1");
+            Parameter parameter = new Parameter();
+            parameter.SetDataRow(table.Rows[0]);
+            parameter.Value = 5;
+
+            Assert.AreEqual(1, mDeviceMgr.CheckAndConvertUnitInfo("°F", "Unit", "DefaultValue", "Min", "Max", "ReadOnly", "Decimal", parameter,
+                out string unit, out string defaultValue, out string minValue, out string maxValue, out string value, out string scale));
+            Assert.AreEqual("°F", unit);
+            Assert.AreEqual("41", value);
+            Assert.AreEqual("41", defaultValue);
+            Assert.AreEqual("50", maxValue);
+        }
+
+        [TestMethod]
+        public void ProductStringWithAnAddressSetsTheProtocol()
+        {
+            try
+            {
+                Assert.AreEqual(1, mDeviceMgr.SetConnectedDeviceInfo_DeviceConnected(
+                    "EKE-100/EKE-100 1V/RS232ModbusRTU/MODBUSRTUMASTER/COM3/Not Used/080G5300/3.20/1/Not Used/RS232ModbusRTU/MODBUSRTUMASTER/COM3"));
+                Assert.AreEqual(1, mDeviceMgr.GetConnectedDeviceInfo_DeviceConnected(out ConnectedDeviceInfo info));
+                Assert.AreEqual("MODBUSRTUMASTER", info.ProtocolName);
+                Assert.AreEqual("COM3", info.CommPort);
+            }
+            finally
+            {
+                mDeviceMgr.ResetConnectedDeviceInfo();
+            }
         }
 
         [TestMethod]
