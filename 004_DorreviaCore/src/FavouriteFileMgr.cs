@@ -121,9 +121,12 @@ namespace Dorrevia.Core
                 // The caller receives the same collection instance the manager holds, so later
                 // changes on either side are seen by both.
                 projectList = this.mFavoriteFileList;
-                // Success is reported even when writing the file failed, because this overwrites
-                // the result of SetFavouriteFile.
-                result = (int)ErrorCode.Success;
+                // The result of SetFavouriteFile is kept; success is reported only when no write
+                // was attempted.
+                if (result == (int)ErrorCode.NotExecuted)
+                {
+                    result = (int)ErrorCode.Success;
+                }
             }
 
             return result;
