@@ -960,7 +960,8 @@ namespace Dorrevia.Core
 						foreach(XmlNode xNode in objList)
                         {
                             string swVersion = xNode.Attributes["Name4"].Value;
-                             if(Convert.ToDouble(swVersion) >= 6.0 && Convert.ToDouble(swVersion) <= 9.0)
+                            double swValue;
+                             if(double.TryParse(swVersion, NumberStyles.Float, CultureInfo.InvariantCulture, out swValue) && swValue >= 6.0 && swValue <= 9.0)
                             {
                                 attributeValue = xNode.Attributes[Value].Value;
                                 retVal = 1;
