@@ -56,7 +56,8 @@ namespace Dorrevia.Core
         }
 
         /// <summary>
-        /// Creates fresh sync and master objects and an empty registration table on every call. The
+        /// Creates a fresh master object and an empty registration table on every call, and a fresh
+        /// sync object unless the port is already marked open, in which case the open one is kept. The
         /// port is opened only when PortNumber is given and the port is not already marked open.
         /// Otherwise the return value is 0.
         /// </summary>
@@ -64,7 +65,10 @@ namespace Dorrevia.Core
         {
             int ReturnValue = 0;
 
-            mRS232Sync = new Dorrevia.IO.RS232Sync();
+            if (!mStatus || mRS232Sync == null)
+            {
+                mRS232Sync = new Dorrevia.IO.RS232Sync();
+            }
             mModbusRTUMaster = new Dorrevia.Protocol.ModbusRTUMaster();
             mRegisteredObjects = new Dictionary<Object, Object>();
 
@@ -495,6 +499,8 @@ namespace Dorrevia.Core
                         {
                             mLogFile.LogData(Constants.LOGFILE_PATH, "exception in RS232ModbusRTU -> request " + BitConverter.ToString(RequestBuffer));
                             mLogFile.LogData(Constants.LOGFILE_PATH, "exception in RS232ModbusRTU -> response :" + BitConverter.ToString(ResponseBuffer));
+                            ReturnValue = (int)General.CONS_RES_FAILURE;
+                            Invoke++;
                         }
                     }
                 }
@@ -646,9 +652,9 @@ namespace Dorrevia.Core
                             Array.Copy(DataRead, 0, mOutBuffer, mOutLength, 1);
                         }
                         while (mOutBuffer.Length == 0);
-                        // On a read error the resized buffer still holds the previous content. The
-                        // acknowledge check then sees that content.
-                        if (mModbusRTUMaster.CheckAcknowledge(mOutBuffer, mOutBuffer.Length) == (int)General.CONS_RES_SUCESS)
+                        // On a read error the resized buffer still holds the previous content, so
+                        // the acknowledge check is made only after a successful read.
+                        if (ReturnValue == (int)General.CONS_RES_SUCESS && mModbusRTUMaster.CheckAcknowledge(mOutBuffer, mOutBuffer.Length) == (int)General.CONS_RES_SUCESS)
                         {
                             ReturnValue = (int)General.CONS_RES_SUCESS;
                             break;
@@ -703,6 +709,8 @@ namespace Dorrevia.Core
                         Array.Copy(DataRead, 0, mOutBuffer, mOutLength, 1);
                     }
                     while (mOutBuffer.Length == 0);
+                    if (ReturnValue != (int)General.CONS_RES_SUCESS)
+                        return ReturnValue;
                     if (mModbusRTUMaster.CheckAcknowledge(mOutBuffer, mOutBuffer.Length) == (int)General.CONS_RES_SUCESS)
                     {
                         // mOutBuffer is dropped after an acknowledge. Array.Resize on a null
@@ -975,8 +983,8 @@ namespace Dorrevia.Core
         /// <summary>
         /// Sends one prepared block and reads a single acknowledge byte. The received byte is
         /// written into Buffer[0], so the caller's array is changed. The Length argument is not
-        /// used, and the whole Buffer is sent. Status stays the read status when no acknowledge
-        /// arrives.
+        /// used, and the whole Buffer is sent. Status stays the read status when the read fails,
+        /// and a byte that is not an acknowledge gives CONS_ERROR_WRITE_WRONG_RESPONSE.
         /// </summary>
         public int WriteFWData(byte[] Buffer, int Length)
         {
@@ -1017,10 +1025,14 @@ namespace Dorrevia.Core
                     Array.Copy(Buffer, 0, mOutBuffer, Invoke, 1);
                 }
                 while (mOutBuffer.Length == 0);
-                if (mModbusRTUMaster.CheckAcknowledge(mOutBuffer, mOutBuffer.Length) == (int)General.CONS_RES_SUCESS)
+                if (Status == (int)General.CONS_RES_SUCESS && mModbusRTUMaster.CheckAcknowledge(mOutBuffer, mOutBuffer.Length) == (int)General.CONS_RES_SUCESS)
                 {
                     mOutBuffer = null;
                     Status = (int)General.CONS_RES_SUCESS;
+                }
+                else if (Status == (int)General.CONS_RES_SUCESS)
+                {
+                    Status = (int)ModbusErrorCodes.CONS_ERROR_WRITE_WRONG_RESPONSE;
                 }
             }
             return Status;
