@@ -137,8 +137,9 @@ namespace Dorrevia.Core
                                                                          + BitConverter.ToString(rampBufferProgram));
                                 mLogFile.LogData(Constants.LOGFILE_PATH, "exception in RS232EKE100NonModbusRTU -> response->mRs232Sync is null "
                                                                           + BitConverter.ToString(response));
-                                // Without a port there is nothing to retry, and ret keeps the
-                                // command-build result.
+                                // Without a port there is nothing to retry, and nothing was
+                                // sent.
+                                ret = 0;
                                 break;
                             }
                         }
@@ -148,6 +149,7 @@ namespace Dorrevia.Core
                                                                      + BitConverter.ToString(rampBufferProgram));
                             mLogFile.LogData(Constants.LOGFILE_PATH, "exception in RS232EKE100NonModbusRTU -> response :"
                                                                      + BitConverter.ToString(response));
+                            ret = 0;
                             count++;
                             continue;
                         }
@@ -214,12 +216,14 @@ namespace Dorrevia.Core
                             }
                             return ret;
                         }
+                        ret = 0;
                         count++;
                     }
                     catch
                     {
                         mLogFile.LogData(Constants.LOGFILE_PATH, "exception in RS232EKE100NonModbusRTU -> request "
                                                                  + BitConverter.ToString(rampBufferProgram));
+                        ret = 0;
                         count++;
                         continue;
                     }
@@ -287,20 +291,23 @@ namespace Dorrevia.Core
             int ret = 0;
             if (dataTypeSent == mDataSent)
             {
-                // Data is sent in 128-byte pieces with 100 ms gaps. Integer division drops any
-                // tail, so for example 300 bytes sends 256 and never sends the last 44.
+                // Data is sent in 128-byte pieces with 100 ms gaps. A shorter tail is sent as
+                // the last piece.
                 int i = 128;
                 Byte[] dataBuckets = writeBuffer;
-                int partsToSend = writeBuffer.Count() / i;
+                int partsToSend = (writeBuffer.Count() + i - 1) / i;
                 int startingIndex = 0;
                 Byte[] partBuffer = null;
                 for (int partCounter = 0; partCounter < partsToSend; partCounter++)
                 {
                     startingIndex = partCounter * i;
                     partBuffer = dataBuckets.Skip(startingIndex).Take(i).ToArray();
-                    // Only the result of the last piece is returned, so a failed earlier piece is
-                    // not reported.
+                    // Sending stops at the first piece that fails, and its result is returned.
                     ret = mRS232Sync.WriteData(partBuffer, partBuffer.Length);
+                    if (ret != Constants.ERR_SUCCESS)
+                    {
+                        break;
+                    }
                     Task.Delay(100).Wait();
                 }
             }

@@ -3,6 +3,7 @@ namespace Dorrevia.Core.Tests
     using Dorrevia.Framework;
     using Dorrevia.Protocol;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
+    using Moq;
 
     /// <summary>
     /// Framing of the serial transports' protocol classes (the ports themselves need a device).
@@ -11,6 +12,31 @@ namespace Dorrevia.Core.Tests
     public class ProtocolTests
     {
         private readonly ModbusRTUMaster mModbus = new ModbusRTUMaster();
+
+        private delegate void ReadDataCallback(ref byte[] buffer, ref int length);
+
+        /// <summary>
+        /// The EKE-100 boot-loader transport over a port that counts the bytes written and answers
+        /// every read with one acknowledge byte; writeResults gives the result of each write in turn.
+        /// </summary>
+        private static Rs232Eke100NonModbusRtu Eke100Over(int[] writeResults, out Mock<IRS232Sync> port)
+        {
+            port = new Mock<IRS232Sync>();
+            var writes = port.SetupSequence(p => p.WriteData(It.IsAny<byte[]>(), It.IsAny<int>()));
+            foreach (int result in writeResults)
+            {
+                writes = writes.Returns(result);
+            }
+            port.Setup(p => p.ReadData(ref It.Ref<byte[]>.IsAny, ref It.Ref<int>.IsAny))
+                .Callback(new ReadDataCallback((ref byte[] buffer, ref int length) => { buffer = new byte[] { 0x06 }; length = 1; }))
+                .Returns(1);
+            IRS232Sync sync = port.Object;
+            var modbus = new Mock<IRS232ModbusRTU>();
+            modbus.Setup(m => m.GetRS232Sync(out sync)).Returns(1);
+            var eke = new Rs232Eke100NonModbusRtu();
+            eke.Init(modbus.Object, new Mock<ILogFile>().Object);
+            return eke;
+        }
 
         [TestMethod]
         public void Frame03RequestAndParseResponseTest()
@@ -58,6 +84,33 @@ namespace Dorrevia.Core.Tests
             CollectionAssert.AreEqual(new byte[] { 0x0A, 0x41, 0x00, 0x07, 0xFF, 0xFE, 0x4D }, write);
             Assert.AreEqual(1, etc.ParseWriteResponse(new byte[] { ETC1HMaster.ACK }, 1, out info));
             Assert.AreEqual(0, etc.ParseWriteResponse(new byte[] { ETC1HMaster.NAK }, 1, out info));
+        }
+
+        [TestMethod]
+        public void Eke100FirmwareBucketSendsItsTailTest()
+        {
+            // 300 bytes go out as pieces of 128, 128 and 44.
+            Rs232Eke100NonModbusRtu eke = Eke100Over(new[] { 1, 1, 1 }, out Mock<IRS232Sync> port);
+            Assert.AreEqual(Constants.ERR_SUCCESS, eke.WriteFWDataBuckets(new byte[300]));
+            port.Verify(p => p.WriteData(It.IsAny<byte[]>(), 128), Times.Exactly(2));
+            port.Verify(p => p.WriteData(It.IsAny<byte[]>(), 44), Times.Once());
+        }
+
+        [TestMethod]
+        public void Eke100FirmwareBucketReportsFailedPieceTest()
+        {
+            Rs232Eke100NonModbusRtu eke = Eke100Over(new[] { -612, 1 }, out Mock<IRS232Sync> port);
+            Assert.AreNotEqual(Constants.ERR_SUCCESS, eke.WriteFWDataBuckets(new byte[256]));
+        }
+
+        [TestMethod]
+        public void Eke100CommandsWithoutPortFailTest()
+        {
+            // A Modbus transport that was never opened hands over no port.
+            var eke = new Rs232Eke100NonModbusRtu();
+            eke.Init(new RS232ModbusRTU(), new Mock<ILogFile>().Object);
+            Assert.AreNotEqual(Constants.ERR_SUCCESS, eke.BootLoaderCommand(1, 1, 1));
+            Assert.AreNotEqual(Constants.ERR_SUCCESS, eke.CheckBootLoaderStateCommand());
         }
     }
 }
