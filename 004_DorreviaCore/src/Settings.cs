@@ -812,11 +812,18 @@ namespace Dorrevia.Core
             {
                 using (XmlTextReader reader = new XmlTextReader(FilePath) { XmlResolver = null })
                 {
-                    while (reader.Read())
+                    try
                     {
-                        // do Nothing this is Valid Settings File
+                        while (reader.Read())
+                        {
+                            // do Nothing this is Valid Settings File
+                        }
+                        Status = true.ToInt();
                     }
-                    Status = true.ToInt();
+                    catch (XmlException)
+                    {
+                        Status = (int)enErrorCode.INVALID_XML_FORMAT;
+                    }
                 }
             }
             return Status;
@@ -979,8 +986,8 @@ namespace Dorrevia.Core
             if (fileInfo.Length == 0)
                 return (int)enErrorCode.EMPTY_FILE; // empty file
 
-            // IsValidSettingsFile throws on malformed XML and is called outside the try, so a
-            // broken file raises an exception here rather than returning INVALID_XML_FORMAT.
+            // IsValidSettingsFile reports malformed XML as an error code, so a broken file
+            // returns INVALID_XML_FORMAT here.
             if (IsValidSettingsFile(filePath) != true.ToInt())
                 return (int)enErrorCode.INVALID_XML_FORMAT; // Invalid XML format
 

@@ -1,6 +1,8 @@
 namespace Dorrevia.Core.Tests
 {
+    using System.IO;
     using Dorrevia.CoreTests;
+    using Dorrevia.Framework;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
 
     [TestClass]
@@ -19,6 +21,22 @@ namespace Dorrevia.Core.Tests
 
             // The test expects exactly 1 as success.
             Assert.AreEqual(1, mock.CORE_MOCK_Result);
+        }
+
+        [TestMethod]
+        public void GetSettingsValuesReportsAMalformedSettingsFile()
+        {
+            string settingsFile = Path.Combine(Constants.AppDataPath, "SettingsValue.xml");
+            string kept = File.ReadAllText(settingsFile);
+            try
+            {
+                File.WriteAllText(settingsFile, "<SETTINGS><Group>");
+                Assert.AreEqual((int)enErrorCode.INVALID_XML_FORMAT, mSetting.GetSettingsValues(out var values, false, string.Empty));
+            }
+            finally
+            {
+                File.WriteAllText(settingsFile, kept);
+            }
         }
     }
 
