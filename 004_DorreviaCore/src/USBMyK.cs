@@ -567,12 +567,13 @@ namespace Dorrevia.Core
                     if(Communicator_AKCC25 != null)
                     {
                         Communicator_AKCC25.Close();
-                        // After the Modbus channel closes, the same serial port is opened again
-                        // and left in the break state. This port is not closed here.
+                        // After the Modbus channel closes, the same serial port is opened again,
+                        // set to the break state and then closed.
                         SerialPort sp = new SerialPort();
                         sp.PortName = commPort;
                         sp.Open();
                         sp.BreakState = true;
+                        sp.Close();
                     }
 
                     objRPCManager  = null ;
@@ -698,11 +699,12 @@ namespace Dorrevia.Core
             // The completion handler is attached only for the length of this polling loop. It is
             // detached on every exit path, so replies to other SDO requests later on do not
             // overwrite mCodeNumber.
+            mCodeNumber = string.Empty;
             mMyk.CANopenMng.OnRequestCompleted += CANopenMng_OnRequestCompleted;
 
             // Up to 15 requests are sent 100 ms apart, so the method gives up after about 1.5 s. A
-            // code number stored by an earlier call stays in mCodeNumber, and it satisfies the
-            // length check at once.
+            // code number stored by an earlier call is cleared first, so only a reply to this
+            // call satisfies the length check.
             while (num < 15)
             {
                 Thread.Sleep(100);
@@ -1522,12 +1524,13 @@ namespace Dorrevia.Core
                                             string key_ = string.Empty;
                                             // Keys with a '#' suffix share a device id with their
                                             // base key. Each response value is copied to the
-                                            // "Id_<id>" key and to every '#' key whose text
-                                            // contains that id. Because Contains is a substring
-                                            // match, an id such as 12 also matches keys for 123.
-                                            int duplicateCount = duplicateIDs.Count(x => x.Contains(item.id.ToString()));
-                                            int countValue = duplicateIDs.Count(x => x.Contains(item.id.ToString()));
-                                            List<string> duplicateKeys = duplicateIDs.FindAll(x => x.Contains(item.id.ToString()));
+                                            // "Id_<id>" key and to every '#' key whose parameter
+                                            // UniqueID, before '#', is that id.
+                                            var collection_ = ParameterCollection;
+                                            string id_ = item.id.ToString();
+                                            int duplicateCount = duplicateIDs.Count(x => HasUniqueId(collection_, x, id_));
+                                            int countValue = duplicateIDs.Count(x => HasUniqueId(collection_, x, id_));
+                                            List<string> duplicateKeys = duplicateIDs.FindAll(x => HasUniqueId(collection_, x, id_));
 
                                             duplicateKeys.Insert(0, "Id_" + item.id.ToString());
                                             try
@@ -1718,6 +1721,17 @@ namespace Dorrevia.Core
             return sourceID;
         }
 
+        /// <summary>   Checks whether the parameter under a key requests the given id.</summary>
+        private static bool HasUniqueId(ConcurrentDictionary<string, IParameter> parameters, string key, string id)
+        {
+            IParameter parameterInst = null;
+            uint parsedId;
+            if (!parameters.TryGetValue(key, out parameterInst) || parameterInst == null)
+                return false;
+            string uniqueID = parameterInst.ParameterDataRow["UniqueID"].ToString().Split('#')[0];
+            return uint.TryParse(uniqueID, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedId) && parsedId.ToString() == id;
+        }
+
         /// <summary>   Writes a in bulk parameter value.</summary>
         ///
         /// <param name="ParameterCollection">  Collection of parameters. </param>
@@ -1805,6 +1819,10 @@ namespace Dorrevia.Core
                             result_ = 1;
                             retryCount = 6;
 
+                        }
+                        else
+                        {
+                            retryCount++;
                         }
                     }
                     else
