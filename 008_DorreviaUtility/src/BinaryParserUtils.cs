@@ -256,7 +256,7 @@ namespace Dorrevia.Utility
                 zipDirName = null;
                 Console.WriteLine("Exception caught in process: {0}", e);
             }
-            return 1;
+            return 0;
         }
 
         public bool IsEKE100FolderContainsSpecialCharacters(string folderName, string name0)
