@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Dorrevia.Utility.Tests
@@ -19,6 +21,22 @@ namespace Dorrevia.Utility.Tests
             // else.
             Assert.AreEqual("EIM", result);
 
+        }
+
+        /// <summary>
+        /// An empty phrase still takes its place, so the help text after it keeps the key of its
+        /// position in the file, which is what a parameter's help index points at.
+        /// </summary>
+        [TestMethod()]
+        public void parseHelpTextEmptyPhraseTest()
+        {
+            string helpFile = Path.GetTempFileName();
+            File.WriteAllText(helpFile, "{\"Phrases\":[\"First\",\"\",\"Third\"]}");
+            PrivateObject parser = new PrivateObject(typeof(CDF_Parser.CdfParserUtils));
+
+            Dictionary<string, string> texts = (Dictionary<string, string>)parser.Invoke("parseHelpText", helpFile);
+
+            Assert.AreEqual("Third", texts["2"]);
         }
     }
 }

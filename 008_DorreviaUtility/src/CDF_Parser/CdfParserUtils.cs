@@ -553,15 +553,16 @@ namespace Dorrevia.Utility.CDF_Parser
                 {
                     Helps jsonHelpText = JsonConvert.DeserializeObject<Helps>(JObject.Parse(json).ToString());
                     int count = 0;
-                    // Empty phrases are skipped without using up a key. Keys therefore stay
-                    // consecutive ("0","1",...), but a phrase after a blank gets the key one lower
-                    // than its position in the file.
+                    // Empty phrases get no entry but still use up their key, so each phrase is
+                    // keyed by its position in the file ("0","1",...).
                     foreach (string item in jsonHelpText.Phrases)
+                    {
                         if (item.ToString() != "")
                         {
                             textCollection.Add(count.ToString(), item.ToString());
-                            count++;
                         }
+                        count++;
+                    }
                 }
                 catch (Exception exception)
                 {
@@ -590,8 +591,8 @@ namespace Dorrevia.Utility.CDF_Parser
                 {
                     Helps jsonHelpText = JsonConvert.DeserializeObject<Helps>(JObject.Parse(json).ToString());
                     int count = 0;
-                    // Blank phrases take no key, as in parseHelpText. English and translated files
-                    // only line up when their blanks fall at the same positions.
+                    // Blank phrases take no key. English and translated files only line up when
+                    // their blanks fall at the same positions.
                     foreach (string item in jsonHelpText.Phrases)
                     {
                         if (item.ToString() != "")
@@ -980,6 +981,33 @@ namespace Dorrevia.Utility.CDF_Parser
                                             languageItemsValue = textvalue;
                                         }
                                         italianGroupList.Add(languageItemsValue);
+                                    }
+                                    if (mDALanguageTextCollection != null && mDALanguageTextCollection.Count > 0)
+                                    {
+                                        mDALanguageTextCollection.TryGetValue(textvalue, out languageItemsValue);
+                                        if (string.IsNullOrEmpty(languageItemsValue))
+                                        {
+                                            languageItemsValue = textvalue;
+                                        }
+                                        danishGroupList.Add(languageItemsValue);
+                                    }
+                                    if (mPTLanguageTextCollection != null && mPTLanguageTextCollection.Count > 0)
+                                    {
+                                        mPTLanguageTextCollection.TryGetValue(textvalue, out languageItemsValue);
+                                        if (string.IsNullOrEmpty(languageItemsValue))
+                                        {
+                                            languageItemsValue = textvalue;
+                                        }
+                                        brzGroupList.Add(languageItemsValue);
+                                    }
+                                    if (mRULanguageTextCollection != null && mRULanguageTextCollection.Count > 0)
+                                    {
+                                        mRULanguageTextCollection.TryGetValue(textvalue, out languageItemsValue);
+                                        if (string.IsNullOrEmpty(languageItemsValue))
+                                        {
+                                            languageItemsValue = textvalue;
+                                        }
+                                        russianGroupList.Add(languageItemsValue);
                                     }
                                 }
                                 var danishGName = getAppendedGroupName(danishGroupList, englishGName);
@@ -1473,10 +1501,12 @@ namespace Dorrevia.Utility.CDF_Parser
                         if (VariableID == splitText[0])
                         {
                             GName = splitText[1];
-                            // This indexer throws if the group path was never recorded. That can
-                            // only happen when the name is empty, since every non-empty path was
-                            // stored by addGroupParameterList.
-                            item.GroupVisibilityIdx = GroupVisibilityIDwitName[GName];
+                            // Every non-empty path was stored by addGroupParameterList, so the
+                            // lookup is skipped only when the name is empty.
+                            if (!string.IsNullOrEmpty(GName))
+                            {
+                                item.GroupVisibilityIdx = GroupVisibilityIDwitName[GName];
+                            }
                             parameterID = VariableID;
                             break;
                         }
@@ -1626,11 +1656,15 @@ namespace Dorrevia.Utility.CDF_Parser
                             if (splitNumber[i].Contains("GetVar"))
                             {
                                 string vID = string.Empty;
-                                // All digits in the token are joined, so the token must contain
-                                // only the index digits.
-                                string numberCheck = new string(splitNumber[i].Where(t => Char.IsDigit(t)).ToArray());
-                                mUniqueIDCollection.TryGetValue(Convert.ToInt32(numberCheck), out vID);
-                                data = data.Replace("GetVar(" + numberCheck + ")", vID);
+                                // Only the digits inside the parentheses after GetVar form the
+                                // index.
+                                foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(splitNumber[i], @"GetVar\((\d+)\)",
+                                      System.Text.RegularExpressions.RegexOptions.None, TimeSpan.FromMilliseconds(200)))
+                                {
+                                    string numberCheck = match.Groups[1].Value;
+                                    mUniqueIDCollection.TryGetValue(Convert.ToInt32(numberCheck), out vID);
+                                    data = data.Replace("GetVar(" + numberCheck + ")", vID);
+                                }
                             }
                         }
                         string value = data.Trim().TrimEnd(';');
