@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Security;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
@@ -94,11 +95,12 @@ namespace Dorrevia.Utility
         private int validAndWriteXmlFile(string configFilePath, string description, string from, Dictionary<string, IParameter> parameterCollection)
         {
             int retValue;
+            string tempFilePath = configFilePath + ".tmp";
             try
             {
-                // The StreamWriter truncates or creates the target file before the map settings
-                // are checked. A -310 result can therefore leave an empty file behind.
-                using (var writer = new StreamWriter(configFilePath))
+                // The body is written to a temporary file first and copied over the target only
+                // on success, so a -310 result or a failed write leaves the existing file as is.
+                using (var writer = new StreamWriter(tempFilePath))
                 {
                     string xmlFileName = string.Empty;
                     string attributeValue = string.Empty;
@@ -129,10 +131,21 @@ namespace Dorrevia.Utility
                         retValue = -310; // Show Error Message
                     }
                 }
+                if (retValue == 1)
+                {
+                    File.Copy(tempFilePath, configFilePath, true);
+                }
             }
             catch
             {
                 return -305; // Show Error Message
+            }
+            finally
+            {
+                if (File.Exists(tempFilePath))
+                {
+                    File.Delete(tempFilePath);
+                }
             }
 
             return retValue;
@@ -257,9 +270,9 @@ namespace Dorrevia.Utility
         /// <returns>1</returns>
         private int createNewBackupFile(StreamWriter writer, string ConfigFilePath, string xmlFileName, string attributeValue, string description, string from, Dictionary<string, IParameter> ParameterCollection)
         {
-            // Writes the CNF file by hand, line by line. Header values, the description and
-            // parameter names are not escaped, so text containing '<' or '&' produces XML that
-            // will not load.
+            // Writes the CNF file by hand, line by line. Header values, the description, the
+            // file name and parameter names are escaped so that text containing '<' or '&'
+            // still produces XML that loads.
             StringBuilder strTempValue = new StringBuilder();
             string expoAttributeValue = "PNU";
             string defaultValue = string.Empty;
@@ -273,13 +286,13 @@ namespace Dorrevia.Utility
             writer.WriteLine(tempRoot);
             writer.WriteLine(DocType);
             writer.WriteLine("<CNF>");
-            writer.WriteLine("<Name2>" + mName2 + "</Name2>");
-            writer.WriteLine("<Name1>" + mName1 + "</Name1>");
-            writer.WriteLine("<Name0>" + mName0 + "</Name0>");
-            writer.WriteLine("<Description>" + description + "</Description>");
-            // The version is read from KoolProg.exe relative to the current directory. If it is
+            writer.WriteLine("<Name2>" + SecurityElement.Escape(mName2) + "</Name2>");
+            writer.WriteLine("<Name1>" + SecurityElement.Escape(mName1) + "</Name1>");
+            writer.WriteLine("<Name0>" + SecurityElement.Escape(mName0) + "</Name0>");
+            writer.WriteLine("<Description>" + SecurityElement.Escape(description) + "</Description>");
+            // The version is read from KoolProg.exe in the program folder. If it is
             // missing, an exception propagates, and validAndWriteXmlFile turns it into -305.
-            writer.WriteLine("<CONFIGURATION name=\"" + cnfFileName + "\" " + "version=\"" + AssemblyName.GetAssemblyName("KoolProg.exe").Version + "\">");
+            writer.WriteLine("<CONFIGURATION name=\"" + SecurityElement.Escape(cnfFileName) + "\" " + "version=\"" + AssemblyName.GetAssemblyName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KoolProg.exe")).Version + "\">");
             
             // Runs first so that new EKE1X files get the variant default set from the connected
             // model name.
@@ -351,7 +364,7 @@ namespace Dorrevia.Utility
                     // The conversion happens after the name is read, so ETC1HX setpoints are
                     // stored in device units and not as the percentage in the collection.
                     getETCValue(paramname, ref parameterValue);
-                    strTempValue.Append("\"" + paramname + "\"" + " >");
+                    strTempValue.Append("\"" + SecurityElement.Escape(paramname) + "\"" + " >");
                     strTempValue.Append(parameterValue + "</SET>");
                     writer.WriteLine(strTempValue);
                     strTempValue.Clear();
@@ -1147,15 +1160,14 @@ namespace Dorrevia.Utility
                             if (oldCd != null)
                             {
                                 // Inside the file the value is stored in device units, while the
-                                // collection gets the value parsed from the converted string. For
-                                // ETC1HX setpoints the collection therefore receives device units
-                                // too.
+                                // collection gets the value parsed from the string as given.
+                                string collectionValue = ParameterValue;
                                 getETCValue(ParameterName, ref ParameterValue);
                                 oldCd.InnerText = ParameterValue;
                                 float tempIParamVal = 0;
                                 // An unparsable value stores 0 in the collection, but the file
                                 // keeps the raw text.
-                                float.TryParse(ParameterValue, NumberStyles.Float, CultureInfo.InvariantCulture, out tempIParamVal);
+                                float.TryParse(collectionValue, NumberStyles.Float, CultureInfo.InvariantCulture, out tempIParamVal);
                                 ParameterCollection[ParameterName].Value = tempIParamVal;
                                 xmldoc.Save(mDeviceKey);
                             }
@@ -1178,10 +1190,11 @@ namespace Dorrevia.Utility
                             checkCopyTypeParameter(objIparam, out copyType);
                             if (oldCd != null)
                             {
+                                string collectionValue = ParameterValue;
                                 getETCValue(ParameterName, ref ParameterValue);
                                 oldCd.InnerText = ParameterValue;
                                 float tempIParamVal = 0;
-                                float.TryParse(ParameterValue, NumberStyles.Float, CultureInfo.InvariantCulture, out tempIParamVal);
+                                float.TryParse(collectionValue, NumberStyles.Float, CultureInfo.InvariantCulture, out tempIParamVal);
                                 ParameterCollection[ParameterName].Value = tempIParamVal;
                                 xmldoc.Save(mDeviceKey);
                                 return 1;
