@@ -120,8 +120,9 @@ namespace Dorrevia.Utility
             }
             else
             {
-                // The folder is not created here; if it does not exist, saving the new file
-                // throws.
+                // The folder is created first if it does not exist, so saving the new file
+                // can succeed.
+                Directory.CreateDirectory(inTunePath);
                 CreateAndAddValues(filePath, optionSelected, unixTimestamp);
             }
         }
@@ -225,7 +226,8 @@ namespace Dorrevia.Utility
                 string selectedOption = (comboBox.SelectedItem as ComboBoxItem).Tag.ToString();
                 addAutoUpdateOptions(selectedOption);
             }
-            // Any selection closes the dialog, leaving the previous result since no button set it.
+            // Any selection closes the dialog with the same result as the close button.
+            msgboxresult = System.Windows.Forms.DialogResult.Cancel;
             this.Close();
         }
 
