@@ -48,12 +48,13 @@ namespace Dorrevia.Utility
                 // Reads the last four characters from CodeNumber rather than the typed text, so an
                 // entry of any length ends up as four characters here.
                 txtCodeNumber.Text = CodeNumber.Substring(4, 4);
-                CodeNumber = txtCodeNumber.Text.Trim();
+                var codeTail = txtCodeNumber.Text.Trim();
                 try
                 {
                     // Only checks that the four characters parse as a number. On failure the
                     // dialog stays open. Example: "ABCD1234" gives "1234.erc".
-                    var test = float.Parse(CodeNumber);
+                    var test = float.Parse(codeTail);
+                    CodeNumber = codeTail;
                     FullCodeNumber = txtCodeNumber.Text.Trim() + ".erc";
                     this.IsOK = true;
                     this.Close();
