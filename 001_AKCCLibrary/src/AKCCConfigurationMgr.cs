@@ -2829,7 +2829,7 @@ namespace AKCCLibrary {
                         lstComputeRules.Add("EC:" + key + ":" + enumValRule[0]);
                     }
                 }
-                catch (EvaluateException ex) {
+                catch (InvalidExpressionException ex) {
                     Console.WriteLine(ex.Message);
                 }
             }

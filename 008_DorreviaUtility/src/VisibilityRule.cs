@@ -123,7 +123,7 @@ namespace Dorrevia.Utility
                 {
                     rule = this.eval(ruleActual, writeParameterCollection);
                     // Status is 1 only if at least one rule produced a result. A rule whose
-                    // expression threw an EvaluateException adds no result.
+                    // expression threw an InvalidExpressionException adds no result.
                     if (rule.Length != 0)
                     {
                         status = 1;
@@ -329,7 +329,7 @@ namespace Dorrevia.Utility
                         lstComputeRules.Add("EC" + ":" + key + ":" + ruleEnum[0]);
                     }
                 }
-                catch (EvaluateException eEx)
+                catch (InvalidExpressionException eEx)
                 {
                     // A failed expression adds no result for that choice, and the remaining
                     // choices are still evaluated.
@@ -354,7 +354,7 @@ namespace Dorrevia.Utility
                     lstComputeRules.Add("C" + ":" + key);
                 }
             }
-            catch (EvaluateException eEx)
+            catch (InvalidExpressionException eEx)
             {
                 Console.WriteLine(eEx.Message);
             }
