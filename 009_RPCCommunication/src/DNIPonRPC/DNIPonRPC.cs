@@ -173,6 +173,7 @@ namespace DNIPonRPC
             int DNIPdataLength = DNIPdata.Length;
             Byte[] RPCdata = new Byte[DNIPdataLength];
             int rpcIndex = 0;
+            int declaredLength = 0;
             if (DNIPdataLength >= MinDnipLength)
             {
                 int isDataFound = 0;
@@ -190,7 +191,13 @@ namespace DNIPonRPC
                                         origIndex = i;
                                         isDataFound = 1;
                                         msgId = DNIPdata[(i + 2)];
-                                        i += 5;
+                                        i += 4;
+                                        if (DNIPdata[i] == DLE && i + 2 < DNIPdata.Length)
+                                            i++;
+                                        declaredLength = DNIPdata[i++] << 8;
+                                        if (DNIPdata[i] == DLE && i + 1 < DNIPdata.Length)
+                                            i++;
+                                        declaredLength += DNIPdata[i];
                                     }
                                     else
                                     {
@@ -225,7 +232,7 @@ namespace DNIPonRPC
                             }
                         case 2:
                             {
-                                if (DNIPdata[(origIndex + 5)] + (DNIPdata[(origIndex + 4)] << 8) == rpcIndex)
+                                if (declaredLength == rpcIndex)
                                 {
                                     if (msgId == RPC && rpcIndex < minRpcLength)//an rpc must to long enough for at least frame counter + payload or atr leastframe counter + ack
                                     {
