@@ -251,8 +251,7 @@ namespace RPCCommunication
                     if (!serial.IsOpen())
                         return false;
 
-                    // Subscribed on every Open without unsubscribing in Close, so reopening the
-                    // same port adds a further handler and each reply then arrives more than once.
+                    // Subscribed on every Open; Close removes the handler again.
                     serial.DataReceived += this._dataReceivedSerial;
                 }
 
@@ -286,6 +285,7 @@ namespace RPCCommunication
             {
                 foreach (SerialPortInterface serial in _serialPorts)
                 {
+                    serial.DataReceived -= this._dataReceivedSerial;
                     serial.Close();
 
                 }
