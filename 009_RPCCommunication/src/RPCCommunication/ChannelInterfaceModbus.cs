@@ -229,6 +229,11 @@ namespace RPCCommunication
                 else
                 {
                     // A timeout ends this poll; the worker loop polls again on its next pass.
+                    // A reply cut short after earlier frames is dropped rather than raised.
+                    if (fullMsgResponseSize > 0)
+                    {
+                        return false;
+                    }
                     finalMsg = true;//we retry in case of timeout
                 }
 
