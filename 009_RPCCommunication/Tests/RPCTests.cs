@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -49,6 +50,43 @@ namespace RPCCommunicationTests
             }
         }
 
+        /// <summary>A device that answers each request with the reply the script gives.</summary>
+        private class ScriptedDevice : IChannelInterface
+        {
+            public event dataReceived DataReceived;
+            public Func<RPCMessage, RPCMessage> answer;
+            public int requests;
+
+            public bool Send(byte[] data)
+            {
+                var request = new RPCMessage();
+                Assert.IsTrue(request.SetPayload(ref data));
+                requests++;
+                DataReceived(new ChannelEventArgs(answer(request).GetPayload(), 10));
+                return true;
+            }
+        }
+
+        private static RPCMessage Reply(RPCMessage request, byte serviceType, byte serviceRequest, RPCBasic payload)
+        {
+            var reply = new RPCMessage();
+            reply.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
+            reply.messageHeader.SetMessageCategory(RPCLTMessageHeader.MessageCategory.Response);
+            reply.messageHeader.msdId.SetValue(request.messageHeader.msdId.GetValue());
+            reply.messageHeader.serviceType.SetValue(serviceType);
+            reply.messageHeader.serviceRequest.SetValue(serviceRequest);
+            reply.applicationPayload = payload;
+            return reply;
+        }
+
+        private static RPCManager Manager(IChannelInterface device)
+        {
+            var manager = new RPCManager();
+            manager.SetRPCCommunicator(device);
+            manager.SetWaitResponseTimeoutMs(100);
+            return manager;
+        }
+
         private static List<ReadParameterValuesResponseItem> ReadParameters(FakeDevice device)
         {
             var manager = new RPCManager();
@@ -98,6 +136,77 @@ namespace RPCCommunicationTests
         public void ShortReplyIsDroppedAsNoReply()
         {
             Assert.AreEqual(0, ReadParameters(new FakeDevice { cutReply = 1 }).Count);
+        }
+
+        [TestMethod]
+        public void DnipFrameWhoseLengthIsTheEscapeByteDecodes()
+        {
+            // A 16-byte payload has the length byte 0x10, which the frame escapes.
+            var dnip = new DNIPonRPC.DNIPonRPC();
+            byte[] rpc = Enumerable.Range(1, 16).Select(i => (byte)(i * 3)).ToArray();
+            byte[] frame = dnip.AddDNIPtoRPC(rpc);
+            Assert.AreEqual(DNIPonRPC.DNIPonRPC.RPC, dnip.extractValidDNIPMessage(ref frame));
+            CollectionAssert.AreEqual(rpc, frame);
+        }
+
+        [TestMethod]
+        public void ReadFileRetriesAfterWrongBlock()
+        {
+            int answers = 0;
+            var device = new ScriptedDevice
+            {
+                answer = request =>
+                {
+                    var block = new RPCDataRWFile(3);
+                    block.blockNumber.SetValue(answers++ == 0 ? 2u : 0x80000001u);
+                    block.dataArray.SetValue(new byte[] { 7, 8, 9 });
+                    return Reply(request, 5, 5, block);
+                }
+            };
+            ReadFileResponse result = Manager(device).ReadFile(3, 0, 0x1234, "a.bin", new Progress<double>(), CancellationToken.None);
+            Assert.AreEqual(0u, result.errorCode);
+            CollectionAssert.AreEqual(new byte[] { 7, 8, 9 }, result.data);
+        }
+
+        [TestMethod]
+        public void WriteFileReportsRejectedLastBlock()
+        {
+            var device = new ScriptedDevice
+            {
+                answer = request =>
+                {
+                    if (request.GetApplicationType() == RPCMessage.ApplicationType.WriteFileRequest)
+                    {
+                        return Reply(request, 5, 6, new RPCAckRWFile());
+                    }
+                    var error = new RPCErrorReadFile();
+                    error.errorCode.SetValue(4);
+                    error.errorMessage.SetValue("Disk full");
+                    return Reply(request, 5, 7, error);
+                }
+            };
+            WriteFileResponse result = Manager(device).WriteFile(3, 0, 0x1234, "a.bin", 10, new byte[32], "", new byte[10], new Progress<double>(), CancellationToken.None);
+            Assert.AreEqual(4u, result.errorCode);
+        }
+
+        [TestMethod]
+        public void ReadLogDataStopsWhenMoreRecordsComeWithoutPoints()
+        {
+            var device = new ScriptedDevice
+            {
+                answer = request =>
+                {
+                    var part = new RPCLTReadLogDataResponse.RPCDataPartMethod0();
+                    part.errorNumber.SetValue(3);
+                    part.dataType.SetValue(17);
+                    return Reply(request, 3, 3, new RPCLTReadLogDataResponse { valueEntries = part });
+                }
+            };
+            // The device keeps answering, so only the reader can end the exchange.
+            var manager = Manager(device);
+            var reading = System.Threading.Tasks.Task.Run(() => manager.ReadLogData(3, 0, 0x1234, 1, 1048578u, 1000, 2000, 0, CancellationToken.None));
+            Assert.IsTrue(reading.Wait(5000));
+            Assert.AreEqual(1, device.requests);
         }
     }
 }

@@ -184,6 +184,7 @@ namespace RPCCommunication
                         // pending request that shares an id receives the message.
                         byte m_id = message.messageHeader.msdId.GetValue();
                         var match = false;
+                        lock (requests)
                         for (Int16 j = 0; j < requests.Count; j++)
                         {
                             if (requests[j] == null) continue;
@@ -258,7 +259,7 @@ namespace RPCCommunication
 
             // The request is registered before sending, so a reply that arrives at once can still
             // be matched.
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -272,7 +273,7 @@ namespace RPCCommunication
 
             // The request is removed after waiting. A reply that arrives later finds no match and
             // is only logged.
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -369,7 +370,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -379,7 +380,7 @@ namespace RPCCommunication
             _communicator.Send(payload);
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -476,7 +477,7 @@ namespace RPCCommunication
                 RPCRequest request = new RPCRequest();
                 request.sent = requestMessage;
 
-                requests.Add(request);
+                lock (requests) requests.Add(request);
 
                 byte[] payload = requestMessage.GetPayload();
                 last_req = payload;
@@ -488,7 +489,7 @@ namespace RPCCommunication
                 // Yields the rest of the time slice before the next pass.
                 Thread.Sleep(0);
 
-                requests.Remove(request);
+                lock (requests) requests.Remove(request);
                 if (request.receive != null && request.receive.Count > 0)
                 {
                     requestMessage = request.receive[0];
@@ -502,8 +503,8 @@ namespace RPCCommunication
                             returnValue.dataType = rr.dataType.GetValue();
                             Debug("LogId: " + logId.ToString() + "Time: " + startLocalWinterTimeSec.ToString() + " Point count :" + rr.valueEntries.Count + ", error value = " + returnValue.errorNumber.ToString());
                             // Error number 3 means the device holds more records. It triggers
-                            // another pass.
-                            if (returnValue.errorNumber == 3)
+                            // another pass when the reply holds points.
+                            if (returnValue.errorNumber == 3 && rr.valueEntries.Count > 0)
                             {//there are more records
                                 requestCount++;
                                 reading = true;
@@ -647,7 +648,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
 
@@ -659,7 +660,7 @@ namespace RPCCommunication
             _communicator.Send(payload);
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -818,7 +819,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -827,7 +828,7 @@ namespace RPCCommunication
             _communicator.Send(payload);
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -908,7 +909,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = authMessage;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = authMessage.GetPayload();
             last_req = payload;
@@ -919,7 +920,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -980,7 +981,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = endMessage;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = endMessage.GetPayload();
             last_req = payload;
@@ -989,7 +990,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -1098,9 +1099,10 @@ namespace RPCCommunication
 
                 ((RPCReadFileRequest)request.applicationPayload).fileName.SetValue(fileName);
 
+                req = new RPCRequest();
                 req.sent = request;
 
-                requests.Add(req);
+                lock (requests) requests.Add(req);
                 
                 byte[] binarypayload = request.GetPayload();
                 last_req = binarypayload;
@@ -1119,7 +1121,7 @@ namespace RPCCommunication
                 // last attempt's time.
                 returnData.msec_elapsed = st.ElapsedMilliseconds;
 
-                requests.Remove(req);
+                lock (requests) requests.Remove(req);
 
                 if (req.receive != null && req.receive.Count > 0)
                 {
@@ -1255,7 +1257,7 @@ namespace RPCCommunication
                 ((RPCAckRWFile)request.applicationPayload).blockNumber.SetValue(currentBlockNumber);
                 req = new RPCRequest();
                 req.sent = request;
-                requests.Add(req);
+                lock (requests) requests.Add(req);
                 
                 byte[] binarypayload = request.GetPayload();
                 last_req = binarypayload;
@@ -1268,7 +1270,7 @@ namespace RPCCommunication
 
                 
                 WaitResponse(cancellationToken, req);
-                requests.Remove(req);
+                lock (requests) requests.Remove(req);
 
                 if (!stopTransfer)
                 {
@@ -1405,7 +1407,7 @@ namespace RPCCommunication
             RPCRequest req = new RPCRequest();
             req.sent = request;
 
-            requests.Add(req);
+            lock (requests) requests.Add(req);
 
             
             byte[] binarypayload = request.GetPayload();
@@ -1421,7 +1423,7 @@ namespace RPCCommunication
 
             WriteFileResponse returnData = new WriteFileResponse();
 
-            requests.Remove(req);
+            lock (requests) requests.Remove(req);
 
             if (req.receive != null && req.receive.Count > 0)
             {
@@ -1522,9 +1524,8 @@ namespace RPCCommunication
                     {
                         currentBlockNumber |= 0x80000000;
                         request.applicationPayload = new RPCDataRWFile((Int16)lenTransfer);
-                        // stopTransfer is set before the last block is sent, so its
-                        // acknowledgement is waited for but never examined.
-                        stopTransfer = true;
+                        // stopTransfer is set only once the device acknowledges this last
+                        // block.
                         st.Stop();
                         returnData.msec_elapsed = st.ElapsedMilliseconds;
                     }
@@ -1546,8 +1547,9 @@ namespace RPCCommunication
                     returnData.errorMsg = "Too many retries";
                     break;
                 }
+                req = new RPCRequest();
                 req.sent = request;
-                requests.Add(req);
+                lock (requests) requests.Add(req);
                 
                 binarypayload = request.GetPayload();
                 last_req = binarypayload;
@@ -1560,7 +1562,7 @@ namespace RPCCommunication
 
                 WaitResponse(cancellationToken, req);
 
-                requests.Remove(req);
+                lock (requests) requests.Remove(req);
 
                 if (!stopTransfer)
                 {
@@ -1597,6 +1599,8 @@ namespace RPCCommunication
                                 // Progress is the share of bytes acknowledged so far. For example,
                                 // 1016 of 1200 bytes reports about 84.7.
                                 progressValue.Report(sentdata * 100.0 / fileSize); // Report progress status
+                                if ((currentBlockNumber & 0x80000000) != 0) // Last packet acknowledged
+                                    stopTransfer = true;
 
                             }
 
@@ -1666,6 +1670,7 @@ namespace RPCCommunication
             while (!stopTransfer && try_nr <= 5)
             {
                 currentBlockNumber = 0;
+                readdata.Clear();
                 message.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
                 lock (nextMessageIdLock)
                 {
@@ -1693,7 +1698,7 @@ namespace RPCCommunication
                 RPCRequest req = new RPCRequest();
                 req.sent = message;
 
-                requests.Add(req);
+                lock (requests) requests.Add(req);
 
                 byte[] binarypayload = message.GetPayload();
                 last_req = binarypayload;
@@ -1711,7 +1716,7 @@ namespace RPCCommunication
                 st.Stop();
                 response.msec_elapsed = st.ElapsedMilliseconds;
 
-                requests.Remove(req);
+                lock (requests) requests.Remove(req);
 
                 if (req.receive != null && req.receive.Count > 0)
                 {
@@ -1786,7 +1791,7 @@ namespace RPCCommunication
 
                     req.sent = message;
 
-                    requests.Add(req);
+                    lock (requests) requests.Add(req);
 
 
                     binarypayload = message.GetPayload();
@@ -1803,13 +1808,13 @@ namespace RPCCommunication
                     {
                         stopTransfer = true;
 
-                        requests.Remove(req);
+                        lock (requests) requests.Remove(req);
                         break;
                     }
 
                     WaitResponse(cancellationToken, req);
 
-                    requests.Remove(req);
+                    lock (requests) requests.Remove(req);
                     if (!stopTransfer && req.receive != null && req.receive.Count > 0)
                     {
                         message = req.receive[0];
@@ -1915,7 +1920,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -1925,7 +1930,7 @@ namespace RPCCommunication
             _communicator.Send(payload);
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -1991,7 +1996,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -2000,7 +2005,7 @@ namespace RPCCommunication
             _communicator.Send(payload);
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -2053,7 +2058,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             message.messageHeader.deviceId.GetValue();
 
@@ -2063,7 +2068,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             // All messages that arrived for this id during the wait are returned as raw payloads.
             // An empty list means no reply came.
@@ -2109,7 +2114,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -2120,7 +2125,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -2193,7 +2198,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -2204,7 +2209,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -2264,7 +2269,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -2275,7 +2280,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -2335,7 +2340,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -2346,7 +2351,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -2410,7 +2415,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -2421,7 +2426,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -2477,7 +2482,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -2490,7 +2495,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
@@ -2550,7 +2555,7 @@ namespace RPCCommunication
             RPCRequest request = new RPCRequest();
             request.sent = message;
 
-            requests.Add(request);
+            lock (requests) requests.Add(request);
 
             byte[] payload = message.GetPayload();
             last_req = payload;
@@ -2561,7 +2566,7 @@ namespace RPCCommunication
 
             WaitResponse(cancellationToken, request);
 
-            requests.Remove(request);
+            lock (requests) requests.Remove(request);
 
             if (request.receive != null && request.receive.Count > 0)
             {
