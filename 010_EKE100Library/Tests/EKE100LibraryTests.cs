@@ -2,6 +2,7 @@ namespace EKE100Library.Tests
 {
     using System.Collections.Concurrent;
     using System.Collections.Generic;
+    using System.Data;
     using System.IO;
     using Dorrevia.Core;
     using Dorrevia.Framework;
@@ -135,6 +136,18 @@ namespace EKE100Library.Tests
 
             Assert.AreEqual("EKE-100_3_10.bin", firmware.FileName);
             StringAssert.StartsWith(System.Text.Encoding.ASCII.GetString(firmware.Data), "EKE-100 application image 3.10");
+        }
+
+        [TestMethod]
+        public void NegativeReadingOfANumberParameterResolvesWithoutText()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("MenuCode");
+            IParameter parameter = new Parameter { ParameterDataRow = table.Rows.Add("n10"), DataType = "INT" };
+
+            Assert.AreEqual(0, new EKE100ConfigurationMgr().ResolveValue(parameter, "-5", out string output));
+
+            Assert.AreEqual("", output);
         }
     }
 }

@@ -474,7 +474,7 @@ namespace EKE100Library
             {
                 InputValue = InputValue.Replace("-", "");
             }
-            uint v = Convert.ToUInt16(InputValue);
+            uint v = UInt16.TryParse(InputValue, out var parsedValue) ? parsedValue : 0u;
 
             byte lowerbyte = (byte)(v >> 8);
             byte higherbyte = (byte)(v & 0xff);
@@ -661,7 +661,8 @@ namespace EKE100Library
                 {
                     if (key.Contains("#"))
                     {
-                        if (1 == WriteParameterWithHash(key, objWriteParameter, result))
+                        result = WriteParameterWithHash(key, objWriteParameter, result);
+                        if (1 == result)
                         {
                             continue;
                         }
@@ -694,10 +695,13 @@ namespace EKE100Library
             if (paramkey.Contains("#"))
             {
                 string[] name = paramkey.Split('#');
-                mParameterCollection.TryGetValue(name[0].ToString(), out objWriteParameter);
-                if (objWriteParameter != null)
+                IParameter baseParameter = null;
+                mParameterCollection.TryGetValue(name[0].ToString(), out baseParameter);
+                if (baseParameter != null)
                 {
-                    if (1 == WriteInstData(objWriteParameter))
+                    IParameter objParameter = new Parameter(baseParameter);
+                    objParameter.Value = objWriteParameter.Value;
+                    if (1 == WriteInstData(objParameter))
                     {
                         // Offline save
                         mParameterCollection[paramkey].Value = objWriteParameter.Value;
@@ -1220,6 +1224,7 @@ namespace EKE100Library
             this.objIRs232Eke100NonModbusRtu.Init(this.objIRS232ModbusRTU, mLogFile);
             Thread.Sleep(1000);
             mVariable.mDeviceAddress = this.mDeviceAddress;
+            mVariable.mEKE100FirmareResponse = result;
             if (StartEKE100PreInitialize() == 1)
             {
                 writeFirmware(FirmwareData);
