@@ -10,6 +10,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Security;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -677,6 +678,9 @@ namespace EKFLibrary
 
                     try
                     {
+                        // ProductSpecificInfo comes from the file at mDeviceKey, or
+                        // from Name3/Name4, not from the collection passed in.
+                        Dictionary<string, string> ProductSpecificInfo = GetProductSpecificInfoFromParameters();
                         // The XML is built by string concatenation in a fixed element order:
                         // header, DOCTYPE, CNF, Name2, Name1, Name0, Description, CONFIGURATION,
                         // SET lines and the optional ProductSpecificInfo. Reading code depends on
@@ -706,7 +710,7 @@ namespace EKFLibrary
                                     sw.WriteLine("<Name2>" + mName2 + "</Name2>");
                                     sw.WriteLine("<Name1>" + mName1 + "</Name1>");
                                     sw.WriteLine("<Name0>" + mName0 + "</Name0>");
-                                    sw.WriteLine("<Description>" + Description + "</Description>");
+                                    sw.WriteLine("<Description>" + SecurityElement.Escape(Description) + "</Description>");
                                     sw.WriteLine("<CONFIGURATION name=" + '"' + strFileNameNoExtension + '"' + " version=" + '"' + VersionNo + '"' + ">");
                                     for (int index = 0; index < ParameterCollection.Count; index++)
                                     {
@@ -749,9 +753,6 @@ namespace EKFLibrary
                                         }
                                     }
                                     sw.WriteLine("</CONFIGURATION>");
-                                    // ProductSpecificInfo comes from the file at mDeviceKey, or
-                                    // from Name3/Name4, not from the collection passed in.
-                                    Dictionary<string, string> ProductSpecificInfo = GetProductSpecificInfoFromParameters();
                                     if (ProductSpecificInfo.Count > 0)
                                     {
                                         sw.WriteLine("<ProductSpecificInfo>");
