@@ -1517,6 +1517,8 @@ namespace ERCLibrary
                 float version;
                 version = float.Parse(mProductConfig.getDBVersion(mName1), CultureInfo.InvariantCulture);
 
+                sb.Clear();
+                sbAcess.Clear();
                 //setting Header[INFO] section
                 getERCHeaderInformation(ParameterCollection, version, onLParameter);
                 //setting [PNU]-Data collection
@@ -1551,8 +1553,7 @@ namespace ERCLibrary
                   .AppendLine("14;For DORREVIA only")
                   .AppendLine("[EOF]");
 
-            // sb and sbAcess are fields that are never cleared, so a second export on the same
-            // instance repeats the earlier content.
+            // sb and sbAcess are fields that are cleared at the start of each export.
             sb.Append(sbAcess);
             //writing all the collection to the destination file
             File.WriteAllText(DestinationPath, sb.ToString(), Encoding.Default);
@@ -3827,7 +3828,7 @@ namespace ERCLibrary
 
         }
 
-        private async void writeFirmware(FirmwareData FirmwareData, IController Controller)
+        private async Task writeFirmware(FirmwareData FirmwareData, IController Controller)
         {
             int iRval;
             uint deviceAddress;
@@ -3869,24 +3870,24 @@ namespace ERCLibrary
                     else
                     {
                         mVariable.mEETFirmareResponse = (int)ErrorCodes.Error_ControllerCommunication;
-                        break;
+                        return;
                     }
                 }
-                // When the data length is an exact multiple of 240, there is no tail block and no
-                // 100% report.
+                // When the data length is an exact multiple of 240, there is no tail block and the
+                // last full block decides the result.
                 if (remainingIndex > 0)
                 {
                     skipIndex = qLoop * 240;
                     dataBuckets = dataBytes.Skip(skipIndex).Take(remainingIndex).ToArray();
                     iRval = updateFirmware(deviceAddress, dataBuckets, qLoop, remainingIndex);
-                    if (iRval == (int)Status.NoError)
-                    {
-                        mTimer.Dispose();
-                        int progressValue = 100;
-                        ReportFWProgress(progressValue);
+                }
+                if (iRval == (int)Status.NoError)
+                {
+                    mTimer.Dispose();
+                    int progressValue = 100;
+                    ReportFWProgress(progressValue);
 
-                        mVariable.mEETFirmareResponse = iRval;
-                    }
+                    mVariable.mEETFirmareResponse = iRval;
                 }
             }
             catch
@@ -3898,9 +3899,10 @@ namespace ERCLibrary
         public int WriteEETFirmware(FirmwareData FirmwareData, IController Controller)
         {
             int iRval = (int)ErrorCodes.Error_ControllerCommunication;
-            // writeFirmware is async void and returns at its first await, so the response checked
-            // next reflects earlier state, not this upload.
-            writeFirmware(FirmwareData, Controller);
+            // writeFirmware is run to completion, so the response checked next reflects this
+            // upload.
+            mVariable.mEETFirmareResponse = (int)ErrorCodes.Error_ControllerCommunication;
+            Task.Run(() => writeFirmware(FirmwareData, Controller)).Wait();
             if (mVariable.mEETFirmareResponse == (int)Status.NoError)
             {
                 iRval = mVariable.mEETFirmareResponse;

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Dorrevia.Core;
 using Dorrevia.Framework;
@@ -191,6 +194,20 @@ namespace ERCLibrary.Tests
             objERCConfigurationMgr.ReportFWProgress(100.0);
         }
 
+        [TestMethod()]
+        public void WriteEETFirmwareReturnsTheResultOfThisUploadTest()
+        {
+            // An image of two whole 240-byte blocks, each accepted by the controller.
+            ResponseInfo response;
+            Mock<IRS232ModbusRTU> port = new Mock<IRS232ModbusRTU>();
+            port.Setup(p => p.Request15(It.IsAny<uint>(), It.IsAny<byte[]>(), It.IsAny<int>(), It.IsAny<int>(), out response)).Returns(1);
+            ICommObject commObject = port.Object;
+            ERCConfigurationMgr manager = new ERCConfigurationMgr();
+            manager.SetCommObject("COM1", ref commObject);
+
+            Assert.AreEqual(1, manager.WriteEETFirmware(new FirmwareData { Data = new byte[480] }, new Mock<IController>().Object));
+        }
+
         /// <summary>
         /// Queries are looked up by the pair set through SetName0 and SetName1, so each group
         /// switches Name0 first and then sets Name1 to the model being queried; only the first
@@ -237,6 +254,23 @@ namespace ERCLibrary.Tests
             da.GetQuery(mock.ERC_MOCK_EETa2W, out mock.ERC_MOCK_Description);
             da.SetName1(mock.ERC_MOCK_EETa3W);
             da.GetQuery(mock.ERC_MOCK_EETa3W, out mock.ERC_MOCK_Description);
+        }
+
+        [TestMethod()]
+        public void ERCDAMgrGetParameterListKeepsOnlyRowsThatListTheUserTest()
+        {
+            // "User" is user 1 in Dorrevia.UserMgr.db3; a row listing only user 12 is not his.
+            DataTable table = new DataTable();
+            table.Columns.Add("User");
+            Dictionary<string, IParameter> collection = new Dictionary<string, IParameter>
+            {
+                { "Shared", new Parameter { ParameterDataRow = table.Rows.Add("1,2,3") } },
+                { "Other user", new Parameter { ParameterDataRow = table.Rows.Add("12") } },
+            };
+
+            Assert.AreEqual(0, new ERCDAMgr().GetParameterList("User", ref collection));
+
+            CollectionAssert.AreEqual(new[] { "Shared" }, collection.Keys.ToList());
         }
     }
 }

@@ -67,6 +67,16 @@ namespace ERCLibrary.Tests
         }
 
         [TestMethod]
+        public void SecondExportWritesTheSameErcFileTest()
+        {
+            string first = Path.Combine(mFolder, "3237_first.erc");
+            string second = Path.Combine(mFolder, "3237_second.erc");
+            Assert.AreEqual(1, mDeviceMgr.ExportExtensionFiles(mFilePath, mParameters, first));
+            Assert.AreEqual(1, mDeviceMgr.ExportExtensionFiles(mFilePath, mParameters, second));
+            Assert.AreEqual(File.ReadAllText(first), File.ReadAllText(second));
+        }
+
+        [TestMethod]
         public void ConvertedFileHasTheOtherCodeNumberTest()
         {
             string otherCodeNumber = "080G3238-Standard(Red LED without Buzzer)";
