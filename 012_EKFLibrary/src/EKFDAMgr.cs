@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace EKFLibrary
 {
@@ -85,7 +86,7 @@ namespace EKFLibrary
                         {
                             string users;
                             parameter.Value.GetColumnValue("User", out users);
-                            if (users.Contains(userId))
+                            if (Regex.IsMatch(users, "(?<![0-9A-Za-z])" + Regex.Escape(userId) + "(?![0-9A-Za-z])"))
                             {
                                 userParameterCollection.Add(parameter.Key, parameter.Value);
                             }

@@ -9,6 +9,7 @@ using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 #endregion USING DIRECTIVES
 
@@ -157,8 +158,8 @@ namespace ERCLibrary
                             string users = string.Empty;
                             parameter.Value.GetColumnValue("User", out users);
                             // The "User" column holds the ids of users allowed to see the
-                            // parameter. This is a substring test on that text.
-                            if (users.Contains(userId))
+                            // parameter. Each id in that text is compared whole.
+                            if (Regex.IsMatch(users, "(?<![0-9A-Za-z])" + Regex.Escape(userId) + "(?![0-9A-Za-z])"))
                             {
                                 userParameters.Add(parameter.Key, parameter.Value);
                             }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace EKELibrary
 {
@@ -82,9 +83,9 @@ namespace EKELibrary
               string columnValue = string.Empty;
               IParameter parameter1 = keyValuePair.Value;
               parameter1.GetColumnValue("User", out columnValue);
-              // Substring match on the "User" column: any entry whose text contains the looked-up
-              // ID is kept, so an ID that is part of a longer ID also matches.
-              if (columnValue.Contains(str))
+              // The looked-up ID must stand in the "User" column as a whole entry, so an ID that
+              // is part of a longer ID does not match.
+              if (Regex.IsMatch(columnValue, "(?<![0-9A-Za-z])" + Regex.Escape(str) + "(?![0-9A-Za-z])"))
                 parameterCollection.Add(keyValuePair.Key, keyValuePair.Value);
             }
             // The caller's reference is replaced with the filtered dictionary; the original
