@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
 using Dorrevia.Core;
 using Dorrevia.Framework;
+using ETCLibrary;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace ETCLibraryTests
@@ -120,6 +123,23 @@ namespace ETCLibraryTests
             Assert.AreEqual(50f, opened["Default Temp Set"].Value);
             Assert.AreEqual(10.5f, opened["Defrost Terminate Temperature"].Value);
             Assert.AreEqual(2051f, opened["Stop function"].Value);
+        }
+
+        [TestMethod]
+        public void GetParameterList_KeepsOnlyRowsThatListTheUser()
+        {
+            // "User" is user 1 in Dorrevia.UserMgr.db3; a row listing only user 12 is not his.
+            DataTable table = new DataTable();
+            table.Columns.Add("User");
+            Dictionary<string, IParameter> collection = new Dictionary<string, IParameter>
+            {
+                { "Shared", new Parameter { ParameterDataRow = table.Rows.Add("1,2,3") } },
+                { "Other user", new Parameter { ParameterDataRow = table.Rows.Add("12") } },
+            };
+
+            Assert.AreEqual(0, new ETCDAMgr().GetParameterList("User", ref collection));
+
+            CollectionAssert.AreEqual(new[] { "Shared" }, collection.Keys.ToList());
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Dorrevia.Framework;
 using System.Diagnostics.CodeAnalysis;
 
@@ -58,12 +59,12 @@ namespace ETCLibrary
                         {
                             string columnValue = string.Empty;
                             // GetColumnValue fills columnValue through out, so a parameter without
-                            // a "User" value can leave it null, and the Contains call below would
-                            // then throw.
+                            // a "User" value can leave it null, and the match below would then
+                            // throw.
                             item.Value.GetColumnValue("User", out columnValue);
-                            // This is a substring match on the user column. A user ID of "1" also
-                            // matches a value holding "12" or "21".
-                            if (columnValue.Contains(userID))
+                            // The user ID must appear in the user column as a whole value, not
+                            // as part of a longer ID such as "12" or "21".
+                            if (Regex.IsMatch(columnValue, "(?<![0-9A-Za-z])" + Regex.Escape(userID) + "(?![0-9A-Za-z])"))
                             {
                                 myParamDictionary.Add(item.Key, item.Value);
                             }
