@@ -6,7 +6,9 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.Linq.Expressions;
 using static EKELibrary.EKEConfigurationMgr;
 
@@ -235,6 +237,42 @@ namespace EKELibrary.Tests
 			// Null product data with a valid name gives 1.
 			mock.EKE_MOCK_Result = objEKEConfigurationMgr.MigrateProductSpecificInfo(mock.EKE_MOCK_mName1, ref mock.EKE_MOCK_Product_Info_Null);
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
+		}
+
+		/// <summary>
+		/// An old file whose software and database versions both map gives one product version.
+		/// </summary>
+		[TestMethod]
+		public void MigrateProductSpecificInfoWithBothVersionsTest()
+		{
+			Dictionary<string, string> productInfo = new Dictionary<string, string> { { "SoftwareVersion", "1.15" }, { "DatabaseVersion", "1.15" } };
+
+			Assert.AreEqual(1, objEKEConfigurationMgr.MigrateProductSpecificInfo(mock.EKE_MOCK_mName1, ref productInfo));
+
+			CollectionAssert.AreEqual(new[] { "ProductVersion" }, productInfo.Keys.ToList());
+			Assert.AreEqual("PV05", productInfo["ProductVersion"]);
+		}
+
+		/// <summary>
+		/// A parameter whose Decimal column is empty is sent to the controller unscaled.
+		/// </summary>
+		[TestMethod]
+		public void WriteInstDataWithoutDecimalSendsTheValueTest()
+		{
+			Mock<IUSBMyK> usb = new Mock<IUSBMyK>();
+			usb.Setup(u => u.WriteSingleParameterValue(It.IsAny<int>(), It.IsAny<int>(), It.IsAny<long>())).Returns(1);
+			EKEConfigurationMgr manager = new EKEConfigurationMgr(usb.Object);
+			manager.SetName4("1");
+			DataTable table = new DataTable();
+			table.Columns.Add("Name");
+			table.Columns.Add("VariableName");
+			table.Columns.Add("PNU");
+			table.Columns.Add("Decimal");
+			IParameter parameter = new Parameter { ParameterDataRow = table.Rows.Add("Delay", "Par_Delay", "3050", ""), Value = 5 };
+
+			Assert.AreEqual(1, manager.WriteInstData(parameter));
+
+			usb.Verify(u => u.WriteSingleParameterValue(1, 3050, 5));
 		}
 
 		/// <summary>

@@ -1376,6 +1376,7 @@ namespace EKELibrary
             bool result = false;
             int pnu;
             float val = 0;
+            double doubleVal = 0;
             int initialPNU = 0;
             // The sharing logic applies only to BIT parameters, because several alarm bits live in
             // one PNU. Every other data type always returns false here, so it is always read from
@@ -1402,6 +1403,7 @@ namespace EKELibrary
                                 if (!PNUList.Contains(tempPnu.ToString()))
                                 {
                                     val = tempParameter.Value;
+                                    doubleVal = tempParameter.DoubleValue;
                                     initialPNU = tempPnu;
                                     PNUList.Add(tempPnu.ToString());
                                     break;
@@ -1413,7 +1415,7 @@ namespace EKELibrary
                     // Every alarm whose PNU equals the recorded source PNU gets the whole source
                     // value and is marked read. Returning true tells ReadInstData to skip the
                     // device read for this parameter.
-                    if (!parameter.IsPNURead && PNUList.Contains(pnu.ToString()))
+                    if (!parameter.IsPNURead && pnu == initialPNU && PNUList.Contains(pnu.ToString()))
                     {
                         foreach (string tempAlarmkey in mAlarmList)
                         {
@@ -1427,6 +1429,7 @@ namespace EKELibrary
                                 if (tempPnu == initialPNU)
                                 {
                                     tempParameter.Value = val;
+                                    tempParameter.DoubleValue = doubleVal;
                                     tempParameter.IsPNURead = true;
                                     result = true;
                                 }
@@ -1733,11 +1736,15 @@ namespace EKELibrary
                             IPARAMETER.GetColumnValue("Decimal", out decimalValue);
                             float tempdecimalValue = 0;
                             float.TryParse(decimalValue, out tempdecimalValue);
+                            if (tempdecimalValue <= 0)
+                            {
+                                tempdecimalValue = 1;
+                            }
 
                             // The engineering value is multiplied by the Decimal divisor to get
                             // the raw integer, and the cast truncates it. For example, 2.5 with
                             // Decimal 10 sends 25, and 2.56 sends 25 as well. When Decimal is
-                            // missing or unparsable the factor is 0, so 0 is sent.
+                            // missing or unparsable the factor is 1, so the value is sent unscaled.
                             int InitialValue = (int)(IPARAMETER.Value * tempdecimalValue);
                             response = objIUSBMyk.WriteSingleParameterValue(Convert.ToInt32(mName4), PNU, (long)InitialValue);
                             // For the CAN baud-rate parameter the written raw value is the table
@@ -1891,7 +1898,7 @@ namespace EKELibrary
                                 name0Node.InnerText = "EKE1x";
                                 name1Node.InnerText = "EKE1C";
                             }
-                            xmlFile.Save(mDeviceKey);
+                            xmlFile.Save(ConfigFilePath);
                         }
                     }
                 }
@@ -2425,7 +2432,7 @@ namespace EKELibrary
                     if (result == (int)Constants.EnumErrors.VALIDATE)
                     {
                         ProductSpecificInfo.Remove("DatabaseVersion");
-                        ProductSpecificInfo.Add("ProductVersion", newProductVersion);
+                        ProductSpecificInfo["ProductVersion"] = newProductVersion;
 
                     }
 
