@@ -51,7 +51,7 @@ namespace INFInstaller
                         UpdateDriverForPlugAndPlayDevices(
                             IntPtr.Zero,
                             hardwareID,
-                            INFname,
+                            System.IO.Path.GetFullPath(INFname),
                             0,
                             false
                             );
@@ -95,7 +95,7 @@ namespace INFInstaller
                             UpdateDriverForPlugAndPlayDevices(
                                 IntPtr.Zero,
                                 hardwareID,
-                                INFname2,
+                                System.IO.Path.GetFullPath(INFname2),
                                 0,
                                 false
                                 );
