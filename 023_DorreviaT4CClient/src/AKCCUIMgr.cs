@@ -72,13 +72,13 @@ namespace Dorrevia.T4CClient
 
                 // The lists cascade. Software versions are read only for the first code number,
                 // and applications only for the first software version. The && stops at the first
-                // step that does not return 1. Each [0] needs a non-empty list or
-                // ArgumentOutOfRangeException is thrown, and the code number step returns 1 even
-                // when its list is empty.
-                if (GetCodeNumberlist(out objProductDetailWizardInfo.cmbCodeNumberString) == 1 &&
+                // step that does not return 1 or leaves its list empty; the code number step
+                // returns 1 even when its list is empty.
+                if (GetCodeNumberlist(out objProductDetailWizardInfo.cmbCodeNumberString) == 1 && objProductDetailWizardInfo.cmbCodeNumberString.Count > 0 &&
 
                     GetSWVersionlist(objProductDetailWizardInfo.cmbCodeNumberString[0].ToString(), out objProductDetailWizardInfo.cmbSWversionString) == 1
 
+                    && objProductDetailWizardInfo.cmbSWversionString.Count > 0
                     && GetApplicationlist(objProductDetailWizardInfo.cmbSWversionString[0].ToString(), objProductDetailWizardInfo.cmbCodeNumberString[0].ToString(), out objProductDetailWizardInfo.cmbApplicationString) == 1
                     )
                 {
