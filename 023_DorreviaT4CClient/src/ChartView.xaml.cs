@@ -1093,7 +1093,7 @@ namespace Dorrevia.T4CClient
                             if (mSeriesCollection.ContainsKey(key))
                             {
                                 int lDataGridRows = dgParametersInfo.Items.Count;
-                                if (mGridCount > lDataGridRows)
+                                if (mGridCount >= lDataGridRows)
                                 {
                                     mGridCount = 0;
                                 }
@@ -1312,7 +1312,7 @@ namespace Dorrevia.T4CClient
                     {
                         Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => MessageBox.Show(mDefaultLocation + " Path could not be found. Change save file path in Preferences.", "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error)));
                         Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => this.btnStop.Content = this.mResourceMgr.GetString("Start", this.mCultureKey)));
-                        this.Close();
+                        Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => { IsChartRunning = false; this.Close(); }));
                     }
                 }
             }
@@ -1474,6 +1474,11 @@ namespace Dorrevia.T4CClient
         {
             IsChartRunning = true;
             IsChartReadWriteEngine = true;
+            mGridCount = 0;
+            foreach (SeriesInfo lInfo in mSeriesCollection.Values)
+            {
+                lInfo.Counter = 0;
+            }
 
             // Must be set before computeAndSetScaleViewAndInterval below, which divides by it.
             mPlotIntervalInSec = Int32.Parse(cmbSecs.Text.Split(' ')[0]);
@@ -2026,6 +2031,10 @@ namespace Dorrevia.T4CClient
             foreach (string lSeriesKey in mParameterList)
             {
                 mController.RemoveReadParameter(mDeviceKey, lSeriesKey.Trim());
+            }
+            if (mPlotPeriodTimer != null)
+            {
+                mPlotPeriodTimer.Dispose();
             }
             mPlotPeriodTimer = null;
             // The settings panel is hidden only when the chart has no series.
