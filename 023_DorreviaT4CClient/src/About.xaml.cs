@@ -109,9 +109,8 @@ namespace Dorrevia.T4CClient
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void Window_Activated(object sender, RoutedEventArgs e)
         {
-            // The relative file name is resolved against the process's current directory. The
-            // version is appended after the separate "Version: " label.
-            txtVersion.Text += System.Reflection.AssemblyName.GetAssemblyName("KoolProg.exe").Version.ToString();
+            // The version is appended after the separate "Version: " label.
+            txtVersion.Text += System.Reflection.AssemblyName.GetAssemblyName(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KoolProg.exe")).Version.ToString();
             // The button is disabled while the AutoUpdate application is reported as running.
             if (objUpdate.IsAutoUpdateApplicationRunning("AutoUpdate") )
             {

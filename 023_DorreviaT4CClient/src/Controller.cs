@@ -1402,7 +1402,7 @@ namespace Dorrevia.T4CClient
 
         public int SaveConfigurationAsXML(string DeviceKey, Dictionary<string, IParameter> ParameterCollection, string FilePath, Dorrevia.Framework.FunctionMode mMode)
         {
-            string SWversion = AssemblyName.GetAssemblyName("KoolProg.exe").Version.ToString();
+            string SWversion = AssemblyName.GetAssemblyName(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KoolProg.exe")).Version.ToString();
             return mDeviceMgr.SaveConfigurationAsXML(DeviceKey, ParameterCollection, FilePath, SWversion, mMode);
         }
 
