@@ -99,6 +99,11 @@ namespace Dorrevia.T4CClient
         {
             int returnValue;
             int seletectedIndex = this.lsbControllerList.SelectedIndex;
+            if (seletectedIndex < 0)
+            {
+                return;
+            }
+
             string strProductsupport = string.Empty;
             // The window closes only when the controller returns 1 and a non-empty PRODUCTSUPPORT
             // value for the chosen family. Otherwise the window stays open and mSelectedIndex
