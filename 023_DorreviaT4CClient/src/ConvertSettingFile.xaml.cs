@@ -105,6 +105,7 @@ namespace Dorrevia.T4CClient
         public ConvertSettingFile(Dorrevia.Framework.IController Controller, Dorrevia.Framework.FunctionMode mMode, string name0, string name1, string name2, string name3, string name4, string name5, string deviceKey, ref System.Collections.Generic.Dictionary<string, Dorrevia.Framework.IParameter> ParameterCollection, string fn, out List<string> mdiffParamKeyList)
         {
             this.mController = Controller;
+            this.mMode = mMode;
             this.mName0 = name0;
             this.mName1 = name1;
             this.mName2 = name2;
@@ -301,6 +302,11 @@ namespace Dorrevia.T4CClient
         {
             int returnVal = 0;
             string[] softwareversion = null, pVversion = null;
+            if (this.cmbCodeNumbers.SelectedItem == null)
+            {
+                return;
+            }
+
             string selectedCN = this.cmbCodeNumbers.SelectedItem.ToString();
 
             // Families other than the four named here leave returnVal at 0, so the software
@@ -421,6 +427,14 @@ namespace Dorrevia.T4CClient
                     {
                         // The converted parameters are saved only when the conversion returns 1.
                         // mFileName was set by btnConvertFie_Click before this method ran.
+                        if (File.Exists(mFileName))
+                        {
+                            // File.Delete fails on a read-only file, so the attributes are cleared
+                            // first.
+                            File.SetAttributes(mFileName, FileAttributes.Normal);
+                            File.Delete(mFileName);
+                        }
+
                         this.mController.SaveConfigurationAsXML(this.mdeviceKey, mParameterCollection, mFileName, mMode);
                     }
                 }
@@ -475,7 +489,8 @@ namespace Dorrevia.T4CClient
             if (File.Exists(filePath))
             {
                 // When the target path equals mdeviceKey, overwriting is not offered: the OK-only
-                // box always cancels. For any other existing file, answering Yes deletes it.
+                // box always cancels. For any other existing file, answering Yes lets a successful
+                // conversion replace it.
                 if (this.mdeviceKey != filePath)
                 {
                     string strResourceString = this.mResourceMgr.GetString("FileAlreadyExist_Overwright", this.mCultureKey);
@@ -489,13 +504,7 @@ namespace Dorrevia.T4CClient
                     }
                     else if (result == System.Windows.Forms.DialogResult.Yes)
                     {
-                        if (File.Exists(filePath))
-                        {
-                            // File.Delete fails on a read-only file, so the attributes are cleared
-                            // first.
-                            File.SetAttributes(filePath, FileAttributes.Normal);
-                            File.Delete(filePath);
-                        }
+                        // The existing file is removed only after the conversion returns 1.
                     }
                 }
                 else
