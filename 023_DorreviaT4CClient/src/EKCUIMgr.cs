@@ -142,7 +142,7 @@ namespace Dorrevia.T4CClient
             mobjProjectInfo.Name1 = objProjectInfo.Name1;
             mobjProjectInfo.Name2 = objProjectInfo.Name2;
             mobjProjectInfo.Name3 = objProjectInfo.Name3;
-            mobjProjectInfo.Name4 = objProjectInfo.Name2;
+            mobjProjectInfo.Name4 = objProjectInfo.Name4;
             mobjProjectInfo.Name5 = objProjectInfo.Name5;
 
             return 1;
