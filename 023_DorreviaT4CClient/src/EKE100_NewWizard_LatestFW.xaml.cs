@@ -343,20 +343,20 @@ namespace Dorrevia.T4CClient
             // From screen 1, only circuit A's operation mode decides where Next goes.
             mQuickSettingCollection_EKE100.TryGetValue(par_Operation_Mode_A, out IParameter operationMode);
             
-            // Modes 0 and 2 go to the sensor screen. Screens where no parameter was switched
-            // visible are skipped, moving on to circuit B. On 1V with mode 1 no branch matches,
-            // and Finish is the exit instead.
+            // Modes 0 and 2 go to the sensor screen. On 2V, screens where no parameter was
+            // switched visible are skipped, moving on to circuit B. On 1V with mode 1 no branch
+            // matches, and Finish is the exit instead.
             if (tabNewprojectEke100.SelectedIndex == 0 && (operationMode.Value == 0 || operationMode.Value == 2))
             {
                 navigation2_EKE100();
                 // mCurrentVisibleItems is rebuilt by the navigation call just made when that
                 // screen's list is not empty. Count 0 means no parameter there was made visible by
                 // a "V" rule.
-                if (mCurrentVisibleItems.Count == 0)
+                if (mCurrentVisibleItems.Count == 0 && mName1 == "EKE-100 2V")
                 {
                     navigation3_EKE100();
                 }
-                if (mCurrentVisibleItems.Count == 0)
+                if (mCurrentVisibleItems.Count == 0 && mName1 == "EKE-100 2V")
                 {
                     navigation4_EKE100();
                 }
@@ -1032,6 +1032,7 @@ namespace Dorrevia.T4CClient
             {
                 Console.WriteLine(exp.Message);
                 value_Enum = int.Parse(defaultValue);
+                ConvertedValue = value_Enum.ToString();
                 mLogFile_EKE100.LogData(Constants.LOGFILE_PATH, exp.Message);
             }
 
@@ -1262,9 +1263,9 @@ namespace Dorrevia.T4CClient
 
             string dataType_EKE100 = config.DataType;
 
-            // The decimal separator comes from mCultureKey_EKE100, so this needs the culture
-            // lookup in the constructor to have succeeded.
-            char decimalDigit = mCultureKey_EKE100.NumberFormat.NumberDecimalSeparator[0];
+            // The decimal separator comes from mCultureKey_EKE100, or from the thread culture
+            // when the culture lookup in the constructor failed.
+            char decimalDigit = (mCultureKey_EKE100 ?? CultureInfo.CurrentCulture).NumberFormat.NumberDecimalSeparator[0];
 
             // Setting Handled to true rejects the character.
             e.Handled = txtValidation.TxtNumeric_PreviewTextInput(dataType_EKE100, decimalDigit, mNumericTextboxText, mParameterCollection, e);
@@ -1378,7 +1379,12 @@ namespace Dorrevia.T4CClient
         /// </summary>
         private void tabNewprojectEke100_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            string parameterName = ((FrameworkElement)e.NewFocus).Name.ToString();
+            FrameworkElement newFocus = e.NewFocus as FrameworkElement;
+            if (newFocus == null)
+            {
+                return;
+            }
+            string parameterName = newFocus.Name.ToString();
             string name = "EKE-100";
             string enums = string.Empty;
 
