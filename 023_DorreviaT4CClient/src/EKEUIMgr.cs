@@ -98,9 +98,9 @@ namespace Dorrevia.T4CClient
             this.mobjProjectInfo = new ProjectInfo();
             this.mobjProjectInfo.Name0 = objProjectInfo.Name0;
             this.mobjProjectInfo.Name1 = objProjectInfo.Name1;
-            this.mobjProjectInfo.Name2 = objProjectInfo.Name4;
+            this.mobjProjectInfo.Name2 = objProjectInfo.Name2;
             this.mobjProjectInfo.Name3 = objProjectInfo.Name3;
-            this.mobjProjectInfo.Name4 = objProjectInfo.Name2;
+            this.mobjProjectInfo.Name4 = objProjectInfo.Name4;
             // Name5 is always stored as "Not Used", whatever the caller passed.
             this.mobjProjectInfo.Name5 = "Not Used";
             return iStat;
