@@ -377,10 +377,13 @@ namespace Dorrevia.T4CClient
             {
                 return mCommonUIMgr.AddInfo(powerSupply, spindle, partNumber, out objProductInfo);
             }
-            else
+            else if (mDynamicUIConfigMgr != null)
             {
                 return mDynamicUIConfigMgr.AddInfo(powerSupply, spindle, partNumber, out objProductInfo);
             }
+
+            objProductInfo = null;
+            return (int)ClientErrors.UserDefineError;
         }
     }
 }
