@@ -836,8 +836,8 @@ namespace Dorrevia.T4CClient
             string DataType = parameter.DataType;
 
             // The decimal separator of the controller language, matching the culture set in the
-            // constructor.
-            char Separator = mCultureKey.NumberFormat.NumberDecimalSeparator[0];
+            // constructor, or of the thread culture when no controller culture was found.
+            char Separator = (mCultureKey ?? CultureInfo.CurrentCulture).NumberFormat.NumberDecimalSeparator[0];
 
             e.Handled = txtValidation.TxtNumeric_PreviewTextInput(DataType, Separator, mNumericTextboxText, mParameterCollection, e);
         }
@@ -930,7 +930,12 @@ namespace Dorrevia.T4CClient
 
         private void tabNewproject_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            string name = ((FrameworkElement)e.NewFocus).Name.ToString();
+            FrameworkElement newFocus = e.NewFocus as FrameworkElement;
+            if (newFocus == null)
+            {
+                return;
+            }
+            string name = newFocus.Name.ToString();
 
             string controllerName = "EKE1x";
 
