@@ -233,7 +233,7 @@ namespace Dorrevia.T4CClient
 
                 // An empty group falls back to the controller name.
                 if (string.IsNullOrEmpty(mGroupValue)) mGroupValue = mName0;
-                fDefValue = float.Parse(mDefaultValue);
+                float.TryParse(mDefaultValue, out fDefValue);
                 mDefaultUnit = string.Empty;
 
                 switch (mDatatypeVal.ToUpper())
@@ -325,6 +325,10 @@ namespace Dorrevia.T4CClient
                                                                                     mMinimulValueColName, mMaximumValueColName, mReadOnlyColName, mDecimalColName,
                                                                                     iParameter, out mUnit, out mDefaultValue, out mMinimulValue, out mMaximumValue,
                                                                                     out mValue, out mDecimalValue);
+                            }
+                            else
+                            {
+                                mValue = iParameter.Value.ToString();
                             }
                         }
                         else
