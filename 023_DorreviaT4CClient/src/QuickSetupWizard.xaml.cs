@@ -125,8 +125,8 @@ namespace Dorrevia.T4CClient
 					if (num == 1)
 					{
 						// The thread culture follows the saved default language. If either lookup
-						// fails the culture stays unchanged and mCultureKey stays null, although
-						// the numeric handlers and isValidNumber rely on it.
+						// fails the culture stays unchanged and mCultureKey stays null, so the
+						// numeric handlers and isValidNumber fall back to the thread culture.
 						Thread.CurrentThread.CurrentCulture = mCultureKey;
 						Thread.CurrentThread.CurrentUICulture = mCultureKey;
 					}
@@ -243,7 +243,7 @@ namespace Dorrevia.T4CClient
 			// matches, arg is null, File.Exists returns false and the list stays empty.
 			string arg = (File.Exists(text3) ? text3 : Directory.GetFiles(text2, "QuickWizardParameters_" + aKCCAppId + "_" + this.mName2.Split('.')[0] + "." + c + "*.txt").FirstOrDefault());
 			// Keys containing '#' are extra copies of a parameter. UpdateQWValues writes the same
-			// value to every copy whose key contains the base key.
+			// value to every copy of the base key.
 			for (int i = 0; i < mParameterCollection.Count; i++)
 			{
 				string item = mParameterCollection.ElementAt(i).Key;
@@ -378,6 +378,10 @@ namespace Dorrevia.T4CClient
 						{
 							mController.CheckAndConvertUnitInfo(mTempUnitsettings, "Unit", UnitUniqueID, "DefaultValue", "Min", "Max", "ReadOnly", "Decimal", parameter, out result5, out result4, out result8, out result9, out result10, out result6);
 						}
+						else
+						{
+							result10 = num.ToString();
+						}
 						float parameterValue = float.Parse(result10);
 						QuickSetupList.Add(new QuickSetupModel
 						{
@@ -499,8 +503,8 @@ namespace Dorrevia.T4CClient
 		private void txtNumeric_PreviewTextInput(object sender, TextCompositionEventArgs e)
 		{
 			// The decimal separator comes from mCultureKey, the same culture the constructor put
-			// on the thread.
-			char c = mCultureKey.NumberFormat.NumberDecimalSeparator[0];
+			// on the thread, or from the thread culture when no culture was found.
+			char c = (mCultureKey ?? CultureInfo.CurrentCulture).NumberFormat.NumberDecimalSeparator[0];
 			TextBox textBox = sender as TextBox;
 			string key = textBox.Tag.ToString();
 			mParameterCollection.TryGetValue(key, out IParameter value);
@@ -761,7 +765,7 @@ namespace Dorrevia.T4CClient
 				string text2 = array[0];
 				// Only targets that are both in the quick setup list and in the model list are
 				// reset, back to the source model's current Value.
-				if (mQuickSetupParametersList.Contains(text) && mParameterModelListToRead.ContainsKey(text))
+				if (mQuickSetupParametersList.Contains(text) && mParameterModelListToRead.ContainsKey(text) && mParameterModelListToRead.ContainsKey(text2))
 				{
 					string text3 = array2[0];
 					mParameterCollection.TryGetValue(text, out IParameter _);
@@ -783,7 +787,7 @@ namespace Dorrevia.T4CClient
 		public bool isValidNumber(string number)
 		{
 			bool result = false;
-			char c = mCultureKey.NumberFormat.NumberDecimalSeparator[0];
+			char c = (mCultureKey ?? CultureInfo.CurrentCulture).NumberFormat.NumberDecimalSeparator[0];
 			// A lone "-", a lone decimal separator, or the two together are partial input and
 			// count as invalid. float.TryParse uses the thread culture.
 			if (!string.IsNullOrEmpty(number) && number != "-" && number != c.ToString() && number != c + "-" && number != "-" + c)
@@ -1045,7 +1049,7 @@ namespace Dorrevia.T4CClient
 					// ")".
 					string[] array3 = q.Split(',');
 					string text4 = array3[0].Split('(')[1];
-					float num = float.Parse(array3[1].Split(')')[0]);
+					float num = float.Parse(array3[1].Split(')')[0], CultureInfo.InvariantCulture);
 					mParameterCollection.TryGetValue(text4, out objParameter);
 					objParameter.GetColumnValue("Datatype", out datatype);
 					// The raw script value is stored first. For numeric targets it is then
@@ -1487,22 +1491,21 @@ namespace Dorrevia.T4CClient
 					// the variable "Params_o62Quicksetup".
 					if (!(result5 == "F") && !(result5 == "P") && (result5 != "R" || (mName0 == "AK-CC25" && mMode == FunctionMode.OFFLINE)) && !(result6 == "Params_o62Quicksetup"))
 					{
-						// The base key is written first, then every '#' copy whose key contains
-						// it.
-						List<string> list = mDuplicateKeyList.FindAll((string x) => x.Contains(key));
+						// The base key is written first, then every '#' copy of it.
+						List<string> list = mDuplicateKeyList.FindAll((string x) => x.Split('#').Contains(key));
 						list.Insert(0, key);
+						// Pending values are in display units. INT values are converted back
+						// only when the unit setting is °F, while FLOAT always goes through
+						// ConvertToC.
+						if (value.DataType.ToUpper() == "FLOAT" || (value.DataType.ToUpper() == "INT" && mTempUnitsettings.Contains("°F")))
+						{
+							value.GetColumnValue("Decimal", out string result7);
+							value.GetColumnValue("UnitUniqueID", out string result8);
+							mController.ConvertToC(mTempUnitsettings, result8, float.Parse(result), result7, out result);
+						}
+						float result9 = float.Parse(result);
 						foreach (string item in list)
 						{
-							// Pending values are in display units. INT values are converted back
-							// only when the unit setting is °F, while FLOAT always goes through
-							// ConvertToC.
-							if (value.DataType.ToUpper() == "FLOAT" || (value.DataType.ToUpper() == "INT" && mTempUnitsettings.Contains("°F")))
-							{
-								value.GetColumnValue("Decimal", out string result7);
-								value.GetColumnValue("UnitUniqueID", out string result8);
-								mController.ConvertToC(mTempUnitsettings, result8, float.Parse(result), result7, out result);
-							}
-							float result9 = float.Parse(result);
 							// The value is sent in invariant culture, so a comma decimal separator
 							// in the UI culture never reaches Save.
 							string value2 = result9.ToString(CultureInfo.InvariantCulture.NumberFormat);
