@@ -1134,12 +1134,15 @@ namespace Dorrevia.T4CClient
             try
             {
                 FileSystemSecurity security;
-                // When ISValidDirectory passes a folder, File.Exists is false, so the rules read
-                // are those of the folder's parent. For example, "C:\Data\Projects" is checked
-                // against the ACL of "C:\Data".
+                // When ISValidDirectory passes a folder, the rules read are those of the folder
+                // itself. For example, "C:\Data\Projects" is checked against its own ACL.
                 if (File.Exists(filePath))
                 {
                     security = File.GetAccessControl(filePath);
+                }
+                else if (Directory.Exists(filePath))
+                {
+                    security = Directory.GetAccessControl(filePath);
                 }
                 else
                 {
