@@ -712,8 +712,11 @@ namespace Dorrevia.T4CClient
                 }
                 if (ProductInfo != null)
                 {
-                    tbProductInfoName2.Text = mCommonInfo.objIResource.GetResourceString(ProductInfo.ElementAt(1).Key);
-                    tbProductInfoValue2.Text = ProductInfo.ElementAt(1).Value;
+                    if (ProductInfo.Count > 1)
+                    {
+                        tbProductInfoName2.Text = mCommonInfo.objIResource.GetResourceString(ProductInfo.ElementAt(1).Key);
+                        tbProductInfoValue2.Text = ProductInfo.ElementAt(1).Value;
+                    }
 
                     if (ProductInfo.ContainsKey("Description"))
                     {
@@ -1845,6 +1848,7 @@ namespace Dorrevia.T4CClient
                                     {
                                         string key = mDeviceParameterCollection.Keys.ElementAt(i);                                      
                                         int pnu =  0;
+                                        parameter = null;
                                         if(mParameterCollection.ContainsKey(key))
                                         {
                                             mParameterCollection.TryGetValue(key, out parameter);
@@ -2176,6 +2180,7 @@ namespace Dorrevia.T4CClient
                 EnableControls(mHomePage);
                 enableDownloadControls();
                 hideProgressInfo();
+                _firmwareUpdateCompletionSource?.TrySetResult(false);
             }
         }
 
@@ -2555,6 +2560,7 @@ namespace Dorrevia.T4CClient
                 // The progress display is hidden in every case, even when no match arrived within
                 // 15 seconds.
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => hideProgressInfo()));
+                _firmwareUpdateCompletionSource?.TrySetResult(true);
             }
 
             else if (Message == "FirmwareFailed" && Operation == "FIRMWARE")
@@ -2592,6 +2598,7 @@ namespace Dorrevia.T4CClient
                 }
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => mStatusView.updateConnectedInfoUIPanel(1)));
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => mmHomePage.NotificationButton.IsEnabled = true));
+                _firmwareUpdateCompletionSource?.TrySetResult(false);
             }
         }
 
