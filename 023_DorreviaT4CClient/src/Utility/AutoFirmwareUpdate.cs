@@ -30,6 +30,10 @@ namespace Dorrevia.T4CClient.Utility
             {
                 _instance = new AutoFirmwareUpdate(controller, homePage, connectedDeviceInfo);
             }
+            else
+            {
+                _instance.connectedDeviceInfo = connectedDeviceInfo;
+            }
             return _instance;
         }
     }
@@ -72,6 +76,11 @@ namespace Dorrevia.T4CClient.Utility
             }
 
             ParseBinaryAndShowInfo();
+            if (firmwareData == null)
+            {
+                isNotdefaultSettings = 1;
+                return retcode;
+            }
             retcode = 1;
             isNotdefaultSettings = retcode;
             return retcode;
@@ -216,9 +225,13 @@ namespace Dorrevia.T4CClient.Utility
             getFirmwareFilePath(out string firmwareFilePath);
             var files = Directory.GetFiles(firmwareFilePath, "*.zip");
             string filePath = files[0];
+            firmwareData = null;
             if (objbinaryParserUtils.UnZipFileandExtract(filePath, out zipDirName) == 1 && objbinaryParserUtils.IsValidEKE100Directory(zipDirName))
             {
-                OpenEKE100ZipFile(filePath, out firmwareData);
+                if (OpenEKE100ZipFile(filePath, out firmwareData) != 1)
+                {
+                    firmwareData = null;
+                }
             }
         }
     }
