@@ -173,8 +173,15 @@ namespace Dorrevia.T4CClient.Utility
             {
                 Console.WriteLine(ex.ToString());
             }
-            KoolKey_Latest_FirmwareVersion = await DownloadFirmwareFileFromDAM("KOOLKEY");
-            KoolProg_Latest_SoftwareVersion = await DownloadFirmwareFileFromDAM("KoolProg");
+            try
+            {
+                KoolKey_Latest_FirmwareVersion = await DownloadFirmwareFileFromDAM("KOOLKEY");
+                KoolProg_Latest_SoftwareVersion = await DownloadFirmwareFileFromDAM("KoolProg");
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.ToString());
+            }
             int result = 0;
             result = await CheckUpdates();
             if (result == 3)
@@ -437,14 +444,22 @@ namespace Dorrevia.T4CClient.Utility
                             if (!Directory.Exists(versionFolder))
                             {
                                 Directory.CreateDirectory(versionFolder);
-                                // Download the binary file
-                                using (var client = new System.Net.Http.HttpClient())
+                                try
                                 {
-                                    byte[] data = await client.GetByteArrayAsync(releaseInfo.PackageUrl);
-                                    File.WriteAllBytes(firmwareFilePath, data);
+                                    // Download the binary file
+                                    using (var client = new System.Net.Http.HttpClient())
+                                    {
+                                        byte[] data = await client.GetByteArrayAsync(releaseInfo.PackageUrl);
+                                        File.WriteAllBytes(firmwareFilePath, data);
+                                    }
+                                    // Extract with overwrite
+                                    ExtractZipOverwrite(firmwareFilePath, Path.Combine(baseDownloadFolder, versionFolder));
                                 }
-                                // Extract with overwrite
-                                ExtractZipOverwrite(firmwareFilePath, Path.Combine(baseDownloadFolder, versionFolder));
+                                catch
+                                {
+                                    TryDeleteDirectory(versionFolder);
+                                    throw;
+                                }
                             }
 
                         }
