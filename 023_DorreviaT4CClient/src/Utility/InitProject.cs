@@ -139,6 +139,10 @@ namespace Dorrevia.T4CClient.Utility
             {
                 // Check if the DATABASES node exists for the product and its node is missing due to program installation
                 XmlNode productDatabases = existingProductNode.SelectSingleNode("DATABASES");
+                if (productDatabases == null)
+                {
+                    productDatabases = existingProductNode.AppendChild(productConfigDoc.CreateElement("DATABASES"));
+                }
                 XmlNodeList databaseNodes = programProductNode.SelectNodes("DATABASES/DATABASE");
                 XmlNodeList existingDatabaseNodes = productDatabases.SelectNodes("DATABASE");
 
