@@ -51,7 +51,7 @@ namespace Dorrevia.T4CClient.Utility
             if (!string.IsNullOrEmpty(TextValue) && TextValue != "-" && valid.IsValidNumber(TextValue.ToString(), mCultureKey))
             {
 
-                float.TryParse(TextValue, out ParameterValue);
+                float.TryParse(TextValue, NumberStyles.Float | NumberStyles.AllowThousands, mCultureKey, out ParameterValue);
                 if (ParameterValue >= actualMinValue && ParameterValue <= actualMaxValue)
                 {
                     isValid = 1;
