@@ -22,7 +22,7 @@ namespace Dorrevia.T4CClient.Utility
                setInvisibleGroupNameForAKCC(mGroupColumnName,mParameterCollection, mName0, ref inVisibleGrpName);
 
                 objFileValueParam.GetColumnValue("GroupName", out string paramGroupName);
-                if (paramGroupName.Contains(inVisibleGrpName))
+                if (!string.IsNullOrEmpty(inVisibleGrpName) && paramGroupName.Contains(inVisibleGrpName))
                 {
                     return true;
                 }
