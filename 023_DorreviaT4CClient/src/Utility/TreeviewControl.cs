@@ -204,9 +204,22 @@ namespace Dorrevia.T4CClient.Utility
         }
         private void addGroupInTreeNode(TreeViewParameters[] tvObjects, ref TreeViewParameters groupRoot, string[] groupNameArray)
         {
-            // An existing top-level name is not added again, and tvObjects[0] keeps the node set
-            // before.
-            if (!mExistGroupList.Contains(groupNameArray[0]))
+            // An existing top-level name is not added again, and tvObjects[0] is pointed at that
+            // node.
+            TreeViewParameters existingNode = null;
+            for (int i = 0; i < groupRoot.SubItems.Count; i++)
+            {
+                if (groupRoot.SubItems[i].AllMenu == groupNameArray[0])
+                {
+                    existingNode = groupRoot.SubItems[i];
+                    break;
+                }
+            }
+            if (existingNode != null)
+            {
+                tvObjects[0] = existingNode;
+            }
+            else
             {
                 tvObjects[0] = new TreeViewParameters { AllMenu = groupNameArray[0], Index = 1 };
                 tvObjects[0].MenuFontWeight = "Bold";
@@ -239,6 +252,10 @@ namespace Dorrevia.T4CClient.Utility
                     mExistGroupList.Add(groupNameArray[iIndex]);
 
                     tvObjects[iIndex - 1].SubItems.Add(tvObjects[iIndex]);
+                }
+                else
+                {
+                    tvObjects[iIndex] = tvObjects[iIndex - 1].SubItems[matchExists.IndexOf(groupNameArray[iIndex])];
                 }
             }
         }
