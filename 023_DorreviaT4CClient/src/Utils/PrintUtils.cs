@@ -345,7 +345,7 @@ namespace Dorrevia.T4CClient.Utils
                     }
                     else
                     {
-                        if (!param.GroupName.Contains(mInvisibileGroupName)) { 
+                        if (string.IsNullOrEmpty(mInvisibileGroupName) || !param.GroupName.Contains(mInvisibileGroupName)) { 
                         printModel.Add(param);
                         }
                     }
