@@ -128,6 +128,8 @@ namespace Dorrevia.T4CClient.Views
 
                 IParameter iParameter;
                 mCurrentCollection.TryGetValue(ParameterName, out iParameter);
+                if (iParameter == null)
+                    continue;
                 IParameter deviceValues;
                 mDeviceParameterCollection.TryGetValue(ParameterName, out deviceValues);
                 paraDataRow = iParameter;
