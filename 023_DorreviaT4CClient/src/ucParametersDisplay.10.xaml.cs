@@ -100,9 +100,12 @@ namespace Dorrevia.T4CClient
             else
             {
                 getexportsuccessresult(mWriteParameterCollection, result);
-                // Puts back the writes held before the reset, so pending edits survive an export
-                // of defaults.
-                mWriteParameterCollection = tempmWriteParameterCollection;
+                // Puts back the writes held before a "DOWNLOAD" reset, so pending edits survive an
+                // export of defaults.
+                if (operation == "DOWNLOAD")
+                {
+                    mWriteParameterCollection = tempmWriteParameterCollection;
+                }
                 mmHomePage.NotificationButton.IsEnabled = true;
             }
             // After an AK-CC25 save, the OEM selector goes back to its first entry, "Value", and
