@@ -55,7 +55,7 @@ namespace Dorrevia.T4CClient
 
             if (!string.IsNullOrEmpty(this.mConnectedDeviceInfo.DeviceKey))
             {
-                this.mController.emptyReadPNUBuckets(this.mProjectInfo.DeviceKey);
+                this.mController.emptyReadPNUBuckets(this.mConnectedDeviceInfo.DeviceKey);
                 for (int i = 0; i < this.mParameterCollection.Count; i++)
                 {
                     param_key = this.mParameterCollection.Keys.ElementAt(i);
@@ -98,7 +98,7 @@ namespace Dorrevia.T4CClient
             {
                 for (int cnt = 0; cnt < filteredDeviceParameterCollection.Count; cnt++)
                 {
-                    string param_key = this.mParameterCollection.Keys.ElementAt(cnt);
+                    string param_key = filteredDeviceParameterCollection.Keys.ElementAt(cnt);
                     this.mController.AddReadParameter(this.mConnectedDeviceInfo.DeviceKey, param_key);
                 }
             }           
