@@ -89,7 +89,7 @@ namespace Dorrevia.T4CClient
                                     ParameterModel paramModel = mParameterModelListToRead[key.Trim()];
                                     if (!favGroupNames.ContainsKey(paramModel.GroupName.Trim()))
                                     {
-                                        favGroupNames.Add(paramModel.GroupName, paramModel.GroupName);
+                                        favGroupNames.Add(paramModel.GroupName.Trim(), paramModel.GroupName);
                                     }
                                     showParameter(key);
                                     if (firstParameterKey == "")
@@ -405,7 +405,7 @@ namespace Dorrevia.T4CClient
         {
             if (!groupNamesOfFoundParameters.ContainsKey(parameterModel.GroupName.Trim()))
             {
-                groupNamesOfFoundParameters.Add(parameterModel.GroupName, parameterModel.GroupName);
+                groupNamesOfFoundParameters.Add(parameterModel.GroupName.Trim(), parameterModel.GroupName);
             }
         }
 
