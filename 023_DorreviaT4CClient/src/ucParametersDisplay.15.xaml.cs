@@ -298,15 +298,22 @@ namespace Dorrevia.T4CClient
             return (int)enControllerTypeMode.Other;
         }
 
+        private int mAlarmLoopGeneration;
+
         /// <summary>
         /// Thread method to read data from alarm buffer and refresh UI if any changes found
         /// </summary>
         private async void readAlarmEngine()
         {
+            int generation = ++mAlarmLoopGeneration;
             String grpActiveAlarms = mResourceMgr.GetString("ActiveAlarms", mCultureKey);
-            while (IsAlarmEngineRunning)
+            try
+            {
+            while (IsAlarmEngineRunning && generation == mAlarmLoopGeneration)
             {   
                 await Task.Delay(2000);
+                if (!IsAlarmEngineRunning || generation != mAlarmLoopGeneration)
+                    break;
                 int allAlarmsCount = ( mAlarmView.mActiveAlarmsCount + mAlarmView.mHistoryAlarmsCount);
                 // Status text format: time | active count | history count | active plus history.
                 mStatusView.UpdateStatus(DateTime.Now.ToLongTimeString() + " | " + mAlarmView.mActiveAlarmsCount.ToString() + " | " + mAlarmView.mHistoryAlarmsCount.ToString() + " | " + allAlarmsCount.ToString());
@@ -325,6 +332,11 @@ namespace Dorrevia.T4CClient
 
                     mAlarmView.mHistoryAlarmsCount = 0;
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                mLogFile.LogData(Constants.LOGFILE_PATH, ex.Message);
             }
         }
 
@@ -437,9 +449,8 @@ namespace Dorrevia.T4CClient
                 mThreadReadAlarmEngine = null;
                 // The running flag is set before the start so the loop's first check passes. The
                 // Parameters and Input-Output tabs clear it to end the loop.
-                mThreadReadAlarmEngine = new Thread(() => readAlarmEngine());
                 IsAlarmEngineRunning = true;
-                mThreadReadAlarmEngine.Start();
+                readAlarmEngine();
             }
 
             #endregion
@@ -514,7 +525,7 @@ namespace Dorrevia.T4CClient
                             ParameterModel mdl =
                             mParameterModelListToRead[__groupFieldsValues[0]];
                             mdl.MenuCode = menucode;
-                            if (aa[1].Length > 3)
+                            if (aa.Length > 3 && aa[1].Length > 3)
                             {
                                 mdl.ParameterName = aa[3];
                             }
