@@ -595,7 +595,7 @@ namespace Dorrevia.T4CClient
             resetSearchUI();
 
             // Pending edits must be saved by checkAndSave before copying. If that does not return
-            // 1, the handler returns at once.
+            // 1, the menus and progress display are restored and the handler returns.
             if (mWriteParameterCollection.Count == 0)
             {
                 copyToOEMColumn();
@@ -611,6 +611,7 @@ namespace Dorrevia.T4CClient
                 }
                 else
                 {
+                    hideProgressAndEnableState();
                     return;
                 }
             }
