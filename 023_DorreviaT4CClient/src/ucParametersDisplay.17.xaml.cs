@@ -292,7 +292,7 @@ namespace Dorrevia.T4CClient
                 tb3.Margin = new Thickness(100, thirdLine.Y1, 0, 0);
 
                 if (!(fifthValue != max && fifthValue != min && !(fifthValue >= max) && !(fifthValue <= min)) ||
-                     (fifthValue <= max || fifthValue >= min))
+                     (fifthValue >= max || fifthValue <= min))
                 {
                     fourthLine.Stroke = Brushes.Blue;
                     fourthLine.StrokeDashArray = new DoubleCollection() { 4 };
