@@ -767,7 +767,7 @@ namespace Dorrevia.T4CClient
                 Task.Run(() =>
                 {
                     vcp = mController.GetVCPPorts(out availableVCPPorts);
-                });
+                }).Wait();
             }
             else
             {
