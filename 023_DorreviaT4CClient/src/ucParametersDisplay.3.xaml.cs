@@ -145,11 +145,10 @@ namespace Dorrevia.T4CClient
 
             setSearchBtnToSearchUI();
 
-            // A new thread is created on every reset. IsAlarmEngineRunning is set before Start, so
-            // the flag is already true when the thread begins.
-            mThreadReadAlarmEngine = new Thread(() => readAlarmEngine());
+            // The reading loop starts again on every reset. IsAlarmEngineRunning is set before the
+            // start, so the loop's first check passes.
             IsAlarmEngineRunning = true;
-            mThreadReadAlarmEngine.Start();
+            readAlarmEngine();
         }
         private void resetIOSearchState()
         {
@@ -315,7 +314,7 @@ namespace Dorrevia.T4CClient
                 // below returns at once for these two.
                 if (name0 == "AK-CC55" || name0 == "AK-CC25")
                 {
-                    if (!groupName.Contains(inVisibleGrpName))
+                    if (string.IsNullOrEmpty(inVisibleGrpName) || !groupName.Contains(inVisibleGrpName))
                     {
                         if (!string.IsNullOrEmpty(key))
                         {
@@ -545,7 +544,7 @@ namespace Dorrevia.T4CClient
                             // matches under other groups are still shown.
                             if (lGroupNameHeader.Contains(parameterModel.GroupName.Trim()) && !groupNamesOfFoundParameters.ContainsKey(parameterModel.GroupName.Trim()))
                             {
-                                groupNamesOfFoundParameters.Add(parameterModel.GroupName, parameterModel.GroupName);
+                                groupNamesOfFoundParameters.Add(parameterModel.GroupName.Trim(), parameterModel.GroupName);
                             }
 
                             showParameter(mParameterCollection.ElementAt(i).Key);
@@ -593,7 +592,7 @@ namespace Dorrevia.T4CClient
             mLogFile.LogUsageData("Search");
             bool isAnyThingFound = false;
             // Alarm reading is paused while results are shown. resetAlarmSearchState sets the flag
-            // back and starts a new reading thread.
+            // back and starts the reading loop again.
             IsAlarmEngineRunning = false;
             resetFavouriteState();
             string firstParameterKey = "";
