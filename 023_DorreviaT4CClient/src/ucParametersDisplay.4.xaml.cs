@@ -938,7 +938,7 @@ namespace Dorrevia.T4CClient
             // mWriteParameterCollection.
             if (!mParameterModelListToWrite.ContainsKey(key))
             {
-                mWriteParameterCollection.GetOrAdd(key, mToAddParameter);
+                mWriteParameterCollection[key] = mToAddParameter;
                 if (parameterModel != null)
                 {
                     mParameterModelListToWrite.Add(key, parameterModel);
