@@ -987,6 +987,11 @@ namespace Dorrevia.T4CClient
 
                     this.mParameterCollection.TryGetValue(secondaryKey, out IParameter todo);
                     this.mParameterModelListToRead.TryGetValue(secondaryKey, out ParameterModel parameterModelToRead);
+                    if (parameterModelToRead == null)
+                    {
+                        continue;
+                    }
+
                     // TriggedByCode is raised only while the model and parameter are being
                     // overwritten, and lowered straight after.
                     TriggedByCode = true;
