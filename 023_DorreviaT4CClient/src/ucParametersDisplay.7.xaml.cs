@@ -108,7 +108,6 @@ namespace Dorrevia.T4CClient
                         mChartView.SetDeviceKey(deviceKey);
                         mChartView.SetMode(FunctionMode.CHART);
                         mChartView.Init();
-                        mChartView.DisplayDialog();
                         #endregion
                         // Records which device was connected when the chart was opened.
                         mPreviousConnectedInfo = mConnectedDeviceInfo;
