@@ -430,10 +430,10 @@ namespace Dorrevia.T4CClient
             reportList = new List<ConvertSettingReportModel>();
             foreach (string id in diffParamKeyList)
             {
-                // Every id here must contain a colon, because part 1 is read without a check.
+                // An id without a colon is used whole as the key.
                 string[] typeLength = id.Split(':');
                 //Since all the details are in  id
-                string paramKey = id.Split(':')[1];
+                string paramKey = typeLength.Length > 1 ? typeLength[1] : id;
                 string parameterName, parametercode = string.Empty, parametertype = string.Empty, comment = string.Empty;
 
                 IParameter parameter;
@@ -547,7 +547,7 @@ namespace Dorrevia.T4CClient
                 diffParamKeyList = convSettingFile.mdiffParamKeyList;
                 mParameterCollection = convSettingFile.mParameterCollection;
 
-                string directory = Path.GetDirectoryName(fileName);
+                string directory = string.IsNullOrEmpty(fileName) ? null : Path.GetDirectoryName(fileName);
                 if (!string.IsNullOrEmpty(fileName) && Directory.Exists(directory))
                 {
                     // The project is closed and reopened from the converted file before the change
