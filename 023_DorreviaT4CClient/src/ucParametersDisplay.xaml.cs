@@ -495,7 +495,7 @@ namespace Dorrevia.T4CClient
             {
                 for (int count = 0; count < 16; count++)
                 {
-                    if (IsBitSet(alarmValue, count) && mAlarmList.Count > 0)
+                    if (IsBitSet(alarmValue, count) && count < mAlarmList.Count)
                     {
                         StatusModel statusList = mAlarmList.ElementAt(count).Value;
                         // Each alarm key must contain a comma. The text before the first comma
