@@ -843,15 +843,15 @@ namespace MPKLibrary
         }
 
         /// <summary>
-        /// Erases the key and then starts the upload. writeMPKFirmware is async void and returns at
-        /// its first await. The response flag read next may therefore still hold a value from an
-        /// earlier upload, or the default, rather than the result of this upload.
+        /// Erases the key and then runs the upload to completion, so the response flag read next
+        /// holds the result of this upload.
         /// </summary>
         public int WriteEETFirmware(FirmwareData MPKFirmwareData, IController ControllerData)
         {
             int retVal = -207;
             this.eraseMPKData();
-            this.writeMPKFirmware(MPKFirmwareData, ControllerData);
+            this.mVariable.mEETFirmareResponse = -207;
+            Task.Run(() => this.writeMPKFirmware(MPKFirmwareData, ControllerData)).Wait();
             if (this.mVariable.mEETFirmareResponse == 1)
             {
                 retVal = this.mVariable.mEETFirmareResponse;
@@ -900,10 +900,10 @@ namespace MPKLibrary
         /// Sends the image in 240-byte blocks numbered from 0, then sends any remainder as one
         /// final block. For example, 1000 bytes gives 4 full blocks (0 to 3) and a 40-byte block
         /// numbered 4. Progress after block i is i / qLoop * 100, so a full block never reports
-        /// 100. Only a successful final block reports 100, sets the response to success and sends
+        /// 100. Only success of the last block reports 100, sets the response to success and sends
         /// the restart command.
         /// </summary>
-        private async void writeMPKFirmware(FirmwareData FirmwareData, IController Controller)
+        private async Task writeMPKFirmware(FirmwareData FirmwareData, IController Controller)
         {
             try
             {
@@ -949,27 +949,26 @@ namespace MPKLibrary
                     else
                     {
                         mVariable.mEETFirmareResponse = -207;
-                        break;
+                        return;
                     }
                 }
 
-                // The remainder is sent even after a full block has failed and the loop has broken
-                // out. If the image length is an exact multiple of 240, there is no final block.
-                // In that case the restart command is never sent and the success response is never
-                // set here.
+                // The remainder is sent only after all full blocks succeeded. If the image length
+                // is an exact multiple of 240, there is no final block and the last full block
+                // decides the result.
                 if (remainingDataIndex > 0)
                 {
                     dataChunk = qLoop * takeIndex;
                     mpkDataBuckets = mpkDataBytes.Skip(dataChunk).Take(remainingDataIndex).ToArray();
                     firmwareResult = this.updateMPKFirmware((uint)deviceAddressForMPK, mpkDataBuckets, (int)qLoop, remainingDataIndex);
-                    if (firmwareResult == Constants.COM_OPERATION_SUCCESS)
-                    {
-                        mTimer_MPK.Dispose();
-                        int progress = 100;
-                        ReportMPKFWProgress(progress);
-                        mVariable.mEETFirmareResponse = firmwareResult;
-                        this.restartCommand();
-                    }
+                }
+                if (firmwareResult == Constants.COM_OPERATION_SUCCESS)
+                {
+                    mTimer_MPK.Dispose();
+                    int progress = 100;
+                    ReportMPKFWProgress(progress);
+                    mVariable.mEETFirmareResponse = firmwareResult;
+                    this.restartCommand();
                 }
             }
             catch
@@ -1065,7 +1064,7 @@ namespace MPKLibrary
         /// Writes the header registers to the key before any parameter is written. PNU 1 is written
         /// three times (255, 65535, then the model code). After that come the app id, relay count,
         /// day, month, year, firmware number and a 0 flag in PNUs 2 to 8. A failed write is logged
-        /// but does not stop the sequence. Only the last write's result is returned.
+        /// and stops the sequence, and its failure is returned.
         /// </summary>
         int preWriteInstDataMPK()
         {
@@ -1157,6 +1156,7 @@ namespace MPKLibrary
                 {
                     this.mLogFile.LogData(Constants.LOGFILE_PATH, "objIRS232ModbusRTU.Request06 failed in ERCConfiguration.cs, preMPKWriteInstData() Method-" + list.PNU + "-" + value + "-" + retVal);
                     retVal = Constants.READ_INST_FAIL;
+                    break;
                 }
             }
 
@@ -1286,12 +1286,11 @@ namespace MPKLibrary
         }
 
         /// <summary>
-        /// On the first call of the object's life, it erases the key and writes the header. Each
+        /// On the first call of each download, it erases the key and writes the header. Each
         /// call then writes one parameter, scaled by its Decimal column. FLOAT values are rounded
         /// and other types are truncated, so 2.57 x 10 is sent as 26 for FLOAT and as 25 otherwise.
         /// When the running count reaches mWriteParamCount, the trailer is sent. The counter is
-        /// never reset, so a later download on the same object never reaches the trailer count
-        /// again.
+        /// then reset, so a later download on the same object starts again with the erase.
         /// </summary>
         public int WriteInstData(IParameter IPARAMETER)
         {
@@ -1312,10 +1311,8 @@ namespace MPKLibrary
             if (IPARAMETER != null)
             {
 
-                // The header and erase results are overwritten by the Name lookup below, so a
-                // failed erase does not stop the parameter write. Erase, eraceMPKDevice and the
-                // header writes all clear isFirstTimeWriting, so a first call that reaches the
-                // device never erases a second time.
+                // A failed erase or header write stops the parameter write, and the next call
+                // erases again.
                 if (this.isFirstTimeWriting)
                 {
                     retVal = this.eraceMPKDevice();
@@ -1328,6 +1325,11 @@ namespace MPKLibrary
                             this.mName5 = devicePartNumber;
                         }
                         retVal = this.preWriteInstDataMPK();
+                    }
+                    if (retVal != Constants.COM_OPERATION_SUCCESS)
+                    {
+                        this.isFirstTimeWriting = true;
+                        return Constants.WRITE_INST_FAIL;
                     }
                 }
 
@@ -1366,6 +1368,8 @@ namespace MPKLibrary
                         if (iParamCount == mWriteParamCount)
                         {
                             retVal = this.postWriteInstDataMPK();
+                            iParamCount = 0;
+                            this.isFirstTimeWriting = true;
                         }
                         if (retVal != Constants.COM_OPERATION_SUCCESS)
                         {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Data;
 using System.IO.Ports;
 using System.Linq;
 using System.Threading;
@@ -12,6 +13,7 @@ using Dorrevia.Utility;
 using ERCLibrary;
 using EKCLibrary;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
 
 #endregion
 
@@ -647,6 +649,39 @@ namespace MPKLibrary.Tests
 
             mock.MPK_MOCK_Result = objMPKDAMgr.GetParameterList(mock.MPK_MOCK_UserName, ref mock.MPK_MOCK_mParameterCollection_Empty);
             Assert.AreEqual(-314, mock.MPK_MOCK_Result);
+        }
+
+        [TestMethod]
+        public void MPKDAMgrGetParameterListKeepsOnlyRowsThatListTheUserTest()
+        {
+            // "User" is user 1 in Dorrevia.UserMgr.db3; a row listing only user 12 is not his.
+            DataTable table = new DataTable();
+            table.Columns.Add("User");
+            Dictionary<string, IParameter> collection = new Dictionary<string, IParameter>
+            {
+                { "Shared", new Parameter { ParameterDataRow = table.Rows.Add("1,2,3") } },
+                { "Other user", new Parameter { ParameterDataRow = table.Rows.Add("12") } },
+            };
+
+            Assert.AreEqual(0, objMPKDAMgr.GetParameterList(mock.MPK_MOCK_UserName, ref collection));
+
+            CollectionAssert.AreEqual(new[] { "Shared" }, collection.Keys.ToList());
+        }
+
+        [TestMethod]
+        public void WriteEETFirmwareOfWholeBlocksSucceedsAndRestartsTheKeyTest()
+        {
+            // An image of two whole 240-byte blocks, each accepted by the key.
+            ResponseInfo response;
+            Mock<IRS232ModbusRTU> port = new Mock<IRS232ModbusRTU>();
+            port.Setup(p => p.Request15(It.IsAny<uint>(), It.IsAny<byte[]>(), It.IsAny<int>(), It.IsAny<int>(), out response)).Returns(1);
+            ICommObject commObject = port.Object;
+            MPKConfigurationMgr manager = new MPKConfigurationMgr(port.Object);
+            manager.SetCommObject("COM1", ref commObject);
+
+            Assert.AreEqual(1, manager.WriteEETFirmware(new FirmwareData { Data = new byte[480] }, new Mock<IController>().Object));
+
+            port.Verify(p => p.Request06(100, 11, 1, out response));
         }
 
         [TestMethod]
