@@ -4,6 +4,7 @@ using System.IO;
 using Dorrevia.Utility;
 using Dorrevia.Framework;
 using System.Data.SQLite;
+using System.Text.RegularExpressions;
 namespace MPKLibrary
 {
     public class MPKDAMgr : IDYDAMgr
@@ -34,9 +35,9 @@ namespace MPKLibrary
                         {
                             string strParamUsers = string.Empty;
                             Parameter.Value.GetColumnValue("User", out strParamUsers);
-                            // This is a substring test on the "User" column text, so a parameter
-                            // is kept whenever that text contains the ID anywhere.
-                            if (strParamUsers.Contains(UserID))
+                            // This is a whole-token test on the "User" column text, so a parameter
+                            // is kept only when that text lists the ID as a separate entry.
+                            if (Regex.IsMatch(strParamUsers, "(?<![0-9A-Za-z])" + Regex.Escape(UserID) + "(?![0-9A-Za-z])"))
                             {
                                 NewParameterCollection.Add(Parameter.Key, Parameter.Value);
                             }
@@ -216,10 +217,9 @@ namespace MPKLibrary
                     // ex) RRDD
                 }
             }
-            // Needs at least 3 characters, or Substring throws.
-            if (Name1.Substring(0, 3).ToString() == "EET")
+            if (Name1.StartsWith("EET", StringComparison.Ordinal))
             {
-                if (Name1.Substring(0, 4).ToString().ToUpper() == "EETC")
+                if (Name1.ToUpper().StartsWith("EETC", StringComparison.Ordinal))
                 {
                     // Indexes 5 and 6 need a name of at least 7 characters. Index 4 is not
                     // examined.
@@ -248,7 +248,7 @@ namespace MPKLibrary
                         }
                     }
                 }
-                if (Name1.Substring(0, 4).ToString().ToUpper() == "EETA")
+                if (Name1.ToUpper().StartsWith("EETA", StringComparison.Ordinal))
                 {
                     // The "3W" test is case-insensitive because of ToUpper. Without it the bit-1
                     // rule applies.
@@ -286,9 +286,8 @@ namespace MPKLibrary
             }
             // stmt ends with ";", so nothing can be appended after this concatenation.
             Query = Query + stmt;
-            // Needs at least 5 characters, or Substring throws. An "ERC21" name discards
-            // everything built above.
-            if (Name1.Substring(0, 5).ToString() == "ERC21")
+            // An "ERC21" name discards everything built above.
+            if (Name1.StartsWith("ERC21", StringComparison.Ordinal))
             {
                 return GetWSQuery(Name1, out Query);
             }
