@@ -50,11 +50,11 @@ namespace AutoUpdate
         {
             MessageBox msgBox = new MessageBox();
             msgBox.Topmost = true;
-            msgboxresult = msgBox.startapp(message, caption);
+            msgboxresult = msgBox.showMessage(message, caption);
             return msgboxresult;
         }
 
-        MessageBoxResult startapp(string message, String Caption)
+        MessageBoxResult showMessage(string message, String Caption)
         {
             lblMsg.Text = message;
             lblCaption.Text = Caption;

@@ -1527,11 +1527,11 @@ namespace Dorrevia.Core
                     ObjIParameter.GetColumnValue(global::Dorrevia.Framework.Constants.PNU, out PnuValue);
                     PnuList.Add(int.Parse(PnuValue));
                 }
-                var yy = PnuList.OrderBy(x => x).Distinct();
-                if (yy.Any())
+                var sortedPnus = PnuList.OrderBy(x => x).Distinct();
+                if (sortedPnus.Any())
                 {
                     // The field keeps its previous buckets when the read list is empty.
-                    mReadPNUBuckets = SplitArray(yy.ToArray());
+                    mReadPNUBuckets = SplitArray(sortedPnus.ToArray());
                 }
             }
         }
@@ -1549,10 +1549,10 @@ namespace Dorrevia.Core
                     ObjIParameter.GetColumnValue(global::Dorrevia.Framework.Constants.PNU, out PnuValue);
                     PnuList.Add(int.Parse(PnuValue));
                 }
-                var yy = PnuList.OrderBy(x => x).Distinct();
-                if (yy.Any())
+                var sortedPnus = PnuList.OrderBy(x => x).Distinct();
+                if (sortedPnus.Any())
                 {
-                    mSpecialPNUBuckets = SplitArray(yy.ToArray());
+                    mSpecialPNUBuckets = SplitArray(sortedPnus.ToArray());
                 }
             }
         }
@@ -2591,11 +2591,11 @@ namespace Dorrevia.Core
                         // the key sent to the device.
                         if (parameterKey.Contains('#'))
                         {
-                            string[] ss = parameterKey.Split('#');
-                            mParameterCollection.TryGetValue(ss[0].ToString(), out parameter);
+                            string[] keyParts = parameterKey.Split('#');
+                            mParameterCollection.TryGetValue(keyParts[0].ToString(), out parameter);
                             if (parameter != null)
                             {
-                                status = mDYConfigMgr.WriteRPCSingleData(ss[0].ToString(), parameter);
+                                status = mDYConfigMgr.WriteRPCSingleData(keyParts[0].ToString(), parameter);
                             }
                         }
                         else
@@ -2808,11 +2808,11 @@ namespace Dorrevia.Core
                 {
                     if (parameterKey.Contains('#'))
                     {
-                        string[] ss = parameterKey.Split('#');
-                        mParameterCollection.TryGetValue(ss[0].ToString(), out parameter);
+                        string[] keyParts = parameterKey.Split('#');
+                        mParameterCollection.TryGetValue(keyParts[0].ToString(), out parameter);
                         if (parameter != null)
                         {
-                            status = mDYConfigMgr.WriteRPCSingleData(ss[0].ToString(), parameter);
+                            status = mDYConfigMgr.WriteRPCSingleData(keyParts[0].ToString(), parameter);
                         }
                     }
                     else
@@ -3129,8 +3129,8 @@ namespace Dorrevia.Core
                     // A parameter already in the special list is not added, and the call returns
                     // 0. GetOrAdd stores a copy, so the live mParameterCollection entry is not
                     // polled directly.
-                    var paramz = this.mReadParameterCollection.GetOrAdd(ParameterKey, new Parameter(param));
-                    if (paramz != null)
+                    var readParameter = this.mReadParameterCollection.GetOrAdd(ParameterKey, new Parameter(param));
+                    if (readParameter != null)
                     {
                         retValue = Constants.CORE_SUCCESS;
                     }
@@ -3545,10 +3545,10 @@ namespace Dorrevia.Core
 
                     if (KeyWord.Contains(Constants.MENUSEARCH_SECTORKEYWORD))
                     {
-                        foreach (var ColumnValuezzzng in columnValueNameList)
+                        foreach (var columnValueName in columnValueNameList)
                         {
                             #region universal
-                            if (ColumnValuezzzng.ToLower() == KeyWord.Split(new string[] { Constants.MENUSEARCH_SECTORKEYWORD }, StringSplitOptions.None)[1])
+                            if (columnValueName.ToLower() == KeyWord.Split(new string[] { Constants.MENUSEARCH_SECTORKEYWORD }, StringSplitOptions.None)[1])
                             {
                                 ObjIParameter.ContainsSearchKeywords = true;
                             }
@@ -3562,7 +3562,7 @@ namespace Dorrevia.Core
                                 this.mName0.ToUpper() == Constants.EKE110.ToUpper() || this.mName0 == Constants.EKC22x || this.mName0.ToUpper() == Constants.ERC11X.ToUpper())
                             {
 
-                                ObjIParameter.ContainsSearchKeywords = this.isGroupContainsKeyword(ObjIParameter, KeyWord, ColumnValuezzzng);
+                                ObjIParameter.ContainsSearchKeywords = this.isGroupContainsKeyword(ObjIParameter, KeyWord, columnValueName);
                             }
                             #endregion
                         }
@@ -4905,25 +4905,25 @@ namespace Dorrevia.Core
                     }
                     // If mReadParameterCollection is empty or shorter than the target collection,
                     // the later slices come back empty and the loop ends with success.
-                    int ss = UpdatemParameterCollection(Index, TakeIndex, mReadParameterCollection, ref mDeviceParameterCollection);
+                    int sliceStatus = UpdatemParameterCollection(Index, TakeIndex, mReadParameterCollection, ref mDeviceParameterCollection);
 
-                    status = ss;
+                    status = sliceStatus;
 
-                    if (ss == Constants.CORE_SUCCESS)
+                    if (sliceStatus == Constants.CORE_SUCCESS)
                     {
                         Index += TakeIndex;
                         quo--;
                     }
-                    else if (ss == READCOLLECTION_EMPTY)
+                    else if (sliceStatus == READCOLLECTION_EMPTY)
                     {
-                        ss = Constants.CORE_SUCCESS;
-                        status = ss;
+                        sliceStatus = Constants.CORE_SUCCESS;
+                        status = sliceStatus;
                         break;
                     }
                     else
                     {
                         string description = "Engine Stopped";
-                        ICONTROLLER.UpdateStatus(Constants.CORE_ENGINESTOPPED, ss, description, DateTime.Now);
+                        ICONTROLLER.UpdateStatus(Constants.CORE_ENGINESTOPPED, sliceStatus, description, DateTime.Now);
                         break;
                     }
                 }
@@ -4940,10 +4940,10 @@ namespace Dorrevia.Core
                     ObjIParameter.GetColumnValue(global::Dorrevia.Framework.Constants.PNU, out PnuValue);
                     PnuList.Add(int.Parse(PnuValue));
                 }
-                var yy = PnuList.OrderBy(x => x).Distinct();
-                if (yy.Any())
+                var sortedPnus = PnuList.OrderBy(x => x).Distinct();
+                if (sortedPnus.Any())
                 {
-                    mReadPNUBuckets = SplitArray(yy.ToArray());
+                    mReadPNUBuckets = SplitArray(sortedPnus.ToArray());
                 }
 
                 var pnuBuckets = mReadPNUBuckets.ToList();

@@ -731,10 +731,10 @@ namespace Dorrevia.Core
 
                                     var s = quickSetupStrings.Keys.ToList().OrderBy(x => SortBySequence(x)); ;
 
-                                    List<string> steoListOne = new List<string>();
-                                    List<string> steoListTwo = new List<string>();
-                                    List<string> steoListThree = new List<string>();
-                                    List<string> steoListFour = new List<string>();
+                                    List<string> stepListOne = new List<string>();
+                                    List<string> stepListTwo = new List<string>();
+                                    List<string> stepListThree = new List<string>();
+                                    List<string> stepListFour = new List<string>();
 
                                     foreach (var item in s)
                                     {
@@ -743,25 +743,25 @@ namespace Dorrevia.Core
                                         // dropped.
                                         if (item.Contains("QuickScreen1Parameter"))
                                         {
-                                            steoListOne.Add(quickSetupStrings[item]);
+                                            stepListOne.Add(quickSetupStrings[item]);
                                         }
                                         else if(item.Contains("QuickScreen2Parameter"))
                                         {
-                                            steoListTwo.Add(quickSetupStrings[item]);
+                                            stepListTwo.Add(quickSetupStrings[item]);
                                         }
                                         else if (item.Contains("QuickScreen3Parameter"))
                                         {
-                                            steoListThree.Add(quickSetupStrings[item]);
+                                            stepListThree.Add(quickSetupStrings[item]);
                                         }
                                         else if (item.Contains("QuickScreen4Parameter"))
                                         {
-                                            steoListFour.Add(quickSetupStrings[item]);
+                                            stepListFour.Add(quickSetupStrings[item]);
                                         }
                                     }
-                                    quickSetupParameterStrings.Add("QuickScreen1Parameter", steoListOne);
-                                    quickSetupParameterStrings.Add("QuickScreen2Parameter", steoListTwo);
-                                    quickSetupParameterStrings.Add("QuickScreen3Parameter", steoListThree);
-                                    quickSetupParameterStrings.Add("QuickScreen4Parameter", steoListFour);
+                                    quickSetupParameterStrings.Add("QuickScreen1Parameter", stepListOne);
+                                    quickSetupParameterStrings.Add("QuickScreen2Parameter", stepListTwo);
+                                    quickSetupParameterStrings.Add("QuickScreen3Parameter", stepListThree);
+                                    quickSetupParameterStrings.Add("QuickScreen4Parameter", stepListFour);
 
                                     ret = Constants.RESULT_SUCCESS;
                                 }

@@ -5810,8 +5810,8 @@ namespace Dorrevia.Core
                 Description = headerInfo.Description.ToString();
                 Name0 = cdfHeaderParserUtils.getName0FromDescription(Description, headerInfo.AppFamilyName);
 
-                String encrypt_library;
-                status = this.mProductConfig.GetProductConfigInfo(Name0, "ASSEMBLY", "CONFIGASSEMBLY", "VALUE", out encrypt_library);
+                String configAssembly;
+                status = this.mProductConfig.GetProductConfigInfo(Name0, "ASSEMBLY", "CONFIGASSEMBLY", "VALUE", out configAssembly);
 
                 if (status == (int)Error.NONE)
                 {
@@ -5820,7 +5820,7 @@ namespace Dorrevia.Core
                         // AK-CC files are parsed by a configuration manager loaded by type name
                         // from the product config. Type.GetType with true throws if the type
                         // cannot be found.
-                        status = (Activator.CreateInstance(Type.GetType(encrypt_library, true)) as IDYConfigurationMgr).OpenCDFFile(filePath, flag);
+                        status = (Activator.CreateInstance(Type.GetType(configAssembly, true)) as IDYConfigurationMgr).OpenCDFFile(filePath, flag);
                     }
                     else
                     {

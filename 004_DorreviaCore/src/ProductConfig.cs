@@ -510,24 +510,24 @@ namespace Dorrevia.Core
                                     Name0.ToUpper() == "EKF" || Name0.ToUpper() == "EIM" || Name0.ToUpper() == "EKE-100" ||
                                     Name0.ToUpper() == "EKE-110" || Name0 == "EKC22x")
                                 {
-                                    XmlNode obj4 = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
-                                    if (obj4 != null)
+                                    XmlNode productSpecificInfo = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
+                                    if (productSpecificInfo != null)
                                     {
                                         try
                                         {
-                                            Name3 = obj4["CodeNumber"].InnerText != null ? obj4["CodeNumber"].InnerText : "0000";
+                                            Name3 = productSpecificInfo["CodeNumber"].InnerText != null ? productSpecificInfo["CodeNumber"].InnerText : "0000";
                                             // With three or more children, SWVersion and PVVersion
                                             // are both expected to be present. With fewer, only
                                             // SWVersion is read and the production version comes
                                             // from the catalogue.
-                                            if (obj4.ChildNodes.Count >= 3)
+                                            if (productSpecificInfo.ChildNodes.Count >= 3)
                                             {                                         
-                                                Name4 = obj4["SWVersion"].InnerText != null ? obj4["SWVersion"].InnerText : "0.00";
-                                                Name5 = obj4["PVVersion"].InnerText != null ? obj4["PVVersion"].InnerText : "00";
+                                                Name4 = productSpecificInfo["SWVersion"].InnerText != null ? productSpecificInfo["SWVersion"].InnerText : "0.00";
+                                                Name5 = productSpecificInfo["PVVersion"].InnerText != null ? productSpecificInfo["PVVersion"].InnerText : "00";
                                             }
                                             else
                                             {
-                                                Name4 = obj4["SWVersion"].InnerText != null ? obj4["SWVersion"].InnerText : "0.00";
+                                                Name4 = productSpecificInfo["SWVersion"].InnerText != null ? productSpecificInfo["SWVersion"].InnerText : "0.00";
                                                 retVal = UpdateName345(Name0, Name1, Name2, ref Name3, ref Name4, ref Name5);
                                             }
 
@@ -549,37 +549,37 @@ namespace Dorrevia.Core
                                 }
                                 else if (Name0.ToUpper() == "AK-CC55" || Name0.ToUpper() == "AK-CC25")
                                 {
-                                    XmlNode obj2 = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
-                                    if (obj2 != null)
+                                    XmlNode productSpecificInfo = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
+                                    if (productSpecificInfo != null)
                                     {
                                         // The AK-CC layout is read by position: the first child is
                                         // the code number and the second is the software version.
                                         // Name5 is left unchanged.
-                                        Name3 = obj2.ChildNodes[0].InnerText;
-                                        Name4 = obj2.ChildNodes[1].InnerText;
+                                        Name3 = productSpecificInfo.ChildNodes[0].InnerText;
+                                        Name4 = productSpecificInfo.ChildNodes[1].InnerText;
                                         retVal = 1;
                                     }
                                 }
                                 else if (Name0.ToUpper() == "EKE1X")
                                 {
-                                    XmlNode obj4 = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
-                                    if (obj4 != null)
+                                    XmlNode productSpecificInfo = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
+                                    if (productSpecificInfo != null)
                                     {
-                                        Name3 = obj4["CodeNumber"].InnerText;
+                                        Name3 = productSpecificInfo["CodeNumber"].InnerText;
                                         // EKE1X has no separate software version slot. The second
                                         // child of ProductSpecificInfo is taken as the production
                                         // version.
                                         Name4 = "Not Used";
-                                        Name5 = obj4.ChildNodes[1].InnerText;
+                                        Name5 = productSpecificInfo.ChildNodes[1].InnerText;
                                         retVal = 1;
                                     }
                                 }
                                 else
                                 {
-                                    XmlNode obj2 = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
-                                    if (obj2 != null && obj2["CodeNumber"] != null)
+                                    XmlNode productSpecificInfo = objXMLDocument.DocumentElement.SelectSingleNode("ProductSpecificInfo");
+                                    if (productSpecificInfo != null && productSpecificInfo["CodeNumber"] != null)
                                     {
-                                        Name3 = obj2["CodeNumber"].InnerText;
+                                        Name3 = productSpecificInfo["CodeNumber"].InnerText;
                                     }
                                     // Unlisted families get no version information from the file,
                                     // only the optional code number.
@@ -2868,16 +2868,16 @@ namespace Dorrevia.Core
 						tempName0 = "ERC11x";
 						string relayAdded = objResponse.NumberofRelays.ToString();
 						byte isVSC = objResponse.VSCType;
-						string valuess;
+						string variantSuffix;
 						// The relay count maps to a letter suffix (1→A, 2→B, 3→C, 4→D, 0→none),
 						// and VSCType 55 appends " VSC". For example, "ERC112" with 4 relays and
 						// VSC becomes "ERC112D VSC". An unmapped count adds nothing.
-						dict.TryGetValue(relayAdded, out valuess);
+						dict.TryGetValue(relayAdded, out variantSuffix);
 						if (isVSC == 55)
 						{
-							valuess += " VSC";
+							variantSuffix += " VSC";
 						}
-						Name2 += valuess;
+						Name2 += variantSuffix;
 						break;
 					}
 				//Variant: ERC211A//..........................

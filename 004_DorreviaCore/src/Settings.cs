@@ -51,10 +51,10 @@ namespace Dorrevia.Core
             string name = string.Empty;
             XmlReaderSettings xrset;
             string AppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\Appdata", "KoolProg");
-            string FilePathtt = AppDataPath + @"\SettingsValue.xml";
-            if (Directory.Exists(Path.GetDirectoryName(FilePathtt)) && File.Exists(FilePathtt) && new FileInfo(FilePathtt).Length > 0)
+            string FilePath = AppDataPath + @"\SettingsValue.xml";
+            if (Directory.Exists(Path.GetDirectoryName(FilePath)) && File.Exists(FilePath) && new FileInfo(FilePath).Length > 0)
             {
-                using (FileStream fs = File.OpenRead(FilePathtt))
+                using (FileStream fs = File.OpenRead(FilePath))
                 {
                     xrset = new XmlReaderSettings();
                     xrset.ConformanceLevel = ConformanceLevel.Document;
@@ -122,20 +122,20 @@ namespace Dorrevia.Core
         {
             int Status = false.ToInt();
             string AppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\Appdata", "KoolProg");
-            string FilePathtt = AppDataPath + @"\SettingsValue.xml";
+            string FilePath = AppDataPath + @"\SettingsValue.xml";
             if (!string.IsNullOrEmpty(Language))
             {
 
                 XmlDocument XMLDoc = new XmlDocument();
-                if (Directory.Exists(Path.GetDirectoryName(FilePathtt)))
+                if (Directory.Exists(Path.GetDirectoryName(FilePath)))
                 {
 
-                    if (File.Exists(FilePathtt))
+                    if (File.Exists(FilePath))
                     {
-                        FileInfo FileInfo = new FileInfo(FilePathtt);
+                        FileInfo FileInfo = new FileInfo(FilePath);
                         if (FileInfo.Length > 0)
                         {
-                            XMLDoc.Load(FilePathtt);
+                            XMLDoc.Load(FilePath);
                             XmlElement Root = XMLDoc.DocumentElement;
                             // A LANGUAGE entry that has no value attribute makes the next line
                             // throw.
@@ -143,7 +143,7 @@ namespace Dorrevia.Core
                             if (node != null)
                             {
                                 node.Attributes["value"].Value = Language;
-                                XMLDoc.Save(FilePathtt);
+                                XMLDoc.Save(FilePath);
                                 Status = true.ToInt();
                             }
                             else

@@ -210,9 +210,9 @@ namespace Dorrevia.Core
         private SQLiteConnection createDatabaseConn(string databaseName)
         {
             string AppDataFldr = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\Appdata";
-            string KoolognFldr = Path.Combine(AppDataFldr, "KoolProg");          
+            string KoolProgFldr = Path.Combine(AppDataFldr, "KoolProg");          
                        
-            return new SQLiteConnection("Data Source=" + Path.Combine(KoolognFldr, databaseName));
+            return new SQLiteConnection("Data Source=" + Path.Combine(KoolProgFldr, databaseName));
         }
 
 
