@@ -115,9 +115,7 @@ namespace AutoUpdate
 
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            var fileName = "Download failed: internet connection lost.";
-
-                            Progress_label.Text = fileName;
+                            Progress_label.Text = "Download failed: internet connection lost.";
                         });
 
                         retryDownload();
@@ -131,8 +129,6 @@ namespace AutoUpdate
 
         private void Client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            var msg = "Update is downloading...";
-
             Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() =>
             {
                 pbStatus.Value = e.ProgressPercentage;
@@ -140,7 +136,7 @@ namespace AutoUpdate
 
             Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() =>
             {
-                Progress_label.Text = msg;
+                Progress_label.Text = "Update is downloading...";
             }));
         }
         private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)

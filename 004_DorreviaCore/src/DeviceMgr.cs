@@ -1633,8 +1633,7 @@ namespace Dorrevia.Core
             DateTime endTime = System.DateTime.Now;
             Console.WriteLine("EndDiscoverytime:" + endTime.ToString());
             TimeSpan consumedTime = endTime - startTime;
-            string nameConsumedTime = "DiscoveryTime";
-            Console.WriteLine(nameConsumedTime + consumedTime.ToString());
+            Console.WriteLine("DiscoveryTime" + consumedTime.ToString());
             Console.WriteLine("1");
             return status;
         }
@@ -3259,8 +3258,7 @@ namespace Dorrevia.Core
 
         /// <summary>
         /// Runs on the discovery thread. It reports start with empty arrays, runs the full
-        /// identification, then reports the arrays and final status. The controller must implement
-        /// IDiscoveryStatus or the cast throws on this thread.
+        /// identification, then reports the arrays and final status.
         /// </summary>
         private void DiscoveryEngine(IController Contorller)
         {
@@ -3275,10 +3273,10 @@ namespace Dorrevia.Core
             String[] Protocol = new String[0];
             String[] CommPort = new String[0];
             String[] CommKey = new String[0];
-            ((IDiscoveryStatus)Contorller).UpdateDiscoveryStatus((Int32)Error.DISCOVERY_STARTED, (Int32)Error.NONE,
+            Contorller.UpdateDiscoveryStatus((Int32)Error.DISCOVERY_STARTED, (Int32)Error.NONE,
                 "Engine Started", name0, name1, name2, name3, name4, name5, Comm, Protocol, CommPort, CommKey);
             status = this.DeviceIdentification(out name0, out name1, out name2, out name3, out name4, out name5, out Comm, out Protocol, out CommPort, out CommKey);
-            ((IDiscoveryStatus)Contorller).UpdateDiscoveryStatus((Int32)Error.DISCOVERY_STOPPED, status,
+            Contorller.UpdateDiscoveryStatus((Int32)Error.DISCOVERY_STOPPED, status,
                 "Engine Stopped", name0, name1, name2, name3, name4, name5, Comm, Protocol, CommPort, CommKey);
             resetDiscoveryEngineStatus();
         }
@@ -5710,17 +5708,17 @@ namespace Dorrevia.Core
                 // The header version is an integer with two implied decimals. Example: 123 gives
                 // "1.23", 5 gives "0.05". Versions of 1000 and above keep an unpadded minor part:
                 // 1005 gives "10.5".
-                Int32 val = (int)headerInfo.SWVersion / 100;
+                Int32 val = headerInfo.SWVersion / 100;
 
                 swVersion = val.ToString();
                 if (swVersion.Length == 1)
                 {
-                    val = (int)headerInfo.SWVersion % 100;
+                    val = headerInfo.SWVersion % 100;
                     swVersion = swVersion + "." + val.ToString("00");
                 }
                 else
                 {
-                    val = (int)headerInfo.SWVersion % 100;
+                    val = headerInfo.SWVersion % 100;
                     swVersion = swVersion + "." + val.ToString();
                 }
 

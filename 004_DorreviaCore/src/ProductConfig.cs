@@ -2857,12 +2857,12 @@ namespace Dorrevia.Core
 			{
 				controllerType = ControllerType.NO_DEVICE;
 			}
-			switch ((int)controllerType)
+			switch (controllerType)
 			{
 				//Variant: ERC111A//..........................
-				case (int)ControllerType.ERC111:
-				case (int)ControllerType.ERC112:
-				case (int)ControllerType.ERC113:
+				case ControllerType.ERC111:
+				case ControllerType.ERC112:
+				case ControllerType.ERC113:
 					{
 						productCode = "080G" + objResponse.OrderNumberLow;
 						tempName0 = "ERC11x";
@@ -2881,28 +2881,28 @@ namespace Dorrevia.Core
 						break;
 					}
 				//Variant: ERC211A//..........................
-				case (int)ControllerType.ERC211:
-				case (int)ControllerType.ERC212:
-				case (int)ControllerType.ERC213:
-				case (int)ControllerType.ERC214:
+				case ControllerType.ERC211:
+				case ControllerType.ERC212:
+				case ControllerType.ERC213:
+				case ControllerType.ERC214:
 					productCode = "080G" + objResponse.OrderNumberLow;
 					tempName0 = "ERC21x";
 					break;
 
 				//Variant: EETC11A//..........................
-				case (int)ControllerType.EETC11:
-				case (int)ControllerType.EETC21:
-				case (int)ControllerType.EETC12:
-				case (int)ControllerType.EETC22:
-				case (int)ControllerType.EETA2W:
-				case (int)ControllerType.EETA3W:
+				case ControllerType.EETC11:
+				case ControllerType.EETC21:
+				case ControllerType.EETC12:
+				case ControllerType.EETC22:
+				case ControllerType.EETA2W:
+				case ControllerType.EETA3W:
 					productCode = "080N" + objResponse.OrderNumberLow;
 					tempName0 = "EET";
 					break;
 
 				//Variant: EKC223A/
-				case (int)ControllerType.EKC223:
-				case (int)ControllerType.EKC224:
+				case ControllerType.EKC223:
+				case ControllerType.EKC224:
 					productCode = "084B" + objResponse.OrderNumberLow;
 					tempName0 = "EKC22x";
 					break;

@@ -737,7 +737,7 @@ namespace Dorrevia.Core
                     Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
 
 
-                    var FileLocation = @"C:\KoolProg\Configurations".ToString();
+                    var FileLocation = @"C:\KoolProg\Configurations";
                     using (StreamWriter textfile = new StreamWriter(FilePath))
                     {
                         string VersionInformation = "<?xml version='1.0' encoding='utf-8' ?>";
