@@ -2400,7 +2400,7 @@ namespace Dorrevia.Core
             {
                 // A status of -214 keeps the description from the last step instead of "Engine
                 // Stopped".
-                if (status != -214 && status !=  Constants.CORE_DEVICECHANGED)
+                if (status != Constants.CORE_DEVICECHANGED_KOOLUSB_VERSION_NOTSUPPORTED && status !=  Constants.CORE_DEVICECHANGED)
                 {
                     description = "Engine Stopped";
                 }
@@ -3413,7 +3413,7 @@ namespace Dorrevia.Core
                                     relationList.Add(xmlNodeList[i].Attributes[0].Value);
                                 }
 
-                                status = 1;
+                                status = Constants.CORE_SUCCESS;
                             }
                         }
                     }
@@ -3463,7 +3463,7 @@ namespace Dorrevia.Core
                                     parameterRelations.Add(objParameterRelation);
                                 }
                                 relationList = parameterRelations;
-                                status = 1;
+                                status = Constants.CORE_SUCCESS;
                             }
                         }
                     }
@@ -3738,7 +3738,7 @@ namespace Dorrevia.Core
                     ProductInfo = new Dictionary<string, string>();
                     ProductInfo.Add(Constants.CODENUMBER, header.CodeNumber);
                     ProductInfo.Add(Constants.SOFTWAREVERSION, swVersion);
-                    status = 1;
+                    status = Constants.CORE_SUCCESS;
                 }
                 else if (fileExtension == ".dpf")
                 {
@@ -3756,7 +3756,7 @@ namespace Dorrevia.Core
                             ProductInfo.Add(Constants.APPLICATION, fileLines[4].Split(';')[1].ToString());
                             ProductInfo.Add(Constants.POWERSUPPLY, "");
                             ProductInfo.Add(Constants.CODENUMBER, fileLines[2].Split(';')[1].ToString());
-                            status = 1;
+                            status = Constants.CORE_SUCCESS;
                         }
                     }
                 }
@@ -3786,7 +3786,7 @@ namespace Dorrevia.Core
                                 mProductConfig.GetName5FromProdcutConfig(mName0, mName1, mName2, mName2, fileLinesLength[2], out mName5);
                                 ProductInfo.Add(Constants.PVVERSION, mName5);
                             }
-                            status = 1;
+                            status = Constants.CORE_SUCCESS;
                         }
                     }
                 }
@@ -3807,7 +3807,7 @@ namespace Dorrevia.Core
                                 for (int i = 0; i < ProductSpecificInfo.ChildNodes.Count; i++)
                                 {
                                     ProductInfo.Add(ProductSpecificInfo.ChildNodes[i].Name, ProductSpecificInfo.ChildNodes[i].InnerText);
-                                    status = 1;
+                                    status = Constants.CORE_SUCCESS;
                                 }
                                 if (this.mName0.ToUpper() == Constants.EKE1X.ToUpper() || this.mName0.ToUpper() == Constants.AKCC55.ToUpper() || this.mName0.ToUpper() == Constants.AKCC25.ToUpper())
                                 {
@@ -3822,7 +3822,7 @@ namespace Dorrevia.Core
                             if (Description != null)
                             {
                                 ProductInfo.Add(Description.Name, Description.InnerText);
-                                status = 1;
+                                status = Constants.CORE_SUCCESS;
                             }
 
                         }

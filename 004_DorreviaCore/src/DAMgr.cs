@@ -106,7 +106,7 @@ namespace Dorrevia.Core
                         if (enums != null && enums.Length >= 2 && enums[0] == Value.ToString())
                         {
                             EnumName = enums[1];
-                            ret = 1;
+                            ret = Constants.RESULT_SUCCESS;
                             break;
                         }
                         ret = Constants.ERROR_PRODUCT_ENUM_STRING_INVALID;
@@ -157,7 +157,7 @@ namespace Dorrevia.Core
                                     // Convert.ToInt32 throw a FormatException, which is not caught
                                     // here.
                                     Value = System.Convert.ToInt32(enums[0]);
-                                    ret = 1;
+                                    ret = Constants.RESULT_SUCCESS;
                                     break;
                                 }
                                 ret = -308;
@@ -208,7 +208,7 @@ namespace Dorrevia.Core
                         if (sEnumValues.Length > 1)
                         {
                             EnumNames[i] = sEnumValues[1];
-                            ret = 1;
+                            ret = Constants.RESULT_SUCCESS;
                         }
                         else
                         {
@@ -260,7 +260,7 @@ namespace Dorrevia.Core
                                 if (enums[1] == Enum && enums.Length > 2)
                                 {
                                     ImageName = enums[2];
-                                    ret = 1;
+                                    ret = Constants.RESULT_SUCCESS;
                                     break;
                                 }
                                 ret = -308;
@@ -329,7 +329,7 @@ namespace Dorrevia.Core
                     if (mProductConfig != null)
                     {
                         ret = mProductConfig.GetProductConfigInfo(Name0, "ASSEMBLY", "DAASSEMBLY", "VALUE", out strDYDAMgrName);
-                        if (ret == 1)
+                        if (ret == Constants.RESULT_SUCCESS)
                         {
                             // Type.GetType is called with throwOnError true, so an unknown type
                             // name throws and is caught below as DA_ERROR_INITFAILED rather than
@@ -463,8 +463,8 @@ namespace Dorrevia.Core
                                     // succeed and the flag equals the false value, grouping uses
                                     // the key column. Otherwise it uses the language column. If
                                     // either lookup fails, grouping uses the key column.
-                                    if (mProductConfig.GetProductConfigInfo(mName0, Constants.LANGUAGE, Constants.iscategorySeBytitle, Constants.RESULT, out iscategorySeBy) == 1
-                                             & mProductConfig.GetProductConfigInfo(mName0, Constants.Language, Constants.language_title, Constants.LANGUAGE_TYPES, out iscategorySeByLangauge) == 1)
+                                    if (mProductConfig.GetProductConfigInfo(mName0, Constants.LANGUAGE, Constants.iscategorySeBytitle, Constants.RESULT, out iscategorySeBy) == Constants.RESULT_SUCCESS
+                                             & mProductConfig.GetProductConfigInfo(mName0, Constants.Language, Constants.language_title, Constants.LANGUAGE_TYPES, out iscategorySeByLangauge) == Constants.RESULT_SUCCESS)
                                         iscategorySeBy = iscategorySeBy == Constants.Language_False_Value ? mapFileKey : iscategorySeByLangauge;
                                     else
                                         iscategorySeBy = mapFileKey;

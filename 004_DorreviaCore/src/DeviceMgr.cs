@@ -219,7 +219,7 @@ namespace Dorrevia.Core
                 {
                     device = new Device();
                     mDeviceDictionary.Add(deviceKey, device);
-                    status = 1;
+                    status = (int)Error.NONE;
                 }
                 else
                 {
@@ -251,19 +251,19 @@ namespace Dorrevia.Core
                     {
                         commObject = new RS232ModbusRTU();
                         mCommDictionary.Add(commKey, commObject);
-                        status = 1;
+                        status = (int)Error.NONE;
                     }
                     else if (commName == "RS232ETC1H")
                     {
                         commObject = new RS232ETC1H();
                         mCommDictionary.Add(commKey, commObject);
-                        status = 1;
+                        status = (int)Error.NONE;
                     }
                     else if (commName == "USBMYK")
                     {
                         commObject = new USBMyK();
                         mCommDictionary.Add(commKey, commObject);
-                        status = 1;
+                        status = (int)Error.NONE;
                     }
                 }
                 else
@@ -292,7 +292,7 @@ namespace Dorrevia.Core
                 if (mDeviceDictionary.ContainsKey(deviceKey))
                 {
                     mDeviceDictionary.TryGetValue(deviceKey, out device);
-                    status = 1;
+                    status = (int)Error.NONE;
                 }
                 else
                 {
@@ -320,7 +320,7 @@ namespace Dorrevia.Core
                 if (mCommDictionary.ContainsKey(commKey))
                 {
                     mCommDictionary.TryGetValue(commKey, out commObject);
-                    status = 1;
+                    status = (int)Error.NONE;
                 }
                 else
                 {
@@ -375,7 +375,7 @@ namespace Dorrevia.Core
                     }
 
                     mLogFile.LogData(Constants.LOGFILE_PATH, "Close Device is successfull from device manager");
-                    status = 1;
+                    status = (int)Error.NONE;
                 }
                 else
                 {
@@ -445,7 +445,7 @@ namespace Dorrevia.Core
                 if (device != null)
                 {
                     status = device.Init(Name0, Name1, Name2, Name3, Name4, Name5, mLogFile, mProductConfig, mSettings, mMapMgr, mUser, mHelpMgr, mProjectMgr);
-                    if (status == 1)
+                    if (status == (int)Error.NONE)
                     {
                         if (Name0 == "AK-CC55" || Name0 == "AK-CC25")
                         {
@@ -464,7 +464,7 @@ namespace Dorrevia.Core
                             status = 0;
                         }
 
-                        if (status == 1)
+                        if (status == (int)Error.NONE)
                         {
                             string maxRecentProjects = String.Empty;
                             int maxProjects = 0;
@@ -472,7 +472,7 @@ namespace Dorrevia.Core
                             // recent list is left alone. The status from parseXml then becomes the
                             // method's return value, even though the project was created.
                             status = mSettings.parseXml("MAXRECENTPROJECTS", "GeneralSettings", out maxRecentProjects);
-                            if (status == 1 && !String.IsNullOrEmpty(maxRecentProjects))
+                            if (status == (int)Error.NONE && !String.IsNullOrEmpty(maxRecentProjects))
                             {
                                 // NumberStyles.Float with an integer target means a value such as
                                 // "5.0" fails to parse and leaves maxProjects at 0.
@@ -517,7 +517,7 @@ namespace Dorrevia.Core
                 // A failed lookup is expected on first open. The status is overwritten by
                 // createDevice straight after.
                 status = getDevice(ConfigFilePath, ref device);
-                if (status != 1)
+                if (status != (int)Error.NONE)
                 {
                     status = createDevice(ConfigFilePath, ref device);
                 }
@@ -525,7 +525,7 @@ namespace Dorrevia.Core
                 if (device != null)
                 {
                     status = mProductConfig.GetProductInfo(ref Name0, ref Name1, ref Name2, ref Name3, ref Name4, ref Name5, ConfigFilePath);
-                    if (status == 1)
+                    if (status == (int)Error.NONE)
                     {
                         // .cbk files carry an application ID that refines Name1, so Name1 is
                         // corrected before the device is initialised with it.
@@ -535,7 +535,7 @@ namespace Dorrevia.Core
                         }
 
                         status = device.Init(Name0, Name1, Name2, Name3, Name4, Name5, mLogFile, mProductConfig, mSettings, mMapMgr, mUser, mHelpMgr, mProjectMgr);
-                        if (status == 1)
+                        if (status == (int)Error.NONE)
                         {
                             if (Name0 == "AK-CC55" || Name0 == "AK-CC25")
                             {
@@ -543,13 +543,13 @@ namespace Dorrevia.Core
                             }
 
                             status = device.OpenConfiguration(Name0, Name1, Name2, Name3, Name4, Name5, ConfigFilePath, ref ParameterCollection, out Description);
-                            if (status == 1)
+                            if (status == (int)Error.NONE)
                             {
                                 String fileName = Path.GetFileNameWithoutExtension(ConfigFilePath);
                                 string maxRecentProjects = String.Empty;
                                 Int32 maxProjects = 0;
                                 status = mSettings.parseXml("MAXRECENTPROJECTS", "GeneralSettings", out maxRecentProjects);
-                                if (status == 1 && !String.IsNullOrEmpty(maxRecentProjects))
+                                if (status == (int)Error.NONE && !String.IsNullOrEmpty(maxRecentProjects))
                                 {
                                     Int32.TryParse(maxRecentProjects, NumberStyles.Float, CultureInfo.InvariantCulture, out maxProjects);
                                     if (maxProjects > 0)
@@ -612,7 +612,7 @@ namespace Dorrevia.Core
                             if (validateParameterValueRange(ParameterValue, MinVal, MaxVal, DataType))
                             {
                                 status = getDevice(ConfigFilePath, ref device);
-                                if (status == 1)
+                                if (status == (int)Error.NONE)
                                 {
                                     if (device != null)
                                     {
@@ -720,7 +720,7 @@ namespace Dorrevia.Core
             if (!String.IsNullOrEmpty(ConfigFilePath))
             {
                 status = getDevice(ConfigFilePath, ref device);
-                if (status == 1)
+                if (status == (int)Error.NONE)
                 {
                     if (device != null)
                     {
@@ -756,7 +756,7 @@ namespace Dorrevia.Core
             if (!String.IsNullOrEmpty(ConfigFilePath))
             {
                 status = getDevice(ConfigFilePath, ref device);
-                if (status == 1)
+                if (status == (int)Error.NONE)
                 {
                     if (device != null)
                     {
@@ -792,7 +792,7 @@ namespace Dorrevia.Core
             if (!String.IsNullOrEmpty(ConfigFilePath))
             {
                 status = getDevice(ConfigFilePath, ref device);
-                if (status == 1)
+                if (status == (int)Error.NONE)
                 {
                     if (device != null)
                     {
@@ -843,7 +843,7 @@ namespace Dorrevia.Core
                 if (NumberOfPort > 0)
                 {
                     CommPortList = ListCommPorts.ToArray();
-                    status = 1;
+                    status = (int)Error.NONE;
                 }
                 else
                 {
@@ -870,7 +870,7 @@ namespace Dorrevia.Core
 
             if (!String.IsNullOrEmpty(DeviceKey))
             {
-                if (getDevice(DeviceKey, ref device) == 1)
+                if (getDevice(DeviceKey, ref device) == (int)Error.NONE)
                 {
                     if (device != null)
                     {
@@ -1154,7 +1154,7 @@ namespace Dorrevia.Core
                 if ((usbPorts[0].IndexOf("PID_FFE4") != -1 || usbPorts[0].IndexOf("PID_6002") != -1) && IsEIMorEKE100orEKE110Connected(selectedProduts) == 2)
                 {
                     status = GetVCPPorts(out commPorts);
-                    if (status == 1)
+                    if (status == (int)Error.NONE)
                     {
                         for (int j = 0; j < commPorts.Length; j++)
                         {
@@ -1171,16 +1171,16 @@ namespace Dorrevia.Core
                                     ICommObject commObject;
                                     String deviceSpecificKey;
                                     status = ValidateDeviceIdentification(obj, out portName, out commName, out protocolName, out device, out commObject, out deviceSpecificKey, commPorts[j].ToString());
-                                    if (status == 1)
+                                    if (status == (int)Error.NONE)
                                     {
                                         if (device != null)
                                         {
                                             status = device.Init(obj, String.Empty, String.Empty, String.Empty, String.Empty, String.Empty, mLogFile, mProductConfig, mSettings, mMapMgr, mUser, mHelpMgr, mProjectMgr);
-                                            if (status == 1)
+                                            if (status == (int)Error.NONE)
                                             {
                                                 device.SetCommObject(commPorts[j].ToString(), ref commObject);
                                                 status = device.DeviceIdentification(obj, commName, protocolName, commPorts[j].ToString(), ref outputValue);
-                                                if (status == 1)
+                                                if (status == (int)Error.NONE)
                                                 {
                                                     // An empty reply ends the product loop for this
                                                     // port; the remaining selected products are not
@@ -1223,7 +1223,7 @@ namespace Dorrevia.Core
                                                              nameThree[0].ToString(),
                                                              nameFour[0].ToString(), out name5);
 
-                                                        if (status == 1)
+                                                        if (status == (int)Error.NONE)
                                                         {
                                                             device.SetName5(name5);
                                                             nameFive.Add(name5);
@@ -1264,7 +1264,7 @@ namespace Dorrevia.Core
                                                     // record matches the layout
                                                     // ConnectedControllerDetails expects.
                                                     outputValue = outputValue + "/" + nameFive[0].ToString() + "/" + commName + "/" + protocolName + "/" + commPorts[j].ToString();
-                                                    if (mconnectedControllerDetails.SetConnectedDeviceInfo(outputValue) == 1)
+                                                    if (mconnectedControllerDetails.SetConnectedDeviceInfo(outputValue) == (int)Error.NONE)
                                                     {
                                                         ConnectedDeviceInfo projectinfo;
                                                         mconnectedControllerDetails.GetConnectedDeviceInfo(out projectinfo);
@@ -1306,7 +1306,7 @@ namespace Dorrevia.Core
 
                             // Leaves the port loop after the first success, so at most one
                             // controller is reported on this path.
-                            if (status == 1)
+                            if (status == (int)Error.NONE)
                             {
                                 break;
                             }
@@ -1325,7 +1325,7 @@ namespace Dorrevia.Core
 
                         if (Name0.Length != 0)
                         {
-                            status = 1;
+                            status = (int)Error.NONE;
                         }
                         else
                         {
@@ -1340,7 +1340,7 @@ namespace Dorrevia.Core
                 else if (usbPorts[0].IndexOf("PID_6001") != -1 || usbPorts[0].IndexOf("PID_6002") != -1)
                 {
                     status = GetVCPPorts(out commPorts);
-                    if (status == 1)
+                    if (status == (int)Error.NONE)
                     {
                         for (int i = 0; i < usbPorts.Length; i++)
                         {
@@ -1357,12 +1357,12 @@ namespace Dorrevia.Core
                                     ICommObject commObject;
                                     String deviceSpecificKey;
                                     status = ValidateDeviceIdentification(obj, out portName, out commName, out protocolName, out device, out commObject, out deviceSpecificKey, commPorts[i].ToString(), usbPorts[i].ToString());
-                                    if (status == 1)
+                                    if (status == (int)Error.NONE)
                                     {
                                         if (device != null)
                                         {
                                             status = device.Init(obj, String.Empty, String.Empty, String.Empty, String.Empty, String.Empty, mLogFile, mProductConfig, mSettings, mMapMgr, mUser, mHelpMgr, mProjectMgr);
-                                            if (status == 1)
+                                            if (status == (int)Error.NONE)
                                             {
                                                 // The comm key is Name0 plus the last backslash
                                                 // segment of the port path. It must match the key
@@ -1370,7 +1370,7 @@ namespace Dorrevia.Core
                                                 // the comm object.
                                                 device.SetCommObject(obj + commPorts[i].ToString().Split('\\').Last(), ref commObject);
                                                 status = device.DeviceIdentification(obj, commName, protocolName, commPorts[i].ToString(), ref outputValue);
-                                                if (status == 1)
+                                                if (status == (int)Error.NONE)
                                                 {
                                                     if (String.IsNullOrEmpty(outputValue))
                                                     {
@@ -1405,7 +1405,7 @@ namespace Dorrevia.Core
                                                              nameThree[0].ToString(),
                                                              nameFour[0].ToString(), out name5);
 
-                                                        if (status == 1)
+                                                        if (status == (int)Error.NONE)
                                                         {
                                                             device.SetName5(name5);
                                                             nameFive.Add(name5);
@@ -1420,7 +1420,7 @@ namespace Dorrevia.Core
                                                     // the first identified controller.
                                                     outputValue = outputValue + "/" + nameFive[0].ToString() + "/" + commName + "/" + protocolName + "/" + commPorts[i].ToString();
 
-                                                    if (mconnectedControllerDetails.SetConnectedDeviceInfo(outputValue) == 1)
+                                                    if (mconnectedControllerDetails.SetConnectedDeviceInfo(outputValue) == (int)Error.NONE)
                                                     {
                                                         ConnectedDeviceInfo projectinfo;
                                                         mconnectedControllerDetails.GetConnectedDeviceInfo(out projectinfo);
@@ -1467,7 +1467,7 @@ namespace Dorrevia.Core
                                 }
                             }
 
-                            if (status == 1)
+                            if (status == (int)Error.NONE)
                             {
                                 break;
                             }
@@ -1485,7 +1485,7 @@ namespace Dorrevia.Core
                         CommKey = deviceKey.ToArray();
                         if (Name0.Length != 0)
                         {
-                            status = 1;
+                            status = (int)Error.NONE;
                         }
                         else
                         {
@@ -1518,16 +1518,16 @@ namespace Dorrevia.Core
                         // No port argument is passed; the port is resolved from USB or from the
                         // saved settings inside the validator.
                         status = ValidateDeviceIdentification(obj, out portName, out commName, out protocolName, out device, out commObject, out deviceSpecificKey);
-                        if (status == 1)
+                        if (status == (int)Error.NONE)
                         {
                             if (device != null)
                             {
                                 status = device.Init(obj, String.Empty, String.Empty, String.Empty, String.Empty, String.Empty, mLogFile, mProductConfig, mSettings, mMapMgr, mUser, mHelpMgr, mProjectMgr);
-                                if (status == 1)
+                                if (status == (int)Error.NONE)
                                 {
                                     device.SetCommObject(portName, ref commObject);
                                     status = device.DeviceIdentification(obj, commName, protocolName, portName, ref outputValue);
-                                    if (status == 1)
+                                    if (status == (int)Error.NONE)
                                     {
                                         // An empty reply here is skipped silently and the loop
                                         // moves on to the next product. The device is left
@@ -1556,7 +1556,7 @@ namespace Dorrevia.Core
                                                  nameThree[0].ToString(),
                                                  nameFour[0].ToString(), out name5);
 
-                                            if (status == 1)
+                                            if (status == (int)Error.NONE)
                                             {
                                                 device.SetName5(name5);
                                                 nameFive.Add(name5);
@@ -1573,7 +1573,7 @@ namespace Dorrevia.Core
 
                                             outputValue = outputValue + "/" + nameFive[0].ToString() + "/" + commName + "/" + protocolName + "/" + portName;
 
-                                            if (mconnectedControllerDetails.SetConnectedDeviceInfo(outputValue) == 1)
+                                            if (mconnectedControllerDetails.SetConnectedDeviceInfo(outputValue) == (int)Error.NONE)
                                             {
                                                 ConnectedDeviceInfo projectinfo;
                                                 mconnectedControllerDetails.GetConnectedDeviceInfo(out projectinfo);
@@ -1620,7 +1620,7 @@ namespace Dorrevia.Core
                     CommKey = deviceKey.ToArray();
                     if (Name0.Length != 0)
                     {
-                        status = 1;
+                        status = (int)Error.NONE;
                     }
                     else
                     {
@@ -1661,12 +1661,12 @@ namespace Dorrevia.Core
             // nothing else is attempted.
             status = mProductConfig.GetProductConfigInfo(nameZero, "CONNECTION", "COMMMODE", "VALUE", out commName);
             communicationName = commName;
-            if (status == 1)
+            if (status == (int)Error.NONE)
             {
                 string protocolName = string.Empty;
                 status = mProductConfig.GetProductConfigInfo(nameZero, "CONNECTION", "PROTOCOL", "VALUE", out protocolName);
                 protocolType = protocolName;
-                if (status == 1)
+                if (status == (int)Error.NONE)
                 {
                     IDevice device = null;
                     ICommObject commObject = null;
@@ -1738,17 +1738,17 @@ namespace Dorrevia.Core
                         // Reuses a device already registered under this key, so repeated discovery
                         // does not duplicate it.
                         status = getDevice(devicekey, ref device);
-                        if (status != 1)
+                        if (status != (int)Error.NONE)
                         {
                             status = createDevice(devicekey, ref device);
                         }
 
                         deviceKey = devicekey;
                         objIDevice = device;
-                        if (status == 1)
+                        if (status == (int)Error.NONE)
                         {
                             status = getComm(commport, out commObject);
-                            if (status != 1)
+                            if (status != (int)Error.NONE)
                             {
                                 // For EKE1X and AK-CC55 the comm object is keyed by Name0 plus the
                                 // last segment of the VCP path, matching the key later given to
@@ -1863,7 +1863,7 @@ namespace Dorrevia.Core
                     if (ListCommPorts.Count > 0)
                     {
                         CommPort = ListCommPorts.ToArray();
-                        status = 1;
+                        status = (int)Error.NONE;
                     }
                 }
             }
@@ -1915,7 +1915,7 @@ namespace Dorrevia.Core
                                     string port = friendlyname.Substring(friendlyname.LastIndexOf("(COM")).Replace("(", string.Empty).Replace(")", string.Empty);
                                     ListCommPorts.Add(port);
                                     CommPort = ListCommPorts.ToArray();
-                                    status = 1;
+                                    status = (int)Error.NONE;
                                     break;
                                 }
                             }
@@ -1932,7 +1932,7 @@ namespace Dorrevia.Core
                                 String[] commport = portArray.Where(x => x.Contains("VCP")).ToArray();
                                 ListCommPorts.Add((String)rk.GetValue(commport[0]));
                                 CommPort = ListCommPorts.ToArray();
-                                status = 1;
+                                status = (int)Error.NONE;
                             }
                         }
                     }
@@ -1950,7 +1950,7 @@ namespace Dorrevia.Core
                             string port = usbDevice.DeviceID;
                             ListCommPorts.Add(port);
                             CommPort = ListCommPorts.ToArray();
-                            status = 1;
+                            status = (int)Error.NONE;
                         }
                     }
                 }
@@ -1961,7 +1961,7 @@ namespace Dorrevia.Core
                     // paths work without hardware.
                     ListCommPorts.Add("USB\\VID_0403&PID_6001\\A7047SN0");
                     CommPort = ListCommPorts.ToArray();
-                    status = 1;
+                    status = (int)Error.NONE;
                 }
             }
             catch
@@ -2168,7 +2168,7 @@ namespace Dorrevia.Core
                     if (mProductConfig != null)
                     {
                         status = mProductConfig.Init();
-                        if (status == 1)
+                        if (status == (int)Error.NONE)
                         {
                             mSettings = new Settings();
 
@@ -2179,18 +2179,18 @@ namespace Dorrevia.Core
                                 status = mSettings.Init();
                                 status = mSettings.GetDefaultLanguage(out this.mLanguage);
 
-                                if (status == 1)
+                                if (status == (int)Error.NONE)
                                 {
                                     mHelpMgr = new HelpMgr();
                                     if (mHelpMgr != null)
                                     {
                                         status = mHelpMgr.Init();
-                                        if (status == 1)
+                                        if (status == (int)Error.NONE)
                                         {
 
                                             mProjectMgr = new ProjectMgr();
                                             status = mProjectMgr.Init();
-                                            if (status == 1)
+                                            if (status == (int)Error.NONE)
                                             {
                                                 mFavouriteFileMgr = new FavouriteFileMgr();
                                                 mconnectedControllerDetails = new ConnectedControllerDetails();
@@ -2304,7 +2304,7 @@ namespace Dorrevia.Core
                     if (!String.IsNullOrEmpty(cultureValue))
                     {
                         CurrentCulture = new CultureInfo(cultureValue);
-                        status = 1;
+                        status = (int)Error.NONE;
                     }
                 }
             }
@@ -2359,7 +2359,7 @@ namespace Dorrevia.Core
             if (mSettings != null)
             {
                 status = mSettings.IsFirstTimeEntry(FilePath, SettingsName, GroupName, out EntryStatus, out ModbusEntryStatus);
-                if (status == 1)
+                if (status == (int)Error.NONE)
                 {
                     if (EntryStatus == "TRUE")
                     {
@@ -2462,10 +2462,10 @@ namespace Dorrevia.Core
             Int32 status = (int)Error.NONE;
             ProductList = new Dictionary<string, string[]>();
             String[] products;
-            if (mProductConfig.GetProducts(out products) == 1)
+            if (mProductConfig.GetProducts(out products) == (int)Error.NONE)
             {
                 this.getProductsItems(products, out ProductList);
-                status = 1;
+                status = (int)Error.NONE;
             }
 
             return status;
@@ -2495,7 +2495,7 @@ namespace Dorrevia.Core
             string maxProjects = String.Empty;
             MaxProjects = 0;
             status = mSettings.parseXml("MAXRECENTPROJECTS", "GeneralSettings", out maxProjects);
-            if (status == 1 && !String.IsNullOrEmpty(maxProjects))
+            if (status == (int)Error.NONE && !String.IsNullOrEmpty(maxProjects))
             {
                 Int32.TryParse(maxProjects, NumberStyles.Float, CultureInfo.InvariantCulture, out MaxProjects);
                 if (MaxProjects > 0)
@@ -2531,7 +2531,7 @@ namespace Dorrevia.Core
             if (!String.IsNullOrEmpty(GroupName) && !String.IsNullOrEmpty(ParameterName) && !String.IsNullOrEmpty(ConfigFilePath))
             {
                 status = getDevice(ConfigFilePath, ref device);
-                if (status == 1 && device != null)
+                if (status == (int)Error.NONE && device != null)
                 {
                     status = device.AddtoFavouritesGroup(GroupName, ParameterName, ref ParameterCollection);
                 }
@@ -2548,7 +2548,7 @@ namespace Dorrevia.Core
             if (!String.IsNullOrEmpty(GroupName) && !String.IsNullOrEmpty(ParameterName) && !String.IsNullOrEmpty(ConfigFilePath))
             {
                 status = getDevice(ConfigFilePath, ref device);
-                if (status == 1 && device != null)
+                if (status == (int)Error.NONE && device != null)
                 {
                     status = device.RemovefromFavouritesGroup(GroupName, ParameterName, ref ParameterCollection);
                 }
@@ -2565,7 +2565,7 @@ namespace Dorrevia.Core
             if (!String.IsNullOrEmpty(DestinationPath) && !String.IsNullOrEmpty(DeviceKey))
             {
                 status = getDevice(DeviceKey, ref device);
-                if (status == 1)
+                if (status == (int)Error.NONE)
                 {
                     if (device != null)
                     {
@@ -2612,25 +2612,25 @@ namespace Dorrevia.Core
                 status = mProductConfig.GetProductConfigInfo(Name0, "CONNECTION", "PROTOCOL", "VALUE", out protocolName);
 
                 status = getDevice(DeviceKey, ref device);
-                if (status != 1)
+                if (status != (int)Error.NONE)
                 {
                     status = createDevice(DeviceKey, ref device);
                 }
 
-                if (status == 1)
+                if (status == (int)Error.NONE)
                 {
                     status = getComm(CommPort, out commObject);
-                    if (status != 1)
+                    if (status != (int)Error.NONE)
                     {
                         status = createComm(CommPort, commName, ref commObject);
                     }
 
-                    if (status == 1)
+                    if (status == (int)Error.NONE)
                     {
                         if (device != null)
                         {
                             status = device.Init(Name0, Name1, Name2, Name3, Name4, Name5, mLogFile, mProductConfig, mSettings, mMapMgr, mUser, mHelpMgr, mProjectMgr);
-                            if (status == 1)
+                            if (status == (int)Error.NONE)
                             {
                                 device.SetCommObject(CommPort, ref commObject);
                                 // Exact type comparison: only USBMyK, not a subclass, receives the
@@ -2686,25 +2686,25 @@ namespace Dorrevia.Core
                 status = mProductConfig.GetProductConfigInfo(Name0, "CONNECTION", "PROTOCOL", "VALUE", out protocolName);
 
                 status = getDevice(DeviceKey, ref device);
-                if (status != 1)
+                if (status != (int)Error.NONE)
                 {
                     status = createDevice(DeviceKey, ref device);
                 }
 
-                if (status == 1)
+                if (status == (int)Error.NONE)
                 {
                     status = getComm(CommPort, out commObject);
-                    if (status != 1)
+                    if (status != (int)Error.NONE)
                     {
                         status = createComm(CommPort, commName, ref commObject);
                     }
 
-                    if (status == 1)
+                    if (status == (int)Error.NONE)
                     {
                         if (device != null)
                         {
                             status = device.Init(Name0, Name1, Name2, Name3, Name4, Name5, mLogFile, mProductConfig, mSettings, mMapMgr, mUser, mHelpMgr, mProjectMgr);
-                            if (status == 1)
+                            if (status == (int)Error.NONE)
                             {
                                 device.SetCommObject(CommPort, ref commObject);
                                 if (commObject.GetType() == typeof(USBMyK))
@@ -3818,7 +3818,7 @@ namespace Dorrevia.Core
         {
             IDevice device = null;
 
-            if (getDevice(deviceKey, ref device) == 1)
+            if (getDevice(deviceKey, ref device) == (int)Error.NONE)
             {
                 if (device != null)
                 {
@@ -3946,7 +3946,7 @@ namespace Dorrevia.Core
             convertedMinValue = float.Parse(minValue);
             convertedMaxValue = float.Parse(maxValue);
 
-            if (readOnlyStatus != 1)
+            if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
             {
                 Single originalDefaultValue = float.Parse(defaultValue);
                 formattedvalue = this.getFormatingValue(ScaleValue);
@@ -3973,7 +3973,7 @@ namespace Dorrevia.Core
                     if (unit.Contains("k") || unit.Contains("K"))
                     {
                         Unit = "°F";
-                        if (readOnlyStatus != 1)
+                        if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
                         {
                             DefaultValue = (float.Parse(defaultValue) * (float)1.8).ToString(formattedvalue);
                             MinValue = (convertedMinValue * (float)1.8).ToString(formattedvalue);
@@ -3985,7 +3985,7 @@ namespace Dorrevia.Core
                     {
                         // Bar gauge to PSI uses the factor 14.5. Example: 2 barg gives 29 PSI.
                         Unit = "PSI";
-                        if (readOnlyStatus != 1)
+                        if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
                         {
                             DefaultValue = (float.Parse(defaultValue) * (float)14.5).ToString(formattedvalue);
                             MinValue = (convertedMinValue * (float)14.5).ToString(formattedvalue);
@@ -3997,7 +3997,7 @@ namespace Dorrevia.Core
                     {
                         // Absolute temperature: F = C × 9/5 + 32. Example: 4 °C gives 39.2 °F.
                         Unit = "°F";
-                        if (readOnlyStatus != 1)
+                        if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
                         {
                             // The raw scale text, e.g. "10", is passed here, not the "0.0"
                             // pattern, because formatDecimalPlace accepts the scale form.
@@ -4008,11 +4008,11 @@ namespace Dorrevia.Core
                         Value = this.formatDecimalPlace(PARAMETER.Value * 9.0f / 5.0f + 32, ScaleValue);
                     }
 
-                    status = 1;
+                    status = (int)Error.NONE;
                 }
                 else
                 {
-                    if (readOnlyStatus != 1)
+                    if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
                     {
                         Single originalDefaultValue = float.Parse(defaultValue);
                         DefaultValue = originalDefaultValue.ToString(formattedvalue);
@@ -4083,7 +4083,7 @@ namespace Dorrevia.Core
 
             Unit = unit;
 
-            if (readOnlyStatus != 1)
+            if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
             {
                 formattedvalue = this.getFormatingValue(ScaleValue);
 
@@ -4107,7 +4107,7 @@ namespace Dorrevia.Core
                     if (UnitUniqueId.Equals("-38"))
                     {
                         Unit = "°F";
-                        if (readOnlyStatus != 1)
+                        if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
                         {
                             DefaultValue = (defaultValue*1.8f).ToString(formattedvalue);
                             MinValue = (convertedMinValue*1.8f).ToString(formattedvalue);
@@ -4118,7 +4118,7 @@ namespace Dorrevia.Core
                     else if (UnitUniqueId.Equals("-32"))
                     {
                         Unit = "PSI";
-                        if (readOnlyStatus != 1)
+                        if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
                         {
                             DefaultValue = (defaultValue*14.5f).ToString(formattedvalue);
                             MinValue = (convertedMinValue*14.5f).ToString(formattedvalue);
@@ -4129,7 +4129,7 @@ namespace Dorrevia.Core
                     else
                     {
                         Unit = "°F";
-                        if (readOnlyStatus != 1)
+                        if (readOnlyStatus != (int)Parameter.ParameterStatus.READONLY_ENABLE)
                         {
                             DefaultValue = formatDecimalPlace(
                                 defaultValue * 9.0f / 5.0f + 32,
@@ -4146,7 +4146,7 @@ namespace Dorrevia.Core
                             ScaleValue);
                     }
 
-                    status = 1;
+                    status = (int)Error.NONE;
                 }
                 else
                 {
@@ -5039,28 +5039,28 @@ namespace Dorrevia.Core
                                 {
                                     ListCommPorts.Add("PID_6001");
                                     CommPort = ListCommPorts.ToArray();
-                                    status = 1;
+                                    status = (int)Error.NONE;
                                     break;
                                 }
                                 else if (commPorts[0].ToUpper().IndexOf("PID_2303") != -1)
                                 {
                                     ListCommPorts.Add("PID_2303");
                                     CommPort = ListCommPorts.ToArray();
-                                    status = 1;
+                                    status = (int)Error.NONE;
                                     break;
                                 }
                                 else if (commPorts[0].ToUpper().IndexOf("PID_EA60") != -1)
                                 {
                                     ListCommPorts.Add("PID_EA60");
                                     CommPort = ListCommPorts.ToArray();
-                                    status = 1;
+                                    status = (int)Error.NONE;
                                     break;
                                 }
                                 else
                                 {
                                     ListCommPorts.Add("PID_6002");
                                     CommPort = ListCommPorts.ToArray();
-                                    status = 1;
+                                    status = (int)Error.NONE;
                                     break;
                                 }
                             }
@@ -5072,7 +5072,7 @@ namespace Dorrevia.Core
                             {
                                 ListCommPorts.Add("PID_FFE4");
                                 CommPort = ListCommPorts.ToArray();
-                                status = 1;
+                                status = (int)Error.NONE;
                                 break;
                             }
                         }
@@ -5091,14 +5091,14 @@ namespace Dorrevia.Core
                                 {
                                     ListCommPorts.Add("PID_2303");
                                     CommPort = ListCommPorts.ToArray();
-                                    status = 1;
+                                    status = (int)Error.NONE;
                                     break;
                                 }
                                 else if (mo["PNPDeviceID"].ToString().Contains("VID_10C4&PID_EA60"))
                                 {
                                     ListCommPorts.Add("PID_EA60");
                                     CommPort = ListCommPorts.ToArray();
-                                    status = 1;
+                                    status = (int)Error.NONE;
                                     break;
                                 }
                             }
@@ -5114,7 +5114,7 @@ namespace Dorrevia.Core
                         {
                             ListCommPorts.Add("USB\\VID_0403&PID_6001\\A7047SN0");
                             CommPort = ListCommPorts.ToArray();
-                            status = 1;
+                            status = (int)Error.NONE;
                         }
                     }
 
@@ -6432,7 +6432,7 @@ namespace Dorrevia.Core
 
             ProductList = new Dictionary<String, String[]>();
             String[] products;
-            if (mProductConfig.GetCreateNewProducts(out products) == 1)
+            if (mProductConfig.GetCreateNewProducts(out products) == (int)Error.NONE)
             {
                 this.getProductsItems(products, out ProductList);
                 Status = (int)Error.NONE;
@@ -6563,7 +6563,7 @@ namespace Dorrevia.Core
                                     "/" + nameFour[0].ToString() + "/" + nameFive[0].ToString() +
                                     "/" + communicationName[0].ToString() + "/" + protocolName[0].ToString() +
                                     "/" + commObj[0].ToString();
-                        if (mconnectedControllerDetails.SetConnectedDeviceInfo(outputValue) == 1)
+                        if (mconnectedControllerDetails.SetConnectedDeviceInfo(outputValue) == (int)Error.NONE)
                         {
                             ConnectedDeviceInfo projectinfo;
                             mconnectedControllerDetails.GetConnectedDeviceInfo(out projectinfo);
@@ -6654,7 +6654,7 @@ namespace Dorrevia.Core
                     }
                 }
                 status = getDevice(devicekey, ref device);
-                if (status != 1)
+                if (status != (int)Error.NONE)
                 {
                     status = createDevice(devicekey, ref device);
                 }

@@ -284,7 +284,7 @@ namespace Dorrevia.Core
             if (ret == Constants.ERR_SUCCESS)
             {
                 // ResponseInfo stays null when the reply does not parse, but ret is still success.
-                if (mETC1HMaster.ParseResponse(response, response.Length, out ResponseInfo) == 1)
+                if (mETC1HMaster.ParseResponse(response, response.Length, out ResponseInfo) == (int)General.CONS_RES_SUCESS)
                 {
                     ret = Constants.ERR_SUCCESS;
                 }
@@ -342,7 +342,7 @@ namespace Dorrevia.Core
             }
             if (ret == Constants.ERR_SUCCESS)
             {
-                if (mETC1HMaster.ParseWriteResponse(response, response.Length, out ResponseInfo) == 1)
+                if (mETC1HMaster.ParseWriteResponse(response, response.Length, out ResponseInfo) == (int)General.CONS_RES_SUCESS)
                 {
                     ret = Constants.ERR_SUCCESS;
                 }

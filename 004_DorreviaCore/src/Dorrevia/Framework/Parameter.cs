@@ -21,7 +21,7 @@ namespace Dorrevia.Framework
         /// <summary>
         /// Defaults to 1 until a caller sets it; the getter falls back to the same 1.
         /// </summary>
-        private int mReadOnly = 1;
+        private int mReadOnly = (int)ParameterStatus.READONLY_ENABLE;
         private readonly Object mReadOnlyLock = new Object();
 
         private readonly Object mDoubleValueLock = new Object();
@@ -71,7 +71,7 @@ namespace Dorrevia.Framework
         {
             get
             {
-                int lInt_Val = 1;
+                int lInt_Val = (int)ParameterStatus.READONLY_ENABLE;
                 lock (mReadOnlyLock)
                 {
                     lInt_Val = mReadOnly;
