@@ -729,7 +729,7 @@ namespace Dorrevia.Core
                                         quickSetupStrings.Add(quickParam, parameterKey);
                                     }
 
-                                    var s = quickSetupStrings.Keys.ToList().OrderBy(x => SortBySequence(x)); ;
+                                    var s = quickSetupStrings.Keys.ToList().OrderBy(x => SortBySequence(x));
 
                                     List<string> stepListOne = new List<string>();
                                     List<string> stepListTwo = new List<string>();

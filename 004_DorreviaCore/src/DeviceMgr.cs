@@ -6441,7 +6441,6 @@ namespace Dorrevia.Core
             return Status;
         }
         #endregion
-        #region Phase15
         public Int32 getControllerValues(String DeviceKey, IController ICONTROLLER, ref Dictionary<String, IParameter> mDeviceParameterCollection)
         {
 
@@ -6467,7 +6466,6 @@ namespace Dorrevia.Core
 
             return status;
         }
-        #endregion
         /// <summary>
         /// Bluetooth counterpart of DeviceIdentification. It handles the single controller reported
         /// by the BLE singleton on socket "0". The advertised name is mapped to a Name0 through

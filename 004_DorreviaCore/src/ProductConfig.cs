@@ -1561,7 +1561,7 @@ namespace Dorrevia.Core
             var productModels = XDocument.Load("ProductConfig.xml").Descendants("DATABASE");
             if (productModels != null && !string.IsNullOrEmpty(ProductType))
             {
-                ModelTypes = productModels.Where(c => c.Attribute("Label").Value.Equals(ProductType)).Select(s => s.Attribute("Name2").Value).ToArray(); ;
+                ModelTypes = productModels.Where(c => c.Attribute("Label").Value.Equals(ProductType)).Select(s => s.Attribute("Name2").Value).ToArray();
                 retVal = 1;
             }
             else
