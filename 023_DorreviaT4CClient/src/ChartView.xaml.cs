@@ -926,11 +926,10 @@ namespace Dorrevia.T4CClient
                 }
 
             }
-            int lTime = mPlotIntervalInSec;
             // 60 / interval is integer division. A 7 s interval gives 8 points per minute, so "1
             // Hr view" is 60 * 8 = 480 points; intervals above 60 s give 0. mPlotIntervalInSec
             // must be above zero here.
-            lEngValue = lScaleVal * (60 / lTime);
+            lEngValue = lScaleVal * (60 / mPlotIntervalInSec);
 
             return (int)Math.Round(lEngValue, MidpointRounding.AwayFromZero);
         }
@@ -2022,8 +2021,7 @@ namespace Dorrevia.T4CClient
 
             }
 
-            int lReturn = 1;
-            return lReturn;
+            return 1;
         }
 
         public void ResetView()
@@ -2103,8 +2101,7 @@ namespace Dorrevia.T4CClient
         public List<string> GetParameterList()
         {
             // Returns the live list, not a copy, so changes made by the caller affect this chart.
-            List<string> lParamList = mParameterList;
-            return lParamList;
+            return mParameterList;
         }
 
         public void ToggleChart()

@@ -1454,7 +1454,7 @@ namespace Dorrevia.T4CClient
             string name = "EKE-100";
             // The shown text is passed as the value, so the image for a text box reflects what is
             // typed.
-            string value = ((TextBox)(sender)).Text.ToString();
+            string value = ((TextBox)(sender)).Text;
             setUIValues(paramName);
             showWizardImageandDescription(name, paramBitmapName, value);
 
@@ -1804,9 +1804,9 @@ namespace Dorrevia.T4CClient
             GetValidNumber getvalidnumber = new GetValidNumber();
 
             // Empty or invalid text is replaced by the validator's output in the else branch.
-            if (!string.IsNullOrEmpty(txtBox.Text) && getvalidnumber.IsValidNumber(txtBox.Text.ToString(), mCultureKey_EKE100))
+            if (!string.IsNullOrEmpty(txtBox.Text) && getvalidnumber.IsValidNumber(txtBox.Text, mCultureKey_EKE100))
             {
-                string editValue = txtBox.Text.ToString();
+                string editValue = txtBox.Text;
 
                 string cultureditValue = string.Empty;
                 if (!string.IsNullOrEmpty(editValue))

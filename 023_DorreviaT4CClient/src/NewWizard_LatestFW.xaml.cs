@@ -989,7 +989,7 @@ namespace Dorrevia.T4CClient
             string paramname = objIParameter.ParameterDataRow["Name"].ToString();
             string controllerName = "EKE1x";
 
-            string enumvalue = ((TextBox)sender).Text.ToString();
+            string enumvalue = ((TextBox)sender).Text;
             setUIValues(uniqueID);
             showWizardImageandDescription(controllerName, paramname, enumvalue);
         }
@@ -1350,9 +1350,9 @@ namespace Dorrevia.T4CClient
             GetValidNumber getValidNumber = new GetValidNumber();
 
             // Empty or non-numeric input is replaced with the value returned by the validator.
-            if (!string.IsNullOrEmpty(inputBox.Text) && getValidNumber.IsValidNumber(inputBox.Text.ToString(), mCultureKey))
+            if (!string.IsNullOrEmpty(inputBox.Text) && getValidNumber.IsValidNumber(inputBox.Text, mCultureKey))
             {
-                string text = inputBox.Text.ToString();
+                string text = inputBox.Text;
                 string stringValue = string.Empty;
 
                 if (!string.IsNullOrEmpty(text))

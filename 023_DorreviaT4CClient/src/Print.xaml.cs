@@ -26,7 +26,7 @@ namespace Dorrevia.T4CClient
         {
             this.Activate();
             xpsDoc = new XpsDocument(szPath, FileAccess.Read);
-            this.dv.Document = xpsDoc.GetFixedDocumentSequence() as System.Windows.Documents.IDocumentPaginatorSource;
+            this.dv.Document = xpsDoc.GetFixedDocumentSequence();
         }
 
         /// <summary>

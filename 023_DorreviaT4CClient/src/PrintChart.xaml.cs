@@ -23,7 +23,7 @@
             {
                 xpsDoc = new XpsDocument(szPath, FileAccess.ReadWrite);
 
-                docviewer.Document = xpsDoc.GetFixedDocumentSequence() as System.Windows.Documents.IDocumentPaginatorSource;
+                docviewer.Document = xpsDoc.GetFixedDocumentSequence();
                 docviewer.Focus();
             }
 

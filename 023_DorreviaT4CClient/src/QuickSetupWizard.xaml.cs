@@ -220,7 +220,7 @@ namespace Dorrevia.T4CClient
 						string text2 = streamReader.ReadLine();
 						if (text2.Contains(name3))
 						{
-							result = text2.Split('#')[0].ToString();
+							result = text2.Split('#')[0];
 							break;
 						}
 					}
@@ -231,8 +231,6 @@ namespace Dorrevia.T4CClient
 
 		private void Window_Loaded(object sender, RoutedEventArgs e)
 		{
-			string mName = mName0;
-			string mName2 = this.mName1;
 			mDuplicateKeyList.Clear();
 			string aKCCAppId = getAKCCAppId(mName3);
 			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
@@ -335,9 +333,9 @@ namespace Dorrevia.T4CClient
 							mController.GetEnumName(mDeviceKey, text6, (int)num, out value);
 							if (text5 == ApplicationUniqueID)
 							{
-								mController.GetAppTypeByName13(mName, mName2, mName3, out string AppTypeName);
+								mController.GetAppTypeByName13(mName0, mName1, mName3, out string AppTypeName);
 								string appName = AppTypeName + "_App" + (num2 - 1).ToString();
-								showDescriptionImage(mName, appName, this.mName2, value);
+								showDescriptionImage(mName0, appName, this.mName2, value);
 							}
 							string[] array3 = array2;
 							foreach (string text7 in array3)
@@ -470,7 +468,7 @@ namespace Dorrevia.T4CClient
 							// The fourth '#'-separated field of the first matching variant line is
 							// the application-mode UniqueID. It stays empty if the file or the
 							// line is missing. The method always returns 1.
-							ApplicationUniqueID = text2.Split('#')[3].ToString();
+							ApplicationUniqueID = text2.Split('#')[3];
 							break;
 						}
 					}
@@ -818,7 +816,7 @@ namespace Dorrevia.T4CClient
 			text2 = textBox.Text;
 			// A valid number is range-checked in display units and then applied through script
 			// case 0. An out-of-range value shows the limits and restores the previous value.
-			if (new GetValidNumber().IsValidNumber(textBox.Text.ToString(), mCultureKey))
+			if (new GetValidNumber().IsValidNumber(textBox.Text, mCultureKey))
 			{
 				if (mParameterModelListToRead.ContainsKey(text))
 				{

@@ -937,7 +937,7 @@ namespace Dorrevia.T4CClient
             string FilePath = Path.Combine(txtFilePath.Text, "SimulatorName.txt");
             // Validation runs only when the marker file is absent, so its messages can appear a
             // second time during one save.
-            if (!File.Exists(FilePath) && ISValidDirectory(txtFilePath.Text.ToString()))
+            if (!File.Exists(FilePath) && ISValidDirectory(txtFilePath.Text))
             {
                 // Encoding.Default writes the file in the system ANSI code page.
                 File.WriteAllText(FilePath, "SIMULATOR", System.Text.Encoding.Default);
@@ -1032,8 +1032,8 @@ namespace Dorrevia.T4CClient
             getUnitDisplay(cmbTempconverter.SelectedIndex.ToString(), out strSelectedText);
             objSettingProperty.Units = strSelectedText;
             objSettingProperty.Language = cmbLanguages.SelectedItem.ToString();
-            objSettingProperty.FilePath = txtFilePath.Text.ToString();
-            objSettingProperty.CANBaudRate = cmbBaudrate.Text.ToString();
+            objSettingProperty.FilePath = txtFilePath.Text;
+            objSettingProperty.CANBaudRate = cmbBaudrate.Text;
             // IsFirst is always saved as "FALSE".
             objSettingProperty.IsfirstEntry = "FALSE";
             if (chkPasswordEnable.IsChecked.GetValueOrDefault())

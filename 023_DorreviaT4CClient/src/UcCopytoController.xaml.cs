@@ -281,7 +281,7 @@ namespace Dorrevia.T4CClient
             // The control is its own DataContext so that the SelectedFavFile binding on the
             // favourites grid resolves to the property below.
             this.DataContext = this;
-            mHomePage = (IHomePage)homeUI;
+            mHomePage = homeUI;
             mmHomePage = homeUI;
             mNotification = Views.Notification.GetInstance(mmHomePage, controller);
             mController = controller;
@@ -354,7 +354,7 @@ namespace Dorrevia.T4CClient
                 mCntrIndex = 0;
                 lblProgCounter.Text = mCntrIndex.ToString();
             }
-            mStatusView = UCconnectedcontrol as IStatusView;
+            mStatusView = UCconnectedcontrol;
             mStatusView.Init(ICONTROLLER, this);
             mHomePage.UpdateMenuVisibilityFor("CopyToController");
             mHomePage.UpdateMenuStateFor("CopyToControllerDeviceNotConnected");
@@ -404,7 +404,7 @@ namespace Dorrevia.T4CClient
                 // Enabling controls and starting the heartbeat are posted, so they run after the
                 // names above are in place.
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => checkExistingDeviceAndConnectThreadfunction()));
-                autofirmwareupdate = AutoFirmwareUpdate.GetInstance(mController, (HomePage)mmHomePage,mController.GetConnectedDeviceInfo());
+                autofirmwareupdate = AutoFirmwareUpdate.GetInstance(mController, mmHomePage,mController.GetConnectedDeviceInfo());
             }
             else
             {
@@ -1567,7 +1567,7 @@ namespace Dorrevia.T4CClient
                         mProductSpecificInfo.TryGetValue("CodeNumber", out mXmlName3);
                         if (!String.IsNullOrEmpty(mXmlName3))
                         {
-                            if (mXmlName3.Substring(0, 8).ToString() == mName3)
+                            if (mXmlName3.Substring(0, 8) == mName3)
                             {
                                 btnUpdate.IsEnabled = true;
                             }
@@ -2173,9 +2173,7 @@ namespace Dorrevia.T4CClient
             }
             catch (Exception ex)
             {
-                string strMessage = ex.Message.ToString();
-                string errorMessage = strMessage;
-                MessageBoxDisplay.Show(errorMessage, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                MessageBoxDisplay.Show(ex.Message, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 
                 EnableControls(mHomePage);
                 enableDownloadControls();
@@ -2878,7 +2876,7 @@ namespace Dorrevia.T4CClient
                             Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => btnSetAsFavourite.Visibility = Visibility.Collapsed));
                         }
                     }
-                    autofirmwareupdate = AutoFirmwareUpdate.GetInstance(mController, (HomePage)mmHomePage, mController.GetConnectedDeviceInfo());
+                    autofirmwareupdate = AutoFirmwareUpdate.GetInstance(mController, mmHomePage, mController.GetConnectedDeviceInfo());
                 }
                 else
                 {
@@ -3244,7 +3242,7 @@ namespace Dorrevia.T4CClient
         {
             if (rdbSingle.IsChecked == false)
             {
-                if (!string.IsNullOrEmpty(txtCounter.Text.ToString()))
+                if (!string.IsNullOrEmpty(txtCounter.Text))
                 {
                     mNoOfController = int.Parse(txtCounter.Text);
                     if (mCntrIndex >= mNoOfController)
@@ -3463,7 +3461,7 @@ namespace Dorrevia.T4CClient
                         DeviceKey = connectedDeviceInfo.DeviceKey;
 
 
-                        autofirmwareupdate = AutoFirmwareUpdate.GetInstance(mController, (HomePage)mmHomePage, mController.GetConnectedDeviceInfo());
+                        autofirmwareupdate = AutoFirmwareUpdate.GetInstance(mController, mmHomePage, mController.GetConnectedDeviceInfo());
 
                         // This placeholder name means the device's CDF must be fetched before its
                         // variant is known. The download is tried first and the device read is the
@@ -3476,7 +3474,7 @@ namespace Dorrevia.T4CClient
                             mController.GetSaveASLocation(out ConfigPath);
                             if (!Directory.Exists(ConfigPath))
                             {
-                                ConfigPath = "C:\\KoolProg\\Configurations".ToString();
+                                ConfigPath = "C:\\KoolProg\\Configurations";
                             }
 
                             ReadCDFOnline readCDFOnline = new ReadCDFOnline();
@@ -3796,7 +3794,7 @@ namespace Dorrevia.T4CClient
 
                         updateProductInfo(defaultController, defaultDescription, defaultSoftware, mProductSpecificInfo);
 
-                        mController.closeDevice(txtFilePath.Text.ToString());
+                        mController.closeDevice(txtFilePath.Text);
                         mFilePath = txtFilePath.Text;
                         txtFilePath.Text = mFilePath;
                     }

@@ -27,7 +27,7 @@ namespace Dorrevia.T4CClient
             string userInput = e.Text[0].ToString();
             // Parses the whole text with the invariant culture. A numeric entry skips the second
             // test.
-            bool isNumeric = Int32.TryParse(e.Text.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            bool isNumeric = Int32.TryParse(e.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
             string charaterCheck = "& * | ; : < > / \" ? \\ , ' ";
             string errorString = mResourceMgr.GetString("Msg_CharacterNotSupport", mCultureKey);
             // The 200 ms timeout makes the match throw rather than hang.

@@ -161,7 +161,7 @@ namespace Dorrevia.T4CClient.Utility
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message.ToString());
+                Console.WriteLine(ex.Message);
             }
             return Encoding.UTF8.GetString(encryptedBytes);
         }

@@ -205,7 +205,7 @@ namespace Dorrevia.T4CClient.Utility
                             }
                             catch (Exception ex)
                             {
-                                MessageBoxDisplay.Show(ex.Message.ToString(), "KoolProg", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                MessageBoxDisplay.Show(ex.Message, "KoolProg", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 Process.GetCurrentProcess().Kill();
                             }
                         }

@@ -33,16 +33,15 @@ namespace Dorrevia.T4CClient.Utility
         {
             mResourceMgr = new ResourceManager("Dorrevia.T4CClient.Properties.Resources", Assembly.GetExecutingAssembly());
             string cultureKey = string.Empty;
-            IController mController = ICONTROLLER;
             mExistGroupList = new List<string>();
 
-            if (mController != null)
+            if (ICONTROLLER != null)
             {
-                int result = mController.GetDefaultLanguage(out cultureKey);
+                int result = ICONTROLLER.GetDefaultLanguage(out cultureKey);
 
                 if (result == 1)
                 {
-                    result = mController.GetLanguageCulture(cultureKey, out mCultureKey);
+                    result = ICONTROLLER.GetLanguageCulture(cultureKey, out mCultureKey);
                     if (result == 1)
                     {
                         // This also changes number and date formatting for all later work on this

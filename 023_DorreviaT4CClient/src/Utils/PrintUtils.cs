@@ -98,7 +98,7 @@ namespace Dorrevia.T4CClient.Utils
                 firstTable = objDoc.Tables.Add((Microsoft.Office.Interop.Word.Range)oRng, 1, 2, ref oMissing, ref oMissing);
                 firstTable.Cell(1, 1).Range.Text = "";
                 firstTable.Cell(1, 2).Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphRight;
-                Microsoft.Office.Interop.Word.Range cellrange = (Microsoft.Office.Interop.Word.Range)firstTable.Cell(1, 2).Range;
+                Microsoft.Office.Interop.Word.Range cellrange = firstTable.Cell(1, 2).Range;
                 Image image = null;
                 image = (Image)commonResource.GetObject("Dorrevia_Logo");
                 Graphics graph = Graphics.FromImage(image);
@@ -278,7 +278,7 @@ namespace Dorrevia.T4CClient.Utils
 
                 GetCollapseGroupResult resultCollapse = new GetCollapseGroupResult();
                 var groupResultPrint = resultCollapse.getGroupName(paraValue.GroupName, mGroupVisibilityCollection);
-                if (parameter != null && parameter.ReadOnly != 1 && (byte)paraValue.Visibility == 0  && groupResultPrint == 1)
+                if (parameter != null && parameter.ReadOnly != 1 && paraValue.Visibility == Visibility.Visible  && groupResultPrint == 1)
                 {
                     parameterKey = mParameterCollection.Keys.ElementAt(i).ToString();
                     mProductConfig.GetProductConfigInfo(name0, "MAPFILE", "PARAMETERDISPLAY", "VALUE", out filePath);
