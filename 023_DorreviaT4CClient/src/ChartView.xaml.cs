@@ -328,10 +328,10 @@ namespace Dorrevia.T4CClient
                 homePage = HomePage.GetInstance(mController);
                 int lResult = mController.GetDefaultLanguage(out lKey);
                 mController.GetDefaultLocation(out mDefaultLocation);
-                if (lResult == 1)
+                if (lResult == RetCode.OK)
                 {
                     lResult = mController.GetLanguageCulture(lKey, out mCultureKey);
-                    if (lResult == 1)
+                    if (lResult == RetCode.OK)
                     {
                         Thread.CurrentThread.CurrentCulture = mCultureKey;
                         Thread.CurrentThread.CurrentUICulture = mCultureKey;
@@ -1231,7 +1231,7 @@ namespace Dorrevia.T4CClient
 
         public void UpdateStatus(int EngineStatus, int Status, string Message, DateTime Now)
         {
-            if (EngineStatus == -212) // Log information
+            if (EngineStatus == Constants.CORE_ENGINESTARTED) // Log information
             {
                 if (mSBLog == null)
                 {
@@ -1316,13 +1316,13 @@ namespace Dorrevia.T4CClient
                 }
             }
 
-            if (EngineStatus == -215) //Cycle Start
+            if (EngineStatus == Constants.CORE_CYCLESTARTED) //Cycle Start
             {
                 mCycleStopWatch.Reset();
                 mCycleStopWatch.Start();
             }
 
-            if (EngineStatus == -216) //Cycle End
+            if (EngineStatus == Constants.CORE_LASTREAD_LOG_SUCCESS) //Cycle End
             {
                 mCycleStopWatch.Stop();
                 // The lambda reads ElapsedMilliseconds when the dispatcher runs it, not when it is
@@ -1331,7 +1331,7 @@ namespace Dorrevia.T4CClient
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => updateReadCycle(Now, (int)mCycleStopWatch.ElapsedMilliseconds)));
             }
 
-            if (EngineStatus == -213) // Update status
+            if (EngineStatus == Constants.CORE_ENGINESTOPPED) // Update status
             {
                 {
                     // handleCloseView touches controls, so it is posted to the UI thread.

@@ -157,10 +157,10 @@ namespace Dorrevia.T4CClient
             if (this.mController != null)
             {
                 int returnValue = this.mController.GetDefaultLanguage(out language);
-                if (returnValue == 1)
+                if (returnValue == RetCode.OK)
                 {
                     returnValue = this.mController.GetLanguageCulture(language, out this.mCultureKey);
-                    if (returnValue == 1)
+                    if (returnValue == RetCode.OK)
                     {
                         Thread.CurrentThread.CurrentCulture = this.mCultureKey;
                         Thread.CurrentThread.CurrentUICulture = this.mCultureKey;

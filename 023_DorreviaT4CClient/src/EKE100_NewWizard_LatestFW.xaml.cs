@@ -144,10 +144,10 @@ namespace Dorrevia.T4CClient
                 // fails, mCultureKey_EKE100 stays null, and ResourceManager.GetString with a null
                 // culture falls back to the current UI culture.
                 int result = mController.GetDefaultLanguage(out uiLanguage);
-                if (result == 1)
+                if (result == RetCode.OK)
                 {
                     result = mController.GetLanguageCulture(uiLanguage, out this.mCultureKey_EKE100);
-                    if (result == 1)
+                    if (result == RetCode.OK)
                     {
                         // Setting the thread culture makes every float.Parse and ToString without
                         // an explicit culture follow the UI language. SetCultureValue,

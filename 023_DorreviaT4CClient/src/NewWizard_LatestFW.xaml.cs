@@ -47,11 +47,11 @@ namespace Dorrevia.T4CClient
             {
                 int status = mController.GetDefaultLanguage(out Language);
 
-                if (status == 1)
+                if (status == RetCode.OK)
                 {
                     status = mController.GetLanguageCulture(Language, out mCultureKey);
 
-                    if (status == 1)
+                    if (status == RetCode.OK)
                     {
 
                         // From here on, float.Parse and ToString without a provider follow the

@@ -119,10 +119,10 @@ namespace Dorrevia.T4CClient
 			if (mController != null)
 			{
 				int num = mController.GetDefaultLanguage(out result);
-				if (num == 1)
+				if (num == RetCode.OK)
 				{
 					num = mController.GetLanguageCulture(result, out mCultureKey);
-					if (num == 1)
+					if (num == RetCode.OK)
 					{
 						// The thread culture follows the saved default language. If either lookup
 						// fails the culture stays unchanged and mCultureKey stays null, so the

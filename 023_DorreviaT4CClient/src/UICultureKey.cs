@@ -28,7 +28,7 @@ namespace Dorrevia.T4CClient
                 int success = mController.GetDefaultLanguage(out defaultLanguageKey);
                 // If the default language lookup fails, null is returned and no culture is looked
                 // up.
-                if (success == 1)
+                if (success == RetCode.OK)
                 {
                     success = mController.GetLanguageCulture(defaultLanguageKey, out retVal);
                 }

@@ -2609,7 +2609,7 @@ namespace Dorrevia.T4CClient
             int result = 1;
 
 
-            if (EngineStatus == -212)
+            if (EngineStatus == Constants.CORE_ENGINESTARTED)
             {
                 // -212 disables the controls only while no heartbeat is running.
                 if (!IsHeartBeatRunning)
@@ -2621,7 +2621,7 @@ namespace Dorrevia.T4CClient
                 }
             }
 
-            else if (EngineStatus == -215)
+            else if (EngineStatus == Constants.CORE_CYCLESTARTED)
             {
                 // -215 and -216 time one engine cycle. The status line then reads "time | elapsed
                 // ms | polled count".
@@ -2629,7 +2629,7 @@ namespace Dorrevia.T4CClient
                 mCycleStopWatch.Start();
             }
 
-            else if (EngineStatus == -216)
+            else if (EngineStatus == Constants.CORE_LASTREAD_LOG_SUCCESS)
             {
                 mController.setUpdatedReadValueStatus(mDeviceKey, true);
                 mCycleStopWatch.Stop();
@@ -2653,7 +2653,7 @@ namespace Dorrevia.T4CClient
                 mController.setParameterCollectionModificationStatus(mDeviceKey, false);
             }
 
-            else if (EngineStatus == -213)
+            else if (EngineStatus == Constants.CORE_ENGINESTOPPED)
             {
                 Console.WriteLine("Engine Stopped.");
 
@@ -2698,7 +2698,7 @@ namespace Dorrevia.T4CClient
                 }
             }
 
-            else if (EngineStatus == -218)
+            else if (EngineStatus == Constants.CORE_DEVICECHANGED)
             {
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => handleCloseView(Status, Message)));
             }
@@ -2844,12 +2844,12 @@ namespace Dorrevia.T4CClient
         /// </summary>
         public void UpdateDiscoveryStatus(int EngineStatus, int Status, string Message, string[] Name0, string[] Name1, string[] name2, string[] name3, string[] name4, string[] name5, string[] CommName, string[] ProtocolName, string[] CommPort, string[] DeviceKeyLocal)
         {
-            if (EngineStatus == -212)
+            if (EngineStatus == (int)Errors.DISCOVERY_STARTED)
             {
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => disableDownloadControls()));
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => mHomePage.UpdateMenuStateFor("CopyToControllerDeviceNotConnected")));
             }
-            if (EngineStatus == -213)
+            if (EngineStatus == (int)Errors.DISCOVERY_STOPPED)
             {
                 if (Status == 1)
                 {

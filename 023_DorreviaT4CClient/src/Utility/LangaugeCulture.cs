@@ -15,7 +15,7 @@ namespace Dorrevia.T4CClient.Utility
             if (Controller != null)
             {
                 int mGetDefLang = Controller.GetDefaultLanguage(out defaultSelectedLanguage);
-                if (mGetDefLang == 1)
+                if (mGetDefLang == RetCode.OK)
                 {
                     Controller.GetLanguageCulture(defaultSelectedLanguage, out CultureKey);
                 }

@@ -39,10 +39,10 @@ namespace Dorrevia.T4CClient.Utility
             {
                 int result = ICONTROLLER.GetDefaultLanguage(out cultureKey);
 
-                if (result == 1)
+                if (result == RetCode.OK)
                 {
                     result = ICONTROLLER.GetLanguageCulture(cultureKey, out mCultureKey);
-                    if (result == 1)
+                    if (result == RetCode.OK)
                     {
                         // This also changes number and date formatting for all later work on this
                         // thread.

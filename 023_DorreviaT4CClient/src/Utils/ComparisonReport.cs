@@ -48,11 +48,11 @@ namespace Dorrevia.T4CClient.Utils
                 // A result of 1 is treated as success. On any other result mCultureKey stays null,
                 // and GetString then falls back to the thread's current UI culture.
                 int result = mController.GetDefaultLanguage(out strLang);
-                if (result == 1)
+                if (result == RetCode.OK)
                 {
                     result = mController.GetLanguageCulture(strLang, out mCultureKey);
                   
-                        if (result == 1)
+                        if (result == RetCode.OK)
                         {
                             Thread.CurrentThread.CurrentCulture = mCultureKey;
                             Thread.CurrentThread.CurrentUICulture = mCultureKey;
