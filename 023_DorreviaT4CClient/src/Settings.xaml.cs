@@ -25,15 +25,15 @@ namespace Dorrevia.T4CClient
     /// <summary>
     /// Settings.xaml interaction logic
     /// </summary>    
-    //SGWIN-274:TO increse the code coverage.    
+    //TO increse the code coverage.    
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public partial class Settings : Window
     {
         private string mUserPassword = string.Empty;
         private IController mController = null;
-        //Add for FDOOMTOOLS-2150 - Logging user actions BEGIN
+        //Logging user actions BEGIN
         private ILogFile mLogFile = new LogFile();
-        //Add for FDOOMTOOLS-2150 - Logging user actions END
+        //Logging user actions END
         private ResourceManager mResourceMgr = null;
         /// <summary>
         /// This stays null until a language culture is resolved. GetString with a null culture uses
@@ -298,7 +298,7 @@ namespace Dorrevia.T4CClient
             return nRetValue;
         }
         /// <summary>
-        /// //BEGIN: Fix For FDT-510 : TempMonitoring Time delay 
+        /// //BEGIN: TempMonitoring Time delay 
         /// This function read the Time Out Between Each Refresh value a an XML
         /// </summary>
         /// <returns></returns>
@@ -314,7 +314,7 @@ namespace Dorrevia.T4CClient
             }
             return nRetValue;
         }
-        //END: Fix For FDT-510 : TempMonitoring Time delay 
+        //END: TempMonitoring Time delay 
         /// <summary>
         /// Read SAVEASFILEPATH from XML
         /// </summary>
@@ -588,7 +588,6 @@ namespace Dorrevia.T4CClient
                                  nodeSelection = "Group/ModbusSettingsAKCC25Name[@name='" + AttributeName + "']";
                                 if (selectedControllerName != "AK-CC25" && selectedControllerName!= "AK-CC55")
                                 {
-                                    //FDT-338
                                     nodeSelection = "Group/ModbusSettingsName[@name='" + AttributeName + "']";
                                 }
                             }
@@ -693,7 +692,7 @@ namespace Dorrevia.T4CClient
             this.Activate();
         }
         /// <summary>
-        /// SGWIN-312:Added for get controller details.
+        /// Added for get controller details.
         /// </summary>
         public void getControllerDetails()
         {
@@ -763,7 +762,7 @@ namespace Dorrevia.T4CClient
         private void SetValuesinUI(Dictionary<string, string> settingsValues)
         {
             int nIndex = 0;
-            //SGWIN-320:To get the Display settings
+            //To get the Display settings
             cmbLanguages.SelectedItem = objSettingProperty.Language;
             txtFilePath.Text = objSettingProperty.FilePath;
             SetTemperatureCmbValue(objSettingProperty.Units, out nIndex);
@@ -782,7 +781,7 @@ namespace Dorrevia.T4CClient
             // °C.
             if (!string.IsNullOrEmpty(UnitDisplay))
             {
-                // 20210208-Fix for int FDT-393, HD3 FDT-604 :Units of temperature bug.
+                // Units of temperature.
                 if (UnitDisplay == "Fahrenheit" || UnitDisplay == "°F")
                 {
                     DisplayIndex = 1;
@@ -959,13 +958,13 @@ namespace Dorrevia.T4CClient
         }
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            // KOOL-874031 If KoolKey restart is in progress, ignore button click
+            // If KoolKey restart is in progress, ignore button click
             if (mIsKoolKeyRestartInProgress)
                 return;
 
-            //Add for FDOOMTOOLS-2150 - Logging user actions BEGIN
+            //Logging user actions BEGIN
             mLogFile.LogUsageData("Save");
-            //Add for FDOOMTOOLS-2150 - Logging user actions END
+            //Logging user actions END
             if (chkPasswordEnable.IsChecked.GetValueOrDefault())
             {
                 // If either box is empty, the save is refused with a message, even when the other
@@ -1078,13 +1077,13 @@ namespace Dorrevia.T4CClient
         }
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            // KOOL-874031 If KoolKey restart is in progress, ignore button click
+            // If KoolKey restart is in progress, ignore button click
             if (mIsKoolKeyRestartInProgress)
                 return;
 
-            //Add for FDOOMTOOLS-2150 - Logging user actions BEGIN
+            //Logging user actions BEGIN
             mLogFile.LogUsageData("Cancel");
-            //Add for FDOOMTOOLS-2150 - Logging user actions END
+            //Logging user actions END
             string programDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             string FilePath = Path.Combine(programDataPath + "\\Appdata", "KoolProg") + "\\SettingsValue.xml";
             // When no settings file exists, Cancel goes through the same save path as Save before
@@ -1153,7 +1152,6 @@ namespace Dorrevia.T4CClient
                 var rules = security.GetAccessRules(true, true, typeof(NTAccount));
 
                 var currentuser = new WindowsPrincipal(WindowsIdentity.GetCurrent());
-                //SGWIN-444 Added for code optimisation
                 foreach (FileSystemAccessRule rule in rules)
                 {
                     // FileSystemRights.Write combines several write bits, so any one of them
@@ -1229,7 +1227,7 @@ namespace Dorrevia.T4CClient
         }     
         private async void chkControllerName_Click(object sender, RoutedEventArgs e)
         {
-            // SGWIN-671 - Modbus setting screen when connecting EKE-100 and EKE-110
+            // Modbus setting screen when connecting EKE-100 and EKE-110
             var currentCheckbox = sender as CheckBox;
             // The bus settings dialog is offered only when a controller is being checked, never
             // when it is unchecked.
@@ -1290,10 +1288,10 @@ namespace Dorrevia.T4CClient
             }
             else return true;
         }
-        // SGWIN-671 - Modbus setting screen when connecting EKE-100 and EKE-110
+        // Modbus setting screen when connecting EKE-100 and EKE-110
         private async Task ShowModbusSettingWindow(bool chkSelectAll, ObservableCollection<Controllers> controllersList)
         {
-            // SGWIN-671 - Modbus setting screen when connecting EKE-100 and EKE-110
+            // Modbus setting screen when connecting EKE-100 and EKE-110
             if (!chkSelectAll)
             {
                 // The dialog is considered only while not every controller is selected.
@@ -1329,7 +1327,7 @@ namespace Dorrevia.T4CClient
                 }
             }
         }
-        // SGWIN-671 - Modbus setting screen when connecting EKE-100 and EKE-110
+        // Modbus setting screen when connecting EKE-100 and EKE-110
         private async Task CheckKoolKeyVersionAndShowMessage(ModbusSetting modbusSetting, string selectedControllerName)
         {
             string drivePath = string.Empty;
@@ -1343,12 +1341,12 @@ namespace Dorrevia.T4CClient
             {
                 await RestartKoolKeyWaitandCheck(modbusSetting);
             }
-            // KOOL-725912 - Software version is less than 3.25 (old versions), means KoolKey does not support the backend rebooting. Then show the message.
-            // KOOL-722831 - If KoolKey is connected to COM, the SwVersion is 0. For that also need to show the message.
+            // Software version is less than 3.25 (old versions), means KoolKey does not support the backend rebooting. Then show the message.
+            // If KoolKey is connected to COM, the SwVersion is 0. For that also need to show the message.
             else if ((!string.IsNullOrEmpty(drivePath) || !(Math.Abs(koolKeySWVersion) < 1e-10) || rebootStatus != 0)
                 && selectedControllerName != "AK-CC25" && selectedControllerName.ToUpper()!= "AK-CC55".ToUpper())
             {
-                //SGWIN-274:Need to avoid multiple function call for better opimization.
+                //Need to avoid multiple function call for better opimization.
                 if (Math.Abs(koolKeySWVersion) < 1e-10 && rebootStatus == 0)
                 {
                     // This message appears only for a non-empty drive path with a version of zero
@@ -1359,33 +1357,33 @@ namespace Dorrevia.T4CClient
                 }
             }
         }
-        // SGWIN-671 - Modbus setting screen when connecting EKE-100 and EKE-110
-        // KOOL-725912 - Sometimes OK button enable immediately, so to make sure KOOLKEY rebooted, added time out 9 seconds
-        // KOOL-722839 - Showing "KoolKey Restart" message again if Rebooting succesfull
+        // Modbus setting screen when connecting EKE-100 and EKE-110
+        // Sometimes OK button enable immediately, so to make sure KOOLKEY rebooted, added time out 9 seconds
+        // Showing "KoolKey Restart" message again if Rebooting succesfull
         private async Task RestartKoolKeyWaitandCheck(ModbusSetting objModbusSetting)
         {
             // The wait always completes with true, so the outcome here depends on the reboot
             // value.
-            bool isrebootCompleted = await KoolKeyPleaseWait();// KOOL-716587 KOOLKEY Reboot needed
-            int rebootValue = objModbusSetting.getRebootValue();// KOOL-716587 KOOLKEY Reboot needed
+            bool isrebootCompleted = await KoolKeyPleaseWait();// KOOLKEY Reboot needed
+            int rebootValue = objModbusSetting.getRebootValue();// KOOLKEY Reboot needed
             // Success is shown only for a reboot value of 0. Any other value shows the manual
             // restart message.
-            if (rebootValue == 0 && isrebootCompleted)// KOOL-725912,KOOL-722839 - updated
+            if (rebootValue == 0 && isrebootCompleted)
             {
                 string msg = mResourceMgr.GetString("KoolKeyRestartSuccessful", mCultureKey);
                 MessageBoxDisplay.Show(msg, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
             }
-            // KOOL-725912 - Sometimes OK button enable immediately, so to make sure KOOLKEY rebooted, added time out 9 seconds
+            // Sometimes OK button enable immediately, so to make sure KOOLKEY rebooted, added time out 9 seconds
             else
             {
                 string msg = mResourceMgr.GetString("KoolKeyRestart", mCultureKey);
                 MessageBoxDisplay.Show(msg, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
             }
         }
-        // SGWIN-754 : Dalay the time between Cancel and Ok button enable
+        // Dalay the time between Cancel and Ok button enable
         private async Task<bool> KoolKeyPleaseWait()
         {
-            // KOOL-874031 Disable Save/Cancel during KoolKey restart
+            // Disable Save/Cancel during KoolKey restart
             SetKoolKeyRestartInProgress(true);
 
             // Save and Cancel are disabled before the overlay appears, so neither can run during
@@ -1416,7 +1414,7 @@ namespace Dorrevia.T4CClient
             }
         }
 
-        // KOOL-874031 When KoolKey restart is in progress, ignore Save/Cancel button clicks
+        // When KoolKey restart is in progress, ignore Save/Cancel button clicks
         private void SetKoolKeyRestartInProgress(bool isInProgress)
         {
             // The flag matters because the title-bar "X" button also calls btnCancel_Click and is
