@@ -146,18 +146,18 @@ namespace AKCCLibrary {
 
         /// <summary>
         /// SAVE returns every parameter whose ReadOnly is not 1. DOWNLOAD enables programming and
-        /// then requests Id_1056805 = 1. Id_1056805 must be in the collection, because REWObject is
+        /// then requests Id_1056805 = 1. Id_1056805 must be in the collection, because parameter is
         /// used without a null check. Any other Operation returns 0 with an empty result.
         /// </summary>
         public int FactoryReset(Dictionary<string, IParameter> mParameterCollection, string Operation, string Devicekey, out Dictionary<string, IParameter> ParametersToFactoryReset) {
             int result = 0;
-            IParameter REWObject = null;
+            IParameter parameter = null;
             ParametersToFactoryReset = new Dictionary<string, IParameter>();
             if (Operation == "SAVE") {
                 foreach (string key in mParameterCollection.Keys) {
-                    mParameterCollection.TryGetValue(key, out REWObject);
-                    if (REWObject.ReadOnly != 1) {
-                        ParametersToFactoryReset.Add(key, REWObject);
+                    mParameterCollection.TryGetValue(key, out parameter);
+                    if (parameter.ReadOnly != 1) {
+                        ParametersToFactoryReset.Add(key, parameter);
                     }
                 }
 
@@ -165,9 +165,9 @@ namespace AKCCLibrary {
             }
             else if (Operation == "DOWNLOAD") {
                 EnableParameterProgramming();
-                mParameterCollection.TryGetValue("Id_1056805", out REWObject);
-                REWObject.Value = 1;
-                ParametersToFactoryReset.Add("Id_1056805", REWObject);
+                mParameterCollection.TryGetValue("Id_1056805", out parameter);
+                parameter.Value = 1;
+                ParametersToFactoryReset.Add("Id_1056805", parameter);
                 result = 1;
             }
 
@@ -208,12 +208,12 @@ namespace AKCCLibrary {
 
         public int checkName2(ConnectedDeviceInfo mProjectInfo, ConnectedDeviceInfo mConnectedDeviceInfo, int result) {
             int projectInfoNum = convertStringWithDecimalToInt(mProjectInfo.Name2);
-            int Controllerinfo = convertStringWithDecimalToInt(mConnectedDeviceInfo.Name2);
+            int controllerInfoNum = convertStringWithDecimalToInt(mConnectedDeviceInfo.Name2);
             string cbkExtension = Path.GetExtension(mProjectInfo.DeviceKey);
             // Projects stored as .bin skip the version comparison. Any other extension must match
             // the controller version after convertStringWithDecimalToInt.
             if (!(cbkExtension.ToUpper().Equals(".BIN"))) {
-                if (projectInfoNum == Controllerinfo) {
+                if (projectInfoNum == controllerInfoNum) {
                     result = 1;
                 }
                 else {
@@ -637,7 +637,7 @@ namespace AKCCLibrary {
         }
 
         public bool LoadBCK(string file) {
-            var backupData = JsonConvert.DeserializeObject<AKCCBackup.ParameterData>(file);
+            JsonConvert.DeserializeObject<AKCCBackup.ParameterData>(file);
             return true;
         }
 
@@ -1221,9 +1221,8 @@ namespace AKCCLibrary {
                                             mName3 = mName3.Split('-')[0];
                                             result = 1;
                                         }
-                                        string db = null;
-                                        mProductConfig.GetProductDatabase(mName0, mName1, mName2, mName3, mName4, mName5, "DATABASE", out db);
-                                        string databaseName = db;
+                                        string databaseName = null;
+                                        mProductConfig.GetProductDatabase(mName0, mName1, mName2, mName3, mName4, mName5, "DATABASE", out databaseName);
                                         // A database without the DynMin column in tblParameters is
                                         // treated the same as an unknown product, and the CDF is
                                         // read again.
@@ -1294,9 +1293,8 @@ namespace AKCCLibrary {
                     mName2 = MajorVersion;
                     mName4 = MinorVersion;
 
-                    string db = null;
-                    mProductConfig.GetProductDatabase(mName0, mName1, mName2, mName3, mName4, mName5, "DATABASE", out db);
-                    string databaseName = db;
+                    string databaseName = null;
+                    mProductConfig.GetProductDatabase(mName0, mName1, mName2, mName3, mName4, mName5, "DATABASE", out databaseName);
                     if (!(CheckIfColumnExists("tblParameters", "DynMin", databaseName))) {
                         mName1 = "Reading CDF File..";
                     }
@@ -2031,7 +2029,7 @@ namespace AKCCLibrary {
 
         private static bool isValidJson(string input) {
             try {
-                var json = JToken.Parse(input);
+                JToken.Parse(input);
                 return true;
             }
             catch (JsonReaderException) {
@@ -2146,11 +2144,10 @@ namespace AKCCLibrary {
                                 }
                                 ParameterValue = UnResolvedValue.ToString();
                             }
-                        } catch (Exception ex) {
+                        } catch (Exception) {
                             // A failed device read is swallowed. UnResolvedValue keeps its
                             // starting value (0, or 1 for PNU 124), and that value is still
                             // resolved and stored below.
-                            var s = ex.Message.ToString();
                         }
 
                         string mDecimal = string.Empty;
@@ -2193,7 +2190,7 @@ namespace AKCCLibrary {
         public int WriteRPCSingleData(string key, IParameter IPARAMETER) {
             int result = objIUSBMyk.WriteRPCSingleValue(key, IPARAMETER);
             if (result != 1) {
-                result = -207;
+                result = Constants.WRITE_INST_FAIL;
             }
             return result;
         }
@@ -2238,7 +2235,7 @@ namespace AKCCLibrary {
                             if (mParameterCollection.ContainsKey(code)) {
                                 IParameter parameterValue = null;
                                 mParameterCollection.TryGetValue(code, out parameterValue);
-                                var success = parameterValue.GetColumnValue("PNU", out int readPNU);
+                                parameterValue.GetColumnValue("PNU", out int readPNU);
                                 // alarmValue stays 0 when no new master was found in this call.
                                 // Alarm parameters with PNU 0 would then receive paramVal 0.
                                 if (readPNU == alarmValue) {
@@ -2925,15 +2922,13 @@ namespace AKCCLibrary {
             int Result = 1;
 
             if (mParameterCollection != null && NewConvSetCollection != null) {
-                Dictionary<string, IParameter> UpdateCollection = mParameterCollection;
-                Dictionary<string, IParameter> VFD2CDFCollection = NewConvSetCollection;
                 DiffParameterKeyList = new List<string>();
                 IParameter mOldParameterParam;
                 IParameter mNewParameterParam = null;
                 ////Get added,removed & intersected parameters list
-                IEnumerable<string> LstAddedParameters = VFD2CDFCollection.Keys.Except(UpdateCollection.Keys);
-                IEnumerable<string> LstRemovedParameters = UpdateCollection.Keys.Except(VFD2CDFCollection.Keys);
-                IEnumerable<string> LstIntersectParameters = VFD2CDFCollection.Keys.Intersect(UpdateCollection.Keys);
+                IEnumerable<string> LstAddedParameters = NewConvSetCollection.Keys.Except(mParameterCollection.Keys);
+                IEnumerable<string> LstRemovedParameters = mParameterCollection.Keys.Except(NewConvSetCollection.Keys);
+                IEnumerable<string> LstIntersectParameters = NewConvSetCollection.Keys.Intersect(mParameterCollection.Keys);
 
                 List<string> LstRemovedParameters1 = LstRemovedParameters.ToList<string>();
                 List<string> LstIntersectParameters1 = LstIntersectParameters.ToList<string>();
@@ -3256,7 +3251,7 @@ namespace AKCCLibrary {
 
             int result = objIUSBMyk.WriteBulkParameterValue(ref WriteParameterCollection);
             if (result != 1) {
-                result = -207;
+                result = Constants.WRITE_INST_FAIL;
             }
             else {
                 foreach (string paraKey in WriteParameterCollection.Keys) {
@@ -3280,7 +3275,7 @@ namespace AKCCLibrary {
                         mParameterCollection[paramkey].Value = objWriteParameter.Value;
                     }
                     else {
-                        result = -207;
+                        result = Constants.WRITE_INST_FAIL;
                     }
                 }
             }

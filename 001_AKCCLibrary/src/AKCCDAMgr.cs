@@ -35,7 +35,7 @@ namespace AKCCLibrary
         IMAPMgr mMapMgr = null;
         IHelpMgr mHelpMgr = null;
         readonly VariableDeclaration mVariable = new VariableDeclaration();
-        IProjectMgr mProductMgr = null;
+        IProjectMgr mProjectMgr = null;
         #endregion Variables
 
         #region Constructor
@@ -177,7 +177,7 @@ namespace AKCCLibrary
 
         /// <summary>
         /// mLogFile is released in finally so it is cleared even when the other releases fail;
-        /// mHelpMgr and mProductMgr are not cleared here.
+        /// mHelpMgr and mProjectMgr are not cleared here.
         /// </summary>
         public int UnInit()
         {
@@ -206,7 +206,7 @@ namespace AKCCLibrary
         /// assignments throw.
         /// </summary>
         public int Init(string Name0, string Name1, string Name2, string Name3, string Name4,
-            string Name5, ILogFile ILOGFILE, IProductConfig IPRODUCTCONFIG, ISettings ISETTINGS, IMAPMgr IMAPMGR, string UserName, IHelpMgr IHELPMGR, IProjectMgr IPRODUCTMGR)
+            string Name5, ILogFile ILOGFILE, IProductConfig IPRODUCTCONFIG, ISettings ISETTINGS, IMAPMgr IMAPMGR, string UserName, IHelpMgr IHELPMGR, IProjectMgr IPROJECTMGR)
         {
             var retValue = 0;
             try
@@ -224,7 +224,7 @@ namespace AKCCLibrary
                 mLogFile = ILOGFILE;
                 mVariable.mUserName = UserName;
                 mHelpMgr = IHELPMGR;
-                mProductMgr = IPRODUCTMGR;
+                mProjectMgr = IPROJECTMGR;
                 retValue = 1;
             }
             catch

@@ -266,8 +266,7 @@ namespace AKCCLibrary
             }
             catch (Exception ex)
             {
-                string except = ex.Message.ToString();
-                Console.WriteLine(except);
+                Console.WriteLine(ex.Message);
                 result = 0;
             }
             finally
@@ -806,9 +805,8 @@ namespace AKCCLibrary
                         index++;
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string exc = ex.Message.ToString();
                 }
             }
             return collection;
@@ -836,9 +834,8 @@ namespace AKCCLibrary
                         index++;
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string exc = ex.Message.ToString();
                 }
             }
             return collection;
@@ -983,9 +980,8 @@ namespace AKCCLibrary
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string ex1 = ex.Message.ToString();
             }
         }
 
@@ -1019,9 +1015,8 @@ namespace AKCCLibrary
                     result = writeManualOverrideToXml(mManualIOOverrideList);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string ex1 = ex.Message.ToString();
             }
             return result;
         }
@@ -2321,10 +2316,10 @@ namespace AKCCLibrary
                     string first = directoryInfo1.GetDirectories().Select(subDirectory => subDirectory.Name).Single();
                     extractPath = extractPath + "\\" + first;
                 }
-                string abc = extractPath + "\\device.jso";
-                if (!string.IsNullOrEmpty(abc))
+                string deviceJsoPath = extractPath + "\\device.jso";
+                if (!string.IsNullOrEmpty(deviceJsoPath))
                 {
-                    using (StreamReader sr = new StreamReader(abc))
+                    using (StreamReader sr = new StreamReader(deviceJsoPath))
                     {
                         try
                         {

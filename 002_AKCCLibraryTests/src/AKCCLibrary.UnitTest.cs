@@ -16,7 +16,6 @@ using AKCCLibraryTests;
 // </summary>
 namespace AKCCLibrary.Tests
 {
-    //Changes for GST-1007
     public partial class AKCCConfigurationMgrTests
     {
         #region AKCC Library - GetParameterEDRule Method TestCases
@@ -338,8 +337,7 @@ namespace AKCCLibrary.Tests
         [TestMethod]
         public void ConvertsettingfileTest()
         {
-            //Changes for GST-730
-            List<string> cablerating = null;
+            List<string> differences = null;
             // Source and target names are the same pair here, so the conversion runs between
             // identical drive and firmware values; it is expected to give 1.
             mock.AKCC_MOCK_Result = objAKCCConfigurationMgr.Convertsettingfile(mock.AKCC_MOCK_mName0,
@@ -351,7 +349,7 @@ namespace AKCCLibrary.Tests
                 mock.AKCC_MOCK_mName3,
                 ref mParameterCollection,
                 ref mParameterCollection,
-                out cablerating);
+                out differences);
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
 
             // An empty source collection still gives 1, so an empty input is not treated as a
@@ -365,7 +363,7 @@ namespace AKCCLibrary.Tests
                 mock.AKCC_MOCK_mName3,
                 ref mParameterCollection_empty,
                 ref mParameterCollection,
-                out cablerating);
+                out differences);
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
 
             // An empty target collection also gives 1.
@@ -378,7 +376,7 @@ namespace AKCCLibrary.Tests
                 mock.AKCC_MOCK_mName3,
                 ref mParameterCollection,
                 ref mParameterCollection_empty,
-                out cablerating);
+                out differences);
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
 
             //Total Drive Support
@@ -406,8 +404,6 @@ namespace AKCCLibrary.Tests
             // This fills mParameterCollection for the multi coil drive; the second create call
             // below fills mParameterCollection_empty for the variant whose last name differs.
             objAKCCConfigurationMgr.CreateNewConfiguration(mock.AKCC_MOCK_User_Id, out mParameterCollection, mock.AKCC_MOCK_EmptyCbkFile, mock.AKCC_MOCK_Alphabetics, ref mock.AKCC_MOCK_m_ParameterCollection);
-
-            //Changes for GST-730
 
             nDa.Init(mock.AKCC_MOCK_mName0,
                mock.AKCC_MOCK_mName1_Multicoil,
@@ -439,13 +435,11 @@ namespace AKCCLibrary.Tests
                  mock.AKCC_MOCK_ModifiedCN_multiCoil_UI,
                  ref mParameterCollection,
                  ref mParameterCollection_empty,
-                 out cablerating);
+                 out differences);
 
             // Same drive type with a different last name is still expected to convert with result
             // 1.
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
-
-            //Changes for GST-730
 
             mock.AKCC_MOCK_Result = objAKCCConfigurationMgr.Convertsettingfile(mock.AKCC_MOCK_mName0,
                   mock.AKCC_MOCK_mName1,
@@ -456,7 +450,7 @@ namespace AKCCLibrary.Tests
                   mock.AKCC_MOCK_mName3,
                   ref mParameterCollection_null,
                   ref mParameterCollection_empty,
-                  out cablerating);
+                  out differences);
             // A null source collection is expected to give 1 as well.
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
 
@@ -504,7 +498,7 @@ namespace AKCCLibrary.Tests
                      mock.AKCC_MOCK_mName3,
                      ref mParameterCollection,
                      ref mParameterCollection_empty,
-                     out cablerating);
+                     out differences);
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
 
             // Null on either side must still give 1.
@@ -517,7 +511,7 @@ namespace AKCCLibrary.Tests
                       mock.AKCC_MOCK_mName3,
                       ref mParameterCollection_null,
                       ref mParameterCollection_empty,
-                      out cablerating);
+                      out differences);
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
 
             mock.AKCC_MOCK_Result = objAKCCConfigurationMgr.Convertsettingfile(mock.AKCC_MOCK_mName0,
@@ -529,7 +523,7 @@ namespace AKCCLibrary.Tests
                    mock.AKCC_MOCK_mName3,
                    ref mParameterCollection,
                    ref mParameterCollection_null,
-                   out cablerating);
+                   out differences);
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
 
             // This lookup assumes the id exists; if TryGetValue fails the out value is null and
@@ -571,7 +565,7 @@ namespace AKCCLibrary.Tests
                   mock.AKCC_MOCK_mName3,
                   ref mParameterCollection_null,
                   ref mParameterCollection,
-                  out cablerating);
+                  out differences);
             // Comparing different drives still gives 1.
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
         }

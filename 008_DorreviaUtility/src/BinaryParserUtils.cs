@@ -330,9 +330,9 @@ namespace Dorrevia.Utility
                 {
                     return 0;
                 }
-                var subday = Path.GetFileName(dirName).Split('_');
-                var versionNumber = subday[subday.Length - 2] + '.' + subday[subday.Length - 1];
-                if (subday[subday.Length - 1].Length > 2)
+                var nameParts = Path.GetFileName(dirName).Split('_');
+                var versionNumber = nameParts[nameParts.Length - 2] + '.' + nameParts[nameParts.Length - 1];
+                if (nameParts[nameParts.Length - 1].Length > 2)
                 {
                     return 0;
                 }

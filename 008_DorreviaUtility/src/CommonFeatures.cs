@@ -405,8 +405,8 @@ namespace Dorrevia.Utility
         /// <returns>1 | -12 | -17 | -18</returns>
         private int openXMLFile(long fileSize, string UserName, string ConfigFilePath, ref Dictionary<string, IParameter> ParameterCollection, out string Description)
         {
-            string productName0_fromFile = string.Empty;
-            string codeNumber_fromFile = string.Empty;
+            string name2_fromFile = string.Empty;
+            string name0_fromFile = string.Empty;
             Description = string.Empty;
             int retVal;
             if (fileSize > 0)
@@ -424,10 +424,10 @@ namespace Dorrevia.Utility
                     // reference, and the catch turns it into -17.
                     XmlNode optional = root.SelectSingleNode("Name2");
 
-                    productName0_fromFile = optional.InnerText;
+                    name2_fromFile = optional.InnerText;
 
                     optional = root.SelectSingleNode("Name0");
-                    codeNumber_fromFile = optional.InnerText;
+                    name0_fromFile = optional.InnerText;
 
                     optional = root.SelectSingleNode("Description");
                     Description = optional.InnerText;
@@ -1051,14 +1051,14 @@ namespace Dorrevia.Utility
           root = xmldoc.DocumentElement;
 
 
-          string odmeltingPNU = string.Empty;
+          string parameterPNU = string.Empty;
           ParameterCollection.TryGetValue(ParameterName, out objParam);
           if (null != objParam)
           {
-            objParam.GetColumnValue("PNU", out odmeltingPNU);
+            objParam.GetColumnValue("PNU", out parameterPNU);
             // The PNU is put directly into the XPath string, so a quote inside it breaks the
             // query.
-            oldCd = root.SelectSingleNode("CONFIGURATION/SET[@PNU='" + odmeltingPNU.Trim() + "']");
+            oldCd = root.SelectSingleNode("CONFIGURATION/SET[@PNU='" + parameterPNU.Trim() + "']");
           }
         }
 
@@ -1775,7 +1775,7 @@ namespace Dorrevia.Utility
                     else
                     {
                         mLogFile.LogData(Constants.LOGFILE_PATH, "objIRS232ModbusRTU.Request06 failed in ERCConfiguration.cs, WriteInstData() Method" + mName + "-" + mPNUNumber + "-" + dataValDup + "-" + retVal);
-                        return -207;
+                        return Constants.WRITE_INST_FAIL;
                     }
                 }
                 // -15 means the Name, PNU or Decimal column could not be read. 0 means no

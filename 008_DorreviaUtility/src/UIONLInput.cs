@@ -53,7 +53,7 @@ namespace Dorrevia.Utility
                 {
                     // Only checks that the four characters parse as a number. On failure the
                     // dialog stays open. Example: "ABCD1234" gives "1234.erc".
-                    var test = float.Parse(codeTail);
+                    float.Parse(codeTail);
                     CodeNumber = codeTail;
                     FullCodeNumber = txtCodeNumber.Text.Trim() + ".erc";
                     this.IsOK = true;

@@ -150,7 +150,7 @@ namespace Dorrevia.Utility
                 string paramGrpName = "";
                 string paramEnumVisibility = string.Empty;
 
-                string strEurNAme = string.Empty;
+                string groupNameColumn = string.Empty;
                 //Read Visibility
                 mParameterCollection.ElementAt(i).Value.GetColumnValue("Visibility", out paramVisiblity);
                 //Read Variable name
@@ -161,8 +161,8 @@ namespace Dorrevia.Utility
                 //Read EnumVisibility
                 mParameterCollection.ElementAt(i).Value.GetColumnValue("EnumVisibility", out paramEnumVisibility);
                 //Read GroupName
-                mMapMgr.GetColumnName(mXmlFilename, "GroupName", out strEurNAme);
-                mParameterCollection.ElementAt(i).Value.GetColumnValue(strEurNAme, out paramGrpName);
+                mMapMgr.GetColumnName(mXmlFilename, "GroupName", out groupNameColumn);
+                mParameterCollection.ElementAt(i).Value.GetColumnValue(groupNameColumn, out paramGrpName);
 
                 // Each entry has the form "name:rule". Group rules use the group name, while
                 // variable and enum rules use the variable name.

@@ -1144,7 +1144,7 @@ namespace Dorrevia.Utility.CDF_Parser
                             }
                             russianGroup.Add(keyValue + ":" + danishConcatenatedText);
                         }
-                        string Text = string.Join(",", danishGroup.ToArray());
+                        string danishText = string.Join(",", danishGroup.ToArray());
                         string germanText = string.Join(",", germanGroup.ToArray());
                         string frenchText = string.Join(",", frenchGroup.ToArray());
                         string brazilText = string.Join(",", brzGroup.ToArray());
@@ -1153,7 +1153,7 @@ namespace Dorrevia.Utility.CDF_Parser
                         string spanishText = string.Join(",", spanishGroup.ToArray());
                         string russianText = string.Join(",", russianGroup.ToArray());
                         string italianText = string.Join(",", italianGroup.ToArray());
-                        Text = setLanguageText(Text, englishEnumValue);
+                        danishText = setLanguageText(danishText, englishEnumValue);
                         germanText = setLanguageText(germanText, englishEnumValue);
                         frenchText = setLanguageText(frenchText, englishEnumValue);
                         brazilText = setLanguageText(brazilText, englishEnumValue);
@@ -1166,7 +1166,7 @@ namespace Dorrevia.Utility.CDF_Parser
                         // enum list are updated together.
                         sqliteCmd.CommandText = "UPDATE tblParameters set Enum_en = @englishGBEnumValue, Enum_da = @danishEnumValue, Enum_de = @germanEnumValue, Enum_fr = @frenchEnumValue, Enum_pt = @brazilEnumValue, Enum_zh = @chineseEnumValue, Enum_es = @spanishEnumValue, Enum_ru = @russianEnumValue, Enum_it = @italianEnumValue WHERE Enum = @englishEnum";
                         sqliteCmd.Parameters.AddWithValue("@englishGBEnumValue", engGBText);
-                        sqliteCmd.Parameters.AddWithValue("@danishEnumValue", Text);
+                        sqliteCmd.Parameters.AddWithValue("@danishEnumValue", danishText);
                         sqliteCmd.Parameters.AddWithValue("@germanEnumValue", germanText);
                         sqliteCmd.Parameters.AddWithValue("@frenchEnumValue", frenchText);
                         sqliteCmd.Parameters.AddWithValue("@brazilEnumValue", brazilText);
