@@ -77,7 +77,7 @@ namespace EKE100Library.Tests
             Assert.IsTrue(parameters.ContainsKey("Par_StartUp_Time"));
         }
 
-        /// <summary>The compare view unboxes each row's PNU as int (ucParametersDisplay.16).</summary>
+        /// <summary>The compare view unboxes each row's PNU as int (ucParametersDisplay.CompareAndOEM).</summary>
         [TestMethod]
         public void ParameterRowsGivePnuAsInt()
         {

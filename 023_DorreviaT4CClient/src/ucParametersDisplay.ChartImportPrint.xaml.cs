@@ -72,7 +72,7 @@ namespace Dorrevia.T4CClient
                             {
                                 Thread.Sleep(0);
                             }
-                            handleCloseView(-217, "Chart");
+                            handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Chart");
                             
                         }
                         #endregion
@@ -535,7 +535,7 @@ namespace Dorrevia.T4CClient
             // Over BLE in service test the chart view is also closed.
             if (BleObject.mIsBleConnected && mMode == FunctionMode.SERVICETEST)
             {
-                handleCloseView(-217, "Disconnect");
+                handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Disconnect");
             }
             mController.StopAutoConnectEngine();
         }
@@ -568,7 +568,7 @@ namespace Dorrevia.T4CClient
             // exists.
             if (!Directory.Exists(filePath))
             {
-                filePath = ("C:\\KoolProg\\Configurations").ToString();
+                filePath = "C:\\KoolProg\\Configurations";
 
             }
             openFileDialog.InitialDirectory = filePath;

@@ -607,10 +607,10 @@ namespace Dorrevia.T4CClient
             string groupName = string.Empty;
             string key = string.Empty;
             string name0;
-            string groupNameColName;
-            string favouriteColName;
+            string name1;
+            string name2;
             string deviceKey;
-            getDeviceInfoBasedOnMode(mMode, out name0, out groupNameColName, out favouriteColName, out deviceKey);
+            getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out deviceKey);
             bool isChecked = (bool)(sender as CheckBox).IsChecked;
             if (datagridParameters.CurrentCell.Item != DependencyProperty.UnsetValue)
             {
@@ -648,7 +648,7 @@ namespace Dorrevia.T4CClient
             btnServiceTestToolTip.PlacementTarget = this.btnServiceTestMain;
             btnServiceTestToolTip.IsOpen = true;
             // Fires once after 5000 ms. The period of -1 turns off repeating.
-            mServiceTestButtonHelpClosingTimer.Change(5000, -1);
+            mServiceTestButtonHelpClosingTimer.Change(5000, Timeout.Infinite);
         }
 
         private void cmbAccessLevel_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)

@@ -325,9 +325,9 @@ namespace Dorrevia.T4CClient
                 {
                     IParameter parameterRow = item.Value;
 
-                    string bAccessLevel;
-                    parameterRow.GetColumnValue("CopyType", out bAccessLevel);
-                    if (bAccessLevel != "S")
+                    string copyType;
+                    parameterRow.GetColumnValue("CopyType", out copyType);
+                    if (copyType != "S")
                     {
                         hideParameter(item.Key);
                     }
@@ -679,11 +679,11 @@ namespace Dorrevia.T4CClient
             horizontalLine1.StrokeThickness = 4;
             MainGrid.Children.Add(horizontalLine1);
             // Dashed vertical line at X 550, midway between 100 and 1000.
-            Line horizontalLine2 = new Line { X1 = 550, Y1 = 0, X2 = 550, Y2 = 450 };
-            horizontalLine2.Stroke = Brushes.Black;
-            horizontalLine2.StrokeThickness = 2;
-            horizontalLine2.StrokeDashArray = new DoubleCollection { 4 };
-            MainGrid.Children.Add(horizontalLine2);
+            Line verticalLine2 = new Line { X1 = 550, Y1 = 0, X2 = 550, Y2 = 450 };
+            verticalLine2.Stroke = Brushes.Black;
+            verticalLine2.StrokeThickness = 2;
+            verticalLine2.StrokeDashArray = new DoubleCollection { 4 };
+            MainGrid.Children.Add(verticalLine2);
 
         }
     }

@@ -398,12 +398,12 @@ namespace Dorrevia.T4CClient
                     mCountForEvalAllRule++;
                 }
                 showProgress();
-                string engineFileName;
-                string di_DeviceKey;
-                string tempDeviceKeyOffline;
-                string mode;
-                getDeviceInfoBasedOnMode(mMode, out engineFileName, out di_DeviceKey, out tempDeviceKeyOffline, out mode);
-                int status = mController.GetVisibilityParameterList(mode, out Dictionary<string, IParameter> sub);
+                string name0;
+                string name1;
+                string name2;
+                string deviceKey;
+                getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out deviceKey);
+                int status = mController.GetVisibilityParameterList(deviceKey, out Dictionary<string, IParameter> sub);
 
                 // The variant parameter is set and its rule run before the loop over sub, so its
                 // visibility rules are applied first. ERC21X is matched on the project or the
@@ -772,14 +772,14 @@ namespace Dorrevia.T4CClient
         private void btnInfo_Click(object sender, RoutedEventArgs e)
         {
             mLogFile.LogUsageData("Info");
-            string deviceKey = string.Empty;
             string name1 = string.Empty;
-            string prodKey = string.Empty;
-            string engineFileName = string.Empty;
+            string deviceKey = string.Empty;
+            string name2 = string.Empty;
+            string name0 = string.Empty;
             // The third and fourth out arguments fill the same slots that
-            // executeRuleForAllParameters names tempDeviceKeyOffline and mode.
-            getDeviceInfoBasedOnMode(mMode, out engineFileName, out deviceKey, out prodKey, out name1);
-            Productinformation productInformation = new Productinformation(mController, engineFileName, deviceKey, prodKey);
+            // executeRuleForAllParameters names name2 and deviceKey.
+            getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out deviceKey);
+            Productinformation productInformation = new Productinformation(mController, name0, name1, name2);
 
             // ShowDialog blocks until the dialog is closed.
             productInformation.ShowDialog();

@@ -44,7 +44,7 @@ namespace Dorrevia.T4CClient
             {
                 // While the heartbeat runs, a repeated -212 is ignored, so the engine stopwatch
                 // keeps its earlier start and the menu is not switched back to Processing.
-                if (EngineStatus == -212 && !IsHeartBeatRunning)
+                if (EngineStatus == Constants.CORE_ENGINESTARTED && !IsHeartBeatRunning)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-offline update status engine started-UcParameterDisplay.xaml.cs-#perf");
                     mEngineStopWatch.Reset();
@@ -52,24 +52,24 @@ namespace Dorrevia.T4CClient
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => mHomePage.UpdateMenuStateFor("Processing")));
                 }
 
-                if (EngineStatus == -215)
+                if (EngineStatus == Constants.CORE_CYCLESTARTED)
                 {
                     mCycleStopWatch.Reset();
                     mCycleStopWatch.Start();
                 }
-                if (EngineStatus == -216)
+                if (EngineStatus == Constants.CORE_LASTREAD_LOG_SUCCESS)
                 {
                     mController.setUpdatedReadValueStatus(mConnectedDeviceInfo.DeviceKey, true);
                     mCycleStopWatch.Stop();
                     // Offline, the cycle status line is shown only when the project is compatible
                     // with the device. Online it is always shown.
-                    if (isProjectCompatibleWithDevice() == 1)
+                    if (isProjectCompatibleWithDevice() == (int)ReturnCode.SUCCESS)
                     {
                         await Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => mStatusView.UpdateStatus(DateTime.Now.ToLongTimeString() + " | " + mCycleStopWatch.ElapsedMilliseconds.ToString() + " | " + mController.GetNormalPolligParameterListCount(mConnectedDeviceInfo.DeviceKey).ToString())));
                     }
                 }
 
-                if (EngineStatus == -213)
+                if (EngineStatus == Constants.CORE_ENGINESTOPPED)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-offline update status engine stopped-UcParameterDisplay.xaml.cs-#perf");
                     mEngineStopWatch.Stop();
@@ -94,7 +94,7 @@ namespace Dorrevia.T4CClient
                     {
                         // Status -217 and 0 skip closing the view, but rediscovery still runs for
                         // every status other than 1.
-                        if (Status != -217 && Status != 0)
+                        if (Status != (int)ErrorCodes.ReadwriteEngineError && Status != 0)
                         {
                             hideProgress();
                             await Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => handleCloseView(Status, Message)));
@@ -107,7 +107,7 @@ namespace Dorrevia.T4CClient
                     }
                 }
 
-                if (EngineStatus == -218)
+                if (EngineStatus == Constants.CORE_DEVICECHANGED)
                 {
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => handleCloseView(Status, Message)));
                 }
@@ -115,7 +115,7 @@ namespace Dorrevia.T4CClient
 
             if (mMode == FunctionMode.ONLINE)
             {
-                if (EngineStatus == -212 && !IsHeartBeatRunning)
+                if (EngineStatus == Constants.CORE_ENGINESTARTED && !IsHeartBeatRunning)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-online update status engine started-UcParameterDisplay.xaml.cs-#perf");
                     ParameterReadStartTime = DateTime.Now;
@@ -125,18 +125,18 @@ namespace Dorrevia.T4CClient
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => mHomePage.UpdateMenuStateFor("Processing")));
                 }
 
-                if (EngineStatus == -215)
+                if (EngineStatus == Constants.CORE_CYCLESTARTED)
                 {
                     mCycleStopWatch.Reset();
                     mCycleStopWatch.Start();
                 }
-                if (EngineStatus == -216)
+                if (EngineStatus == Constants.CORE_LASTREAD_LOG_SUCCESS)
                 {
                     mController.setUpdatedReadValueStatus(mConnectedDeviceInfo.DeviceKey, true);
                     mCycleStopWatch.Stop();
                     await Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => mStatusView.UpdateStatus(DateTime.Now.ToLongTimeString() + " | " + mCycleStopWatch.ElapsedMilliseconds.ToString() + " | " + mController.GetNormalPolligParameterListCount(mConnectedDeviceInfo.DeviceKey).ToString())));
                 }
-                if (EngineStatus == -213)
+                if (EngineStatus == Constants.CORE_ENGINESTOPPED)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-online update status engine stopped-UcParameterDisplay.xaml.cs-#perf");
                     ParameterReadStopTime = DateTime.Now;
@@ -164,7 +164,7 @@ namespace Dorrevia.T4CClient
                     }
                     else
                     {
-                        if (Status != -217 && Status != 0)
+                        if (Status != (int)ErrorCodes.ReadwriteEngineError && Status != 0)
                         {
                             hideProgress();
                             await Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => handleCloseView(Status, Message)));
@@ -175,7 +175,7 @@ namespace Dorrevia.T4CClient
                     }
                 }
 
-                if (EngineStatus == -218)
+                if (EngineStatus == Constants.CORE_DEVICECHANGED)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-service update status device changed engine stopped-UcParameterDisplay.xaml.cs-#perf");
                     await Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => handleCloseView(Status, Message)));
@@ -187,7 +187,7 @@ namespace Dorrevia.T4CClient
                 // Unlike OFFLINE and ONLINE, SERVICE handles -212 even while a heartbeat runs. It
                 // resets the cycle count so the tree is reloaded after the first cycle of each
                 // run.
-                if (EngineStatus == -212)
+                if (EngineStatus == Constants.CORE_ENGINESTARTED)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-service update status engine started-UcParameterDisplay.xaml.cs-#perf");
                     // With the chart open, controls are disabled once at engine start. Without it
@@ -200,7 +200,7 @@ namespace Dorrevia.T4CClient
                     mCycleCount = 0;
                 }
 
-                if (EngineStatus == -215)
+                if (EngineStatus == Constants.CORE_CYCLESTARTED)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-service update status cycle started-UcParameterDisplay.xaml.cs-#perf");
                     mCycleStopWatch.Reset();
@@ -215,7 +215,7 @@ namespace Dorrevia.T4CClient
                     }
                 }
 
-                if (EngineStatus == -216)
+                if (EngineStatus == Constants.CORE_LASTREAD_LOG_SUCCESS)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-service update status engine stopped-UcParameterDisplay.xaml.cs-#perf");
                     mCycleStopWatch.Stop();
@@ -234,13 +234,13 @@ namespace Dorrevia.T4CClient
                     mCycleCount++;
                 }
 
-                if (EngineStatus == -218)
+                if (EngineStatus == Constants.CORE_DEVICECHANGED)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-service update status device changed engine stopped-UcParameterDisplay.xaml.cs-#perf");
                     await Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, (Action)(() => handleCloseView(Status, Message)));
                 }
 
-                if (EngineStatus == -213)
+                if (EngineStatus == Constants.CORE_ENGINESTOPPED)
                 {
                     Console.WriteLine(DateTime.Now.ToLongTimeString() + "-service update status engine stopped-UcParameterDisplay.xaml.cs-#perf");
                     if (IsChartOpen)
@@ -284,7 +284,7 @@ namespace Dorrevia.T4CClient
                 )
             {
                 int Res = isProjectCompatibleWithDevice();
-                if (Res == 1)
+                if (Res == (int)ReturnCode.SUCCESS)
                 {
                     Dictionary<string, IParameter> lParameterList = new Dictionary<string, IParameter>();
                     if (mController.CheckSupportedController(mConnectedDeviceInfo.Name0, mConnectedDeviceInfo.Name1, mConnectedDeviceInfo.Name2, mConnectedDeviceInfo.Name3, mConnectedDeviceInfo.Name4))
@@ -524,18 +524,18 @@ namespace Dorrevia.T4CClient
             mIsFav_Search_Logs_Clicked = false;
             resetSearchState();
             mLogFile.LogUsageData("Info");
-            string name0 = "", name1 = "", name2 = "", name3 = "", name4 = "", deviceKey = "", deviceVersion = "", protocol = "";
+            string name0 = "", name1 = "", name2 = "", name3 = "", name4 = "", name5 = "", deviceKey = "", protocol = "";
 
             string fileName;
             List<string> diffParamKeyList;
 
-            getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out name3, out name4, out deviceKey, out deviceVersion);
+            getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out name3, out name4, out name5, out deviceKey);
 
             // A result of 0 from checkAndSave cancels the conversion before the dialog opens.
             if (checkAndSave(mMode) == 0) return;
 
             ConvertSettingReport reportWindow;
-            ConvertSettingFile convSettingFile = new ConvertSettingFile(mController, mMode, name0, name1, name2, name3, name4, deviceKey, deviceVersion, ref mParameterCollection, protocol, out diffParamKeyList);
+            ConvertSettingFile convSettingFile = new ConvertSettingFile(mController, mMode, name0, name1, name2, name3, name4, name5, deviceKey, ref mParameterCollection, protocol, out diffParamKeyList);
             convSettingFile.ShowDialog();
             bool isDialogClosed = convSettingFile.IsClosed;
             // IsClosed false means the dialog finished a conversion rather than being dismissed.
@@ -638,7 +638,7 @@ namespace Dorrevia.T4CClient
             {
                 //Is Project compatible
                 int Res = isProjectCompatibleWithDevice();
-                For = (Res == 1 && mConnectedDeviceInfo.Name0.ToUpper() != "MPK") ? "BOTH" : "PROJECT";
+                For = (Res == (int)ReturnCode.SUCCESS && mConnectedDeviceInfo.Name0.ToUpper() != "MPK") ? "BOTH" : "PROJECT";
             }
 
             //For Connected device with project 

@@ -379,7 +379,7 @@ namespace Dorrevia.T4CClient
                         // does not exist.
                         if (!Directory.Exists(ConfigPath))
                         {
-                            ConfigPath = "C:\\KoolProg\\Configurations".ToString();
+                            ConfigPath = "C:\\KoolProg\\Configurations";
                         }
                         if (mConnectedDeviceInfo.Name0.ToUpper() == "AK-CC55" || mConnectedDeviceInfo.Name0.ToUpper() == "AK-CC25")
                         {
@@ -392,8 +392,7 @@ namespace Dorrevia.T4CClient
                             if (readCDF.IsNetworkAvailable())
                             {
                                 // Step 3: Set the destination directory to where you want to download the CDF file
-                                int isSucess = await readCDF.DownloadCDFFile(ConfigPath, mConnectedDeviceInfo);
-                                result = isSucess;
+                                result = await readCDF.DownloadCDFFile(ConfigPath, mConnectedDeviceInfo);
                                 if (result == (int)FunctionReturnCode.Success)
                                 {
                                     // The online download is placed in the folder as DEVICE.CDF,

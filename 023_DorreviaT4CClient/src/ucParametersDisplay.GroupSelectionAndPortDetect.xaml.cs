@@ -40,17 +40,17 @@ namespace Dorrevia.T4CClient
             // gets the info panel.
             string firstParameterKey = "";
             var favGroupNames = new Dictionary<string, string>();
-            string serializerType, regionId, countryId, cdf;
+            string name0, name1, name2, deviceKey;
             if (value == mResourceMgr.GetString("Favourites", mCultureKey))
             {
                 mIsFav_Search_Logs_Clicked = true;
-                getDeviceInfoBasedOnMode(mMode, out serializerType, out regionId, out countryId, out cdf);
+                getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out deviceKey);
                 resetSearchState();   
                 clearParameterFavouriteState();
                 if (!mIsFavouriteSelected)
                 {
                     Dictionary<string, string> favoriteParameters = new Dictionary<string, string>();
-                    mController.GetFavouritesList(serializerType, regionId, out favoriteParameters);
+                    mController.GetFavouritesList(name0, name1, out favoriteParameters);
                     // True when the non-empty favourite group names hold at most one distinct
                     // value. Values {"Alarms","Alarms"} give true, {"Alarms","Temp"} give false,
                     // and an empty dictionary also gives true.

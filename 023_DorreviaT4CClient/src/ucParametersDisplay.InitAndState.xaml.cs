@@ -102,13 +102,13 @@ namespace Dorrevia.T4CClient
 
         private void updateStatusInfo()
         {
-            string name0 = string.Empty, name1 = string.Empty, name2 = string.Empty, name3 = string.Empty;
-            getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out name3);
+            string name0 = string.Empty, name1 = string.Empty, name2 = string.Empty, deviceKey = string.Empty;
+            getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out deviceKey);
             resetStatusInfo();
 
             if (mInputList != null && mInputList.Count > 0)
             {
-                updateStatusForList(mInputList, name3, "Input");
+                updateStatusForList(mInputList, deviceKey, "Input");
             }
 
             if (mOutputList != null && mOutputList.Count > 0)
@@ -116,7 +116,7 @@ namespace Dorrevia.T4CClient
                 // Only the output border is hidden when its list is empty. The input list has no
                 // such toggle.
                 bdrDGOutput.Visibility = Visibility.Visible;
-                updateStatusForList(mOutputList, name3, "OutPut");
+                updateStatusForList(mOutputList, deviceKey, "OutPut");
             }
             else
             {
@@ -127,7 +127,7 @@ namespace Dorrevia.T4CClient
             // and the grid checks.
             if (mAlarmList != null)
             {
-                updateStatusForAlarmList(name3);
+                updateStatusForAlarmList(deviceKey);
 			}
 
             // Menu state is not switched to connected while the header shows Alarms, the
@@ -343,7 +343,7 @@ namespace Dorrevia.T4CClient
                     // The flags are ES_CONTINUOUS | ES_DISPLAY_REQUIRED, which keep the display
                     // from sleeping during service test. The request stays in force for this
                     // thread until another SetThreadExecutionState call replaces it.
-                    SetThreadExecutionState(0x80000002u);
+                    SetThreadExecutionState(ES_CONTINUOUS | ES_DISPLAY_REQUIRED);
                     dgcolServicetest.Visibility = Visibility.Visible;
                     lblTitle.Content = mResourceMgr.GetString("OnlineService", mCultureKey);
                     imgTitle.Source = new BitmapImage(new Uri(@"/Views/Images/ServiceTestIconGrey.png", UriKind.Relative));                    

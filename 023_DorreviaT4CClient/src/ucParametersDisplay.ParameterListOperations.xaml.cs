@@ -105,7 +105,7 @@ namespace Dorrevia.T4CClient
             // Expanders are matched by their template Name. Each group is identified by the
             // trimmed text of the first TextBlock in its first StackPanel. Only the dictionary
             // keys are used, and groups not listed keep their state.
-            foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
             {
                 if (expandPanel.Name == expanderName)
                 {
@@ -130,7 +130,7 @@ namespace Dorrevia.T4CClient
         private void collapseAllExpanders()
         {
             datagridParameters.UpdateLayout();
-            foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
             {
                 // Only main-list groups collapse; Manual IO and alarm groups keep their state.
                 // Groups whose header has no StackPanel or TextBlock are skipped.
@@ -158,7 +158,7 @@ namespace Dorrevia.T4CClient
         private void hideAllExpanders(Dictionary<string, string> groupNamesOfFoundParameter)
         {
             datagridParameters.UpdateLayout();
-            foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
             {
                 if (expandPanel.Name == "datagridExpander")
                 {
@@ -190,7 +190,7 @@ namespace Dorrevia.T4CClient
         {
             // There is no layout pass here, so only expanders already in the visual tree are
             // shown. Expansion state is not changed.
-            foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
             {
                 if (expandPanel.Name == "datagridExpander")
                 {
@@ -245,7 +245,7 @@ namespace Dorrevia.T4CClient
         private void hideExpandersExcept(string expanderName, Dictionary<string, string> groupNamesOfFoundParameter)
         {
             datagridParameters.UpdateLayout();
-            foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
             {
                 if (expandPanel.Name == expanderName)
                 {
@@ -278,7 +278,7 @@ namespace Dorrevia.T4CClient
             datagridParameters.UpdateLayout();
             // Returns the first main-list expander in visual order, or null when none is in the
             // visual tree.
-            foreach (Expander expandPanelTemp in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanelTemp in FindVisualChildren<Expander>(this))
             {
                 if (expandPanelTemp.Name == "datagridExpander")
                 {
@@ -295,7 +295,7 @@ namespace Dorrevia.T4CClient
         private void showAllExpanders()
         {
             datagridParameters.UpdateLayout();
-            foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
             {
                 if (expandPanel.Name == "datagridExpander")
                 {
@@ -324,7 +324,7 @@ namespace Dorrevia.T4CClient
         private void showAllManualIOExpanders()
         {
             datagridParameters.UpdateLayout();
-            foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
             {
                 if (expandPanel.Name == "datagridExpanderManualIO")
                 {
@@ -350,7 +350,7 @@ namespace Dorrevia.T4CClient
         private string getAllExpandedExpanderGroupName()
         {
             StringBuilder groupNames = new StringBuilder();
-            foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
             {
                 // Each expanded group name is followed by '#', for example "Alarm#Display#". No
                 // expanded groups gives "". The name comes from the first TextBlock anywhere
@@ -371,7 +371,7 @@ namespace Dorrevia.T4CClient
         private Expander getExpander(string groupName)
         {
             Expander expandPanel = null;
-            foreach (Expander expandPanelTemp in FindVisualChildren<Expander>(this as DependencyObject))
+            foreach (Expander expandPanelTemp in FindVisualChildren<Expander>(this))
             {
                 // This is an exact match on the trimmed header text. The result is null when the
                 // group is not in the visual tree, and no layout pass runs first.
@@ -394,7 +394,7 @@ namespace Dorrevia.T4CClient
             {
                 datagridParameters.UpdateLayout();
 
-                foreach (Expander expandPanel in FindVisualChildren<Expander>(this as DependencyObject))
+                foreach (Expander expandPanel in FindVisualChildren<Expander>(this))
                 {
                     if (expandPanel.Name == "datagridExpander")
                     {
@@ -441,7 +441,7 @@ namespace Dorrevia.T4CClient
             {
                 // There is no break, so when several images share the name, the last one in visual
                 // order is returned. A null or empty name returns null.
-                foreach (Image image in FindVisualChildren<Image>(this as DependencyObject))
+                foreach (Image image in FindVisualChildren<Image>(this))
                 {
                     if (image.Name == imgName)
                     {
@@ -1208,7 +1208,7 @@ namespace Dorrevia.T4CClient
                 {
                     string[] retData = rule.Split(':');
                     //spliting the parameter key
-                    setEnumVisibility.TryGetValue(retData[1].ToString(), out mRule);
+                    setEnumVisibility.TryGetValue(retData[1], out mRule);
                     if (mRule == null)
                     {
                         // creating a new object for collasp
@@ -1228,7 +1228,7 @@ namespace Dorrevia.T4CClient
                 if (rule.Split(':')[0] == "EV")
                 {
                     string[] retData = rule.Split(':');
-                    setEnumVisibility.TryGetValue(retData[1].ToString(), out mRule);
+                    setEnumVisibility.TryGetValue(retData[1], out mRule);
                     if (mRule == null)
                     {
                         // creating a new object for visible

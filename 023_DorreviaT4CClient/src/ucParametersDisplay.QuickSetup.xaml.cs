@@ -83,17 +83,17 @@ namespace Dorrevia.T4CClient
                         // their old value and visibility.
                         if (this.mParameterModelListToRead.Keys.Contains(key.Trim()))
                         {
-                            objParaModel = this.mParameterModelListToRead[key] as ParameterModel;
+                            objParaModel = this.mParameterModelListToRead[key];
                             bool isAppVisible = this.isAppParametersVisible(appParaModeCodeValue);
                             if (dataType.ToUpper() == "Enum".ToUpper())
                             {
                                 string enumStr;
                                 para.GetColumnValue(this.mEnumColumnName, out enumStr);
-                                string tempEnumName8;
+                                string enumName;
                                 // Enum defaults are stored as numeric ids and turned into the enum
                                 // name here. The name, not the id, is then passed on to
                                 // updateValues.
-                                this.mController.GetEnumName(deviceKey, enumStr, int.Parse(appParaDefaultValue), out tempEnumName8);
+                                this.mController.GetEnumName(deviceKey, enumStr, int.Parse(appParaDefaultValue), out enumName);
 
 
                                 // TriggedByCode makes cmbEnums_SelectionChanged return early, so
@@ -101,9 +101,9 @@ namespace Dorrevia.T4CClient
                                 // set even when the parameter ends up hidden; other types are set
                                 // only when visible.
                                 TriggedByCode = true;
-                                objParaModel.Value = tempEnumName8;
+                                objParaModel.Value = enumName;
                                 TriggedByCode = false;
-                                appParaDefaultValue = tempEnumName8;
+                                appParaDefaultValue = enumName;
                             }
                             else
                             {
@@ -351,7 +351,7 @@ namespace Dorrevia.T4CClient
                     this.mTempQWCollection.Clear();
                 }
 
-                return writeStatus; ;
+                return writeStatus;
             }
 
             // A key with no pending value is treated as success and nothing is written.

@@ -241,10 +241,9 @@ namespace Dorrevia.T4CClient
                 // to get visible service group level 4
                 if (index == 4)
                 {
-                    TreeViewParameters obj5 = (TreeViewParameters)obj4;
-                    foreach (TreeViewParameters obj6 in obj5.SubItems)
+                    foreach (TreeViewParameters obj6 in obj4.SubItems)
                     {
-                        obj5.IsVisibleItem = isVisibleParentGroup(obj5);
+                        obj4.IsVisibleItem = isVisibleParentGroup(obj4);
                         setVisibleForTreeViewIndex(obj6, childGroup, parentGroup);
                     }
                 }

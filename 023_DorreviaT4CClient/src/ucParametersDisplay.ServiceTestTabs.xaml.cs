@@ -71,7 +71,7 @@ namespace Dorrevia.T4CClient
 		/// <param name="e"></param>
 		private void txtValue_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
-			//XRF-35 Parameter Values: Space bar should not be allowed
+			//Parameter Values: Space bar should not be allowed
 			if (e.Key == Key.Space)
 			{
 				e.Handled = true;
@@ -252,39 +252,39 @@ namespace Dorrevia.T4CClient
         private int GetApplicationModeKey(string codeNumber, out string applicationUniqueID)
         {
             applicationUniqueID = string.Empty;
-            string __devicename = getName0();
+            string deviceName = getName0();
 
-            if (string.IsNullOrEmpty(codeNumber) || (__devicename != "AK-CC55" && __devicename != "AK-CC25"))
+            if (string.IsNullOrEmpty(codeNumber) || (deviceName != "AK-CC55" && deviceName != "AK-CC25"))
                 return (int)enControllerTypeMode.Other;
 
             // The code number must have at least 8 characters; a shorter one throws
             // ArgumentOutOfRangeException here, outside the try block.
             codeNumber = codeNumber.Substring(0, 8);
 
-            string __rppFilePath = System.IO.Path.Combine(Dorrevia.Framework.Constants.AppDataPath, "AKCC_Variants.txt");
-            if (!System.IO.File.Exists(__rppFilePath))
+            string variantsFilePath = System.IO.Path.Combine(Dorrevia.Framework.Constants.AppDataPath, "AKCC_Variants.txt");
+            if (!System.IO.File.Exists(variantsFilePath))
             {
                 return (int)enControllerTypeMode.Other;
             }
 
             try
             {
-                foreach (var __line in System.IO.File.ReadLines(__rppFilePath))
+                foreach (var line in System.IO.File.ReadLines(variantsFilePath))
                 {
                     // Each line is '#'-separated and needs at least 4 fields. Field 2 is a comma
                     // list of 8-character code numbers and field 3 is the parameter ID. For
                     // example, "a#b#12345678,87654321#Id_9" maps both numbers to "Id_9".
-                    string[] __columns = __line.Split('#');
+                    string[] columns = line.Split('#');
 
-                    if (__columns.Length < 4)
+                    if (columns.Length < 4)
                         continue;
 
-                    string[] __codenumbers = __columns[2].Split(',');
+                    string[] codeNumbers = columns[2].Split(',');
                     // The match is exact with no trimming, so a space after a comma hides that
                     // entry. The first matching line wins.
-                    if (__codenumbers.Contains(codeNumber))
+                    if (codeNumbers.Contains(codeNumber))
                     {
-                        applicationUniqueID = __columns[3];
+                        applicationUniqueID = columns[3];
                         return (int)enControllerTypeMode.AKCC;
                     }
 
@@ -350,7 +350,7 @@ namespace Dorrevia.T4CClient
 
             // A failed start closes the view as disconnected and shows the returned error code on
             // the connection panel.
-            int result = mController.StartReadWriteEngine(mConnectedDeviceInfo.DeviceKey, -1000, this, false);
+            int result = mController.StartReadWriteEngine(mConnectedDeviceInfo.DeviceKey, Constants.READINTERVAL_DYNAMIC, this, false);
             if (result != (int)ErrorCodes.Success)
             {
                 handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Disconnect");
@@ -483,7 +483,7 @@ namespace Dorrevia.T4CClient
                     {
                         // Entry format: field 0 is the parameter key, field 1 is the group text
                         // and field 2 is the menu path.
-                        string[] __groupFieldsValues = mManualIOGroupNameList[i].Split(
+                        string[] groupFieldsValues = mManualIOGroupNameList[i].Split(
                             new string[] { "#" },
                             StringSplitOptions.None
                         );
@@ -494,40 +494,40 @@ namespace Dorrevia.T4CClient
                         // '|', its first segment is dropped and the rest is joined with '-'. For
                         // example, "A|B|C-x" gives "B-C". If that part has no '|', the group name
                         // is set to empty.
-                        if (__groupFieldsValues[2].Contains('-'))
+                        if (groupFieldsValues[2].Contains('-'))
                         {
-                            string[] clb = __groupFieldsValues[2].Split('-');
-                            if (clb[0].Contains('|'))
+                            string[] menuPathParts = groupFieldsValues[2].Split('-');
+                            if (menuPathParts[0].Contains('|'))
                             {
-                                string[] xyz = clb[0].Split('|');
+                                string[] groupPathParts = menuPathParts[0].Split('|');
 
-                                string[] z = xyz.Where((source, index1) => index1 != 0).ToArray();
-                                groupName = String.Join("-", z);
+                                string[] subGroupNames = groupPathParts.Where((source, index1) => index1 != 0).ToArray();
+                                groupName = String.Join("-", subGroupNames);
                             }
                                 
-                            ParameterModel mdl1 = mParameterModelListToRead[__groupFieldsValues[0]];
+                            ParameterModel mdl1 = mParameterModelListToRead[groupFieldsValues[0]];
                             mdl1.GroupName = groupName;
                         }
 
                         else
                         {
-                            ParameterModel mdl = mParameterModelListToRead[__groupFieldsValues[0]];
-                            mdl.GroupName = __groupFieldsValues[1];
+                            ParameterModel mdl = mParameterModelListToRead[groupFieldsValues[0]];
+                            mdl.GroupName = groupFieldsValues[1];
                         }
 
                         // The menu code is the text before the first '-' in field 1; for example,
                         // "r01-Diff" gives "r01".
-                        if (__groupFieldsValues[1].Contains('-'))
+                        if (groupFieldsValues[1].Contains('-'))
                         {
-                            string[] aa = __groupFieldsValues[1].Split('-');
-                            menucode = aa[0];
+                            string[] menuCodeParts = groupFieldsValues[1].Split('-');
+                            menucode = menuCodeParts[0];
 
                             ParameterModel mdl =
-                            mParameterModelListToRead[__groupFieldsValues[0]];
+                            mParameterModelListToRead[groupFieldsValues[0]];
                             mdl.MenuCode = menucode;
-                            if (aa.Length > 3 && aa[1].Length > 3)
+                            if (menuCodeParts.Length > 3 && menuCodeParts[1].Length > 3)
                             {
-                                mdl.ParameterName = aa[3];
+                                mdl.ParameterName = menuCodeParts[3];
                             }
                         }
                     }
@@ -535,13 +535,13 @@ namespace Dorrevia.T4CClient
                 // Only the start/stop group stays visible and expanded when the Parameters tab
                 // opens.
                 string startStopKey = mResourceMgr.GetString("StartStop", mCultureKey);
-                Dictionary<string, string> igict =
+                Dictionary<string, string> startStopGroup =
                     new Dictionary<string, string>() {
                                                 { startStopKey , startStopKey }
                                             };
 
-                hideAllExpandersExcept(igict);
-                expandExpanders(igict);
+                hideAllExpandersExcept(startStopGroup);
+                expandExpanders(startStopGroup);
 
                 resetParameterState();
                 getTreeViewItems();
@@ -607,7 +607,7 @@ namespace Dorrevia.T4CClient
                 {
                     showProgress();
 
-                    int result = mController.StartReadWriteEngine(mConnectedDeviceInfo.DeviceKey, -1000, this, false);
+                    int result = mController.StartReadWriteEngine(mConnectedDeviceInfo.DeviceKey, Constants.READINTERVAL_DYNAMIC, this, false);
                     if (result != (int)ErrorCodes.Success)
                     {
                         handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Disconnect");
@@ -868,10 +868,10 @@ namespace Dorrevia.T4CClient
                     // Dependents alarm initialization
                     addKeyToDependentAlarmCollection(skey, dep_utem);
 
-                    string __strEnums;
-                    dep.GetColumnValue(mEnumColumnName, out __strEnums);
+                    string strEnums;
+                    dep.GetColumnValue(mEnumColumnName, out strEnums);
                     int valueToReturn;
-                    mController.GetEnumValue(mConnectedDeviceInfo.DeviceKey, __strEnums, value, out valueToReturn);                    
+                    mController.GetEnumValue(mConnectedDeviceInfo.DeviceKey, strEnums, value, out valueToReturn);                    
                     value = valueToReturn.ToString();
 
                     // Only values that pass validation get rules, highlight colour and queuing.

@@ -177,7 +177,7 @@ namespace Dorrevia.T4CClient
                 {
                     firstLine.Stroke = Brushes.Blue;
                     firstLine.StrokeThickness = 5;
-                    firstLine.Y2 = (firstValue == max) ? (int)25 : (int)420;
+                    firstLine.Y2 = (firstValue == max) ? 25 : 420;
                     firstLine.ToolTip = "(" + firstValue.ToString() + ", " + secondValue.ToString() + ")";
                     firstLine.Cursor = Cursors.Hand;
                 }
@@ -252,9 +252,9 @@ namespace Dorrevia.T4CClient
                     thirdLine.StrokeDashArray = new DoubleCollection() { 4 };
                     thirdLine.StrokeThickness = 5;
                     thirdLine.X1 = 100;
-                    thirdLine.Y1 = (sixthValue == max ? (int)25 : 420);
+                    thirdLine.Y1 = (sixthValue == max ? 25 : 420);
                     thirdLine.X2 = 1000;
-                    thirdLine.Y2 = (sixthValue == max ? (int)25 : 420);
+                    thirdLine.Y2 = (sixthValue == max ? 25 : 420);
                     thirdLine.ToolTip = "(" + sixthValue.ToString() + ", " + sixthValue.ToString() + ")";
                     thirdLine.Cursor = Cursors.Hand;
                     MainGrid.Children.Add(thirdLine);
@@ -298,9 +298,9 @@ namespace Dorrevia.T4CClient
                     fourthLine.StrokeDashArray = new DoubleCollection() { 4 };
                     fourthLine.StrokeThickness = 5;
                     fourthLine.X1 = 100;
-                    fourthLine.Y1 = (fifthValue == max ? (int)25 : 420);
+                    fourthLine.Y1 = (fifthValue == max ? 25 : 420);
                     fourthLine.X2 = 1000;
-                    fourthLine.Y2 = (fifthValue == max ? (int)25 : 420);
+                    fourthLine.Y2 = (fifthValue == max ? 25 : 420);
                     fourthLine.ToolTip = "(" + fifthValue.ToString() + ", " + fifthValue.ToString() + ")";
                     fourthLine.Cursor = Cursors.Hand;
                     MainGrid.Children.Add(fourthLine);
@@ -385,9 +385,9 @@ namespace Dorrevia.T4CClient
                     fifthLine.Stroke = Brushes.Yellow;
                     fifthLine.StrokeThickness = 5;
                     fifthLine.X1 = 99;
-                    fifthLine.Y1 = (seventhValue == max ? (int)25 : 420);
+                    fifthLine.Y1 = (seventhValue == max ? 25 : 420);
                     fifthLine.X2 = 1000;
-                    fifthLine.Y2 = (seventhValue == max ? (int)25 : 420);
+                    fifthLine.Y2 = (seventhValue == max ? 25 : 420);
                     fifthLine.ToolTip = "(" + seventhValue.ToString() + ", " + seventhValue.ToString() + ")";
                     fifthLine.Cursor = Cursors.Hand;
                     MainGrid.Children.Add(fifthLine);

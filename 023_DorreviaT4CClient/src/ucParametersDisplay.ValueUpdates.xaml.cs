@@ -180,16 +180,16 @@ namespace Dorrevia.T4CClient
                     // Example: "SetVar(Id_5, 12.5);" yields key "Id_5" and value 12.5. float.Parse
                     // uses the current culture, so the file's decimal separator must match it.
                     string[] num = lines.Split(',');
-                    string xyz = num[0].Split('(')[1];
-                    float xy1 = float.Parse(num[1].Split(')')[0]);
-                    this.mParameterCollection.TryGetValue(xyz, out mSelectedParameter);
+                    string setVarKey = num[0].Split('(')[1];
+                    float setVarValue = float.Parse(num[1].Split(')')[0]);
+                    this.mParameterCollection.TryGetValue(setVarKey, out mSelectedParameter);
                     mSelectedParameter.GetColumnValue("Datatype", out datatype);
 
                     // The first value stored for a key wins. The edited parameter was added above,
                     // so the file cannot override it.
-                    if (!this.mTempQWCollection.ContainsKey(xyz))
+                    if (!this.mTempQWCollection.ContainsKey(setVarKey))
                     {
-                        this.mTempQWCollection.Add(xyz, xy1.ToString());
+                        this.mTempQWCollection.Add(setVarKey, setVarValue.ToString());
                     }
                 }
 
@@ -874,10 +874,10 @@ namespace Dorrevia.T4CClient
                 {
                     if (!depBitKeys[i].Equals(key_1))
                     {
-                        this.mParameterCollection.TryGetValue(depBitKeys[i], out IParameter todo);
-                        if (todo != null)
+                        this.mParameterCollection.TryGetValue(depBitKeys[i], out IParameter dependentParameter);
+                        if (dependentParameter != null)
                         {
-                            this.addToWriteCollection(depBitKeys[i], chkValue, todo, null);
+                            this.addToWriteCollection(depBitKeys[i], chkValue, dependentParameter, null);
                         }
                     }
                 }
@@ -985,7 +985,7 @@ namespace Dorrevia.T4CClient
                         continue;
                     }
 
-                    this.mParameterCollection.TryGetValue(secondaryKey, out IParameter todo);
+                    this.mParameterCollection.TryGetValue(secondaryKey, out IParameter secondaryParameter);
                     this.mParameterModelListToRead.TryGetValue(secondaryKey, out ParameterModel parameterModelToRead);
                     if (parameterModelToRead == null)
                     {
@@ -996,12 +996,12 @@ namespace Dorrevia.T4CClient
                     // overwritten, and lowered straight after.
                     TriggedByCode = true;
                     parameterModelToRead.Value = parameterModel.Value;
-                    todo.Value = iParameter.Value;
-                    todo.OEMValue1 = iParameter.OEMValue1;
-                    todo.OEMValue2 = iParameter.OEMValue2;
-                    todo.TempDefaultvalue = iParameter.TempDefaultvalue;
+                    secondaryParameter.Value = iParameter.Value;
+                    secondaryParameter.OEMValue1 = iParameter.OEMValue1;
+                    secondaryParameter.OEMValue2 = iParameter.OEMValue2;
+                    secondaryParameter.TempDefaultvalue = iParameter.TempDefaultvalue;
                     TriggedByCode = false;
-                    this.checkAndShowEclipse(todo.Value.ToString(), todo, parameterModelToRead);
+                    this.checkAndShowEclipse(secondaryParameter.Value.ToString(), secondaryParameter, parameterModelToRead);
                     isKeyDuplicated = true;
                 }
             }
@@ -1365,8 +1365,7 @@ namespace Dorrevia.T4CClient
             this.mIsMainSwitchProtected = 1;
             this.mIsExportSettingsClicked = false;
             this.mIsMainSwitchPopupOpened = false;
-            const int result = 0;
-            return result;
+            return 0;
         }
 
         /// <summary>
@@ -1381,8 +1380,7 @@ namespace Dorrevia.T4CClient
             this.saveMainSwitchToWriteCollection(this.mWriteParameterCollection, Mainswitch_key, objParamColletn);
             this.mIsExportSettingsClicked = false;
             this.mIsMainSwitchProtected = 0;
-            const int result = 1;
-            return result;
+            return 1;
         }
 
         /// <summary>

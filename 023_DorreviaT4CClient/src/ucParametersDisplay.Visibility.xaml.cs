@@ -117,7 +117,7 @@ namespace Dorrevia.T4CClient
         private void setVisibilityForCollapse(string rules, ref Dictionary<string, EnumVisibility> setEnumVisibility, string key)
         {
 
-            #region Tracker_1036582_Enum-Collapse-Visible Rule
+            #region Enum-Collapse-Visible Rule
             //Set Collapse for EKC
             if (rules.Split(new char[] { ':' })[0] == "EC")
             {
@@ -154,7 +154,7 @@ namespace Dorrevia.T4CClient
         /// <param name="key">The key string.</param>
         private void setVisibilityForExpand(string rules, ref Dictionary<string, EnumVisibility> setEnumVisibility, string key)
         {
-            #region Tracker_1036582_Enum-Collapse-Visible Rule
+            #region Enum-Collapse-Visible Rule
             //Set Visible for EKC
             if (rules.Split(new char[] { ':' })[0] == "EV")
             {
@@ -199,7 +199,7 @@ namespace Dorrevia.T4CClient
                     // Set Collapse rule
                     setVisibilityForCollapse(rules, ref enumVisibility, key);
 
-                    // Setting Visibility data (Tracker_1036582_Enum-Collapse-Visible Rule)
+                    // Setting Visibility data
                     setVisibilityForExpand(rules, ref enumVisibility, key);
                 }
 
@@ -279,9 +279,9 @@ namespace Dorrevia.T4CClient
         /// <param name="visibilityRule">The visibility rule.</param>
         private void EvalEnumeration(string key, EnumVisibility visibilityRule)
         {
-            string residerPath, projectPathName, resourcePathName, name0;
+            string name0, name1, name2, deviceKey;
             //Get the project info based on Mode
-            getDeviceInfoBasedOnMode(mMode, out residerPath, out projectPathName, out resourcePathName, out name0);
+            getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out deviceKey);
             // if the key exist
             if (mParameterModelListToRead.ContainsKey(key))
             {
@@ -315,7 +315,7 @@ namespace Dorrevia.T4CClient
                     }
                 }
                 //Update the enum
-                updateEnumBasedOnVisibility(key, name0, IsEnumRemoved, parameter, lstEnumList);
+                updateEnumBasedOnVisibility(key, deviceKey, IsEnumRemoved, parameter, lstEnumList);
             }
         }
 
@@ -353,7 +353,7 @@ namespace Dorrevia.T4CClient
                 // DefaultValue is truncated to int before the lookup, so 2.7 looks up 2.
                 mController.GetEnumName(deviceKey, enumValuestoInsert, (int)defaultValue, out string deafultEnumValue);
 
-                // Tracker_1072139_Default_Value_UI.To fix the issue of certain controllers like AK-CC25 and AK-CC55, which do not support the GetEnumName function in the parameter KEY,an additional check was introduced to handle like existing one.
+                // To fix the issue of certain controllers like AK-CC25 and AK-CC55, which do not support the GetEnumName function in the parameter KEY,an additional check was introduced to handle like existing one.
                 if ((getName0() == "AK-CC55" || getName0() == "AK-CC25") && mMode == FunctionMode.SERVICETEST)
                 {
                     setEnumBasedOnOnlineModeForCCController(deafultEnumValue, parameterModel, lstEnumListtoAdd);
@@ -366,7 +366,7 @@ namespace Dorrevia.T4CClient
         }
 
         /// <summary>
-        /// Tracker_1072139_Default_Value_UI.To fix the issue of certain controllers like AK-CC25 and AK-CC55, which do not support the GetEnumName function in the parameter KEY,an additional check was introduced to handle like existing one.
+        /// To fix the issue of certain controllers like AK-CC25 and AK-CC55, which do not support the GetEnumName function in the parameter KEY,an additional check was introduced to handle like existing one.
         /// </summary>
         private static void setEnumBasedOnOnlineModeForCCController(string enumValue, ParameterModel parameterModel, List<string> lstEnumListtoAdd)
         {
@@ -842,7 +842,7 @@ namespace Dorrevia.T4CClient
                 boolValue = true;
             }
 
-            // Tracker_987255_ On/Off Translation Issue_EET210
+            // On/Off translation on EET210
             else if (strValue.ToUpper() == "ON" && name0 == "EET")
             {
                 boolValue = true;
@@ -851,12 +851,12 @@ namespace Dorrevia.T4CClient
 
         private void resolveBitValueFromUI(string key, IParameter PARAMETER, out string currentValue)
         {
-            string residerPath, projectPathName, resourcePathName, name0;
+            string name0, name1, name2, deviceKey;
             //Get the project info based on Mode
-            getDeviceInfoBasedOnMode(mMode, out residerPath, out projectPathName, out resourcePathName, out name0);
+            getDeviceInfoBasedOnMode(mMode, out name0, out name1, out name2, out deviceKey);
 
             string[] keys;
-            mController.GetDepedentBitParameterKeys(name0, PARAMETER, out keys);
+            mController.GetDepedentBitParameterKeys(deviceKey, PARAMETER, out keys);
             // The mask starts as sixteen cleared bits (two zero bytes, low byte first). Only bits
             // named by the dependent parameters' BitPosition are set from the UI, so every other
             // bit, including the bit of the key itself, stays 0.
@@ -885,7 +885,7 @@ namespace Dorrevia.T4CClient
                         {
                             string paramValue = parameterModel.Value;
                             bool boolValue;
-                            getBoolValue(residerPath, paramValue, out boolValue);
+                            getBoolValue(name0, paramValue, out boolValue);
 
                             iParameter.GetColumnValue("BitPosition", out int bitPos);
                             // BitPosition must lie in 0..15, because BitArray throws

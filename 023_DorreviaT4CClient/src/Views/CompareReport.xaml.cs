@@ -96,11 +96,11 @@ namespace Dorrevia.T4CClient.Views
             string unit;
             if (iParameter.ParameterDataRow.Table.Columns.Contains("UnitUniqueId"))
             {
-                int iRes = iParameter.GetColumnValue("UnitUniqueId", out unit);
+                iParameter.GetColumnValue("UnitUniqueId", out unit);
             }
             else
             {
-                int iRes = iParameter.GetColumnValue("Unit", out unit);
+                iParameter.GetColumnValue("Unit", out unit);
             } 
             return unit;
         }
@@ -118,31 +118,29 @@ namespace Dorrevia.T4CClient.Views
             {
                 Thread.Sleep(10);
                 ParameterPrint parameterPrint = new ParameterPrint();
-                IParameter paraDataRow = null;
                 string strParamType = string.Empty;
                 string strVisibility = string.Empty;
                 ParameterModel parameterModelToRead = null;
 
-                string ParameterName = mDataGridCollection.Keys.ElementAt(i).Trim();
-                parameterModelToRead = mDataGridCollection[ParameterName];
+                string parameterKey = mDataGridCollection.Keys.ElementAt(i).Trim();
+                parameterModelToRead = mDataGridCollection[parameterKey];
 
                 IParameter iParameter;
-                mCurrentCollection.TryGetValue(ParameterName, out iParameter);
+                mCurrentCollection.TryGetValue(parameterKey, out iParameter);
                 if (iParameter == null)
                     continue;
                 IParameter deviceValues;
-                mDeviceParameterCollection.TryGetValue(ParameterName, out deviceValues);
-                paraDataRow = iParameter;
+                mDeviceParameterCollection.TryGetValue(parameterKey, out deviceValues);
                 string strDefaultValue;
                 iParameter.GetColumnValue("DefaultValue", out strDefaultValue);
                 iParameter.GetColumnValue("Datatype", out strParamType);
                 string strUnitType;
                 mController.GetTempratureUnit(out strUnitType);
-                if (deviceValues != null && paraDataRow != null && (parameterModelToRead.Visibility == ParameterVisibility.eShow || mProjectInfo.Name0.ToUpper() == "ERC11x".ToUpper()))
+                if (deviceValues != null && iParameter != null && (parameterModelToRead.Visibility == ParameterVisibility.eShow || mProjectInfo.Name0.ToUpper() == "ERC11x".ToUpper()))
                 {
                     string strCurrentGroupVisibility;
                     string strCurrentParameterVisibility;
-                    if (IsParameterExcluded(ParameterName, out strCurrentGroupVisibility, out strCurrentParameterVisibility))
+                    if (IsParameterExcluded(parameterKey, out strCurrentGroupVisibility, out strCurrentParameterVisibility))
                         continue;
 
                     parameterPrint.Name = parameterModelToRead.ParameterName.ToString();
@@ -266,10 +264,10 @@ namespace Dorrevia.T4CClient.Views
             groupVisibility = visibility = string.Empty;
             string strCopyType;
             iParameter.GetColumnValue("CopyType", out strCopyType);
-            int strPNU;
-            iParameter.GetColumnValue("PNU", out strPNU);
+            int pnu;
+            iParameter.GetColumnValue("PNU", out pnu);
             bool isExceptionExist = mProjectInfo.Name0.ToUpper() == "AK-CC25".ToUpper() || mProjectInfo.Name0.ToUpper() == "AK-CC55".ToUpper();
-            if (strPNU > 32768 && !isExceptionExist)
+            if (pnu > 32768 && !isExceptionExist)
                 return true;
 
             if (Key.Contains("#"))

@@ -71,10 +71,10 @@ namespace Dorrevia.T4CClient.Views
             if (mController != null)
             {
                 int result = mController.GetDefaultLanguage(out strCulture);
-                if (result == 1)
+                if (result == (int)enErrorStatus.SUCCESSFUL)
                 {
                     result = mController.GetLanguageCulture(strCulture, out mCultureKey);
-                    if (result == 1)
+                    if (result == (int)enErrorStatus.SUCCESSFUL)
                     {
                         System.Threading.Thread.CurrentThread.CurrentCulture = mCultureKey;
                         System.Threading.Thread.CurrentThread.CurrentUICulture = mCultureKey;
@@ -465,7 +465,7 @@ namespace Dorrevia.T4CClient.Views
         public void UpdateMenuStateForFirmwareUpdate()
         {
             //Update Menu state 
-            if ((this.mMode == FunctionMode.OFFLINE || this.mMode == FunctionMode.STANDALONE) && this.mNotCompatible == -804)
+            if ((this.mMode == FunctionMode.OFFLINE || this.mMode == FunctionMode.STANDALONE) && this.mNotCompatible == (int)ReturnCode.INVALIDORNOTSUPPORTEDCHANNEL)
             {
                 mHomePage.UpdateMenuStateFor("OfflineDeviceConnectedButNotCompatible");
                 this.mNotCompatible = 0;
