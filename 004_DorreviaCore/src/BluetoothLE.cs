@@ -125,14 +125,14 @@ namespace Dorrevia.Core
                 var firmwareRevisionCharacteristic = await GetCharacteristicAsync(deviceInformationService, GattCharacteristicUuids.FirmwareRevisionString);
                 var softwareRevisionCharacteristic = await GetCharacteristicAsync(deviceInformationService, GattCharacteristicUuids.SoftwareRevisionString);
                 var controllerVariant = await ReadCharacteristicValue(modelNumberCharacteristic);
-                var Sw = await ReadCharacteristicValue(firmwareRevisionCharacteristic);
-                var r = await ReadCharacteristicValue(softwareRevisionCharacteristic);
+                var firmwareRevision = await ReadCharacteristicValue(firmwareRevisionCharacteristic);
+                var softwareRevision = await ReadCharacteristicValue(softwareRevisionCharacteristic);
 
                 deviceDetails += controllerVariant;
                 deviceDetails += "/";
-                deviceDetails += Sw;
+                deviceDetails += firmwareRevision;
                 deviceDetails += "/";
-                deviceDetails += r;
+                deviceDetails += softwareRevision;
             }
             else
             {

@@ -351,8 +351,8 @@ namespace Dorrevia.Core
             byte[] RequestBuffer = new byte[1];
             byte[] ResponseBuffer = new byte[1];
             int FrameResponseLength = 0;
-            int Invoke = 0;
-            int Response = 3;
+            int Attempt = 0;
+            int MaxAttempts = 3;
 
             outResponseInfo = null;
             if (functionCode.Equals(3))
@@ -364,7 +364,7 @@ namespace Dorrevia.Core
             {
                 ReturnValue = mModbusRTUMaster.Frame06Request(deviceAddress, registerNumber, registerValue, out RequestBuffer);
                 // Function 6 gets two extra attempts.
-                Response = Response + 2;
+                MaxAttempts = MaxAttempts + 2;
             }
             if (functionCode.Equals(43))
             {
@@ -394,7 +394,7 @@ namespace Dorrevia.Core
             }
             if (ReturnValue == (int)General.CONS_RES_SUCESS)
             {
-                while (Invoke < Response)
+                while (Attempt < MaxAttempts)
                 {
                     // The lock serialises this write-and-read pair with requestFirmware.
                     // requestBulkWrite and the firmware commands do not take it.
@@ -452,23 +452,23 @@ namespace Dorrevia.Core
                                             System.Threading.Thread.Sleep(300);
                                             mLogFile.LogData(Constants.LOGFILE_PATH, "Request:" + BitConverter.ToString(RequestBuffer));
                                             mLogFile.LogData(Constants.LOGFILE_PATH, "Read response buffer Response:" + BitConverter.ToString(ResponseBuffer));
-                                            Invoke++;
+                                            Attempt++;
                                         }
                                         else
                                         {
                                             ReturnValue = mModbusRTUMaster.ParseResponse(ResponseBuffer, ResponseBuffer.Length, out outResponseInfo);
                                             if (ReturnValue == (int)General.CONS_RES_SUCESS)
                                             {
-                                                // Setting Invoke to Response ends the retry loop.
+                                                // Setting Attempt to MaxAttempts ends the retry loop.
                                                 // The write-failure branches use the same trick.
-                                                Invoke = Response;
+                                                Attempt = MaxAttempts;
                                             }
                                             else
                                             {
                                                 mLogFile.LogData(Constants.LOGFILE_PATH, "Request:" + BitConverter.ToString(RequestBuffer));
                                                 mLogFile.LogData(Constants.LOGFILE_PATH, "Response" + BitConverter.ToString(ResponseBuffer));
                                                 System.Threading.Thread.Sleep(300);
-                                                Invoke++;
+                                                Attempt++;
                                             }
                                         }
                                     }
@@ -477,7 +477,7 @@ namespace Dorrevia.Core
                                         mLogFile.LogData(Constants.LOGFILE_PATH, "WriteFailed:" + BitConverter.ToString(RequestBuffer));
                                         mLogFile.LogData(Constants.LOGFILE_PATH, "Request:" + BitConverter.ToString(RequestBuffer));
                                         mLogFile.LogData(Constants.LOGFILE_PATH, "Response:" + BitConverter.ToString(ResponseBuffer));
-                                        Invoke = Response;
+                                        Attempt = MaxAttempts;
                                     }
                                 }
                                 else
@@ -485,7 +485,7 @@ namespace Dorrevia.Core
                                     mLogFile.LogData(Constants.LOGFILE_PATH, "WriteFailed:" + BitConverter.ToString(RequestBuffer));
                                     mLogFile.LogData(Constants.LOGFILE_PATH, "Request:" + BitConverter.ToString(RequestBuffer));
                                     mLogFile.LogData(Constants.LOGFILE_PATH, "Response:" + BitConverter.ToString(ResponseBuffer));
-                                    Invoke = Response;
+                                    Attempt = MaxAttempts;
                                 }
                             }
                             else
@@ -500,7 +500,7 @@ namespace Dorrevia.Core
                             mLogFile.LogData(Constants.LOGFILE_PATH, "exception in RS232ModbusRTU -> request " + BitConverter.ToString(RequestBuffer));
                             mLogFile.LogData(Constants.LOGFILE_PATH, "exception in RS232ModbusRTU -> response :" + BitConverter.ToString(ResponseBuffer));
                             ReturnValue = (int)General.CONS_RES_FAILURE;
-                            Invoke++;
+                            Attempt++;
                         }
                     }
                 }
@@ -1109,8 +1109,8 @@ namespace Dorrevia.Core
             byte[] RequestBuffer = new byte[1];
             byte[] ResponseBuffer = new byte[1];
             int FrameResponseLength = 0;
-            int Invoke = 0;
-            int Response = 3;
+            int Attempt = 0;
+            int MaxAttempts = 3;
 
             outResponseInfo = null;
 
@@ -1122,7 +1122,7 @@ namespace Dorrevia.Core
                 }
                 if (ReturnValue == (int)Dorrevia.Framework.General.CONS_RES_SUCESS)
                 {
-                    while (Invoke < Response)
+                    while (Attempt < MaxAttempts)
                     {
                         lock (mRS232PortLock)
                         {
@@ -1139,11 +1139,11 @@ namespace Dorrevia.Core
                                 if (ReturnValue != (int)Dorrevia.Framework.General.CONS_RES_SUCESS)
                                 {
                                     System.Threading.Thread.Sleep(300);
-                                    Invoke++;
+                                    Attempt++;
                                 }
                                 else
                                 {
-                                    Invoke = Response;
+                                    Attempt = MaxAttempts;
                                 }
                             }
                             else
@@ -1152,7 +1152,7 @@ namespace Dorrevia.Core
                                 mLogFile.LogData(Constants.LOGFILE_PATH, "Request:" + BitConverter.ToString(RequestBuffer));
                                 mLogFile.LogData(Constants.LOGFILE_PATH, "Response:" + BitConverter.ToString(ResponseBuffer));
                                 System.Threading.Thread.Sleep(300);
-                                Invoke++;
+                                Attempt++;
                             }
 
                         }

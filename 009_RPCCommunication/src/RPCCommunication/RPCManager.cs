@@ -18,7 +18,7 @@ namespace RPCCommunication
         private static Version version;
         private static DateTime buildDate;
         private IChannelInterface _communicator;
-        private byte sourceId;
+        private byte nextMessageId;
         private bool debugEnabled;
         public byte[] last_req;
         public byte[] last_response;
@@ -240,9 +240,9 @@ namespace RPCCommunication
 
             lock (nextMessageIdLock)
             {
-                // sourceId is the running message-id counter shared by every call. The lock gives
+                // nextMessageId is the running message-id counter shared by every call. The lock gives
                 // concurrent calls distinct ids, and byte arithmetic wraps 255 back to 0.
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(2);
@@ -355,7 +355,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(3);
@@ -457,7 +457,7 @@ namespace RPCCommunication
                 lock (nextMessageIdLock)
                 {
 
-                    requestMessage.messageHeader.msdId.SetValue(this.sourceId++);
+                    requestMessage.messageHeader.msdId.SetValue(this.nextMessageId++);
                 }
 
                 requestMessage.messageHeader.sessionId.SetValue(sessionId);
@@ -624,7 +624,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(6);
@@ -637,11 +637,11 @@ namespace RPCCommunication
 
             for (Int16 i = 0; i < pars.Count; i++)
             {
-                RPC.RPCUInt32 nonstand = new RPCUInt32();
+                RPC.RPCUInt32 parameterId = new RPCUInt32();
 
-                nonstand.SetValue(pars[i].id);
+                parameterId.SetValue(pars[i].id);
 
-                ((RPCReadParameterValuesRequest)message.applicationPayload).parameterIdList.Add(nonstand);
+                ((RPCReadParameterValuesRequest)message.applicationPayload).parameterIdList.Add(parameterId);
             }
 
 
@@ -754,7 +754,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(6);
@@ -887,7 +887,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                authMessage.messageHeader.msdId.SetValue(this.sourceId++);
+                authMessage.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             // Session 0 is used because this request is what obtains a session. The reply's
             // sessionId is returned for later calls.
@@ -968,7 +968,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                endMessage.messageHeader.msdId.SetValue(this.sourceId++);
+                endMessage.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             endMessage.messageHeader.sessionId.SetValue(sessionId);
             endMessage.messageHeader.serviceType.SetValue(7);
@@ -1087,7 +1087,7 @@ namespace RPCCommunication
                 request.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
                 lock (nextMessageIdLock)
                 {
-                    request.messageHeader.msdId.SetValue(this.sourceId++);
+                    request.messageHeader.msdId.SetValue(this.nextMessageId++);
                 }
                 request.messageHeader.sessionId.SetValue(sessionId);
                 request.messageHeader.serviceType.SetValue(5);
@@ -1233,7 +1233,7 @@ namespace RPCCommunication
                 request.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
                 lock (nextMessageIdLock)
                 {
-                    request.messageHeader.msdId.SetValue(this.sourceId++);
+                    request.messageHeader.msdId.SetValue(this.nextMessageId++);
                 }
                 request.messageHeader.sessionId.SetValue(sessionId);
                 request.messageHeader.serviceType.SetValue(5);
@@ -1390,7 +1390,7 @@ namespace RPCCommunication
             request.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
             lock (nextMessageIdLock)
             {
-                request.messageHeader.msdId.SetValue(this.sourceId++);
+                request.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             request.messageHeader.sessionId.SetValue(sessionId);
             request.messageHeader.serviceType.SetValue(5);
@@ -1492,7 +1492,7 @@ namespace RPCCommunication
                     request.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
                     lock (nextMessageIdLock)
                     {
-                        request.messageHeader.msdId.SetValue(this.sourceId++);
+                        request.messageHeader.msdId.SetValue(this.nextMessageId++);
                     }
                     request.messageHeader.sessionId.SetValue(sessionId);
                     request.messageHeader.serviceType.SetValue(5);
@@ -1675,7 +1675,7 @@ namespace RPCCommunication
                 lock (nextMessageIdLock)
                 {
 
-                    message.messageHeader.msdId.SetValue(this.sourceId++);
+                    message.messageHeader.msdId.SetValue(this.nextMessageId++);
                 }
                 message.messageHeader.sessionId.SetValue(sessionId);
                 message.messageHeader.serviceType.SetValue(5);
@@ -1775,7 +1775,7 @@ namespace RPCCommunication
                     lock (nextMessageIdLock)
                     {
 
-                        message.messageHeader.msdId.SetValue(this.sourceId++);
+                        message.messageHeader.msdId.SetValue(this.nextMessageId++);
                     }
                     message.messageHeader.sessionId.SetValue(sessionId);
                     message.messageHeader.serviceType.SetValue(5);
@@ -1906,7 +1906,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(255);
@@ -1982,7 +1982,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(serviceType);
@@ -2104,7 +2104,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(1);
@@ -2188,7 +2188,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(1);
@@ -2258,7 +2258,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(1);
@@ -2325,7 +2325,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(1);
@@ -2397,7 +2397,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(1);
@@ -2469,7 +2469,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(1);
@@ -2541,7 +2541,7 @@ namespace RPCCommunication
             lock (nextMessageIdLock)
             {
 
-                message.messageHeader.msdId.SetValue(this.sourceId++);
+                message.messageHeader.msdId.SetValue(this.nextMessageId++);
             }
             message.messageHeader.sessionId.SetValue(sessionId);
             message.messageHeader.serviceType.SetValue(4);
