@@ -226,8 +226,7 @@ namespace Dorrevia.Core
                 // The raw value is divided by the DECIMAL column to scale it, e.g. raw 1234 with
                 // DECIMAL 10 gives 123.4. A DECIMAL of zero yields infinity or NaN rather than an
                 // exception.
-                var calculateValue = ParameterValue / DecimalValue;
-                Parameter.Value = calculateValue;
+                Parameter.Value = ParameterValue / DecimalValue;
             }
             else
             {
@@ -328,10 +327,8 @@ namespace Dorrevia.Core
         /// </summary>
         public int ReadPnuBle(int PNUNumber, out Int16 ParameterValue)
         {
-            var result = PNUNumber;
-            Int16 Value = 0;
             string readPValue = string.Empty;
-            byte[] pnuByteArray = BitConverter.GetBytes((ushort)result);
+            byte[] pnuByteArray = BitConverter.GetBytes((ushort)PNUNumber);
             if (BitConverter.IsLittleEndian)
             { Array.Reverse(pnuByteArray); }
             try
@@ -341,8 +338,7 @@ namespace Dorrevia.Core
                 Task.Run(async () => readPValue = await SendCommand_singleRead(pnuByteArray)).Wait();
                 // An empty string, returned on any failure, makes Int16.Parse throw. That is
                 // routed to the catch, which reports READ_TIMEOUT with a value of 0.
-                Value = Int16.Parse(readPValue);
-                ParameterValue = Value;
+                ParameterValue = Int16.Parse(readPValue);
 
             }
             catch (Exception)
@@ -504,7 +500,7 @@ namespace Dorrevia.Core
 
                     // BLEDeviceInfo is set only by getServiceInfo, so this call requires that
                     // method to have run first.
-                    var unpairResult = await BLEDeviceInfo.Pairing.UnpairAsync();
+                    await BLEDeviceInfo.Pairing.UnpairAsync();
 
                     await Task.Delay(100);
 

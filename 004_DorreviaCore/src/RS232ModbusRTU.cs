@@ -45,7 +45,7 @@ namespace Dorrevia.Core
         #region "METHODS"
         public int GetRS232Sync(out IRS232Sync objIRS232Sync)
         {
-            objIRS232Sync = (IRS232Sync)mRS232Sync;
+            objIRS232Sync = mRS232Sync;
 
             return (int)General.CONS_RES_SUCESS;
         }
@@ -525,7 +525,7 @@ namespace Dorrevia.Core
                            DeviceAddress,
                            RegisterNumber,
                            NoOfRegisters,
-                           (int)0,
+                           0,
                            out ResponseInfo);
         }
         public int Request07(UInt32 DeviceAddress,
@@ -538,7 +538,7 @@ namespace Dorrevia.Core
                            DeviceAddress,
                            RegisterAddress,
                            NoofRegister,
-                           (int)0,
+                           0,
                            out ResponseInfo);
 
         }
@@ -1077,7 +1077,7 @@ namespace Dorrevia.Core
                            DeviceAddress,
                            RegisterNumber,
                            NoOfRegisters,
-                           (int)0,
+                           0,
                            out ResponseInfo);
         }
 
@@ -1162,7 +1162,7 @@ namespace Dorrevia.Core
             catch (Exception ex)
             {
                 ReturnValue = (int)General.CONS_RES_FAILURE;
-                mLogFile.LogData(Constants.LOGFILE_PATH, ex.Message.ToString());
+                mLogFile.LogData(Constants.LOGFILE_PATH, ex.Message);
             }
 
             if (ReturnValue != (int)Dorrevia.Framework.General.CONS_RES_SUCESS)

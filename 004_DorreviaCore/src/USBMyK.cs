@@ -1165,8 +1165,7 @@ namespace Dorrevia.Core
             using (var bstream = new BufferedStream(stream, bufferLen))
             {
                 SHA256Managed sha = new SHA256Managed();
-                byte[] checksum = sha.ComputeHash(bstream);
-                return checksum;
+                return sha.ComputeHash(bstream);
             }
 
         }
@@ -1497,22 +1496,20 @@ namespace Dorrevia.Core
                         int retryCount = 0;
                         do
                         {
-                            List<ReadParameterValuesResponseItem> rsp_ = null ,rsp1_= null;
+                            List<ReadParameterValuesResponseItem> rsp_ = null;
 
-                            int length_ = readItems.Count;
                             objRPCManager.SetWaitResponseTimeoutMs(1000);
 
                             try
                             {
                                 rsp_ = objRPCManager.ReadParameterValues(0, getSourceId(), mSession, readItems, token);
-                                rsp1_ = rsp_;
                             }
                             catch (Exception ex)
                             {
                                 Console.WriteLine(ex.ToString());
                             }
 
-                            if (rsp1_ != null && rsp1_.Count > 0)
+                            if (rsp_ != null && rsp_.Count > 0)
                             {
                                 try
                                 {
@@ -1528,8 +1525,6 @@ namespace Dorrevia.Core
                                             // UniqueID, before '#', is that id.
                                             var collection_ = ParameterCollection;
                                             string id_ = item.id.ToString();
-                                            int duplicateCount = duplicateIDs.Count(x => HasUniqueId(collection_, x, id_));
-                                            int countValue = duplicateIDs.Count(x => HasUniqueId(collection_, x, id_));
                                             List<string> duplicateKeys = duplicateIDs.FindAll(x => HasUniqueId(collection_, x, id_));
 
                                             duplicateKeys.Insert(0, "Id_" + item.id.ToString());
@@ -1792,8 +1787,6 @@ namespace Dorrevia.Core
                 do
                 {
                     List<WriteParameterValuesResponseItem> rsp_ = null; ;
-                    List<WriteParameterValuesResponseItem> rsp1_ = null;
-                    int length_ = writeItemsList.Count;
 
                     objRPCManager.SetWaitResponseTimeoutMs(2000);
                     try
@@ -1802,19 +1795,17 @@ namespace Dorrevia.Core
                     }
                     catch (Exception ex)
                     {
-                        mLogFile.LogData(Constants.LOGFILE_PATH, "Write Bulk Failed" + writeReq.id.ToString() + ex.Message.ToString());
+                        mLogFile.LogData(Constants.LOGFILE_PATH, "Write Bulk Failed" + writeReq.id.ToString() + ex.Message);
                         // An exception ends the retries at once, with result 0. Only the id of the
                         // last item built is logged.
                         break;
                     }
 
-                    rsp1_ = rsp_;
-
-                    if (rsp1_.Count > 0)
+                    if (rsp_.Count > 0)
                     {
                         // Only the status of the first response item decides success. Setting the
                         // counter to 6 ends the loop.
-                        if (rsp1_[0].status == 0)
+                        if (rsp_[0].status == 0)
                         {
                             result_ = 1;
                             retryCount = 6;
@@ -1953,7 +1944,7 @@ namespace Dorrevia.Core
 
                     }catch ( Exception pt_)
                     {
-                        Console.WriteLine(pt_.Message.ToString());
+                        Console.WriteLine(pt_.Message);
                         retryCount++;
                     }
 
@@ -2017,8 +2008,7 @@ namespace Dorrevia.Core
                             // at once.
                             if (device.DeviceID.Contains("VID_0403&PID_6001"))
                             {
-                                String Device_Id = device.DeviceID;
-                                portslist.Add(Device_Id);
+                                portslist.Add(device.DeviceID);
                                 CommPort = portslist.ToArray();
                                 nRetVal = Constants.SUCCESS;
 
@@ -2043,8 +2033,7 @@ namespace Dorrevia.Core
                     {
                         if (device.DeviceID.Contains("VID_0403&PID_6001"))
                         {
-                            String Device_Id = device.DeviceID;
-                            portslist.Add(Device_Id);
+                            portslist.Add(device.DeviceID);
                             CommPort = portslist.ToArray();
                             nRetVal = Constants.SUCCESS;
 
@@ -2142,7 +2131,7 @@ namespace Dorrevia.Core
                             {
                                 if (commPort[0].ToUpper().IndexOf("PID") != -1)
                                 {
-                                    portslist.Add(device.DeviceID.ToString());
+                                    portslist.Add(device.DeviceID);
                                     portslist.ToArray();
                                 }
                                 else

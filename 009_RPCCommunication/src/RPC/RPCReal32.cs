@@ -23,8 +23,7 @@ namespace RPC
         {
             byte[] tmp = (byte[])payload.Clone();
             Array.Reverse(tmp);
-            float value = BitConverter.ToSingle(tmp, 0);
-            return value;
+            return BitConverter.ToSingle(tmp, 0);
         }
 
         public override string GetStringValue()

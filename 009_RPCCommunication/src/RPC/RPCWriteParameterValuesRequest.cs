@@ -64,8 +64,7 @@ namespace RPC
                     return false;
                 if (!dataType.SetPayload(ref in_payload))
                     return false;
-                Int16 thisDataType = dataType.GetValue();
-                value = RPCDataTypeFactory.GetByDataType(thisDataType);
+                value = RPCDataTypeFactory.GetByDataType(dataType.GetValue());
                 if (value != null)
                 {
                     if (!value.SetPayload(ref in_payload))

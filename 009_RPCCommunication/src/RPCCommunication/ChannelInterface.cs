@@ -436,9 +436,8 @@ namespace RPCCommunication
         {
             if (DataReceived != null)
             {
-                byte[] convertedData = e.ReceivedData;
                 // Serial data is passed up as channel 0.
-                ChannelEventArgs rEvent = new ChannelEventArgs(convertedData, 0);
+                ChannelEventArgs rEvent = new ChannelEventArgs(e.ReceivedData, 0);
                 DataReceived(rEvent);
             }
         }
@@ -467,7 +466,6 @@ namespace RPCCommunication
         public void OnRemoteRequestCompleted(TCANopenMng.TCANrequest req)
         {
 
-            byte[] data = req.Data;
             switch (req.RequestType)
             {
                 case TCANopenMng.RequestTypes.READ:

@@ -1134,7 +1134,7 @@ namespace RPCCommunication
                         // block-count fields and minus the 4-byte block number. For example, a
                         // length of 520 gives 520 - 8 - 4 = 508 data bytes. Math.Max keeps a short
                         // message from giving a negative size.
-                        payload = Math.Max(0, (Int32)(respMessage.Length - payloadSubstrate - headerPayloadSubstrate));
+                        payload = Math.Max(0, respMessage.Length - payloadSubstrate - headerPayloadSubstrate);
 
                         Debug("Data received packet  number: " + (RecvBlockNumber & ~0x80000000) + " with byte size: " + payload + " Last Packet = " + ((RecvBlockNumber & 0x80000000) != 0));
 
@@ -1147,9 +1147,9 @@ namespace RPCCommunication
                             try_nr = 0;
                             currentBlockNumber = RecvBlockNumber;
                             byte[] data = ((RPCDataRWFile)respMessage.applicationPayload).dataArray.GetValue().ToArray();
-                            Array.Resize(ref data, (Int32)payload);
+                            Array.Resize(ref data, payload);
                             readdata.Add(data);
-                            sizeData += (Int32)payload;
+                            sizeData += payload;
                             // A block shorter than 508 bytes, or one with the top bit set, ends
                             // the transfer. A file whose size is an exact multiple of 508
                             // therefore relies on the flag alone.
@@ -1281,7 +1281,7 @@ namespace RPCCommunication
                         {
                             UInt32 RecvBlockNumber = ((RPCDataRWFile)respMessage.applicationPayload).blockNumber.GetValue();
 
-                            payload = Math.Max(0, (Int32)(respMessage.Length - payloadSubstrate - headerPayloadSubstrate));
+                            payload = Math.Max(0, respMessage.Length - payloadSubstrate - headerPayloadSubstrate);
 
                             Debug("Data received packet  number: " + (RecvBlockNumber & ~0x80000000) + " Last Packet = " + ((RecvBlockNumber & 0x80000000) != 0) + " with byte size: " + payload);
 
@@ -1292,10 +1292,10 @@ namespace RPCCommunication
                                 currentBlockNumber = RecvBlockNumber;
                                 byte[] data = ((RPCDataRWFile)respMessage.applicationPayload).dataArray.GetValue().ToArray();
 
-                                Array.Resize(ref data, (Int32)payload);
+                                Array.Resize(ref data, payload);
 
                                 readdata.Add(data);
-                                sizeData += (Int32)payload;
+                                sizeData += payload;
                                 if (payload < 508 || (currentBlockNumber & 0x80000000) != 0) // Last packet
                                 {
                                     st.Stop();
@@ -1488,7 +1488,6 @@ namespace RPCCommunication
                 if (try_nr == 0)
                 {
                     request = new RPC.RPCMessage();
-                    req = new RPCRequest();
                     request.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
                     lock (nextMessageIdLock)
                     {
@@ -1725,7 +1724,7 @@ namespace RPCCommunication
                     {
                         UInt32 RecvBlockNumber = ((RPCDataRWFile)message.applicationPayload).blockNumber.GetValue();
 
-                        Int32 payload = Math.Max(0, (Int32)(message.Length - payloadSubstrate - headerPayloadSubstrate));
+                        Int32 payload = Math.Max(0, message.Length - payloadSubstrate - headerPayloadSubstrate);
 
                         // Block 1 is expected first. A wrong first block is only logged and does
                         // not count as a retry, so the outer loop sends the request again.
@@ -1822,7 +1821,7 @@ namespace RPCCommunication
                         {
                             UInt32 RecvBlockNumber = ((RPCDataRWFile)message.applicationPayload).blockNumber.GetValue();
 
-                            Int32 payload = Math.Max(0, (Int32)(message.Length - payloadSubstrate - headerPayloadSubstrate));
+                            Int32 payload = Math.Max(0, message.Length - payloadSubstrate - headerPayloadSubstrate);
 
                             if ((RecvBlockNumber & ~0x80000000) == currentBlockNumber + 1)
                             {
@@ -1944,7 +1943,7 @@ namespace RPCCommunication
                     // The 8 bytes of header fields are subtracted so the echoed array is cut to
                     // the data actually returned. Math.Max stops a short reply from going
                     // negative.
-                    Int32 payloadSize = Math.Max(0, (Int32)(message.Length - 8));
+                    Int32 payloadSize = Math.Max(0, message.Length - 8);
                     response.echoedMessage = ((RPCTestService)message.applicationPayload).dataArray.GetValue().ToArray();
                     Array.Resize(ref response.echoedMessage, payloadSize);
                 }
@@ -2016,7 +2015,7 @@ namespace RPCCommunication
                     sw.Stop();
                     returnData.msec_elapsed = sw.ElapsedMilliseconds;
 
-                    Int32 payloadSize = Math.Max(0, (Int32)(message.Length - 8));
+                    Int32 payloadSize = Math.Max(0, message.Length - 8);
                     returnData.echoedMessage = ((RPCTestService)message.applicationPayload).dataArray.GetValue().ToArray();
                     Array.Resize(ref returnData.echoedMessage, payloadSize);
                 }

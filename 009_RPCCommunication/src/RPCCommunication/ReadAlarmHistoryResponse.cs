@@ -29,8 +29,8 @@ namespace RPCCommunication
             // Both timestamps default to the Unix epoch in ISO 8601 UTC with milliseconds, so an
             // unfilled response shows 1970-01-01T00:00:00.000Z, not null.
             DateTime datetime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            this.timeStamp = datetime.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'").ToString();
-            this.timeStampOff = datetime.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'").ToString();
+            this.timeStamp = datetime.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'");
+            this.timeStampOff = datetime.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'");
         }
 
         public uint id;
