@@ -24,7 +24,7 @@ namespace Dorrevia.Core
         private int mWriteRetryCount;
         private ILogFile mLogFile;
         private TaskCompletionSource<byte[]> writeResponseTcs;
-        private int readResultValue = 1;
+        private int readResultValue = Constants.SUCCESS;
         public virtual bool mIsBleConnected { get; set; }
         public string nameZero { get; set; }
         public BluetoothLEDevice device { get; set; }

@@ -329,7 +329,7 @@ namespace Dorrevia.Core
         /// <returns>   An int. </returns>
         public int WriteSingleParameterValue(int DeviceAddress, int PNUNumber, long ParameterValue)
         {
-            int nRetVal = -207;
+            int nRetVal = Constants.WRITE_INST_FAIL;
             int nTryCount = 0;
             // The caller's parameter number is 1-based and the CAN object index is 0-based, so one
             // is subtracted before the offset is added. For example, parameter 1 is written at
@@ -342,7 +342,7 @@ namespace Dorrevia.Core
 
             // The retry loop runs only when the first write failed. It makes at most four more
             // writes, with a 10 ms pause after each one. The return value is SUCCESS if any of the
-            // five writes reported 0, and -207 otherwise.
+            // five writes reported 0, and WRITE_INST_FAIL otherwise.
             while (nResult != 0 && nTryCount < 4)
             {
                 nResult = mMyk.CANopenMng.WriteVar(DeviceAddress, mPNUNumberOffset + PNUNumber, ParameterValue);
@@ -546,7 +546,7 @@ namespace Dorrevia.Core
         /// <returns>   An int. </returns>
         public int UnInit()
         {
-            // Teardown happens only when the link is marked open. UnInit always returns 1, even
+            // Teardown happens only when the link is marked open. UnInit always returns SUCCESS, even
             // after an exception. In that case the manager is still dropped and the link is marked
             // closed, so that Init can run again.
             if (mStatus)
@@ -587,7 +587,7 @@ namespace Dorrevia.Core
                 }
             }
 
-            return 1;
+            return Constants.SUCCESS;
         }
 
         /// <summary>   Registers the given Key.</summary>
@@ -681,9 +681,9 @@ namespace Dorrevia.Core
         /// <returns>   An int. </returns>
         public int SetCANBaudRate(int BaudRate)
         {
-            // This always returns 1, whatever SetCANSettings reports.
+            // This always returns SUCCESS, whatever SetCANSettings reports.
             mMyk.SetCANSettings(NodeID, BaudRate);
-            return 1;
+            return Constants.SUCCESS;
         }
 
         /// <summary>   Gets a code number.</summary>
@@ -1686,9 +1686,7 @@ namespace Dorrevia.Core
             }
             if (readsParameterValueRequestItemList.Count > 0)
             {
-                // The result is 1, not Constants.SUCCESS. The caller compares it with
-                // Constants.SUCCESS, so the two must have the same value.
-                result_ = 1;
+                result_ = Constants.SUCCESS;
             }
 
             return result_;
@@ -1807,7 +1805,7 @@ namespace Dorrevia.Core
                         // counter to 6 ends the loop.
                         if (rsp_[0].status == 0)
                         {
-                            result_ = 1;
+                            result_ = Constants.SUCCESS;
                             retryCount = 6;
 
                         }
@@ -1965,7 +1963,7 @@ namespace Dorrevia.Core
         /// <returns>   An int. </returns>
         public int GetVCPPorts(out string[] CommPort)
         {
-            int nRetVal = -200;
+            int nRetVal = (int)Error.DEVICE_NOT_FOUND;
             List<string> portslist = new List<string>();
             CommPort = new string[] { };
 
@@ -2053,7 +2051,7 @@ namespace Dorrevia.Core
             }
             catch
             {
-                nRetVal = -200;
+                nRetVal = (int)Error.DEVICE_NOT_FOUND;
             }
 
             return nRetVal;
@@ -2106,7 +2104,7 @@ namespace Dorrevia.Core
         public bool GetVCPPortsStatus()
         {
             bool isDriverAvaliable = false;
-            int nRetVal = -200;
+            int nRetVal = (int)Error.DEVICE_NOT_FOUND;
             List<string> portslist = new List<string>();
 
             string[] commPort = new string[] { };
@@ -2162,8 +2160,8 @@ namespace Dorrevia.Core
 
                     // When no adapter set SUCCESS, the method waits 2 s and then treats a running
                     // simulator process as an available driver. A 0403/6001 match alone leaves
-                    // nRetVal at -200, so this check still runs in that case.
-                    if (nRetVal == -200)
+                    // nRetVal at DEVICE_NOT_FOUND, so this check still runs in that case.
+                    if (nRetVal == (int)Error.DEVICE_NOT_FOUND)
                     {
                         System.Threading.Thread.Sleep(2000);
                         if (IsProcessOpen())
