@@ -18,9 +18,9 @@ namespace Dorrevia.Core
 
         public const UInt32 M16 = 0xA001; /*!< Generator polynomial as specfied in MODBUS spec */
 
-        public const int HEADER_LENGTH = 2;  /*!< IDF_103843 request and response have a header of 2 bytes */
+        public const int HEADER_LENGTH = 2;  /*!< request and response have a header of 2 bytes */
 
-        public const int FOOTER_LENGTH = 2;  /*!< IDF_103843 request and response have a footer CRC of 2 bytes */         
+        public const int FOOTER_LENGTH = 2;  /*!< request and response have a footer CRC of 2 bytes */         
 
         public const UInt32 REGISTER_ADDRESS_LENGTH = 2;  /*!< in the request start register address is 2 bytes */
 
