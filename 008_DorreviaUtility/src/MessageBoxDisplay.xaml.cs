@@ -34,7 +34,7 @@ namespace Dorrevia.Utility
         /// the previous dialog's result.
         /// </summary>
         private static DialogResult msgboxresult;
-        private DialogResult startapp(string message, string Caption, MessageBoxButtons button, MessageBoxIcon image)
+        private DialogResult showMessage(string message, string Caption, MessageBoxButtons button, MessageBoxIcon image)
         {
             dropDown.Visibility = Visibility.Hidden;
             lblMsg.Text = message;
@@ -168,7 +168,7 @@ namespace Dorrevia.Utility
         {
             MessageBoxDisplay Messagebox = new MessageBoxDisplay();
             Messagebox.Topmost = true;
-            Messagebox.startapp(message, caption, button, image);
+            Messagebox.showMessage(message, caption, button, image);
             return msgboxresult;
         }
 

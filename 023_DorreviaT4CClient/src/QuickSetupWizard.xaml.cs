@@ -115,14 +115,14 @@ namespace Dorrevia.T4CClient
 			paramDisplay = objParameterDisplay;
 			mParameterModelListToRead = ParameterModelListToRead;
 			controller.GetTempratureUnit(out mTempUnitsettings);
-			string result = string.Empty;
+			string defaultLanguage = string.Empty;
 			if (mController != null)
 			{
-				int num = mController.GetDefaultLanguage(out result);
-				if (num == RetCode.OK)
+				int status = mController.GetDefaultLanguage(out defaultLanguage);
+				if (status == RetCode.OK)
 				{
-					num = mController.GetLanguageCulture(result, out mCultureKey);
-					if (num == RetCode.OK)
+					status = mController.GetLanguageCulture(defaultLanguage, out mCultureKey);
+					if (status == RetCode.OK)
 					{
 						// The thread culture follows the saved default language. If either lookup
 						// fails the culture stays unchanged and mCultureKey stays null, so the
@@ -141,14 +141,14 @@ namespace Dorrevia.T4CClient
 				paramDisplay.mDelegateList = delegateList;
 			}
 			mResourceMgr = new ResourceManager("Dorrevia.T4CClient.Properties.Resources", Assembly.GetExecutingAssembly());
-			string result2 = string.Empty;
+			string mapFile = string.Empty;
 			// Column names come from this product's map file, so name, enum, help and group
 			// lookups use map-specific columns.
-			mProductConfig.GetProductConfigInfo(mName0, "MAPFILE", "PARAMETERDISPLAY", "VALUE", out result2);
-			mMapMgr.GetColumnName(result2, "Name", out mParameterNameColumnName);
-			mMapMgr.GetColumnName(result2, "Enum", out mEnumColumnName);
-			mMapMgr.GetColumnName(result2, "Help", out mHelpColumnName);
-			mMapMgr.GetColumnName(result2, "GroupName", out mGroupColumnName);
+			mProductConfig.GetProductConfigInfo(mName0, "MAPFILE", "PARAMETERDISPLAY", "VALUE", out mapFile);
+			mMapMgr.GetColumnName(mapFile, "Name", out mParameterNameColumnName);
+			mMapMgr.GetColumnName(mapFile, "Enum", out mEnumColumnName);
+			mMapMgr.GetColumnName(mapFile, "Help", out mHelpColumnName);
+			mMapMgr.GetColumnName(mapFile, "GroupName", out mGroupColumnName);
 		}
 
 		private void Window_KeyDown(object sender, KeyEventArgs e)
@@ -173,20 +173,20 @@ namespace Dorrevia.T4CClient
 		{
 			if (mFrom == "Wizard")
 			{
-				foreach (string mQuickSetupParameters in mQuickSetupParametersList)
+				foreach (string quickSetupKey in mQuickSetupParametersList)
 				{
-					mParameterCollection.TryGetValue(mQuickSetupParameters, out IParameter value);
-					value.GetColumnValue("DynMin", out string item);
-					value.GetColumnValue("DynMax", out string item2);
-					if (!string.IsNullOrEmpty(item))
+					mParameterCollection.TryGetValue(quickSetupKey, out IParameter parameter);
+					parameter.GetColumnValue("DynMin", out string dynMinKey);
+					parameter.GetColumnValue("DynMax", out string dynMaxKey);
+					if (!string.IsNullOrEmpty(dynMinKey))
 					{
-						mParameterCollection.TryGetValue(item, out IParameter value2);
-						value.ParameterDataRow["Min"] = value2.Value;
+						mParameterCollection.TryGetValue(dynMinKey, out IParameter dynMinSource);
+						parameter.ParameterDataRow["Min"] = dynMinSource.Value;
 					}
-					if (!string.IsNullOrEmpty(item2))
+					if (!string.IsNullOrEmpty(dynMaxKey))
 					{
-						mParameterCollection.TryGetValue(item2, out IParameter value3);
-						value.ParameterDataRow["Max"] = value3.Value;
+						mParameterCollection.TryGetValue(dynMaxKey, out IParameter dynMaxSource);
+						parameter.ParameterDataRow["Max"] = dynMaxSource.Value;
 					}
 				}
 			}
@@ -210,17 +210,17 @@ namespace Dorrevia.T4CClient
 			// The result is empty if there is no file or no match.
 			name3 = name3.Substring(0, 8);
 			getVariantFile(out string VariantFile);
-			string text = Constants.AppDataPath + "\\" + VariantFile;
-			if (File.Exists(text))
+			string variantFilePath = Constants.AppDataPath + "\\" + VariantFile;
+			if (File.Exists(variantFilePath))
 			{
-				using (StreamReader streamReader = new StreamReader(text))
+				using (StreamReader streamReader = new StreamReader(variantFilePath))
 				{
 					while (streamReader.Peek() >= 0)
 					{
-						string text2 = streamReader.ReadLine();
-						if (text2.Contains(name3))
+						string line = streamReader.ReadLine();
+						if (line.Contains(name3))
 						{
-							result = text2.Split('#')[0];
+							result = line.Split('#')[0];
 							break;
 						}
 					}
@@ -234,88 +234,89 @@ namespace Dorrevia.T4CClient
 			mDuplicateKeyList.Clear();
 			string aKCCAppId = getAKCCAppId(mName3);
 			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-			string text2 = Path.Combine(folderPath, "\\Appdata".TrimStart('\\', '/'), "KoolProg");
-			string c = this.mName2.Split('.')[1][0].ToString();
-			string text3 = Path.Combine(text2, "QuickWizardParameters_" + aKCCAppId + "_" + this.mName2 + ".txt");
+			string appDataFolder = Path.Combine(folderPath, "\\Appdata".TrimStart('\\', '/'), "KoolProg");
+			string minorFirstDigit = this.mName2.Split('.')[1][0].ToString();
+			string exactParametersFile = Path.Combine(appDataFolder, "QuickWizardParameters_" + aKCCAppId + "_" + this.mName2 + ".txt");
 			// This uses the same exact-then-pattern lookup as readQuickSetupFile. If nothing
-			// matches, arg is null, File.Exists returns false and the list stays empty.
-			string arg = (File.Exists(text3) ? text3 : Directory.GetFiles(text2, "QuickWizardParameters_" + aKCCAppId + "_" + this.mName2.Split('.')[0] + "." + c + "*.txt").FirstOrDefault());
+			// matches, parametersFile is null, File.Exists returns false and the list stays
+			// empty.
+			string parametersFile = (File.Exists(exactParametersFile) ? exactParametersFile : Directory.GetFiles(appDataFolder, "QuickWizardParameters_" + aKCCAppId + "_" + this.mName2.Split('.')[0] + "." + minorFirstDigit + "*.txt").FirstOrDefault());
 			// Keys containing '#' are extra copies of a parameter. UpdateQWValues writes the same
 			// value to every copy of the base key.
 			for (int i = 0; i < mParameterCollection.Count; i++)
 			{
-				string item = mParameterCollection.ElementAt(i).Key;
-				if (item.Contains('#'))
+				string parameterKey = mParameterCollection.ElementAt(i).Key;
+				if (parameterKey.Contains('#'))
 				{
-					mDuplicateKeyList.Add(item);
+					mDuplicateKeyList.Add(parameterKey);
 				}
 			}
 			// Dependencies are gathered before the list is read, so updateDynMinMaxData and later
 			// edits can look them up.
 			getDynamicMinMaxDependency(mParameterCollection);
-			if (File.Exists(arg))
+			if (File.Exists(parametersFile))
 			{
-				using (StreamReader streamReader = new StreamReader(arg))
+				using (StreamReader streamReader = new StreamReader(parametersFile))
 				{
 					while (streamReader.Peek() >= 0)
 					{
-						string text4 = streamReader.ReadLine();
-						string text5 = text4.Trim();
+						string line = streamReader.ReadLine();
+						string listedKey = line.Trim();
 						// Each line of the file is one UniqueID. The indexer below throws if the
 						// collection has no such key.
-						mQuickSetupParametersList.Add(text5);
-						string result = string.Empty;
-						float result2 = 0f;
-						string text6 = null;
-						string result3 = string.Empty;
-						string result4 = string.Empty;
-						string result5 = string.Empty;
-						string result6 = string.Empty;
+						mQuickSetupParametersList.Add(listedKey);
+						string parameterName = string.Empty;
+						float rawValue = 0f;
+						string enumList = null;
+						string uniqueID = string.Empty;
+						string defaultValue = string.Empty;
+						string unit = string.Empty;
+						string scaleValue = string.Empty;
 						string result7 = string.Empty;
-						string result8 = string.Empty;
-						string result9 = string.Empty;
-						string result10 = string.Empty;
+						string minValue = string.Empty;
+						string maxValue = string.Empty;
+						string displayValue = string.Empty;
 						bool isParameterVisible = false;
-						float num = 0f;
-						int num2 = 0;
-						string value = string.Empty;
-						List<string> list = new List<string>();
-						IParameter parameter = mParameterCollection[text5.Trim()];
-						parameter.GetColumnValue(mParameterNameColumnName, out result);
-						parameter.GetColumnValue("UniqueID", out result3);
-						parameter.GetColumnValue("DefaultValue", out result4);
-						parameter.GetColumnValue("Unit", out result5);
-						result2 = parameter.Value;
+						float paramValue = 0f;
+						int selectedIndex = 0;
+						string selectedEnumName = string.Empty;
+						List<string> allowedEnumNames = new List<string>();
+						IParameter parameter = mParameterCollection[listedKey.Trim()];
+						parameter.GetColumnValue(mParameterNameColumnName, out parameterName);
+						parameter.GetColumnValue("UniqueID", out uniqueID);
+						parameter.GetColumnValue("DefaultValue", out defaultValue);
+						parameter.GetColumnValue("Unit", out unit);
+						rawValue = parameter.Value;
 						try
 						{
-							num = result2;
+							paramValue = rawValue;
 						}
 						catch (Exception ex)
 						{
 							Console.WriteLine(ex.Message);
-							num = int.Parse(result4);
+							paramValue = int.Parse(defaultValue);
 						}
-						num2 = (int)num;
+						selectedIndex = (int)paramValue;
 						GetApplicationModeKey(mName3, out string ApplicationUniqueID);
 						// For the application-mode parameter the model's SelectedIndex is one
 						// above the stored value. The image name subtracts it again, so a stored
 						// value of 2 gives "<AppType>_App2".
-						if (text5 == ApplicationUniqueID)
+						if (listedKey == ApplicationUniqueID)
 						{
-							num2++;
+							selectedIndex++;
 						}
-						parameter.GetColumnValue(mEnumColumnName, out text6);
-						string[] array = null;
+						parameter.GetColumnValue(mEnumColumnName, out enumList);
+						string[] enumNames = null;
 						// For AK-CC55 and AK-CC25 the key is "Id_" plus the UniqueID. The same key
 						// becomes the row's UniqueID and Tag, which the handlers use to index both
 						// mParameterCollection and mParameterModelListToRead.
-						string key = ((mName0 == "AK-CC55" || mName0 == "AK-CC25") ? ("Id_" + result3) : result3);
+						string key = ((mName0 == "AK-CC55" || mName0 == "AK-CC25") ? ("Id_" + uniqueID) : uniqueID);
 						// Without a model entry the row is always visible and every enum choice is
 						// offered.
 						if (mParameterModelListToRead != null && mParameterModelListToRead.ContainsKey(key))
 						{
-							mParameterModelListToRead.TryGetValue(key, out ParameterModel value2);
-							if (value2.Visibility == Visibility.Visible)
+							mParameterModelListToRead.TryGetValue(key, out ParameterModel parameterModel);
+							if (parameterModel.Visibility == Visibility.Visible)
 							{
 								isParameterVisible = true;
 							}
@@ -327,46 +328,46 @@ namespace Dorrevia.T4CClient
 						// The enum column is a comma-separated list of "value:name" pairs. Only
 						// the names go into the drop-down, filtered to those the model entry still
 						// allows. For example, "0:Off,1:On" gives Off and On.
-						if (text6 != "")
+						if (enumList != "")
 						{
-							string[] array2 = text6.Split(',');
-							mController.GetEnumName(mDeviceKey, text6, (int)num, out value);
-							if (text5 == ApplicationUniqueID)
+							string[] enumEntries = enumList.Split(',');
+							mController.GetEnumName(mDeviceKey, enumList, (int)paramValue, out selectedEnumName);
+							if (listedKey == ApplicationUniqueID)
 							{
 								mController.GetAppTypeByName13(mName0, mName1, mName3, out string AppTypeName);
-								string appName = AppTypeName + "_App" + (num2 - 1).ToString();
-								showDescriptionImage(mName0, appName, this.mName2, value);
+								string appName = AppTypeName + "_App" + (selectedIndex - 1).ToString();
+								showDescriptionImage(mName0, appName, this.mName2, selectedEnumName);
 							}
-							string[] array3 = array2;
-							foreach (string text7 in array3)
+							string[] array3 = enumEntries;
+							foreach (string enumEntry in array3)
 							{
-								string item2 = text7.Split(':')[1];
+								string enumName = enumEntry.Split(':')[1];
 								if (mParameterModelListToRead != null && mParameterModelListToRead.ContainsKey(key))
 								{
-									mParameterModelListToRead.TryGetValue(key, out ParameterModel value3);
-									if (value3.Enum.Contains(item2))
+									mParameterModelListToRead.TryGetValue(key, out ParameterModel parameterModel);
+									if (parameterModel.Enum.Contains(enumName))
 									{
-										list.Add(item2);
+										allowedEnumNames.Add(enumName);
 									}
 								}
 								else
 								{
-									list.Add(item2);
+									allowedEnumNames.Add(enumName);
 								}
 							}
-							array = list.ToArray();
+							enumNames = allowedEnumNames.ToArray();
 							QuickSetupList.Add(new QuickSetupModel
 							{
-								ParameterName = result,
+								ParameterName = parameterName,
 								UniqueID = key,
-								SelectedIndex = num2,
-								Enums = array,
-								Value = value,
-								ParameterValue = num,
+								SelectedIndex = selectedIndex,
+								Enums = enumNames,
+								Value = selectedEnumName,
+								ParameterValue = paramValue,
 								IsComboBoxVisibile = true,
 								IsTextBoxVisible = false,
 								IsParameterVisible = isParameterVisible,
-								ParameterUnit = result5
+								ParameterUnit = unit
 							});
 							lstQuickWizardSetting.ItemsSource = QuickSetupList;
 							continue;
@@ -374,25 +375,25 @@ namespace Dorrevia.T4CClient
 						parameter.GetColumnValue("UnitUniqueId", out string UnitUniqueID);
 						if (!string.IsNullOrEmpty(UnitUniqueID))
 						{
-							mController.CheckAndConvertUnitInfo(mTempUnitsettings, "Unit", UnitUniqueID, "DefaultValue", "Min", "Max", "ReadOnly", "Decimal", parameter, out result5, out result4, out result8, out result9, out result10, out result6);
+							mController.CheckAndConvertUnitInfo(mTempUnitsettings, "Unit", UnitUniqueID, "DefaultValue", "Min", "Max", "ReadOnly", "Decimal", parameter, out unit, out defaultValue, out minValue, out maxValue, out displayValue, out scaleValue);
 						}
 						else
 						{
-							result10 = num.ToString();
+							displayValue = paramValue.ToString();
 						}
-						float parameterValue = float.Parse(result10);
+						float parameterValue = float.Parse(displayValue);
 						QuickSetupList.Add(new QuickSetupModel
 						{
-							ParameterName = result,
+							ParameterName = parameterName,
 							UniqueID = key,
-							SelectedIndex = num2,
-							Enums = array,
-							Value = result10,
+							SelectedIndex = selectedIndex,
+							Enums = enumNames,
+							Value = displayValue,
 							ParameterValue = parameterValue,
 							IsComboBoxVisibile = false,
 							IsTextBoxVisible = true,
 							IsParameterVisible = isParameterVisible,
-							ParameterUnit = result5
+							ParameterUnit = unit
 						});
 						lstQuickWizardSetting.ItemsSource = QuickSetupList;
 					}
@@ -414,32 +415,32 @@ namespace Dorrevia.T4CClient
 
 		private void getDynamicMinMaxDependency(Dictionary<string, IParameter> parameterCollection)
 		{
-			IParameter value = null;
-			string result = string.Empty;
-			string result2 = string.Empty;
+			IParameter parameter = null;
+			string dynMin = string.Empty;
+			string dynMax = string.Empty;
 			try
 			{
 				for (int i = 0; i < parameterCollection.Count; i++)
 				{
-					string text = parameterCollection.Keys.ElementAt(i);
-					parameterCollection.TryGetValue(text, out value);
-					if (!value.ParameterDataRow.Table.Columns.Contains("DynMin"))
+					string targetKey = parameterCollection.Keys.ElementAt(i);
+					parameterCollection.TryGetValue(targetKey, out parameter);
+					if (!parameter.ParameterDataRow.Table.Columns.Contains("DynMin"))
 					{
 						// The whole scan stops at the first parameter whose table lacks a DynMin
 						// column, not just that parameter.
 						break;
 					}
-					value.GetColumnValue("DynMin", out result);
-					value.GetColumnValue("DynMax", out result2);
-					if (!string.IsNullOrEmpty(result))
+					parameter.GetColumnValue("DynMin", out dynMin);
+					parameter.GetColumnValue("DynMax", out dynMax);
+					if (!string.IsNullOrEmpty(dynMin))
 					{
 						// Entries read "<source>,Min#<target>" or "<source>,Max#<target>". For
 						// example, target P2 with DynMax "P1" adds "P1,Max#P2".
-						mDynMinMaxDependencyList.Add(result + ",Min#" + text);
+						mDynMinMaxDependencyList.Add(dynMin + ",Min#" + targetKey);
 					}
-					if (!string.IsNullOrEmpty(result2))
+					if (!string.IsNullOrEmpty(dynMax))
 					{
-						mDynMinMaxDependencyList.Add(result2 + ",Max#" + text);
+						mDynMinMaxDependencyList.Add(dynMax + ",Max#" + targetKey);
 					}
 				}
 			}
@@ -455,20 +456,20 @@ namespace Dorrevia.T4CClient
 			int result = 1;
 			getVariantFile(out string VariantFile);
 			CodeNumber = CodeNumber.Substring(0, 8);
-			string text = Constants.AppDataPath + "\\" + VariantFile;
-			if (File.Exists(text))
+			string variantFilePath = Constants.AppDataPath + "\\" + VariantFile;
+			if (File.Exists(variantFilePath))
 			{
-				using (StreamReader streamReader = new StreamReader(text))
+				using (StreamReader streamReader = new StreamReader(variantFilePath))
 				{
 					while (streamReader.Peek() >= 0)
 					{
-						string text2 = streamReader.ReadLine();
-						if (text2.Contains(CodeNumber))
+						string line = streamReader.ReadLine();
+						if (line.Contains(CodeNumber))
 						{
 							// The fourth '#'-separated field of the first matching variant line is
 							// the application-mode UniqueID. It stays empty if the file or the
 							// line is missing. The method always returns 1.
-							ApplicationUniqueID = text2.Split('#')[3];
+							ApplicationUniqueID = line.Split('#')[3];
 							break;
 						}
 					}
@@ -502,18 +503,18 @@ namespace Dorrevia.T4CClient
 		{
 			// The decimal separator comes from mCultureKey, the same culture the constructor put
 			// on the thread, or from the thread culture when no culture was found.
-			char c = (mCultureKey ?? CultureInfo.CurrentCulture).NumberFormat.NumberDecimalSeparator[0];
+			char decimalSeparator = (mCultureKey ?? CultureInfo.CurrentCulture).NumberFormat.NumberDecimalSeparator[0];
 			TextBox textBox = sender as TextBox;
 			string key = textBox.Tag.ToString();
-			mParameterCollection.TryGetValue(key, out IParameter value);
-			string text = value.DataType;
+			mParameterCollection.TryGetValue(key, out IParameter parameter);
+			string dataType = parameter.DataType;
 			// Typing over a selection replaces it, so the validator is given empty prior text
 			// instead of the cached full text.
 			if (textBox.SelectedText != string.Empty)
 			{
 				mNumericTextboxText = string.Empty;
 			}
-			e.Handled = txtValidation.TxtNumeric_PreviewTextInput(text, c, mNumericTextboxText, mParameterCollection, e);
+			e.Handled = txtValidation.TxtNumeric_PreviewTextInput(dataType, decimalSeparator, mNumericTextboxText, mParameterCollection, e);
 		}
 
 		private void setValuesUI(string paramName)
@@ -591,8 +592,8 @@ namespace Dorrevia.T4CClient
 		private void cmbParamInfo_MouseDown(object sender, MouseButtonEventArgs e)
 		{
 			string paramName = ((ComboBox)sender).Tag.ToString();
-			mParameterCollection.TryGetValue(paramName, out IParameter obj);
-			if (obj != null)
+			mParameterCollection.TryGetValue(paramName, out IParameter parameter);
+			if (parameter != null)
 			{
 				setValuesUI(paramName);
 			}
@@ -604,7 +605,7 @@ namespace Dorrevia.T4CClient
 
 		private void btnFinish_Click(object sender, RoutedEventArgs e)
 		{
-			IParameter value = null;
+			IParameter parameter = null;
 			mTempParameterCollection.Clear();
 			if (mTempQWCollection.Count > 0)
 			{
@@ -615,63 +616,63 @@ namespace Dorrevia.T4CClient
 					string key = "Id_1053499";
 					if (mTempQWCollection.Keys.Contains(key))
 					{
-						mTempQWCollection.TryGetValue(key, out string value2);
+						mTempQWCollection.TryGetValue(key, out string deferredValue);
 						mTempQWCollection.Remove(key);
-						Dictionary<string, string> dictionary = new Dictionary<string, string>();
-						dictionary.Add(key, value2);
-						mTempQWCollection = mTempQWCollection.Concat(dictionary).ToDictionary((KeyValuePair<string, string> x) => x.Key, (KeyValuePair<string, string> x) => x.Value);
+						Dictionary<string, string> lastEntry = new Dictionary<string, string>();
+						lastEntry.Add(key, deferredValue);
+						mTempQWCollection = mTempQWCollection.Concat(lastEntry).ToDictionary((KeyValuePair<string, string> x) => x.Key, (KeyValuePair<string, string> x) => x.Value);
 					}
 					// This first pass only settles dynamic Min and Max limits, with °F values
 					// turned back to °C. The converted text is not stored, so the second pass
 					// converts again from the original.
 					for (int i = 0; i < mTempQWCollection.Count; i++)
 					{
-						string key2 = mTempQWCollection.Keys.ElementAt(i).ToString();
-						string text = mTempQWCollection.Values.ElementAt(i).ToString();
+						string pendingKey = mTempQWCollection.Keys.ElementAt(i).ToString();
+						string pendingValue = mTempQWCollection.Values.ElementAt(i).ToString();
 						if (mTempUnitsettings.Contains("°F"))
 						{
-							string result = string.Empty;
-							string result2 = string.Empty;
-							mParameterCollection.TryGetValue(key2, out value);
-							value.GetColumnValue("Decimal", out result2);
-							value.GetColumnValue("UnitUniqueID", out result);
-							mController.ConvertToC(mTempUnitsettings, result, float.Parse(text), result2, out text);
+							string unitUniqueID = string.Empty;
+							string decimals = string.Empty;
+							mParameterCollection.TryGetValue(pendingKey, out parameter);
+							parameter.GetColumnValue("Decimal", out decimals);
+							parameter.GetColumnValue("UnitUniqueID", out unitUniqueID);
+							mController.ConvertToC(mTempUnitsettings, unitUniqueID, float.Parse(pendingValue), decimals, out pendingValue);
 						}
-						checkDynMinMaxDepenedency(key2, text);
+						checkDynMinMaxDepenedency(pendingKey, pendingValue);
 					}
 					for (int j = 0; j < mTempQWCollection.Count; j++)
 					{
-						string result3 = string.Empty;
-						string method = string.Empty;
-						string key3 = mTempQWCollection.Keys.ElementAt(j).ToString();
-						string text2 = mTempQWCollection.Values.ElementAt(j).ToString();
-						mParameterCollection.TryGetValue(key3, out value);
-						value.GetColumnValue("Enum", out result3);
-						value.GetColumnValue("ItemType", out string result4);
+						string enumList = string.Empty;
+						string dataType = string.Empty;
+						string pendingKey = mTempQWCollection.Keys.ElementAt(j).ToString();
+						string pendingValue = mTempQWCollection.Values.ElementAt(j).ToString();
+						mParameterCollection.TryGetValue(pendingKey, out parameter);
+						parameter.GetColumnValue("Enum", out enumList);
+						parameter.GetColumnValue("ItemType", out string itemType);
 						// Items of type "R" are not written, except for AK-CC25 in offline mode.
-						if (!(result4 == "R") || (mName0 == "AK-CC25" && mMode == FunctionMode.OFFLINE))
+						if (!(itemType == "R") || (mName0 == "AK-CC25" && mMode == FunctionMode.OFFLINE))
 						{
-							if (result3 != string.Empty)
+							if (enumList != string.Empty)
 							{
-								method = "Enum";
+								dataType = "Enum";
 							}
 							else
 							{
-								method = "FLOAT";
+								dataType = "FLOAT";
 							}
 							if (mTempUnitsettings.Contains("°F"))
 							{
-								string result5 = string.Empty;
-								string result6 = string.Empty;
-								value.GetColumnValue("Decimal", out result6);
-								value.GetColumnValue("UnitUniqueID", out result5);
-								mController.ConvertToC(mTempUnitsettings, result5, float.Parse(text2), result6, out text2);
+								string unitUniqueID = string.Empty;
+								string decimals = string.Empty;
+								parameter.GetColumnValue("Decimal", out decimals);
+								parameter.GetColumnValue("UnitUniqueID", out unitUniqueID);
+								mController.ConvertToC(mTempUnitsettings, unitUniqueID, float.Parse(pendingValue), decimals, out pendingValue);
 							}
-							int num = paramDisplay.UpdateQuickSetup(key3, text2, method, mMode, "QUICKWIZARD");
+							int status = paramDisplay.UpdateQuickSetup(pendingKey, pendingValue, dataType, mMode, "QUICKWIZARD");
 							paramDisplay.mQuickWizardOpen = false;
 							// A failed write, or an empty parameter collection, drops all
 							// remaining pending values and stops the loop.
-							if (num != 1 || mParameterCollection.Count < 1)
+							if (status != 1 || mParameterCollection.Count < 1)
 							{
 								mTempQWCollection.Clear();
 								break;
@@ -701,26 +702,26 @@ namespace Dorrevia.T4CClient
 			{
 				return;
 			}
-			IEnumerable<string> enumerable = from x in mDynMinMaxDependencyList
+			IEnumerable<string> dependencies = from x in mDynMinMaxDependencyList
 				where x.Contains(key)
 				select x;
-			IParameter value2 = null;
-			foreach (string item in enumerable)
+			IParameter targetParameter = null;
+			foreach (string dependency in dependencies)
 			{
-				string[] array = item.Split(',');
+				string[] entryParts = dependency.Split(',');
 				// The LINQ filter matches substrings, so "P1" also picks "P10,Min#P2". This exact
 				// comparison keeps only entries whose source is the key itself.
-				if (!(array[0] == key))
+				if (!(entryParts[0] == key))
 				{
 					continue;
 				}
-				string[] array2 = array[1].Split('#');
-				string item2 = array2[0];
-				string text = array2[1];
-				mParameterCollection.TryGetValue(text, out value2);
-				value2.GetColumnValue("Unit", out string _);
-				value2.GetColumnValue("Decimal", out string _);
-				updateDynamicMinMax(text, value, item2, value2);
+				string[] limitAndTarget = entryParts[1].Split('#');
+				string minOrMax = limitAndTarget[0];
+				string targetKey = limitAndTarget[1];
+				mParameterCollection.TryGetValue(targetKey, out targetParameter);
+				targetParameter.GetColumnValue("Unit", out string _);
+				targetParameter.GetColumnValue("Decimal", out string _);
+				updateDynamicMinMax(targetKey, value, minOrMax, targetParameter);
 			}
 		}
 
@@ -730,9 +731,9 @@ namespace Dorrevia.T4CClient
 			// Parameters without a model entry get the raw value written into their data row.
 			if (mParameterModelListToRead.ContainsKey(targetKey))
 			{
-				objParameter.GetColumnValue("UnitUniqueId", out string result);
-				objParameter.GetColumnValue("Decimal", out string result2);
-				mController.ConvertToF(mTempUnitsettings, result, float.Parse(value), result2, out var ValueInF);
+				objParameter.GetColumnValue("UnitUniqueId", out string unitUniqueID);
+				objParameter.GetColumnValue("Decimal", out string decimals);
+				mController.ConvertToF(mTempUnitsettings, unitUniqueID, float.Parse(value), decimals, out var ValueInF);
 				ParameterModel parameterModel = mParameterModelListToRead[targetKey];
 				if (valMinOrMax == "Min")
 				{
@@ -755,28 +756,28 @@ namespace Dorrevia.T4CClient
 			{
 				return;
 			}
-			foreach (string mDynMinMaxDependency in mDynMinMaxDependencyList)
+			foreach (string dependency in mDynMinMaxDependencyList)
 			{
-				string[] array = mDynMinMaxDependency.Split(',');
-				string[] array2 = array[1].Split('#');
-				string text = array2[1];
-				string text2 = array[0];
+				string[] entryParts = dependency.Split(',');
+				string[] limitAndTarget = entryParts[1].Split('#');
+				string targetKey = limitAndTarget[1];
+				string sourceKey = entryParts[0];
 				// Only targets that are both in the quick setup list and in the model list are
 				// reset, back to the source model's current Value.
-				if (mQuickSetupParametersList.Contains(text) && mParameterModelListToRead.ContainsKey(text) && mParameterModelListToRead.ContainsKey(text2))
+				if (mQuickSetupParametersList.Contains(targetKey) && mParameterModelListToRead.ContainsKey(targetKey) && mParameterModelListToRead.ContainsKey(sourceKey))
 				{
-					string text3 = array2[0];
-					mParameterCollection.TryGetValue(text, out IParameter _);
-					mParameterCollection.TryGetValue(text2, out IParameter _);
-					mParameterModelListToRead.TryGetValue(text, out ParameterModel value);
-					mParameterModelListToRead.TryGetValue(text2, out ParameterModel value2);
-					if (text3 == "Min")
+					string minOrMax = limitAndTarget[0];
+					mParameterCollection.TryGetValue(targetKey, out IParameter _);
+					mParameterCollection.TryGetValue(sourceKey, out IParameter _);
+					mParameterModelListToRead.TryGetValue(targetKey, out ParameterModel targetModel);
+					mParameterModelListToRead.TryGetValue(sourceKey, out ParameterModel sourceModel);
+					if (minOrMax == "Min")
 					{
-						value.Minvalue = value2.Value;
+						targetModel.Minvalue = sourceModel.Value;
 					}
 					else
 					{
-						value.Maxvalue = value2.Value;
+						targetModel.Maxvalue = sourceModel.Value;
 					}
 				}
 			}
@@ -785,10 +786,10 @@ namespace Dorrevia.T4CClient
 		public bool isValidNumber(string number)
 		{
 			bool result = false;
-			char c = (mCultureKey ?? CultureInfo.CurrentCulture).NumberFormat.NumberDecimalSeparator[0];
+			char decimalSeparator = (mCultureKey ?? CultureInfo.CurrentCulture).NumberFormat.NumberDecimalSeparator[0];
 			// A lone "-", a lone decimal separator, or the two together are partial input and
 			// count as invalid. float.TryParse uses the thread culture.
-			if (!string.IsNullOrEmpty(number) && number != "-" && number != c.ToString() && number != c + "-" && number != "-" + c)
+			if (!string.IsNullOrEmpty(number) && number != "-" && number != decimalSeparator.ToString() && number != decimalSeparator + "-" && number != "-" + decimalSeparator)
 			{
 				try
 				{
@@ -804,90 +805,90 @@ namespace Dorrevia.T4CClient
 
 		private void TextBox_LostFocus(object sender, RoutedEventArgs e)
 		{
-			string text = string.Empty;
-			string empty = string.Empty;
-			string text2 = string.Empty;
+			string key = string.Empty;
+			string oldValue = string.Empty;
+			string newValue = string.Empty;
 			TextBox textBox = sender as TextBox;
-			text = textBox.Tag.ToString();
+			key = textBox.Tag.ToString();
 			string minStr;
 			string maxStr;
-			string empty2 = string.Empty;
-			string empty3 = string.Empty;
-			text2 = textBox.Text;
+			string parameterName = string.Empty;
+			string decimalValue = string.Empty;
+			newValue = textBox.Text;
 			// A valid number is range-checked in display units and then applied through script
 			// case 0. An out-of-range value shows the limits and restores the previous value.
 			if (new GetValidNumber().IsValidNumber(textBox.Text, mCultureKey))
 			{
-				if (mParameterModelListToRead.ContainsKey(text))
+				if (mParameterModelListToRead.ContainsKey(key))
 				{
-					mParameterModelListToRead.TryGetValue(text, out ParameterModel value);
-					minStr = value.Minvalue;
-					maxStr = value.Maxvalue;
-					empty2 = value.ParameterName;
-					empty = value.Value;
-					IParameter objParameter = mParameterCollection[text];
-					paramDisplay.setValueBasedOnDatatype(text, value.Datatype, ref text2, value, objParameter, ref empty3, mDeviceKey, "QUICKWIZARD", out var ParamValue);
-					text2 = ParamValue;
-					if (isWithInRange(value, text2))
+					mParameterModelListToRead.TryGetValue(key, out ParameterModel parameterModel);
+					minStr = parameterModel.Minvalue;
+					maxStr = parameterModel.Maxvalue;
+					parameterName = parameterModel.ParameterName;
+					oldValue = parameterModel.Value;
+					IParameter objParameter = mParameterCollection[key];
+					paramDisplay.setValueBasedOnDatatype(key, parameterModel.Datatype, ref newValue, parameterModel, objParameter, ref decimalValue, mDeviceKey, "QUICKWIZARD", out var ParamValue);
+					newValue = ParamValue;
+					if (isWithInRange(parameterModel, newValue))
 					{
-						readQuickSetupFile(mDeviceKey, text, "FLOAT", 0, ref text2);
-						textBox.Text = text2;
+						readQuickSetupFile(mDeviceKey, key, "FLOAT", 0, ref newValue);
+						textBox.Text = newValue;
 					}
 					else
 					{
-						MessageBoxDisplay.Show(mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey) + " " + minStr + " " + mResourceMgr.GetString("to", mCultureKey) + " " + maxStr + " " + mResourceMgr.GetString("For", mCultureKey) + " " + empty2, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-						textBox.Text = empty;
+						MessageBoxDisplay.Show(mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey) + " " + minStr + " " + mResourceMgr.GetString("to", mCultureKey) + " " + maxStr + " " + mResourceMgr.GetString("For", mCultureKey) + " " + parameterName, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+						textBox.Text = oldValue;
 					}
 				}
 				else
 				{
-					if (!mParameterCollection.ContainsKey(text))
+					if (!mParameterCollection.ContainsKey(key))
 					{
 						return;
 					}
-					mParameterCollection.TryGetValue(text, out IParameter paramIParameterObj);
+					mParameterCollection.TryGetValue(key, out IParameter paramIParameterObj);
 					// Without a model entry the limits come from the data row, converted to the
 					// display unit like the value.
-					getParameterProperties(paramIParameterObj, out minStr, out maxStr, out empty2, out var type, out empty);
+					getParameterProperties(paramIParameterObj, out minStr, out maxStr, out parameterName, out var type, out oldValue);
 					ParameterModel parameterModel = new ParameterModel();
 					parameterModel.Datatype = type;
 					parameterModel.Minvalue = minStr;
 					parameterModel.Maxvalue = maxStr;
-					if (isWithInRange(parameterModel, text2))
+					if (isWithInRange(parameterModel, newValue))
 					{
-						readQuickSetupFile(mDeviceKey, text, "FLOAT", 0, ref text2);
-						textBox.Text = text2;
+						readQuickSetupFile(mDeviceKey, key, "FLOAT", 0, ref newValue);
+						textBox.Text = newValue;
 					}
 					else
 					{
-						MessageBoxDisplay.Show(mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey) + " " + minStr + " " + mResourceMgr.GetString("to", mCultureKey) + " " + maxStr + " " + mResourceMgr.GetString("For", mCultureKey) + " " + empty2, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-						textBox.Text = empty;
+						MessageBoxDisplay.Show(mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey) + " " + minStr + " " + mResourceMgr.GetString("to", mCultureKey) + " " + maxStr + " " + mResourceMgr.GetString("For", mCultureKey) + " " + parameterName, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+						textBox.Text = oldValue;
 					}
 				}
 				return;
 			}
 			// Invalid text on a known parameter shows the same message and reverts. Unknown keys
 			// keep what was typed.
-			if (mParameterCollection.ContainsKey(text))
+			if (mParameterCollection.ContainsKey(key))
 			{
-				mParameterCollection.TryGetValue(text, out IParameter paramIParameterObj2);
-				getParameterProperties(paramIParameterObj2, out minStr, out maxStr, out empty2, out var _, out empty);
-				MessageBoxDisplay.Show(mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey) + " " + minStr + " " + mResourceMgr.GetString("to", mCultureKey) + " " + maxStr + " " + mResourceMgr.GetString("For", mCultureKey) + " " + empty2, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-				textBox.Text = empty;
+				mParameterCollection.TryGetValue(key, out IParameter paramIParameterObj2);
+				getParameterProperties(paramIParameterObj2, out minStr, out maxStr, out parameterName, out var _, out oldValue);
+				MessageBoxDisplay.Show(mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey) + " " + minStr + " " + mResourceMgr.GetString("to", mCultureKey) + " " + maxStr + " " + mResourceMgr.GetString("For", mCultureKey) + " " + parameterName, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+				textBox.Text = oldValue;
 			}
 		}
 
 		private void getParameterProperties(IParameter objIParameter, out string min, out string max, out string name, out string dataType, out string val)
 		{
 			objIParameter.GetColumnValue("Datatype", out dataType);
-			objIParameter.GetColumnValue("Min", out float min2);
-			objIParameter.GetColumnValue("Max", out float max2);
-			objIParameter.GetColumnValue("UnitUniqueId", out string result);
-			objIParameter.GetColumnValue("Decimal", out string result2);
+			objIParameter.GetColumnValue("Min", out float minRaw);
+			objIParameter.GetColumnValue("Max", out float maxRaw);
+			objIParameter.GetColumnValue("UnitUniqueId", out string unitUniqueID);
+			objIParameter.GetColumnValue("Decimal", out string decimals);
 			objIParameter.GetColumnValue(mParameterNameColumnName, out name);
-			mController.ConvertToF(mTempUnitsettings, result, objIParameter.Value, result2, out val);
-			mController.ConvertToF(mTempUnitsettings, result, min2, result2, out min);
-			mController.ConvertToF(mTempUnitsettings, result, max2, result2, out max);
+			mController.ConvertToF(mTempUnitsettings, unitUniqueID, objIParameter.Value, decimals, out val);
+			mController.ConvertToF(mTempUnitsettings, unitUniqueID, minRaw, decimals, out min);
+			mController.ConvertToF(mTempUnitsettings, unitUniqueID, maxRaw, decimals, out max);
 		}
 
 		private bool isWithInRange(ParameterModel parameterModel, string value)
@@ -916,31 +917,31 @@ namespace Dorrevia.T4CClient
 		private void GetTooltipText(string ParameterName, out string TooltipText)
 		{
 			TooltipText = string.Empty;
-			IParameter value = null;
-			string result = string.Empty;
-			string text = string.Empty;
-			string text2 = string.Empty;
+			IParameter parameter = null;
+			string dataType = string.Empty;
+			string unitUniqueID = string.Empty;
+			string decimals = string.Empty;
 			string min;
 			string max;
 			if (mParameterModelListToRead.ContainsKey(ParameterName))
 			{
-				mParameterModelListToRead.TryGetValue(ParameterName, out ParameterModel value2);
-				string @string = mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey);
-				TooltipText = @string + " " + value2.Minvalue + " to " + value2.Maxvalue;
+				mParameterModelListToRead.TryGetValue(ParameterName, out ParameterModel parameterModel);
+				string rangeText = mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey);
+				TooltipText = rangeText + " " + parameterModel.Minvalue + " to " + parameterModel.Maxvalue;
 				return;
 			}
-			mParameterCollection.TryGetValue(ParameterName, out value);
-			if (value != null)
+			mParameterCollection.TryGetValue(ParameterName, out parameter);
+			if (parameter != null)
 			{
-				value.GetColumnValue("Datatype", out result);
-				value.GetColumnValue("Min", out float dataRow);
-				value.GetColumnValue("Max", out float dataRow2);
-				value.GetColumnValue("UnitUniqueId", out text);
-				value.GetColumnValue("Decimal", out text2);
-				mController.ConvertToF(mTempUnitsettings, text, dataRow, text2, out min);
-				mController.ConvertToF(mTempUnitsettings, text, dataRow2, text2, out max);
-				string string2 = mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey);
-				TooltipText = string2 + " " + min + " to " + max;
+				parameter.GetColumnValue("Datatype", out dataType);
+				parameter.GetColumnValue("Min", out float minRaw);
+				parameter.GetColumnValue("Max", out float maxRaw);
+				parameter.GetColumnValue("UnitUniqueId", out unitUniqueID);
+				parameter.GetColumnValue("Decimal", out decimals);
+				mController.ConvertToF(mTempUnitsettings, unitUniqueID, minRaw, decimals, out min);
+				mController.ConvertToF(mTempUnitsettings, unitUniqueID, maxRaw, decimals, out max);
+				string rangeText = mResourceMgr.GetString("PleaseEnterTheValueBetween", mCultureKey);
+				TooltipText = rangeText + " " + min + " to " + max;
 			}
 		}
 
@@ -975,20 +976,20 @@ namespace Dorrevia.T4CClient
 		{
 			string aKCCAppId = getAKCCAppId(mName3);
 			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-			string text = Path.Combine(folderPath, "\\Appdata".TrimStart('\\', '/'), "KoolProg");
-			string c = mName2.Split('.')[1][0].ToString();
-			string text2 = Path.Combine(text, "QuickWizard_" + aKCCAppId + "_" + mName2 + ".txt");
+			string appDataFolder = Path.Combine(folderPath, "\\Appdata".TrimStart('\\', '/'), "KoolProg");
+			string minorFirstDigit = mName2.Split('.')[1][0].ToString();
+			string exactScriptFile = Path.Combine(appDataFolder, "QuickWizard_" + aKCCAppId + "_" + mName2 + ".txt");
 			// The exact-version script is used if present. Otherwise the first file matching the
 			// major version plus the first digit of the minor is used. For example, mName2 "2.15"
 			// with no exact file matches "QuickWizard_<id>_2.1*.txt". mName2 must contain a '.'
 			// followed by at least one character.
-			string arg = (File.Exists(text2) ? text2 : Directory.GetFiles(text, "QuickWizard_" + aKCCAppId + "_" + mName2.Split('.')[0] + "." + c + "*.txt").FirstOrDefault());
-			// With no matching script arg is null and ReadAllLines throws, so a QuickWizard file
-			// must exist whenever a value is applied.
-			string[] array = File.ReadAllLines(arg);
-			bool flag = false;
+			string scriptFile = (File.Exists(exactScriptFile) ? exactScriptFile : Directory.GetFiles(appDataFolder, "QuickWizard_" + aKCCAppId + "_" + mName2.Split('.')[0] + "." + minorFirstDigit + "*.txt").FirstOrDefault());
+			// With no matching script scriptFile is null and ReadAllLines throws, so a
+			// QuickWizard file must exist whenever a value is applied.
+			string[] scriptLines = File.ReadAllLines(scriptFile);
+			bool inBlock = false;
 			IParameter objParameter = null;
-			string result = string.Empty;
+			string enumList = string.Empty;
 			// The edited value itself is recorded first. An enum is stored as its number looked up
 			// from the display name. A FLOAT or DOUBLE is rounded to the parameter's decimal
 			// precision.
@@ -996,8 +997,8 @@ namespace Dorrevia.T4CClient
 			{
 				int EnumValue = -1;
 				mParameterCollection.TryGetValue(uniqueID, out objParameter);
-				objParameter.GetColumnValue(mEnumColumnName, out result);
-				mController.GetEnumValue(deviceKey, result, value, out EnumValue);
+				objParameter.GetColumnValue(mEnumColumnName, out enumList);
+				mController.GetEnumValue(deviceKey, enumList, value, out EnumValue);
 				mTempQWCollection[uniqueID] = EnumValue.ToString();
 			}
 			else
@@ -1009,105 +1010,105 @@ namespace Dorrevia.T4CClient
 				}
 				mTempQWCollection[uniqueID] = value;
 			}
-			List<string> list = new List<string>();
-			string[] array2 = array;
-			foreach (string text3 in array2)
+			List<string> blockLines = new List<string>();
+			string[] scriptLinesCopy = scriptLines;
+			foreach (string line in scriptLinesCopy)
 			{
 				// Script blocks are matched by exact text and tab depth. A parameter block opens
 				// with two tabs and "case <UniqueID>:" and closes at the first line that is
-				// exactly three tabs plus "break;". Every line in between is copied into list,
-				// including both markers.
-				if (text3 == "\t\tcase " + uniqueID + ":" && text3.Count((char x) => x == '\t') < 3)
+				// exactly three tabs plus "break;". Every line in between is copied into
+				// blockLines, including both markers.
+				if (line == "\t\tcase " + uniqueID + ":" && line.Count((char x) => x == '\t') < 3)
 				{
-					flag = true;
+					inBlock = true;
 				}
-				if (flag)
+				if (inBlock)
 				{
-					list.Add(text3);
+					blockLines.Add(line);
 				}
-				if (text3 == "\t\t\tbreak;" && flag && text3.Count((char x) => x == '\t') == 3)
+				if (line == "\t\t\tbreak;" && inBlock && line.Count((char x) => x == '\t') == 3)
 				{
-					flag = false;
+					inBlock = false;
 					break;
 				}
 			}
 			// Inside the copied block, a value case opens at four tabs plus "case <index>:" and
-			// ends at five tabs plus "break;". Every SetVar line seen while flag is set is
+			// ends at five tabs plus "break;". Every SetVar line seen while inBlock is set is
 			// applied.
-			foreach (string q in list)
+			foreach (string blockLine in blockLines)
 			{
-				if (q == "\t\t\t\tcase " + index + ":" && q.Count((char x) => x == '\t') == 4)
+				if (blockLine == "\t\t\t\tcase " + index + ":" && blockLine.Count((char x) => x == '\t') == 4)
 				{
-					flag = true;
+					inBlock = true;
 				}
-				if (flag && q.Contains("SetVar"))
+				if (inBlock && blockLine.Contains("SetVar"))
 				{
 					// A line such as "SetVar(P2,5)" yields target "P2" and value 5. The name sits
 					// between "(" and the first comma, and the number sits between that comma and
 					// ")".
-					string[] array3 = q.Split(',');
-					string text4 = array3[0].Split('(')[1];
-					float num = float.Parse(array3[1].Split(')')[0], CultureInfo.InvariantCulture);
-					mParameterCollection.TryGetValue(text4, out objParameter);
+					string[] setVarParts = blockLine.Split(',');
+					string targetKey = setVarParts[0].Split('(')[1];
+					float scriptValue = float.Parse(setVarParts[1].Split(')')[0], CultureInfo.InvariantCulture);
+					mParameterCollection.TryGetValue(targetKey, out objParameter);
 					objParameter.GetColumnValue("Datatype", out datatype);
 					// The raw script value is stored first. For numeric targets it is then
 					// replaced by the value converted to the display unit, so the collection holds
 					// display units until Finish converts them back. Enum targets keep the raw
 					// enum number.
-					mTempQWCollection[text4] = num.ToString();
-					if (mParameterCollection.ContainsKey(text4) && !text4.Contains("#"))
+					mTempQWCollection[targetKey] = scriptValue.ToString();
+					if (mParameterCollection.ContainsKey(targetKey) && !targetKey.Contains("#"))
 					{
 						// Pending values go into copies in mTempParameterCollection, so the
 						// dependency rules see them while mParameterCollection keeps the device
 						// values until Finish. Keys containing '#' are skipped.
-						IParameter parameter = new Parameter(mParameterCollection[text4]);
-						parameter.Value = num;
-						if (mTempParameterCollection.ContainsKey(text4))
+						IParameter parameter = new Parameter(mParameterCollection[targetKey]);
+						parameter.Value = scriptValue;
+						if (mTempParameterCollection.ContainsKey(targetKey))
 						{
-							mTempParameterCollection[text4].Value = num;
+							mTempParameterCollection[targetKey].Value = scriptValue;
 						}
 						else
 						{
-							parameter = new Parameter(mParameterCollection[text4]);
-							parameter.Value = num;
-							mTempParameterCollection.TryAdd(text4, parameter);
+							parameter = new Parameter(mParameterCollection[targetKey]);
+							parameter.Value = scriptValue;
+							mTempParameterCollection.TryAdd(targetKey, parameter);
 						}
 					}
-					if (mQuickSetupParametersList.Contains(text4))
+					if (mQuickSetupParametersList.Contains(targetKey))
 					{
-						QuickSetupModel quickSetupModel = QuickSetupList.FirstOrDefault((QuickSetupModel x) => x.UniqueID == text4);
+						QuickSetupModel quickSetupModel = QuickSetupList.FirstOrDefault((QuickSetupModel x) => x.UniqueID == targetKey);
 						if (quickSetupModel != null)
 						{
 							if (datatype.ToUpper() != "Enum".ToUpper())
 							{
-								objParameter.GetColumnValue("UnitUniqueId", out string result2);
-								objParameter.GetColumnValue("Decimal", out string result3);
-								mController.ConvertToF(mTempUnitsettings, result2, num, result3, out var ValueInF);
+								objParameter.GetColumnValue("UnitUniqueId", out string unitUniqueID);
+								objParameter.GetColumnValue("Decimal", out string decimals);
+								mController.ConvertToF(mTempUnitsettings, unitUniqueID, scriptValue, decimals, out var ValueInF);
 								quickSetupModel.Value = ValueInF;
-								mTempQWCollection[text4] = ValueInF.ToString();
+								mTempQWCollection[targetKey] = ValueInF.ToString();
 							}
 							else
 							{
-								string result4 = string.Empty;
-								objParameter.GetColumnValue(mEnumColumnName, out result);
-								mController.GetEnumName(deviceKey, result, (int)num, out result4);
-								quickSetupModel.Value = result4;
-								mQuicksettingValueCollection[text4] = (int)num;
+								string enumName = string.Empty;
+								objParameter.GetColumnValue(mEnumColumnName, out enumList);
+								mController.GetEnumName(deviceKey, enumList, (int)scriptValue, out enumName);
+								quickSetupModel.Value = enumName;
+								mQuicksettingValueCollection[targetKey] = (int)scriptValue;
 							}
 						}
 					}
 					else if (datatype.ToUpper() != "Enum".ToUpper())
 					{
-						objParameter.GetColumnValue("UnitUniqueId", out string result5);
-						objParameter.GetColumnValue("Decimal", out string result6);
-						mController.ConvertToF(mTempUnitsettings, result5, num, result6, out var ValueInF2);
-						mTempQWCollection[text4] = ValueInF2.ToString();
+						objParameter.GetColumnValue("UnitUniqueId", out string unitUniqueID);
+						objParameter.GetColumnValue("Decimal", out string decimals);
+						mController.ConvertToF(mTempUnitsettings, unitUniqueID, scriptValue, decimals, out var ValueInF2);
+						mTempQWCollection[targetKey] = ValueInF2.ToString();
 						// A dependent that is not shown in the list may itself be the source of a
 						// dynamic Min or Max, so its new raw value is passed on.
-						checkDynMinMaxDepenedency(text4, num.ToString());
+						checkDynMinMaxDepenedency(targetKey, scriptValue.ToString());
 					}
 				}
-				if (q == "\t\t\t\t\tbreak;" && flag && q.Count((char x) => x == '\t') == 5)
+				if (blockLine == "\t\t\t\t\tbreak;" && inBlock && blockLine.Count((char x) => x == '\t') == 5)
 				{
 					break;
 				}
@@ -1116,12 +1117,12 @@ namespace Dorrevia.T4CClient
 
 		private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			string text = string.Empty;
+			string paramKey = string.Empty;
 			int EnumValue = -1;
-			string result = string.Empty;
+			string enumList = string.Empty;
 			ComboBox comboBox = sender as ComboBox;
 			List<string> visibilityResultList = new List<string>();
-			List<string> list = new List<string>();
+			List<string> rowRuleList = new List<string>();
 			// Selection changes that arrive with the drop-down closed and neither focus nor mouse
 			// on it are ignored once the model list has more than one entry. This way only user
 			// choices run scripts and rules.
@@ -1129,29 +1130,29 @@ namespace Dorrevia.T4CClient
 			{
 				return;
 			}
-			text = comboBox.Tag.ToString();
-			IParameter parameter = mParameterCollection[text.Trim()];
-			parameter.GetColumnValue(mEnumColumnName, out result);
+			paramKey = comboBox.Tag.ToString();
+			IParameter parameter = mParameterCollection[paramKey.Trim()];
+			parameter.GetColumnValue(mEnumColumnName, out enumList);
 			if (comboBox.SelectedValue == null)
 			{
 				return;
 			}
 			string enumStr = comboBox.SelectedItem.ToString();
-			mController.GetEnumValue(mDeviceKey, result, enumStr, out EnumValue);
-			mQuicksettingValueCollection[text] = EnumValue;
-			if (mParameterCollection.ContainsKey(text) && !text.Contains("#"))
+			mController.GetEnumValue(mDeviceKey, enumList, enumStr, out EnumValue);
+			mQuicksettingValueCollection[paramKey] = EnumValue;
+			if (mParameterCollection.ContainsKey(paramKey) && !paramKey.Contains("#"))
 			{
-				IParameter parameter2 = new Parameter(mParameterCollection[text]);
-				parameter2.Value = EnumValue;
-				if (mTempParameterCollection.ContainsKey(text))
+				IParameter tempParameter = new Parameter(mParameterCollection[paramKey]);
+				tempParameter.Value = EnumValue;
+				if (mTempParameterCollection.ContainsKey(paramKey))
 				{
-					mTempParameterCollection[text].Value = EnumValue;
+					mTempParameterCollection[paramKey].Value = EnumValue;
 				}
 				else
 				{
-					parameter2 = new Parameter(mParameterCollection[text]);
-					parameter2.Value = EnumValue;
-					mTempParameterCollection.TryAdd(text, parameter2);
+					tempParameter = new Parameter(mParameterCollection[paramKey]);
+					tempParameter.Value = EnumValue;
+					mTempParameterCollection.TryAdd(paramKey, tempParameter);
 				}
 			}
 			if (comboBox.SelectedIndex > -1)
@@ -1159,24 +1160,24 @@ namespace Dorrevia.T4CClient
 				// SelectedIndex is the position in the filtered list and is used as the script
 				// case number. The application-mode parameter uses it plus one, so its first entry
 				// runs "case 1:".
-				int num = comboBox.SelectedIndex;
-				string text2 = comboBox.SelectedItem.ToString();
+				int caseIndex = comboBox.SelectedIndex;
+				string selectedName = comboBox.SelectedItem.ToString();
 				string ApplicationUniqueID = string.Empty;
 				GetApplicationModeKey(mName3, out ApplicationUniqueID);
-				if (text == ApplicationUniqueID)
+				if (paramKey == ApplicationUniqueID)
 				{
-					num = comboBox.SelectedIndex + 1;
-					string result2 = comboBox.SelectedValue.ToString();
+					caseIndex = comboBox.SelectedIndex + 1;
+					string applicationName = comboBox.SelectedValue.ToString();
 					string AppTypeName = string.Empty;
 					mController.GetAppTypeByName13(mName0, mName1, mName3, out AppTypeName);
-					string appName = AppTypeName + "_App" + num.ToString();
-					showDescriptionImage(mName0, appName, this.mName2, result2);
+					string appName = AppTypeName + "_App" + caseIndex.ToString();
+					showDescriptionImage(mName0, appName, this.mName2, applicationName);
 				}
-				readQuickSetupFile(mDeviceKey, text, "Enum", num, ref text2);
+				readQuickSetupFile(mDeviceKey, paramKey, "Enum", caseIndex, ref selectedName);
 			}
 			// "EC:<key>:<n>" and "EV:<key>:<n>" rules change which enum entries a key offers.
 			// "C:<key>" and "V:<key>" rules with '_' in the key hide or show a list row.
-			mController.GetParameterEDRule(mDeviceKey, text, EnumValue, parameter, mTempParameterCollection, out var rulesList);
+			mController.GetParameterEDRule(mDeviceKey, paramKey, EnumValue, parameter, mTempParameterCollection, out var rulesList);
 			if (rulesList != null)
 			{
 				for (int i = 0; i < rulesList.Length; i++)
@@ -1191,101 +1192,101 @@ namespace Dorrevia.T4CClient
 					}
 					if (rulesList[i].Split(':')[0] == "C" && rulesList[i].Split(':')[1].Contains('_'))
 					{
-						list.Add(rulesList[i].ToString());
+						rowRuleList.Add(rulesList[i].ToString());
 					}
 					if (rulesList[i].Split(':')[0] == "V" && rulesList[i].Split(':')[1].Contains('_'))
 					{
-						list.Add(rulesList[i].ToString());
+						rowRuleList.Add(rulesList[i].ToString());
 					}
 				}
 			}
-			Dictionary<string, EnumVisibility> dictionary = new Dictionary<string, EnumVisibility>();
-			foreach (string item in visibilityResultList)
+			Dictionary<string, EnumVisibility> enumVisibilities = new Dictionary<string, EnumVisibility>();
+			foreach (string rule in visibilityResultList)
 			{
-				if (item.Split(':')[0] == "EC")
+				if (rule.Split(':')[0] == "EC")
 				{
-					string[] array2 = item.Split(':');
+					string[] ruleParts = rule.Split(':');
 					// Several rules for one key are merged into a comma-separated list. For
 					// example, EC rules with 3 and 4 give CollapseData "3,4".
-					dictionary.TryGetValue(array2[1].ToString(), out var value);
-					if (value == null)
+					enumVisibilities.TryGetValue(ruleParts[1].ToString(), out var enumVisibility);
+					if (enumVisibility == null)
 					{
-						value = new EnumVisibility();
-						value.CollapseData = array2[2];
-						dictionary.Add(array2[1], value);
+						enumVisibility = new EnumVisibility();
+						enumVisibility.CollapseData = ruleParts[2];
+						enumVisibilities.Add(ruleParts[1], enumVisibility);
 					}
 					else
 					{
-						value.CollapseData = value.CollapseData + "," + array2[2];
-						dictionary[array2[1]] = value;
+						enumVisibility.CollapseData = enumVisibility.CollapseData + "," + ruleParts[2];
+						enumVisibilities[ruleParts[1]] = enumVisibility;
 					}
 				}
-				if (item.Split(':')[0] == "EV")
+				if (rule.Split(':')[0] == "EV")
 				{
-					string[] array3 = item.Split(':');
-					dictionary.TryGetValue(array3[1].ToString(), out var value2);
-					if (value2 == null)
+					string[] ruleParts = rule.Split(':');
+					enumVisibilities.TryGetValue(ruleParts[1].ToString(), out var enumVisibility);
+					if (enumVisibility == null)
 					{
-						value2 = new EnumVisibility();
-						value2.VisibleData = array3[2];
-						dictionary.Add(array3[1], value2);
+						enumVisibility = new EnumVisibility();
+						enumVisibility.VisibleData = ruleParts[2];
+						enumVisibilities.Add(ruleParts[1], enumVisibility);
 					}
 					else
 					{
-						value2.VisibleData = value2.VisibleData + "," + array3[2];
-						dictionary[array3[1]] = value2;
+						enumVisibility.VisibleData = enumVisibility.VisibleData + "," + ruleParts[2];
+						enumVisibilities[ruleParts[1]] = enumVisibility;
 					}
 				}
 			}
 			// Row visibility is applied before enum entries are narrowed.
-			if (list.Count > 0)
+			if (rowRuleList.Count > 0)
 			{
-				evalParameters(text, list);
+				evalParameters(paramKey, rowRuleList);
 			}
-			foreach (string key in dictionary.Keys)
+			foreach (string key in enumVisibilities.Keys)
 			{
-				dictionary.TryGetValue(key, out var value3);
-				if (value3 != null)
+				enumVisibilities.TryGetValue(key, out var enumVisibility);
+				if (enumVisibility != null)
 				{
-					EvalEnumeration(key, value3);
+					EvalEnumeration(key, enumVisibility);
 				}
 			}
 		}
 
 		private void EvalEnumeration(string key, EnumVisibility visibilityRule)
 		{
-			List<string> list = new List<string>();
-			List<string> list2 = new List<string>();
+			List<string> enumEntries = new List<string>();
+			List<string> enumNames = new List<string>();
 			List<string> list3 = new List<string>();
-			bool flag = false;
-			string[] array = null;
-			string text = string.Empty;
+			bool currentValueRemoved = false;
+			string[] enumEntryArray = null;
+			string enumList = string.Empty;
 			IParameter parameter = mParameterCollection[key];
-			parameter.GetColumnValue(mEnumColumnName, out text);
-			array = text.Split(',');
-			list = array.ToList();
+			parameter.GetColumnValue(mEnumColumnName, out enumList);
+			enumEntryArray = enumList.Split(',');
+			enumEntries = enumEntryArray.ToList();
 			if (visibilityRule.CollapseData != null)
 			{
-				string[] array2 = visibilityRule.CollapseData.Split(',');
+				string[] collapsedIndexes = visibilityRule.CollapseData.Split(',');
 				QuickSetupModel quickSetupModel = QuickSetupList.FirstOrDefault((QuickSetupModel x) => x.UniqueID == key);
-				string[] array3 = array2;
-				foreach (string iIndex in array3)
+				string[] collapsedIndexesCopy = collapsedIndexes;
+				foreach (string iIndex in collapsedIndexesCopy)
 				{
 					if (string.IsNullOrEmpty(iIndex))
 					{
 						continue;
 					}
-					string text2 = string.Empty;
+					string collapsedEntry = string.Empty;
 					// Each collapsed index removes the first "value:name" entry that contains it.
-					// flag records that the current value, in the data row or in the list row, was
-					// removed.
-					text2 = list.Find((string x) => x.Contains(iIndex));
-					if (!string.IsNullOrEmpty(text2))
+					// currentValueRemoved records that the current value, in the data row or in the
+					// list row, was removed.
+					collapsedEntry = enumEntries.Find((string x) => x.Contains(iIndex));
+					if (!string.IsNullOrEmpty(collapsedEntry))
 					{
-						list.Remove(text2);
+						enumEntries.Remove(collapsedEntry);
 						if (parameter.Value.ToString() == iIndex)
 						{
-							flag = true;
+							currentValueRemoved = true;
 						}
 						if (quickSetupModel != null)
 						{
@@ -1295,19 +1296,19 @@ namespace Dorrevia.T4CClient
 							mController.GetEnumValue(mDeviceKey, Enumarator, quickSetupModel.Value, out Value);
 							if (Value.ToString() == iIndex)
 							{
-								flag = true;
+								currentValueRemoved = true;
 							}
 						}
 					}
 				}
 			}
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < enumEntries.Count; i++)
 			{
-				string item = list[i].Split(':')[1];
-				list2.Add(item);
-				list3.Add(list[i].ToString());
+				string enumName = enumEntries[i].Split(':')[1];
+				enumNames.Add(enumName);
+				list3.Add(enumEntries[i].ToString());
 			}
-			string value = string.Join(",", list.ToArray());
+			string remainingEnumList = string.Join(",", enumEntries.ToArray());
 			// Keys containing '#' have no list row to update.
 			if (!key.Contains('#'))
 			{
@@ -1316,27 +1317,27 @@ namespace Dorrevia.T4CClient
 				{
 					return;
 				}
-				quickSetupModel2.Enums = list2.ToArray();
+				quickSetupModel2.Enums = enumNames.ToArray();
 				// The shown value is replaced only when it was collapsed and is no longer offered.
 				// It becomes the default's name if that exists, otherwise the first remaining
 				// entry, and the pending value is updated to match.
-				if (!flag || quickSetupModel2.Enums.Contains(quickSetupModel2.Value))
+				if (!currentValueRemoved || quickSetupModel2.Enums.Contains(quickSetupModel2.Value))
 				{
 					return;
 				}
 				parameter.GetColumnValue("DefaultValue", out float defaultValue);
-				string result = string.Empty;
-				mController.GetEnumName(mDeviceKey, value, (int)defaultValue, out result);
-				if (!string.IsNullOrEmpty(result))
+				string defaultName = string.Empty;
+				mController.GetEnumName(mDeviceKey, remainingEnumList, (int)defaultValue, out defaultName);
+				if (!string.IsNullOrEmpty(defaultName))
 				{
-					quickSetupModel2.Value = result;
+					quickSetupModel2.Value = defaultName;
 					mTempQWCollection[key] = defaultValue.ToString();
 					return;
 				}
-				quickSetupModel2.Value = list2[0];
-				int result2 = 0;
-				mController.GetEnumValue(mDeviceKey, value, list2[0], out result2);
-				mTempQWCollection[key] = result2.ToString();
+				quickSetupModel2.Value = enumNames[0];
+				int firstValue = 0;
+				mController.GetEnumValue(mDeviceKey, remainingEnumList, enumNames[0], out firstValue);
+				mTempQWCollection[key] = firstValue.ToString();
 			}
 		}
 
@@ -1344,12 +1345,12 @@ namespace Dorrevia.T4CClient
 		{
 			for (int i = 0; i < ruleList.Count; i++)
 			{
-				string text = ruleList[i].Split(':')[0];
+				string ruleType = ruleList[i].Split(':')[0];
 				string keyVis = ruleList[i].Split(':')[1];
 				QuickSetupModel quickSetupModel = QuickSetupList.FirstOrDefault((QuickSetupModel x) => x.UniqueID == keyVis);
 				if (quickSetupModel != null)
 				{
-					if (text == "V")
+					if (ruleType == "V")
 					{
 						quickSetupModel.IsParameterVisible = true;
 					}
@@ -1384,19 +1385,19 @@ namespace Dorrevia.T4CClient
 
 		private void CreateZipFile(string fullPath, string zipFilePath)
 		{
-			string text = Path.Combine(fullPath, "SETTINGS.BCK");
-			string text2 = Path.Combine(fullPath, "OPMODE.JSO");
-			string text3 = Path.Combine(fullPath, "CHKSUMS.MD5");
+			string settingsFile = Path.Combine(fullPath, "SETTINGS.BCK");
+			string opModeFile = Path.Combine(fullPath, "OPMODE.JSO");
+			string checksumFile = Path.Combine(fullPath, "CHKSUMS.MD5");
 			using (ZipArchive zipArchive = ZipFile.Open(zipFilePath, ZipArchiveMode.Create))
 			{
 				// SETTINGS.BCK and CHKSUMS.MD5 always go in, and OPMODE.JSO only for AK-CC25. Each
 				// must exist or CreateEntryFromFile throws.
-				zipArchive.CreateEntryFromFile(text, Path.GetFileName(text));
+				zipArchive.CreateEntryFromFile(settingsFile, Path.GetFileName(settingsFile));
 				if (mName0 == "AK-CC25")
 				{
-					zipArchive.CreateEntryFromFile(text2, Path.GetFileName(text2));
+					zipArchive.CreateEntryFromFile(opModeFile, Path.GetFileName(opModeFile));
 				}
-				zipArchive.CreateEntryFromFile(text3, Path.GetFileName(text3));
+				zipArchive.CreateEntryFromFile(checksumFile, Path.GetFileName(checksumFile));
 			}
 		}
 
@@ -1432,20 +1433,20 @@ namespace Dorrevia.T4CClient
 			// "D:\proj\BCKFILE\Site.zip" is renamed to Site.cbk beside it and copied over
 			// "D:\proj\Site.cbk", then BCKFILE is deleted. Nothing happens if the working folder
 			// is missing.
-			string text = Path.Combine(directoryName, "BCKFILE", fileNameWithoutExtension);
-			string text2 = Path.Combine(directoryName, fileNameWithoutExtension + ".cbk");
-			string text3 = Path.Combine(directoryName, "BCKFILE");
-			if (Directory.Exists(text))
+			string workFolder = Path.Combine(directoryName, "BCKFILE", fileNameWithoutExtension);
+			string existingCBKPath = Path.Combine(directoryName, fileNameWithoutExtension + ".cbk");
+			string bckFolder = Path.Combine(directoryName, "BCKFILE");
+			if (Directory.Exists(workFolder))
 			{
-				string text4 = text + ".zip";
+				string zipPath = workFolder + ".zip";
 				// ZipArchiveMode.Create cannot open an existing file, so a stale zip is removed
 				// first.
-				DeleteIfExists(text4);
-				CreateZipFile(text, text4);
-				string newCBKPath = Path.ChangeExtension(text4, ".cbk");
-				File.Move(text4, newCBKPath);
-				ReplaceExistingCBK(newCBKPath, text2);
-				CleanupBackupDirectory(text3);
+				DeleteIfExists(zipPath);
+				CreateZipFile(workFolder, zipPath);
+				string newCBKPath = Path.ChangeExtension(zipPath, ".cbk");
+				File.Move(zipPath, newCBKPath);
+				ReplaceExistingCBK(newCBKPath, existingCBKPath);
+				CleanupBackupDirectory(bckFolder);
 			}
 		}
 
@@ -1453,71 +1454,71 @@ namespace Dorrevia.T4CClient
 		{
 			// A recursive delete fails on read-only files, so every file in the tree is reset
 			// first. Directories keep their attributes.
-			foreach (DirectoryInfo dir2 in dir.GetDirectories())
+			foreach (DirectoryInfo subDir in dir.GetDirectories())
 			{
-				setAttributesNormal(dir2);
+				setAttributesNormal(subDir);
 			}
-			foreach (FileInfo dir3 in dir.GetFiles())
+			foreach (FileInfo file in dir.GetFiles())
 			{
-				dir3.Attributes = FileAttributes.Normal;
+				file.Attributes = FileAttributes.Normal;
 			}
 		}
 
 		private void UpdateQWValues(Dictionary<string, string> tempQWCollection)
 		{
-			IParameter value = null;
-			int num = 0;
+			IParameter parameter = null;
+			int saveResult = 0;
 			if (tempQWCollection.Count > 0)
 			{
 				for (int i = 0; i < tempQWCollection.Count; i++)
 				{
 					string key = string.Empty;
-					string result = string.Empty;
-					float result2;
-					float result3 = 0f;
-					string result4 = string.Empty;
-					string result5 = string.Empty;
+					string pendingValue = string.Empty;
+					float min;
+					float max = 0f;
+					string parameterName = string.Empty;
+					string itemType = string.Empty;
 					key = tempQWCollection.ElementAt(i).Key.Trim();
-					tempQWCollection.TryGetValue(tempQWCollection.ElementAt(i).Key.Trim(), out result);
-					mParameterCollection.TryGetValue(key, out value);
-					value.GetColumnValue("Min", out result2);
-					value.GetColumnValue("Max", out result3);
-					value.GetColumnValue(mParameterNameColumnName, out result4);
-					value.GetColumnValue("VariableName", out string result6);
-					value.GetColumnValue("ItemType", out result5);
+					tempQWCollection.TryGetValue(tempQWCollection.ElementAt(i).Key.Trim(), out pendingValue);
+					mParameterCollection.TryGetValue(key, out parameter);
+					parameter.GetColumnValue("Min", out min);
+					parameter.GetColumnValue("Max", out max);
+					parameter.GetColumnValue(mParameterNameColumnName, out parameterName);
+					parameter.GetColumnValue("VariableName", out string variableName);
+					parameter.GetColumnValue("ItemType", out itemType);
 					// Skipped items are ItemType "F" and "P", "R" except for AK-CC25 offline, and
 					// the variable "Params_o62Quicksetup".
-					if (!(result5 == "F") && !(result5 == "P") && (result5 != "R" || (mName0 == "AK-CC25" && mMode == FunctionMode.OFFLINE)) && !(result6 == "Params_o62Quicksetup"))
+					if (!(itemType == "F") && !(itemType == "P") && (itemType != "R" || (mName0 == "AK-CC25" && mMode == FunctionMode.OFFLINE)) && !(variableName == "Params_o62Quicksetup"))
 					{
 						// The base key is written first, then every '#' copy of it.
-						List<string> list = mDuplicateKeyList.FindAll((string x) => x.Split('#').Contains(key));
-						list.Insert(0, key);
+						List<string> keysToWrite = mDuplicateKeyList.FindAll((string x) => x.Split('#').Contains(key));
+						keysToWrite.Insert(0, key);
 						// Pending values are in display units. INT values are converted back
 						// only when the unit setting is °F, while FLOAT always goes through
 						// ConvertToC.
-						if (value.DataType.ToUpper() == "FLOAT" || (value.DataType.ToUpper() == "INT" && mTempUnitsettings.Contains("°F")))
+						if (parameter.DataType.ToUpper() == "FLOAT" || (parameter.DataType.ToUpper() == "INT" && mTempUnitsettings.Contains("°F")))
 						{
-							value.GetColumnValue("Decimal", out string result7);
-							value.GetColumnValue("UnitUniqueID", out string result8);
-							mController.ConvertToC(mTempUnitsettings, result8, float.Parse(result), result7, out result);
+							parameter.GetColumnValue("Decimal", out string decimals);
+							parameter.GetColumnValue("UnitUniqueID", out string unitUniqueID);
+							mController.ConvertToC(mTempUnitsettings, unitUniqueID, float.Parse(pendingValue), decimals, out pendingValue);
 						}
-						float result9 = float.Parse(result);
-						foreach (string item in list)
+						float numericValue = float.Parse(pendingValue);
+						foreach (string writeKey in keysToWrite)
 						{
 							// The value is sent in invariant culture, so a comma decimal separator
 							// in the UI culture never reaches Save.
-							string value2 = result9.ToString(CultureInfo.InvariantCulture.NumberFormat);
-							num = mController.Save(item, value2, result2.ToString(), result3.ToString(), value.DataType, mDeviceKey);
-							if (num == 1)
+							string invariantValue = numericValue.ToString(CultureInfo.InvariantCulture.NumberFormat);
+							saveResult = mController.Save(writeKey, invariantValue, min.ToString(), max.ToString(), parameter.DataType, mDeviceKey);
+							if (saveResult == 1)
 							{
-								mParameterCollection[item].Value = result9;
+								mParameterCollection[writeKey].Value = numericValue;
 							}
 						}
 						// The checksum and backup package are rebuilt after each parameter whose
 						// last write succeeded.
-						if (num == 1)
+						if (saveResult == 1)
 						{
-							num = mController.AddCheckSumValue(mDeviceKey, mDeviceKey);
+							saveResult = mController.AddCheckSumValue(mDeviceKey, mDeviceKey);
 							createCBKFromZip();
 						}
 					}
