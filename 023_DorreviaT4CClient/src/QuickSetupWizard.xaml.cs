@@ -272,7 +272,6 @@ namespace Dorrevia.T4CClient
 						string defaultValue = string.Empty;
 						string unit = string.Empty;
 						string scaleValue = string.Empty;
-						string result7 = string.Empty;
 						string minValue = string.Empty;
 						string maxValue = string.Empty;
 						string displayValue = string.Empty;
@@ -338,8 +337,7 @@ namespace Dorrevia.T4CClient
 								string appName = AppTypeName + "_App" + (selectedIndex - 1).ToString();
 								showDescriptionImage(mName0, appName, this.mName2, selectedEnumName);
 							}
-							string[] array3 = enumEntries;
-							foreach (string enumEntry in array3)
+							foreach (string enumEntry in enumEntries)
 							{
 								string enumName = enumEntry.Split(':')[1];
 								if (mParameterModelListToRead != null && mParameterModelListToRead.ContainsKey(key))
@@ -627,7 +625,7 @@ namespace Dorrevia.T4CClient
 					// converts again from the original.
 					for (int i = 0; i < mTempQWCollection.Count; i++)
 					{
-						string pendingKey = mTempQWCollection.Keys.ElementAt(i).ToString();
+						string pendingKey = mTempQWCollection.Keys.ElementAt(i);
 						string pendingValue = mTempQWCollection.Values.ElementAt(i).ToString();
 						if (mTempUnitsettings.Contains("°F"))
 						{
@@ -644,7 +642,7 @@ namespace Dorrevia.T4CClient
 					{
 						string enumList = string.Empty;
 						string dataType = string.Empty;
-						string pendingKey = mTempQWCollection.Keys.ElementAt(j).ToString();
+						string pendingKey = mTempQWCollection.Keys.ElementAt(j);
 						string pendingValue = mTempQWCollection.Values.ElementAt(j).ToString();
 						mParameterCollection.TryGetValue(pendingKey, out parameter);
 						parameter.GetColumnValue("Enum", out enumList);
@@ -793,7 +791,7 @@ namespace Dorrevia.T4CClient
 			{
 				try
 				{
-					result = float.TryParse(number.ToString(), out var _);
+					result = float.TryParse(number, out var _);
 				}
 				catch
 				{
@@ -1011,8 +1009,7 @@ namespace Dorrevia.T4CClient
 				mTempQWCollection[uniqueID] = value;
 			}
 			List<string> blockLines = new List<string>();
-			string[] scriptLinesCopy = scriptLines;
-			foreach (string line in scriptLinesCopy)
+			foreach (string line in scriptLines)
 			{
 				// Script blocks are matched by exact text and tab depth. A parameter block opens
 				// with two tabs and "case <UniqueID>:" and closes at the first line that is
@@ -1184,19 +1181,19 @@ namespace Dorrevia.T4CClient
 				{
 					if (rulesList[i].Split(':')[0] == "EC")
 					{
-						visibilityResultList.Add(rulesList[i].ToString());
+						visibilityResultList.Add(rulesList[i]);
 					}
 					if (rulesList[i].Split(':')[0] == "EV")
 					{
-						visibilityResultList.Add(rulesList[i].ToString());
+						visibilityResultList.Add(rulesList[i]);
 					}
 					if (rulesList[i].Split(':')[0] == "C" && rulesList[i].Split(':')[1].Contains('_'))
 					{
-						rowRuleList.Add(rulesList[i].ToString());
+						rowRuleList.Add(rulesList[i]);
 					}
 					if (rulesList[i].Split(':')[0] == "V" && rulesList[i].Split(':')[1].Contains('_'))
 					{
-						rowRuleList.Add(rulesList[i].ToString());
+						rowRuleList.Add(rulesList[i]);
 					}
 				}
 			}
@@ -1208,7 +1205,7 @@ namespace Dorrevia.T4CClient
 					string[] ruleParts = rule.Split(':');
 					// Several rules for one key are merged into a comma-separated list. For
 					// example, EC rules with 3 and 4 give CollapseData "3,4".
-					enumVisibilities.TryGetValue(ruleParts[1].ToString(), out var enumVisibility);
+					enumVisibilities.TryGetValue(ruleParts[1], out var enumVisibility);
 					if (enumVisibility == null)
 					{
 						enumVisibility = new EnumVisibility();
@@ -1224,7 +1221,7 @@ namespace Dorrevia.T4CClient
 				if (rule.Split(':')[0] == "EV")
 				{
 					string[] ruleParts = rule.Split(':');
-					enumVisibilities.TryGetValue(ruleParts[1].ToString(), out var enumVisibility);
+					enumVisibilities.TryGetValue(ruleParts[1], out var enumVisibility);
 					if (enumVisibility == null)
 					{
 						enumVisibility = new EnumVisibility();
@@ -1257,7 +1254,6 @@ namespace Dorrevia.T4CClient
 		{
 			List<string> enumEntries = new List<string>();
 			List<string> enumNames = new List<string>();
-			List<string> list3 = new List<string>();
 			bool currentValueRemoved = false;
 			string[] enumEntryArray = null;
 			string enumList = string.Empty;
@@ -1269,8 +1265,7 @@ namespace Dorrevia.T4CClient
 			{
 				string[] collapsedIndexes = visibilityRule.CollapseData.Split(',');
 				QuickSetupModel quickSetupModel = QuickSetupList.FirstOrDefault((QuickSetupModel x) => x.UniqueID == key);
-				string[] collapsedIndexesCopy = collapsedIndexes;
-				foreach (string iIndex in collapsedIndexesCopy)
+				foreach (string iIndex in collapsedIndexes)
 				{
 					if (string.IsNullOrEmpty(iIndex))
 					{
@@ -1306,7 +1301,6 @@ namespace Dorrevia.T4CClient
 			{
 				string enumName = enumEntries[i].Split(':')[1];
 				enumNames.Add(enumName);
-				list3.Add(enumEntries[i].ToString());
 			}
 			string remainingEnumList = string.Join(",", enumEntries.ToArray());
 			// Keys containing '#' have no list row to update.
