@@ -1556,8 +1556,8 @@ namespace Dorrevia.T4CClient
             // Without a device key nothing is stopped.
             if (mDeviceKey != String.Empty)
             {
-                // The period timer is disposed only on this path; handleCloseView(-217, "Chart")
-                // then resets the view.
+                // The period timer is disposed only on this path; handleCloseView with
+                // ReadwriteEngineError and "Chart" then resets the view.
                 if (mController.IsReadWriteEngineRunning(mDeviceKey))
                 {
                     if (mPlotPeriodTimer != null)
@@ -1566,7 +1566,7 @@ namespace Dorrevia.T4CClient
                     }
 
                     mController.StopReadWriteEngine(mDeviceKey);
-                    handleCloseView(-217, "Chart");
+                    handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Chart");
                 }
                 else
                 {
@@ -1995,7 +1995,7 @@ namespace Dorrevia.T4CClient
                     }
                 }
 
-                if (status == -217)
+                if (status == (int)ErrorCodes.ReadwriteEngineError)
                 {
                     if (msg == "Chart")
                     {
@@ -2013,7 +2013,7 @@ namespace Dorrevia.T4CClient
                     }
                 }
 
-                if (status == -214)
+                if (status == Constants.CORE_DEVICECHANGED_KOOLUSB_VERSION_NOTSUPPORTED)
                 {
                     ResetView();
                     MessageBox.Show(msg, "KoolProg", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);

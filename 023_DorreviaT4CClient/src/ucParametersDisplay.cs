@@ -332,7 +332,7 @@ namespace Dorrevia.T4CClient
 									{
 										Thread.Sleep(0);
 									}
-									handleCloseView(-217, "Home");
+									handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Home");
 								}
 								else
 								{
@@ -341,7 +341,7 @@ namespace Dorrevia.T4CClient
 									mNotification.UpdateNoUpdateMessageVisibility();
 									mNotification.RefreshContent();
 									mNotification.Hide();
-									result = handleCloseView(-217, "Home");
+									result = handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Home");
 								}
 								// Pause after closing before the alarm engine flag is cleared.
 								Thread.Sleep(500);
@@ -380,11 +380,11 @@ namespace Dorrevia.T4CClient
 										{
 											Thread.Sleep(0);
 										}
-										handleCloseView(-217, "Home");
+										handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Home");
 									}
 									else
 									{
-										result = handleCloseView(-217, "Home");
+										result = handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Home");
 									}
 									Thread.Sleep(500);
 								}
@@ -583,7 +583,7 @@ namespace Dorrevia.T4CClient
 			num = mController.StartReadWriteEngine(deviceKey, readWriteTimeoutPeriod, this, false);
 			if (num != 1)
 			{
-				handleCloseView(-217, "Disconnect");
+				handleCloseView((int)ErrorCodes.ReadwriteEngineError, "Disconnect");
 				mStatusView.updateConnectedInfoUIPanel(num);
 			}
 		}
