@@ -38,46 +38,46 @@ namespace EKELibrary.Tests
         {
             // Assert.ThrowsException matches the exact exception type, not derived types. Each of
             // these members must throw NotImplementedForEKEException itself.
-            Assert.ThrowsException<NotImplementedForEKEException>(() => f());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => g());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => h());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => i());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => j());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => k());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => l());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => m());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => n());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => o());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => p());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => q());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => r());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => t());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => u());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => v());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => w());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => x());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => y());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => z());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => aa());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ab());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ac());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ad());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ae());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => af());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ag());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ah());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ai());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => aj());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ak());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => al());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => am());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => an());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ao());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => ap());
-            Assert.ThrowsException<NotImplementedForEKEException>(() => aq());
-            // Only ar is held to the plain NotImplementedException. Because the match is exact,
-            // throwing the EKE-specific subtype there would fail this line.
-            Assert.ThrowsException<NotImplementedException>(() => ar());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => autoReadParameterCollection());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getFullCodeNumber());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => openCdfFile());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => readRpcActiveAlarms());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => readRpcHistoryAlarms());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => readCdfFileInRpc());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => resetActiveAlarms());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => readAkccMainSwitchValue());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => writeAkccSpecificValue());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => writeRpcSingleData());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => readBulkData());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => writeBulkData());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getEnumVisibilityRule());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => enumVisibilityEval());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => openCdfFileWithProductConfig());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => setCbkObject());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => convertSettingFile());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => writeFirmwareFileToController());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => writeFirmwareFile());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getErcActiveAlarms());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => writeEetFirmware());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => openCdfFileWithFlag());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => disableParameterProgramming());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getAccessoryInfoForPrint());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getPrimaryInfoForPrint());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getConfigName());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getDeviceSpecificInfoViaUI());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getDependentBitParameterKeys());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getParameterEDRule());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => loadImage());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => write6BCommand());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => getConfigFilePath());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => exportDeviceSpecificExtensionFiles());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => writeEke100Firmware());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => openEke100ZipFile());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => checkMainSwitchOnStatus());
+            Assert.ThrowsException<NotImplementedForEKEException>(() => writeBulkValues());
+            // Only setSelectedColumnName is held to the plain NotImplementedException. Because the
+            // match is exact, throwing the EKE-specific subtype there would fail this line.
+            Assert.ThrowsException<NotImplementedException>(() => setSelectedColumnName());
         }
 
         [TestMethod]

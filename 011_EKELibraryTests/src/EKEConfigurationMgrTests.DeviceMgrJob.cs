@@ -29,46 +29,5 @@ namespace EKELibrary.Tests
             Assert.AreEqual(1, mDeviceMgr.OpenConfigurtion(path, ref n0, ref n1, ref n2, ref n3, ref n4, ref n5, ref collection, out description));
             Assert.AreEqual(120f, collection["Par_StartUpTime"].Value);
         }
-
-        // The calls of Exception_EKE, one per member EKE1x does not support, in the order of the
-        // delegates in EKEConfigurationMgrTests.8.cs ("s" is the Settings field).
-        object f() => autoReadParameterCollection();
-        object g() => getFullCodeNumber();
-        object h() => openCdfFile();
-        object i() => readRpcActiveAlarms();
-        object j() => readRpcHistoryAlarms();
-        object k() => readCdfFileInRpc();
-        object l() => resetActiveAlarms();
-        object m() => readAkccMainSwitchValue();
-        object n() => writeAkccSpecificValue();
-        object o() => writeRpcSingleData();
-        object p() => readBulkData();
-        object q() => writeBulkData();
-        object r() => getEnumVisibilityRule();
-        object t() => enumVisibilityEval();
-        object u() => openCdfFileWithProductConfig();
-        void v() => setCbkObject();
-        object w() => convertSettingFile();
-        object x() => writeFirmwareFileToController();
-        object y() => writeFirmwareFile();
-        object z() => getErcActiveAlarms();
-        object aa() => writeEetFirmware();
-        object ab() => openCdfFileWithFlag();
-        object ac() => disableParameterProgramming();
-        object ad() => getAccessoryInfoForPrint();
-        object ae() => getPrimaryInfoForPrint();
-        object af() => getConfigName();
-        object ag() => getDeviceSpecificInfoViaUI();
-        object ah() => getDependentBitParameterKeys();
-        object ai() => getParameterEDRule();
-        object aj() => loadImage();
-        object ak() => write6BCommand();
-        object al() => getConfigFilePath();
-        object am() => exportDeviceSpecificExtensionFiles();
-        object an() => writeEke100Firmware();
-        object ao() => openEke100ZipFile();
-        object ap() => checkMainSwitchOnStatus();
-        object aq() => writeBulkValues();
-        void ar() => setSelectedColumnName();
     }
 }

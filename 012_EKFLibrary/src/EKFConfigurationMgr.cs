@@ -1164,10 +1164,10 @@ namespace EKFLibrary
 
         public int checkName2(ConnectedDeviceInfo mProjectInfo, ConnectedDeviceInfo mConnectedDeviceInfo, int result)
         {
-            int connDeviceName2 = convertStringWithDecimalToInt(mProjectInfo.Name2);
-            int Name2 = convertStringWithDecimalToInt(mConnectedDeviceInfo.Name2);
+            int projectInfoNum = convertStringWithDecimalToInt(mProjectInfo.Name2);
+            int controllerInfoNum = convertStringWithDecimalToInt(mConnectedDeviceInfo.Name2);
             // Both versions have had their points removed before this comparison.
-            if ((connDeviceName2 * 1000) == (Name2 * 1000))
+            if ((projectInfoNum * 1000) == (controllerInfoNum * 1000))
             {
                 result = 1;
             }

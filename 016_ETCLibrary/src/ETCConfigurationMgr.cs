@@ -229,10 +229,10 @@ namespace ETCLibrary
         {
             string[] functionflagparameterlist = null;
             GetFunctionflagParameters(out functionflagparameterlist);
-            foreach (var flagparamterlist in functionflagparameterlist)
+            foreach (var flagParameterName in functionflagparameterlist)
             {
                 IParameter tempparameter = null;
-                mParameterCollection.TryGetValue(flagparamterlist, out tempparameter);
+                mParameterCollection.TryGetValue(flagParameterName, out tempparameter);
 
                 if (tempparameter != null)
                 {
@@ -242,10 +242,10 @@ namespace ETCLibrary
 
             functionflagparameterlist = null;
             GetRemoteflagParameter(out functionflagparameterlist);
-            foreach (var flagparamterlist in functionflagparameterlist)
+            foreach (var flagParameterName in functionflagparameterlist)
             {
                 IParameter tempparameter = null;
-                mParameterCollection.TryGetValue(flagparamterlist, out tempparameter);
+                mParameterCollection.TryGetValue(flagParameterName, out tempparameter);
 
                 if (tempparameter != null)
                 {
@@ -2071,32 +2071,32 @@ namespace ETCLibrary
                 string[] functionflagparameterlist = null;
                 float bitvalue = 0;
                 GetFunctionflagParameters(out functionflagparameterlist);
-                foreach (var flagparamterlist in functionflagparameterlist)
+                foreach (var flagParameterName in functionflagparameterlist)
                 {
                     IParameter tempparameter = null;
-                    mParameterCollection.TryGetValue(flagparamterlist, out tempparameter);
+                    mParameterCollection.TryGetValue(flagParameterName, out tempparameter);
 
                     if (tempparameter != null)
                     {
                         // The computed bit is not used; the whole flag word is stored for each bit
                         // name.
                         GetBitValue(tempparameter, functionFlagVal, out bitvalue);
-                        DeviceFileInfo.Add(flagparamterlist, functionFlagVal);
+                        DeviceFileInfo.Add(flagParameterName, functionFlagVal);
                     }
                 }
 
                 functionflagparameterlist = null;
                 bitvalue = 0;
                 GetRemoteflagParameter(out functionflagparameterlist);
-                foreach (var flagparamterlist in functionflagparameterlist)
+                foreach (var flagParameterName in functionflagparameterlist)
                 {
                     IParameter tempparameter = null;
-                    mParameterCollection.TryGetValue(flagparamterlist, out tempparameter);
+                    mParameterCollection.TryGetValue(flagParameterName, out tempparameter);
 
                     if (tempparameter != null)
                     {
                         GetBitValue(tempparameter, remotFlagVal, out bitvalue);
-                        DeviceFileInfo.Add(flagparamterlist, remotFlagVal);
+                        DeviceFileInfo.Add(flagParameterName, remotFlagVal);
                     }
                 }
                 result = 1;
@@ -2104,7 +2104,7 @@ namespace ETCLibrary
             return result;
         }
 
-        private void GetBitValue(IParameter flagparamterlist, int functionflagvalue, out float bitvalue)
+        private void GetBitValue(IParameter flagParameter, int functionflagvalue, out float bitvalue)
         {
             bitvalue = 0;
 
@@ -2112,10 +2112,10 @@ namespace ETCLibrary
             ushort val = Convert.ToUInt16(functionflagvalue);
             byte fvh = (byte)(val >> 8);
             byte fvl = (byte)(val & 255);
-            if (flagparamterlist.DataType == "BIT")
+            if (flagParameter.DataType == "BIT")
             {
                 string BitPosition = "";
-                flagparamterlist.GetColumnValue("BitPosition", out BitPosition);
+                flagParameter.GetColumnValue("BitPosition", out BitPosition);
                 inValues = new BitArray(new byte[] { fvl, fvh });
                 bitvalue = Convert.ToInt32(inValues[int.Parse(BitPosition)]);
             }

@@ -410,7 +410,7 @@ namespace EKELibrary
             string path = Path.Combine(commonpath + @"\Appdata", @"KoolProg");
             string file = path + (@"\" + "SettingsValue.xml");
             string directory = System.IO.Path.GetDirectoryName(file);
-            string CAniBaud = string.Empty;
+            string CANBaudSetting = string.Empty;
 
             if (Directory.Exists(directory))
             {
@@ -449,7 +449,7 @@ namespace EKELibrary
 
                                         if (name == "CANBAUDRATE")
                                         {
-                                            CAniBaud = Value;
+                                            CANBaudSetting = Value;
                                             break;
                                         }
                                     }
@@ -487,8 +487,8 @@ namespace EKELibrary
             if (result == 1)
             {
                 // "Auto" tries six rates in this order. Any other configured text, or a missing
-                // CANBAUDRATE entry (CAniBaud stays empty), yields the single rate 50000.
-                if (CAniBaud == "Auto")
+                // CANBAUDRATE entry (CANBaudSetting stays empty), yields the single rate 50000.
+                if (CANBaudSetting == "Auto")
                 {
                     CANBaudrate.Add(50000);
                     CANBaudrate.Add(1000000);
@@ -497,27 +497,27 @@ namespace EKELibrary
                     CANBaudrate.Add(250000);
                     CANBaudrate.Add(500000);
                 }
-                else if (CAniBaud == "50K")
+                else if (CANBaudSetting == "50K")
                 {
                     CANBaudrate.Add(50000);
                 }
-                else if (CAniBaud == "20K")
+                else if (CANBaudSetting == "20K")
                 {
                     CANBaudrate.Add(20000);
                 }
-                else if (CAniBaud == "125K")
+                else if (CANBaudSetting == "125K")
                 {
                     CANBaudrate.Add(125000);
                 }
-                else if (CAniBaud == "250K")
+                else if (CANBaudSetting == "250K")
                 {
                     CANBaudrate.Add(250000);
                 }
-                else if (CAniBaud == "500K")
+                else if (CANBaudSetting == "500K")
                 {
                     CANBaudrate.Add(500000);
                 }
-                else if (CAniBaud == "1M")
+                else if (CANBaudSetting == "1M")
                 {
                     CANBaudrate.Add(1000000);
                 }
@@ -2682,15 +2682,15 @@ namespace EKELibrary
                 }
 
                 string datatocalulate = string.Empty;
-                int filetype = getDataTocalulate(ConfigFilePath, out datatocalulate);
-                if (filetype == 1)
+                int calculationResult = getDataTocalulate(ConfigFilePath, out datatocalulate);
+                if (calculationResult == 1)
                 {
                     string calculatedCheckSumvalue;
-                    filetype = CalculateCheckSumValue(datatocalulate, out calculatedCheckSumvalue);
+                    calculationResult = CalculateCheckSumValue(datatocalulate, out calculatedCheckSumvalue);
 
                     // Validation passes only if the stored text equals the freshly computed hash
                     // exactly.
-                    if (filetype == 1 && checksumValue == calculatedCheckSumvalue)
+                    if (calculationResult == 1 && checksumValue == calculatedCheckSumvalue)
                     {
                         result = true;
                     }

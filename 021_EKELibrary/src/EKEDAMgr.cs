@@ -12,7 +12,7 @@ namespace EKELibrary
   {
     public int Init(string Name0, string Name1, string Name2, string Name3, string Name4, string Name5, ILogFile ObjILogFile, IProductConfig ObjIProductConfig, ISettings ObjISettings, IMAPMgr ObjIMapMgr, string LicenseKey, IHelpMgr objHelpMgr, IProjectMgr objIProjectMgr)
     {
-      int num;
+      int result;
       try
       {
         this.mName0 = Name0;
@@ -26,28 +26,28 @@ namespace EKELibrary
         this.mMapMgr = ObjIMapMgr;
         this.mLogFile = ObjILogFile;
         this.mHelpMgr = objHelpMgr;
-        num = 1;
+        result = 1;
       }
       catch
       {
-        num = -111;
+        result = -111;
       }
-      return num;
+      return result;
     }
 
     public int UnInit()
     {
-      int num;
+      int result;
       try
       {
         this.mProductConfig = (IProductConfig) null;
         this.mSettings = (ISettings) null;
         this.mMapMgr = (IMAPMgr) null;
-        num = 1;
+        result = 1;
       }
       catch (Exception)
       {
-        num = -106;
+        result = -106;
       }
       finally
       {
@@ -55,14 +55,14 @@ namespace EKELibrary
         // the help manager is not cleared here.
         this.mLogFile = (ILogFile) null;
       }
-      return num;
+      return result;
     }
 
     public int GetParameterList(
       string LicenseKey,
       ref Dictionary<string, IParameter> ParameterCollection)
     {
-      int num = 0;
+      int result = 0;
       Dictionary<string, IParameter> parameterCollection = new Dictionary<string, IParameter>();
       // A null ParameterCollection throws here rather than returning -314; an empty one returns
       // -314 and is left untouched.
@@ -75,17 +75,17 @@ namespace EKELibrary
         {
           // The LicenseKey is used as the user name. A missing row gives null, which
           // Convert.ToString turns into an empty string, so unknown users fall to -321.
-          string str = Convert.ToString(this.getSingleValuefromDB(query, connection, "@UserName", LicenseKey));
-          if (!string.IsNullOrEmpty(str))
+          string userId = Convert.ToString(this.getSingleValuefromDB(query, connection, "@UserName", LicenseKey));
+          if (!string.IsNullOrEmpty(userId))
           {
             foreach (KeyValuePair<string, IParameter> keyValuePair in ParameterCollection)
             {
               string columnValue = string.Empty;
-              IParameter parameter1 = keyValuePair.Value;
-              parameter1.GetColumnValue("User", out columnValue);
+              IParameter parameter = keyValuePair.Value;
+              parameter.GetColumnValue("User", out columnValue);
               // The looked-up ID must stand in the "User" column as a whole entry, so an ID that
               // is part of a longer ID does not match.
-              if (Regex.IsMatch(columnValue, "(?<![0-9A-Za-z])" + Regex.Escape(str) + "(?![0-9A-Za-z])"))
+              if (Regex.IsMatch(columnValue, "(?<![0-9A-Za-z])" + Regex.Escape(userId) + "(?![0-9A-Za-z])"))
                 parameterCollection.Add(keyValuePair.Key, keyValuePair.Value);
             }
             // The caller's reference is replaced with the filtered dictionary; the original
@@ -97,17 +97,17 @@ namespace EKELibrary
             // An unknown user clears the caller's collection in place, so no parameters remain
             // visible.
             ParameterCollection.Clear();
-            num = -321;
+            result = -321;
           }
         }
         else
-          num = -320;
+          result = -320;
         // Close is skipped if the lookup or GetColumnValue throws, since there is no finally.
         connection.Close();
       }
       else
-        num = -314;
-      return num;
+        result = -314;
+      return result;
     }
 
     public int GetQuery(string Name1, out string Query)

@@ -23,13 +23,13 @@ namespace EKFLibraryTests
 
         //Product ID
         public string EKF_MOCK_Name0_EKF = "EKF";
-        public string EKF_MOCK_Name1_EKE1A = "EKF 1A";
+        public string EKF_MOCK_Name1_EKF1A = "EKF 1A";
         public string EKF_MOCK_Name1_EKF1B = "EKF 1B";
         public string EKF_MOCK_Name0_EKE = "EKE";
         public string EKF_MOCK_SW_VERSION_122 = "1.22";
         public string EKF_MOCK_SW_VERSION_124 = "1.24";
         /// <summary>
-        /// Name1 and Name2 here hold the same text as EKF_MOCK_Name1_EKE1A and
+        /// Name1 and Name2 here hold the same text as EKF_MOCK_Name1_EKF1A and
         /// EKF_MOCK_SW_VERSION_122. Change them together.
         /// </summary>
         public Dictionary<string, string> EKF_MOCK_ProductInfo = new Dictionary<string, string>

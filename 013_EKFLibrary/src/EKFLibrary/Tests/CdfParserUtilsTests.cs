@@ -50,9 +50,9 @@ namespace EKFLibrary.Tests
                     {
                         File.Delete(filePath);
                     }
-                    catch (IOException copyError)
+                    catch (IOException deleteError)
                     {
-                        Console.WriteLine(copyError.Message);
+                        Console.WriteLine(deleteError.Message);
                     }
             }
         }

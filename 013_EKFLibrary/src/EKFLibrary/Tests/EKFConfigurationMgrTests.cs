@@ -1055,11 +1055,11 @@ namespace EKFLibrary.Tests
         public void IsProjectCompatibleWithDeviceTest()
         {
             mock.EKF_MOCK_ProjectInfo.Name0 = mock.EKF_MOCK_Name0_EKF;
-            mock.EKF_MOCK_ProjectInfo.Name1 = mock.EKF_MOCK_Name1_EKE1A;
+            mock.EKF_MOCK_ProjectInfo.Name1 = mock.EKF_MOCK_Name1_EKF1A;
             mock.EKF_MOCK_ProjectInfo.Name2 = mock.EKF_MOCK_SW_VERSION_122;
 
             mock.EKF_MOCK_connectedDeviceInfo.Name0 = mock.EKF_MOCK_Name0_EKF;
-            mock.EKF_MOCK_connectedDeviceInfo.Name1 = mock.EKF_MOCK_Name1_EKE1A;
+            mock.EKF_MOCK_connectedDeviceInfo.Name1 = mock.EKF_MOCK_Name1_EKF1A;
             mock.EKF_MOCK_connectedDeviceInfo.Name2 = mock.EKF_MOCK_SW_VERSION_122;
 
             // Positive Test case to check compatibility between the device and project
@@ -1079,7 +1079,7 @@ namespace EKFLibrary.Tests
             Assert.AreEqual(0, mock.EKF_MOCK_Result);
 
             // Negative Test case when mName1 mismatches
-            mock.EKF_MOCK_ProjectInfo.Name1 = mock.EKF_MOCK_Name1_EKE1A;
+            mock.EKF_MOCK_ProjectInfo.Name1 = mock.EKF_MOCK_Name1_EKF1A;
             mock.EKF_MOCK_connectedDeviceInfo.Name1 = mock.EKF_MOCK_Name1_EKF1B;
             // A different second name gives the compatibility error code.
             mock.EKF_MOCK_Result = objEKFConfigurationMgr.IsProjectCompatibleWithDevice(mock.EKF_MOCK_ProjectInfo, mock.EKF_MOCK_connectedDeviceInfo, mock.EKF_MOCK_Empty_String);
@@ -1130,7 +1130,7 @@ namespace EKFLibrary.Tests
             objEKFConfigurationMgr.Init(mock.EKF_MOCK_mName0, mock.EKF_MOCK_mName1, mock.EKF_MOCK_mName2, mock.EKF_MOCK_mName3, mock.EKF_MOCK_mName4, mock.EKF_MOCK_mName5, nL, pc, s, map, nDa, mock.EKF_MOCK_User_Id, IPROJECTMGR);
 
             mock.EKF_MOCK_ProjectInfo.Name0 = mock.EKF_MOCK_Name0_EKF;
-            mock.EKF_MOCK_ProjectInfo.Name1 = mock.EKF_MOCK_Name1_EKE1A;
+            mock.EKF_MOCK_ProjectInfo.Name1 = mock.EKF_MOCK_Name1_EKF1A;
             mock.EKF_MOCK_ProjectInfo.Name2 = mock.EKF_MOCK_SW_VERSION_122;
             string filter = string.Empty;
             // Test case if project info contains empty device key
