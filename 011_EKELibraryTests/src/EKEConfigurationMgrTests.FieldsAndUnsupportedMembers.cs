@@ -99,8 +99,8 @@ namespace EKELibrary.Tests
         Func<object> writeRpcSingleData => () => objEKEConfigurationMgr.WriteRPCSingleData(mock.EKE_MOCK_Description, mock.EKE_MOCK_objIParameter);
         Func<object> readBulkData => () => objEKEConfigurationMgr.ReadBulkData(ref mock.EKE_MOCK_ParameterCollection_Concurrent);
         Func<object> writeBulkData => () => objEKEConfigurationMgr.WriteBulkData(ref mock.EKE_MOCK_ParameterCollection_Concurrent);
-        Func<object> getEnumVisibilityRule => () => objEKEConfigurationMgr.GetEnumVisibilityRule(mock.EKE_MOCK_ParameterName, (float)mock.EKE_MOCK_Value, mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_QuicksettingValueCollection, out mock.EKE_MOCK_Rule);
-        Func<object> enumVisibilityEval => () => objEKEConfigurationMgr.EnumVisibilityEval(mock.EKE_MOCK_Description, (float)mock.EKE_MOCK_Value, mock.EKE_MOCK_Description, mock.EKE_MOCK_ParameterCollection_Concurrent, out mock.EKE_MOCK_enumVisibility);
+        Func<object> getEnumVisibilityRule => () => objEKEConfigurationMgr.GetEnumVisibilityRule(mock.EKE_MOCK_ParameterName, mock.EKE_MOCK_Value, mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_QuicksettingValueCollection, out mock.EKE_MOCK_Rule);
+        Func<object> enumVisibilityEval => () => objEKEConfigurationMgr.EnumVisibilityEval(mock.EKE_MOCK_Description, mock.EKE_MOCK_Value, mock.EKE_MOCK_Description, mock.EKE_MOCK_ParameterCollection_Concurrent, out mock.EKE_MOCK_enumVisibility);
         Func<object> openCdfFileWithProductConfig => () => objEKEConfigurationMgr.OpenCDFFile(mock.EKE_MOCK_ConfigFilePath, pc);
         Action setCbkObject => () => objEKEConfigurationMgr.SetCBKObject(ref mock.EKE_MOCK_ObjIExtractCBK);
         /// <summary>

@@ -292,7 +292,7 @@ namespace EKELibrary.Tests
 			objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
 
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_Refrigerant_A1", (float)mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_Refrigerant_A1", mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 			// For every parameter checked in this test, the input value comes back as a formatted
@@ -301,19 +301,19 @@ namespace EKELibrary.Tests
 			Assert.AreEqual(1f, mock.EKE_MOCK_FormattedValue);
 
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue((mock.EKE_MOCK_Parameter_Alm_low_superheat), (float)mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue((mock.EKE_MOCK_Parameter_Alm_low_superheat), mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 			Assert.AreEqual(1f, mock.EKE_MOCK_FormattedValue);
 
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_Overdrive", (float)mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_Overdrive", mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 			Assert.AreEqual(1f, mock.EKE_MOCK_FormattedValue);
 
 			//action
-			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_BS_P0", (float)mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
+			mock.EKE_MOCK_Result = objEKEConfigurationMgr.GetwithscaleValue("Par_BS_P0", mock.EKE_MOCK_Value, out mock.EKE_MOCK_FormattedValue);
 			//assert
 			Assert.AreEqual(1, mock.EKE_MOCK_Result);
 			Assert.AreEqual(1f, mock.EKE_MOCK_FormattedValue);

@@ -732,7 +732,7 @@ namespace EKFLibrary
                                         // copyable values.
                                         if (isReadOnly != (int)Parameter.ParameterStatus.READONLY_ENABLE && copyType != "N")
                                         {
-                                            DataRow currentRow = ((Parameter)iparameter).ParameterDataRow;
+                                            DataRow currentRow = iparameter.ParameterDataRow;
                                             string strDecimalValue = currentRow[strDecimalColumn].ToString().Trim();
                                             string strPNU = currentRow[strPNUColumn].ToString().Trim();
                                             string strMenuCode = currentRow[strMenuCodeColumn].ToString().Trim();
@@ -758,7 +758,7 @@ namespace EKFLibrary
                                         sw.WriteLine("<ProductSpecificInfo>");
                                         for (int index = 0; index < ProductSpecificInfo.Count; index++)
                                         {
-                                            sw.WriteLine("<" + ProductSpecificInfo.ElementAt(index).Key.ToString() + ">" + ProductSpecificInfo.ElementAt(index).Value.ToString() + "</" + ProductSpecificInfo.ElementAt(index).Key.ToString() + ">");
+                                            sw.WriteLine("<" + ProductSpecificInfo.ElementAt(index).Key + ">" + ProductSpecificInfo.ElementAt(index).Value.ToString() + "</" + ProductSpecificInfo.ElementAt(index).Key + ">");
                                         }
                                         sw.WriteLine("</ProductSpecificInfo>");
                                     }
@@ -893,10 +893,10 @@ namespace EKFLibrary
             {
                 for (int i = 0; i < AttributeNames.Count; i++)
                 {
-                    if (mParameterCollection.ContainsKey(AttributeNames[i].ToString()))
+                    if (mParameterCollection.ContainsKey(AttributeNames[i]))
                     {
                         IParameter iparameter = null;
-                        mParameterCollection.TryGetValue(AttributeNames[i].ToString(), out iparameter);
+                        mParameterCollection.TryGetValue(AttributeNames[i], out iparameter);
                         iparameter.ReadOnly = (int)Parameter.ParameterStatus.READONLY_ENABLE;
                         RetValue = 1;
                     }

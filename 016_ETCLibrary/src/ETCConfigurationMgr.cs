@@ -128,7 +128,7 @@ namespace ETCLibrary
                         // GetDeviceFileModel starts one line later, at 8.
                         for (int readlinescount = 7; readlinescount < readlines.Length; readlinescount++)
                         {
-                            string currentreadline = readlines[readlinescount].ToString().Trim();
+                            string currentreadline = readlines[readlinescount].Trim();
                             if (currentreadline != "" && currentreadline != null)
                             {
                                 string[] parameterdatavalue = currentreadline.Split(';');
@@ -142,18 +142,18 @@ namespace ETCLibrary
                                     // The file stores decimals with a comma. "12,5" is parsed with
                                     // a comma separator and gives 12.5. Without a comma, TryParse
                                     // uses the current culture and leaves 0 if parsing fails.
-                                    if ((parameterdatavalue[1].ToString().IndexOf(',')) != -1)
+                                    if ((parameterdatavalue[1].IndexOf(',')) != -1)
                                     {
                                         CultureInfo cul = (CultureInfo)CultureInfo.CurrentCulture.Clone();
                                         cul.NumberFormat.NumberDecimalSeparator = ",";
-                                        values = float.Parse(parameterdatavalue[1].ToString(), NumberStyles.Any, (cul as IFormatProvider));
+                                        values = float.Parse(parameterdatavalue[1], NumberStyles.Any, cul);
                                     }
                                     else
                                     {
-                                        float.TryParse(parameterdatavalue[1].ToString(), out values);
+                                        float.TryParse(parameterdatavalue[1], out values);
                                     }
 
-                                    parametername = parameterdatavalue[0].ToString();
+                                    parametername = parameterdatavalue[0];
                                     // The flag word appears under four spellings depending on the
                                     // application. Each spelling is kept whole here and spread
                                     // onto the individual bit parameters by applyFlagValues once
@@ -262,7 +262,7 @@ namespace ETCLibrary
         {
             if (unit.Contains('k') || unit.Contains('K')) //for kelvin unit conversion
             {
-                celciusValue = (float)(farnhietValue / 1.8f);
+                celciusValue = farnhietValue / 1.8f;
             }
             else
             {
@@ -364,7 +364,7 @@ namespace ETCLibrary
                 // is rewritten.
                 if (line.Contains(ParameterName))
                 {
-                    string item = line.ToString().Trim();
+                    string item = line.Trim();
                     if (item != "" && item != null)
                     {
                         string[] parameterdatavalue = item.Split(';');
@@ -396,7 +396,7 @@ namespace ETCLibrary
                     if (remotflagparameterlist.Contains(ParameterName))
                     {
 
-                        string item = line.ToString().Trim();
+                        string item = line.Trim();
                         if (item != "" && item != null)
                         {
                             string[] items = item.Split(';');
@@ -413,7 +413,7 @@ namespace ETCLibrary
                     if (functionflagparameterlist.Contains(ParameterName))
                     {
 
-                        string item = line.ToString().Trim();
+                        string item = line.Trim();
                         if (item != "" && item != null)
                         {
                             string[] items = item.Split(';');
@@ -810,7 +810,7 @@ namespace ETCLibrary
                 {
                     if (typeof(System.Windows.Forms.ImageList).IsAssignableFrom(t))
                     {
-                        System.Windows.Forms.ImageList cc = (System.Windows.Forms.ImageList)Activator.CreateInstance(t);
+                        Activator.CreateInstance(t);
                     }
                 }
             }
@@ -1227,7 +1227,7 @@ namespace ETCLibrary
                     // Read-only parameters are left out of the file.
                     if (!readOnly.Equals("1"))
                     {
-                        switch (IParameter.DataType.ToString().ToUpper())
+                        switch (IParameter.DataType.ToUpper())
                         {
                             case "FLOAT":
                                 value = IParameter.Value.ToString();
@@ -1372,7 +1372,7 @@ namespace ETCLibrary
 
                         // BIT rows were either written as a flag word above or skipped, so they
                         // never get their own row.
-                        if (IParameter.DataType.ToString().ToUpper() != "BIT")
+                        if (IParameter.DataType.ToUpper() != "BIT")
                         {
                             value = value.Trim();
                             ParameterData.AppendLine(parameterName + ";" + value.Replace('.', ',') + ";;" + units + ";No;" + parameterName + ";");
@@ -1733,7 +1733,7 @@ namespace ETCLibrary
 
                         if (bitDetail == 0)
                         {
-                            if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                            if (readbackValue.ToUpper() == mEnableGloabalisation)
                                 Rule = new string[] { "E:Cold Undertemp Alarm", "E:Warm Undertemp Alarm", "E:Alarm Delay" };
                             else if (inValues[1])
                                 Rule = new string[] { "D:Cold Undertemp Alarm", "D:Warm Undertemp Alarm", "E:Alarm Delay" };
@@ -1742,7 +1742,7 @@ namespace ETCLibrary
                         }
                         if (bitDetail == 1)
                         {
-                            if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                            if (readbackValue.ToUpper() == mEnableGloabalisation)
                                 Rule = new string[] { "E:Cold Overtemp Alarm", "E:Warm Overtemp Alarm", "E:Alarm Delay" };
                             else if (inValues[0])
                                 Rule = new string[] { "D:Cold Overtemp Alarm", "D:Warm Overtemp Alarm", "E:Alarm Delay" };
@@ -1751,14 +1751,14 @@ namespace ETCLibrary
                         }
                         if (bitDetail == 3)
                         {
-                            if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                            if (readbackValue.ToUpper() == mEnableGloabalisation)
                                 Rule = new string[] { "E:Minimum Cut-in Voltage", "E:Voltage Threshold", "E:Maximum Cut-in Voltage" };
                             else
                                 Rule = new string[] { "D:Minimum Cut-in Voltage", "D:Voltage Threshold", "D:Maximum Cut-in Voltage" };
                         }
                         if (bitDetail == 4)
                         {
-                            if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                            if (readbackValue.ToUpper() == mEnableGloabalisation)
                                 Rule = new string[] { "E:Zero-Cross Switchning" };
                             else
                                 Rule = new string[] { "D:Zero-Cross Switchning" };
@@ -1786,7 +1786,7 @@ namespace ETCLibrary
 
                     if (bitDetail == 0)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Refrigerator Cold Undertemp Alarm", "E:Refrigerator Warm Undertemp Alarm", "E:Refrigerator Alarm Delay" };
                         else if (inValues[1])
                             Rule = new string[] { "D:Refrigerator Cold Undertemp Alarm", "D:Refrigerator Warm Undertemp Alarm", "E:Refrigerator Alarm Delay" };
@@ -1795,7 +1795,7 @@ namespace ETCLibrary
                     }
                     if (bitDetail == 1)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Refrigerator Cold Overtemp Alarm", "E:Refrigerator Warm Overtemp Alarm", "E:Refrigerator Alarm Delay" };
                         else if (inValues[1])
                             Rule = new string[] { "D:Refrigerator Cold Overtemp Alarm", "D:Refrigerator Warm Overtemp Alarm", "E:Refrigerator Alarm Delay" };
@@ -1804,7 +1804,7 @@ namespace ETCLibrary
                     }
                     if (bitDetail == 2)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Freezer Cold Undertemp Alarm", "E:Freezer Warm Undertemp alarm", "E:Freezer Alarm Delay" };
                         else if (inValues[2])
                             Rule = new string[] { "D:Freezer Cold Undertemp Alarm", "D:Freezer Warm Undertemp alarm", "E:Freezer Alarm Delay" };
@@ -1813,7 +1813,7 @@ namespace ETCLibrary
                     }
                     if (bitDetail == 3)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Freezer Cold Overtemp Alarm", "E:Freezer Warm Overtemp Alarm", "E:Freezer Alarm Delay" };
                         else if (inValues[3])
                             Rule = new string[] { "D:Freezer Cold Overtemp Alarm", "D:Freezer Warm Overtemp Alarm", "E:Freezer Alarm Delay" };
@@ -1822,7 +1822,7 @@ namespace ETCLibrary
                     }
                     if (bitDetail == 5)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Freezer Zero-Cross switching" };
                         else
                             Rule = new string[] { "D:Freezer Zero-Cross switching" };
@@ -1849,21 +1849,21 @@ namespace ETCLibrary
 
                     if (bitDetail == 8)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Max Runtime" };
                         else
                             Rule = new string[] { "D:Max Runtime" };
                     }
                     if (bitDetail == 9)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Max Stoptime" };
                         else
                             Rule = new string[] { "D:Max Stoptime" };
                     }
                     if (bitDetail == 1)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Cold Overtemp Alarm", "E:Warm Overtemp Alarm", "E:Alarm Delay" };
                         else if (inValues[0])
                             Rule = new string[] { "D:Cold Overtemp Alarm", "D:Warm Overtemp Alarm", "E:Alarm Delay" };
@@ -1872,7 +1872,7 @@ namespace ETCLibrary
                     }
                     if (bitDetail == 0)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Cold Undertemp Alarm", "E:Warm Undertemp Alarm", "E:Alarm Delay" };
                         else if (inValues[1])
                             Rule = new string[] { "D:Cold Undertemp Alarm", "D:Warm Undertemp Alarm", "E:Alarm Delay" };
@@ -1881,14 +1881,14 @@ namespace ETCLibrary
                     }
                     if (bitDetail == 6)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Minimum Cut-inVoltage", "E:Voltage Threshold", "E:Maximum Cut-in Voltage" };
                         else
                             Rule = new string[] { "D:Minimum Cut-inVoltage", "D:Voltage Threshold", "D:Maximum Cut-in Voltage" };
                     }
                     if (bitDetail == 10)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Zero-Cross Switching" };
                         else
                             Rule = new string[] { "D:Zero-Cross Switching" };
@@ -1908,7 +1908,7 @@ namespace ETCLibrary
 
                     if (bitDetail == 2 | bitDetail == 3 | bitDetail == 5)
                     {
-                        if (readbackValue.ToString().ToUpper() == mEnableGloabalisation)
+                        if (readbackValue.ToUpper() == mEnableGloabalisation)
                             Rule = new string[] { "E:Remote Display Locktime" };
                         else
                             Rule = new string[] { "D:Remote Display Locktime" };
@@ -2001,7 +2001,7 @@ namespace ETCLibrary
                 // ExportDeviceSpecificExtensionFiles, including the column titles row.
                 for (int readlinescount = 8; readlinescount < readlines.Length; readlinescount++)
                 {
-                    string currentreadline = readlines[readlinescount].ToString().Trim();
+                    string currentreadline = readlines[readlinescount].Trim();
                     if (currentreadline != "" && currentreadline != null)
                     {
                         string[] parameterdatavalue = currentreadline.Split(';');
@@ -2010,18 +2010,18 @@ namespace ETCLibrary
 
                         if (parameterdatavalue.Length > 2)
                         {
-                            if ((parameterdatavalue[1].ToString().IndexOf(',')) != -1)
+                            if ((parameterdatavalue[1].IndexOf(',')) != -1)
                             {
                                 CultureInfo cul = (CultureInfo)CultureInfo.CurrentCulture.Clone();
                                 cul.NumberFormat.NumberDecimalSeparator = ",";
-                                values = float.Parse(parameterdatavalue[1].ToString(), NumberStyles.Any, (cul as IFormatProvider));
+                                values = float.Parse(parameterdatavalue[1], NumberStyles.Any, cul);
                             }
                             else
                             {
-                                float.TryParse(parameterdatavalue[1].ToString(), out values);
+                                float.TryParse(parameterdatavalue[1], out values);
                             }
 
-                            parametername = parameterdatavalue[0].ToString();
+                            parametername = parameterdatavalue[0];
                             if (parametername == "Functions flag" || parametername == "Functions flags" || parametername == "Function flag" || parametername == "Function flags")
                             {
                                 functionFlagVal = (int)values;
@@ -2193,7 +2193,7 @@ namespace ETCLibrary
             if (!string.IsNullOrEmpty(codenumber))
             {
                 UIONLInput mUIONLInput = new UIONLInput();
-                mUIONLInput.CodeNumber = codenumber.ToString();
+                mUIONLInput.CodeNumber = codenumber;
                 mUIONLInput.FileType = ".dpf";
                 mUIONLInput.ShowDialog();
                 // The code number is replaced only when the dialog is confirmed; result stays 0
@@ -2762,7 +2762,7 @@ namespace ETCLibrary
                         Visbility = Item[k];
                         if (!string.IsNullOrEmpty(Visbility) && Char.IsLetter(Visbility[0]))
                         {
-                            string stringname = Item[k].ToString();
+                            string stringname = Item[k];
                             stringname = stringname.Replace("(", "");
                             if (!visibility.Contains(stringname))
                                 if (CurrentParameter != null && !VisibilityParameterList.ContainsKey(stringname))

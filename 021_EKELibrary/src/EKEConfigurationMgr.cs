@@ -389,7 +389,7 @@ namespace EKELibrary
                 }
                 // Only the inner XML of the CNF root is hashed. Changes to the declaration or the
                 // root element's attributes do not affect the checksum.
-                DatatoCalculate = xmlNode.InnerXml.ToString();
+                DatatoCalculate = xmlNode.InnerXml;
                 result = 1;
             }
 
@@ -806,12 +806,12 @@ namespace EKELibrary
                                 // several nodes match, the last one wins.
                                 if (subNode.Attributes["SWVersion"].Value == SWVersion)
                                 {
-                                    AttributeValue = subNode.Attributes["PVVersion"].Value.ToString();
+                                    AttributeValue = subNode.Attributes["PVVersion"].Value;
                                     result = 1;
                                 }
                                 else if (subNode.Attributes["PVVersion"].Value == SWVersion)
                                 {
-                                    AttributeValue = subNode.Attributes["SWVersion"].Value.ToString();
+                                    AttributeValue = subNode.Attributes["SWVersion"].Value;
                                     result = 1;
                                 }
                             }
@@ -1746,7 +1746,7 @@ namespace EKELibrary
                             // Decimal 10 sends 25, and 2.56 sends 25 as well. When Decimal is
                             // missing or unparsable the factor is 1, so the value is sent unscaled.
                             int InitialValue = (int)(IPARAMETER.Value * tempdecimalValue);
-                            response = objIUSBMyk.WriteSingleParameterValue(Convert.ToInt32(mName4), PNU, (long)InitialValue);
+                            response = objIUSBMyk.WriteSingleParameterValue(Convert.ToInt32(mName4), PNU, InitialValue);
                             // For the CAN baud-rate parameter the written raw value is the table
                             // index. The matching rate is recorded, so the next identification
                             // tries it first. For example, writing 3 records 250000.
@@ -2376,15 +2376,15 @@ namespace EKELibrary
                 // value through unchanged.
                 if (DecimalValue == "10")
                 {
-                    formattedValue = (float)Math.Round((double)Value, 1);
+                    formattedValue = (float)Math.Round(Value, 1);
                 }
                 else if (DecimalValue == "100")
                 {
-                    formattedValue = (float)Math.Round((double)Value, 2);
+                    formattedValue = (float)Math.Round(Value, 2);
                 }
                 else if (DecimalValue == "1000")
                 {
-                    formattedValue = (float)Math.Round((double)Value, 3);
+                    formattedValue = (float)Math.Round(Value, 3);
                 }
                 else
                 {
@@ -2507,10 +2507,10 @@ namespace EKELibrary
                 for (int i = 0; i < AttributeNameList.Count; i++)
                 {
 
-                    if (mParameterCollection.ContainsKey(AttributeNameList[i].ToString()))
+                    if (mParameterCollection.ContainsKey(AttributeNameList[i]))
                     {
                         IParameter tempParameter;
-                        mParameterCollection.TryGetValue(AttributeNameList[i].ToString(), out tempParameter);
+                        mParameterCollection.TryGetValue(AttributeNameList[i], out tempParameter);
                         // The listed parameters are marked read-only, so a download skips them.
                         // AddFactoryResetParameters undoes this with the same list.
                         tempParameter.ReadOnly = 1;
@@ -2574,10 +2574,10 @@ namespace EKELibrary
                 for (int i = 0; i < AttributeNameList.Count; i++)
                 {
 
-                    if (mParameterCollection.ContainsKey(AttributeNameList[i].ToString()))
+                    if (mParameterCollection.ContainsKey(AttributeNameList[i]))
                     {
                         IParameter tempParameter = null;
-                        mParameterCollection.TryGetValue(AttributeNameList[i].ToString(), out tempParameter);
+                        mParameterCollection.TryGetValue(AttributeNameList[i], out tempParameter);
                         tempParameter.ReadOnly = 0;
                         result = 1;
                     }
@@ -2811,9 +2811,9 @@ namespace EKELibrary
                             // Tokens containing "Par" are taken as parameter names after leading
                             // '(' characters are trimmed. Afterwards the group's own parameters
                             // are added, and duplicates keep the first entry.
-                            if (TempVisibility[j].ToString().Contains("Par"))
+                            if (TempVisibility[j].Contains("Par"))
                             {
-                                string name = TempVisibility[j].ToString().TrimStart('(');
+                                string name = TempVisibility[j].TrimStart('(');
                                 IParameter TempParameter = null;
                                 mParameterCollection.TryGetValue(name, out TempParameter);
                                 if (TempParameter != null)
@@ -3335,7 +3335,7 @@ namespace EKELibrary
                         bool ValidVisibility = !string.IsNullOrEmpty(Visibility) ? char.IsLetter(Visibility[0]) : false;
                         if (ValidVisibility)
                         {
-                            string Val = (strArray[i].ToString());
+                            string Val = strArray[i];
                             Val = Val.Replace("(", "");
                             if (!VisibilityParameterList.ContainsKey(Val))
                             {

@@ -40,9 +40,9 @@ namespace EKELibrary
       int result;
       try
       {
-        this.mProductConfig = (IProductConfig) null;
-        this.mSettings = (ISettings) null;
-        this.mMapMgr = (IMAPMgr) null;
+        this.mProductConfig = null;
+        this.mSettings = null;
+        this.mMapMgr = null;
         result = 1;
       }
       catch (Exception)
@@ -53,7 +53,7 @@ namespace EKELibrary
       {
         // The log file is released in finally so it is cleared even when the other resets fail;
         // the help manager is not cleared here.
-        this.mLogFile = (ILogFile) null;
+        this.mLogFile = null;
       }
       return result;
     }
