@@ -1077,7 +1077,7 @@ namespace EKFLibrary
                     }
                     else
                     {
-                        RetVal = -207;
+                        RetVal = Constants.WRITE_INST_FAIL;
                         break;
                     }
                 }

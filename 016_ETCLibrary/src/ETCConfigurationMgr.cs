@@ -1436,7 +1436,7 @@ namespace ETCLibrary
         /// </summary>
         public int WriteInstData(IParameter IPARAMETER)
         {
-            int result = -207;
+            int result = Constants.WRITE_INST_FAIL;
             IRS232ETC1H mStdRs232 = (IRS232ETC1H)mCommObject;
 
             if (IPARAMETER != null)
@@ -2623,7 +2623,7 @@ namespace ETCLibrary
                     }
                     else
                     {
-                        functionresult = -207;
+                        functionresult = Constants.WRITE_INST_FAIL;
                         break;
                     }
 

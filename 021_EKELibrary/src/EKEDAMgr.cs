@@ -30,7 +30,7 @@ namespace EKELibrary
       }
       catch
       {
-        result = -111;
+        result = (int)Constants.EnumErrors.INIT_FAILURE;
       }
       return result;
     }
@@ -47,7 +47,7 @@ namespace EKELibrary
       }
       catch (Exception)
       {
-        result = -106;
+        result = (int)Constants.EnumErrors.UNINIT_FAILURE;
       }
       finally
       {
