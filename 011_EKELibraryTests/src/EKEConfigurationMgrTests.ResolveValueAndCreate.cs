@@ -14,7 +14,6 @@ namespace EKELibrary.Tests
         [TestMethod]
         public void ResolveValueTest()
         {
-            //TC032857
             //Positive Scenario - Checking Valve configuration error parameter value
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             // pc.Init runs before nDa.Init because nDa.Init takes pc as an argument. Both run
@@ -34,7 +33,6 @@ namespace EKELibrary.Tests
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual("Off", mock.EKE_MOCK_OutputValue);
 
-            //TC032858
             //Positive Scenario - Checking Configuration error parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_Configurationerror, out mock.EKE_MOCK_objIParameter);
             // DoubleValue is not assigned here, yet the expected outcome is the same "Off" with
@@ -43,7 +41,6 @@ namespace EKELibrary.Tests
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual("Off", mock.EKE_MOCK_OutputValue);
 
-            //TC032859
             //Positive Scenario - Checking Alm low superheat parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_Alm_low_superheat, out mock.EKE_MOCK_objIParameter);
             mock.EKE_MOCK_objIParameter.DoubleValue = 1111;
@@ -53,37 +50,30 @@ namespace EKELibrary.Tests
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual("Off", mock.EKE_MOCK_OutputValue);
 
-            //TC032860
-            //TC067891 - Reusing
             //Positive Scenario - Checking SH control signal missing parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_SHcontrolsignalmissing, out mock.EKE_MOCK_objIParameter);
-            // This case checks TC067891 as well, so changing its expectations affects both.
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveValue(mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_InputValue, out mock.EKE_MOCK_OutputValue);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual("Off", mock.EKE_MOCK_OutputValue);
 
-            //TC032861
             //Positive Scenario - Checking Low supply voltage parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_Lowsupplyvoltage, out mock.EKE_MOCK_objIParameter);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveValue(mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_InputValue, out mock.EKE_MOCK_OutputValue);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual("Off", mock.EKE_MOCK_OutputValue);
 
-            //TC032862
             //Positive Scenario - Checking DI1 unstable input parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_DI1unstableinput, out mock.EKE_MOCK_objIParameter);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveValue(mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_InputValue, out mock.EKE_MOCK_OutputValue);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual("Off", mock.EKE_MOCK_OutputValue);
 
-            //TC032863
             //Positive Scenario - Checking Valve emergency speed too fast parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_Valveemergencyspeedtoofast, out mock.EKE_MOCK_objIParameter);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveValue(mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_InputValue, out mock.EKE_MOCK_OutputValue);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             Assert.AreEqual("Off", mock.EKE_MOCK_OutputValue);
 
-            //TC032864
             //Positive Scenario - Checking Ext_ref_configuration parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_Extrefconfiguration, out mock.EKE_MOCK_objIParameter);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveValue(mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_InputValue, out mock.EKE_MOCK_OutputValue);
@@ -92,24 +82,19 @@ namespace EKELibrary.Tests
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
             Assert.AreEqual(mock.EKE_MOCK_InputValue, mock.EKE_MOCK_OutputValue);
 
-            //TC032865
-            //TC067890 - Reusing
             //Positive Scenario - Checking DI3 configuration parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_DI3configuration, out mock.EKE_MOCK_objIParameter);
-            // This case checks TC067890 as well, and like the preceding case it expects a
-            // pass-through with result 0.
+            // Like the preceding case, this one expects a pass-through with result 0.
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveValue(mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_InputValue, out mock.EKE_MOCK_OutputValue);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
             Assert.AreEqual(mock.EKE_MOCK_InputValue, mock.EKE_MOCK_OutputValue);
 
-            //TC032866
             //Positive Scenario - Checking Driver reference configuration parameter value
             mock.EKE_MOCK_mParameterCollection.TryGetValue(mock.EKE_MOCK_Parameter_Driverreferenceconfiguration, out mock.EKE_MOCK_objIParameter);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveValue(mock.EKE_MOCK_objIParameter, mock.EKE_MOCK_InputValue, out mock.EKE_MOCK_OutputValue);
             Assert.AreEqual(0, mock.EKE_MOCK_Result);
             Assert.AreEqual(mock.EKE_MOCK_InputValue, mock.EKE_MOCK_OutputValue);
 
-            //TC032884
             //Negative Scenario - Assinging null to parameter & verifying the resolved parameter value
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.ResolveValue(null, mock.EKE_MOCK_InputValue, out mock.EKE_MOCK_OutputValue);
             // With a null parameter the result is 0, and the output is expected to equal
@@ -128,7 +113,6 @@ namespace EKELibrary.Tests
             // path-based error codes below depend only on the argument passed.
             CreateDirectory();
 
-            //TC032877            
             //Negative Scenario - Assigning null value to name0 & passing the parameters for creating the configuration
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             // Each name check blanks exactly one name. The previous name is restored first, so
@@ -139,13 +123,11 @@ namespace EKELibrary.Tests
             // told apart by result.
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
 
-            //TC032878        
             //Negative Scenario - Assigning empty value to name0 & passing the parameters for creating the configuration
             objEKEConfigurationMgr.SetName0(mock.EKE_MOCK_Empty_String);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_ParameterCollection, mock.EKE_MOCK_ConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
 
-            //TC032879
             //Negative Scenario - Assigning null value to name1 & passing the parameters for creating the configuration
             objEKEConfigurationMgr.SetName0(mock.EKE_MOCK_mName0);
             // name0 is restored before name1 is blanked; otherwise this -18 could come from name0.
@@ -153,13 +135,11 @@ namespace EKELibrary.Tests
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_ParameterCollection, mock.EKE_MOCK_ConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
 
-            //TC032880
             //Negative Scenario - Assigning empty value to name1 & passing the parameters for creating the configuration
             objEKEConfigurationMgr.SetName1(mock.EKE_MOCK_Empty_String);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_ParameterCollection, mock.EKE_MOCK_ConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
 
-            //TC032881
             //Negative Scenario - Assigning null value to name2 & passing the parameters for creating the configuration
             objEKEConfigurationMgr.SetName1(mock.EKE_MOCK_mName1);
             // name1 is restored before name2 is blanked, keeping the failure isolated to name2.
@@ -167,13 +147,11 @@ namespace EKELibrary.Tests
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_ParameterCollection, mock.EKE_MOCK_ConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
 
-            //TC032882        
             //Negative Scenario - Assigning empty value to name2 & passing the parameters for creating the configuration
             objEKEConfigurationMgr.SetName2(mock.EKE_MOCK_Empty_String);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_ParameterCollection, mock.EKE_MOCK_ConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
 
-            //TC032887
             //Negative Scenario - Passing null to path parameter for creating the configuration
             objEKEConfigurationMgr.SetName2(mock.EKE_MOCK_mName2);
             // name2 is restored here, so all names are valid again and the -4 below can only come
@@ -181,13 +159,11 @@ namespace EKELibrary.Tests
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_ParameterCollection, mock.EKE_MOCK_Null_String, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-4, mock.EKE_MOCK_Result);
 
-            //TC032888
             //Negative Scenario - Passing empty value to path parameter for creating the configuration
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_ParameterCollection, mock.EKE_MOCK_Empty_String, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             // An empty path gives -4, matching the null path.
             Assert.AreEqual(-4, mock.EKE_MOCK_Result);
 
-            //TC032889
             //Negative Scenario - Passing the incorrect directory path to create the configuration
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_ParameterCollection, mock.EKE_MOCK_WrongDirectory, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             // A directory that does not fit the expected location gives -5, a different code from
@@ -200,7 +176,6 @@ namespace EKELibrary.Tests
             // names.
             Assert.AreEqual(-18, mock.EKE_MOCK_Result);
 
-            //TC032855
             //Positive Scenario - Creating new configuration with the direcotry specified in the config file 
             pc.Init();
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
@@ -212,7 +187,6 @@ namespace EKELibrary.Tests
             // after each success to keep the next case independent.
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
 
-            //TC032883
             //Positive Scenario - Creating the configuration with the specified name2 in the dataaccess config file path
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_B, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3_B, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             pc.Init();
@@ -221,7 +195,6 @@ namespace EKELibrary.Tests
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
 
-            //TC032885
             //Positive Scenario - Creating the configuration with the specified name2 in the configuration config file path
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_C, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3_C, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             pc.Init();
@@ -230,7 +203,6 @@ namespace EKELibrary.Tests
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
 
-            //TC032886
             //Positive Scenario - Creating the configuration with the specified name2 in the configuration config file path
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_D, mock.EKE_MOCK_mName2_D, mock.EKE_MOCK_mName3_D, mock.EKE_MOCK_mName4_D, mock.EKE_MOCK_mName5_D, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             pc.Init();
@@ -239,13 +211,11 @@ namespace EKELibrary.Tests
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
 
-            //TC070963
             //Negative Scenario - Passing wrong name0 in productconfig file
             objEKEConfigurationMgr.SetName0(mock.EKE_MOCK_Wrong_mName0);
             mock.EKE_MOCK_Result = objEKEConfigurationMgr.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_TxtFile, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             Assert.AreEqual(-310, mock.EKE_MOCK_Result);
 
-            //TC067887
             //Positive Scenario - Creating the configuration with the CDF file format
             objEKEConfigurationMgr.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_D, mock.EKE_MOCK_mName2_D, mock.EKE_MOCK_mName3_D, mock.EKE_MOCK_mName4_D, mock.EKE_MOCK_mName5_D, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             nDa.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1_D, mock.EKE_MOCK_mName2_D, mock.EKE_MOCK_mName3_D, mock.EKE_MOCK_mName4_D, mock.EKE_MOCK_mName5_D, nL, pc, s, map, mock.EKE_MOCK_UserName, objHelpMgr, IPROJECTMGR);
