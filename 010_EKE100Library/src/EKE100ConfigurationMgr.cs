@@ -476,8 +476,8 @@ namespace EKE100Library
             }
             uint v = UInt16.TryParse(InputValue, out var parsedValue) ? parsedValue : 0u;
 
-            byte lowerbyte = (byte)(v >> 8);
-            byte higherbyte = (byte)(v & 0xff);
+            byte highByte = (byte)(v >> 8);
+            byte lowByte = (byte)(v & 0xff);
 
             string ENUMMAP = string.Empty;
             string enum_name = string.Empty;
@@ -501,7 +501,7 @@ namespace EKE100Library
             {
                 string Val ="";
                 IPARAMETER.GetColumnValue("BitPosition", out Val);
-                bits = new BitArray(new byte[] { higherbyte, lowerbyte});
+                bits = new BitArray(new byte[] { lowByte, highByte});
                 val = convertToOnOff(bits[Int32.Parse(Val)]);
                 mProductConfig.GetProductConfigInfo(mName0, "MAPFILE", "PARAMETERDISPLAY", "VALUE", out ENUMMAP);
                 mMapMgr.GetColumnName(ENUMMAP, "Enum", out enum_name);
@@ -975,12 +975,12 @@ namespace EKE100Library
                 IParameter ParameterCollectionobjectParameter;
                 IParameter ConversionParameterCollectionobjectParameter = null;
 
-                var except1 = ConversionParameterCollection.Keys.Except(ParameterCollection.Keys);
-                var except2 = ParameterCollection.Keys.Except(ConversionParameterCollection.Keys);
-                var intersect1 = ConversionParameterCollection.Keys.Intersect(ParameterCollection.Keys);
+                var addedKeys = ConversionParameterCollection.Keys.Except(ParameterCollection.Keys);
+                var deletedKeys = ParameterCollection.Keys.Except(ConversionParameterCollection.Keys);
+                var commonKeys = ConversionParameterCollection.Keys.Intersect(ParameterCollection.Keys);
 
-                var except1nxt = except2.ToList();
-                var intersect1nxt = intersect1.ToList();
+                var deletedKeyList = deletedKeys.ToList();
+                var commonKeyList = commonKeys.ToList();
 
                 foreach (KeyValuePair<string, IParameter> OldKeyValuePair in mParameterCollection)
                 {
@@ -993,15 +993,15 @@ namespace EKE100Library
                 }
 
                 // Newly Added Parameter to make A:
-                if (except1.Count() > 0)
+                if (addedKeys.Count() > 0)
                 {
-                    foreach (string newAddedParameterKeys in DiffParameterKeyList.Concat(except1.ToList()))
+                    foreach (string newAddedParameterKeys in DiffParameterKeyList.Concat(addedKeys.ToList()))
                     {
                         DiffParameterKeyList.Add("A:" + newAddedParameterKeys);
                     }
                 }
 
-                foreach (var ConversionSetParameter in intersect1nxt)
+                foreach (var ConversionSetParameter in commonKeyList)
                 {
                     float DefaultValue = 0, ConverMin = 0, ConverMax = 0;
                     string EnumValue = string.Empty;
@@ -1048,7 +1048,7 @@ namespace EKE100Library
                 }
 
                 // Deleted Parameter listing to make D:  MenuCode:<Value>
-                foreach (var deletedParameter in except1nxt)
+                foreach (var deletedParameter in deletedKeyList)
                 {
                     if (!deletedParameter.Contains("#"))
                     {

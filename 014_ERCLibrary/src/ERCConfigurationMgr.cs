@@ -2037,26 +2037,26 @@ namespace ERCLibrary
                             iparameter.ParameterDataRow["MenuCode"] = autoReadResponse.MnuCode;
                             iparameter.ParameterDataRow["PNU"] = autoReadKeys;
 
-                            short iDefaultScale;
+                            short unitKey;
                             // Scale codes 254 and 255 mean two decimals, so values are divided by
                             // 100. Any other code means none.
                             if (autoReadResponse.Scale == 255 || autoReadResponse.Scale == 254)
                             {
-                                int dat = 100;
+                                int scaleValue = 100;
                                 iparameter.ParameterDataRow["Decimal"] = "100";
-                                iparameter.ParameterDataRow["Min"] = ResolveParameterValue(autoReadResponse.MinValue, dat);
-                                iparameter.ParameterDataRow["Max"] = ResolveParameterValue(autoReadResponse.MaxValue, dat);
-                                iparameter.ParameterDataRow["DefaultValue"] = ResolveParameterValue(autoReadResponse.DefValue, dat);
-                                iparameter.Value = ResolveParameterValue(autoReadResponse.DefValue, dat);
+                                iparameter.ParameterDataRow["Min"] = ResolveParameterValue(autoReadResponse.MinValue, scaleValue);
+                                iparameter.ParameterDataRow["Max"] = ResolveParameterValue(autoReadResponse.MaxValue, scaleValue);
+                                iparameter.ParameterDataRow["DefaultValue"] = ResolveParameterValue(autoReadResponse.DefValue, scaleValue);
+                                iparameter.Value = ResolveParameterValue(autoReadResponse.DefValue, scaleValue);
                             }
                             else
                             {
-                                int dat = 1;
+                                int scaleValue = 1;
                                 iparameter.ParameterDataRow["Decimal"] = "1";
-                                iparameter.ParameterDataRow["Min"] = ResolveParameterValue(autoReadResponse.MinValue, dat);
-                                iparameter.ParameterDataRow["Max"] = ResolveParameterValue(autoReadResponse.MaxValue, dat);
-                                iparameter.ParameterDataRow["DefaultValue"] = ResolveParameterValue(autoReadResponse.DefValue, dat);
-                                iparameter.Value = ResolveParameterValue(autoReadResponse.DefValue, dat);
+                                iparameter.ParameterDataRow["Min"] = ResolveParameterValue(autoReadResponse.MinValue, scaleValue);
+                                iparameter.ParameterDataRow["Max"] = ResolveParameterValue(autoReadResponse.MaxValue, scaleValue);
+                                iparameter.ParameterDataRow["DefaultValue"] = ResolveParameterValue(autoReadResponse.DefValue, scaleValue);
+                                iparameter.Value = ResolveParameterValue(autoReadResponse.DefValue, scaleValue);
                             }
 
                             // Bit 0 of the group byte marks a float parameter. Without it the
@@ -2068,8 +2068,8 @@ namespace ERCLibrary
                                 iparameter.DataType = "Float";
                                 iparameter.ParameterDataRow["Datatype"] = "Float";
                             }
-                            iDefaultScale = Convert.ToInt16(autoReadResponse.Unit);
-                            iparameter.ParameterDataRow["Unit"] = resolveUnitForAutoParam(iDefaultScale);
+                            unitKey = Convert.ToInt16(autoReadResponse.Unit);
+                            iparameter.ParameterDataRow["Unit"] = resolveUnitForAutoParam(unitKey);
                             iparameter.ParameterDataRow["UnitConv"] = "";
                             iparameter.ParameterDataRow["Help"] = "Newly Added Parameter";
 
@@ -2854,12 +2854,12 @@ namespace ERCLibrary
         public int GetDeviceSpecificInfoViaUI()
         {
             int iReturn = (int)Status.Error_NoData;
-            string year = mName3.Substring(4, 4);
+            string codenumber = mName3.Substring(4, 4);
 
-            if (!string.IsNullOrEmpty(year))
+            if (!string.IsNullOrEmpty(codenumber))
             {
                 UIONLInput objUIONLInput = new UIONLInput();
-                objUIONLInput.CodeNumber = "080G" + year;
+                objUIONLInput.CodeNumber = "080G" + codenumber;
                 objUIONLInput.FileType = ".erc";
                 objUIONLInput.ShowDialog();
 
@@ -3109,69 +3109,69 @@ namespace ERCLibrary
         public int GetDeviceChangedStatus(ConnectedDeviceInfo connectedDeviceInfo, string DeviceType, ref bool DeviceStatus)
         {
             int iReturn = (int)Status.NoError;
-            string x = connectedDeviceInfo.Name1;
-            string y = string.Empty;
+            string modelName = connectedDeviceInfo.Name1;
+            string expectedDeviceType = string.Empty;
 
-            if (x == "ERC111A")
+            if (modelName == "ERC111A")
             {
-                y = "0";
+                expectedDeviceType = "0";
             }
-            else if (x == "ERC112C")
+            else if (modelName == "ERC112C")
             {
-                y = "1";
+                expectedDeviceType = "1";
             }
-            else if (x == "ERC112D" || x == "ERC112D VSC")
+            else if (modelName == "ERC112D" || modelName == "ERC112D VSC")
             {
-                y = "2";
+                expectedDeviceType = "2";
             }
-            else if (x == "ERC113C")
+            else if (modelName == "ERC113C")
             {
-                y = "3";
+                expectedDeviceType = "3";
             }
-            else if (x == "ERC113D")
+            else if (modelName == "ERC113D")
             {
-                y = "4";
+                expectedDeviceType = "4";
             }
-            else if (x == "ERC211")
+            else if (modelName == "ERC211")
             {
-                y = "5";
+                expectedDeviceType = "5";
             }
-            else if (x == "ERC213")
+            else if (modelName == "ERC213")
             {
-                y = "6";
+                expectedDeviceType = "6";
             }
-            else if (x == "ERC214")
+            else if (modelName == "ERC214")
             {
-                y = "7";
+                expectedDeviceType = "7";
             }
-            else if (x == "EETc 11")
+            else if (modelName == "EETc 11")
             {
-                y = "8";
+                expectedDeviceType = "8";
             }
-            else if (x == "EETc 21")
+            else if (modelName == "EETc 21")
             {
-                y = "9";
+                expectedDeviceType = "9";
             }
-            else if (x == "EETc 12")
+            else if (modelName == "EETc 12")
             {
-                y = "10";
+                expectedDeviceType = "10";
             }
-            else if (x == "EETc 22")
+            else if (modelName == "EETc 22")
             {
-                y = "11";
+                expectedDeviceType = "11";
             }
-            else if (x == "EETa 2W")
+            else if (modelName == "EETa 2W")
             {
-                y = "12";
+                expectedDeviceType = "12";
             }
-            else if (x == "EETa 3W")
+            else if (modelName == "EETa 3W")
             {
-                y = "13";
+                expectedDeviceType = "13";
             }
 
             // The expected index follows the same name order as parameterMapping. An unknown name
             // gives "", which marks the device as changed.
-            if (y != DeviceType)
+            if (expectedDeviceType != DeviceType)
             {
                 DeviceStatus = true;
             }

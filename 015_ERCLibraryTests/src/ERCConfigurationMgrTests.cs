@@ -98,17 +98,16 @@ namespace ERCLibrary.Tests
         /// </summary>
         public void CreateDirectory()
         {
-            string srcPath = Constants.AppDataPath + "\\ProductConfig.xml";
-            string destPath = "Mock_Data_ERC/ProductConfig.xml";
+            string targetPath = Constants.AppDataPath + "\\ProductConfig.xml";
+            string sourcePath = "Mock_Data_ERC/ProductConfig.xml";
 
-            if (File.Exists(srcPath) == false)
+            if (File.Exists(targetPath) == false)
             {
                 try
                 {
-                    // The arguments are named the other way round: the file is copied from the
-                    // mock folder (destPath) to the app data folder (srcPath), overwriting if
-                    // present.
-                    File.Copy(destPath, srcPath, true);
+                    // The file is copied from the mock folder to the app data folder, overwriting
+                    // if present.
+                    File.Copy(sourcePath, targetPath, true);
                 }
                 catch (IOException ex)
                 {

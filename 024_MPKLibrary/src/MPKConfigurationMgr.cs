@@ -1145,16 +1145,16 @@ namespace MPKLibrary
             int closeFlag = 0;
             objMpkList.Add(new MPKDATA { PNU = 8, Value = closeFlag });
 
-            foreach (MPKDATA list in objMpkList)
+            foreach (MPKDATA entry in objMpkList)
             {
                 int value = 0;
-                value = (int)Math.Round(list.Value * 1.0);
-                retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)list.PNU, value, out objResponseInfo);
+                value = (int)Math.Round(entry.Value * 1.0);
+                retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)entry.PNU, value, out objResponseInfo);
 
                 this.isFirstTimeWriting = false;
                 if (retVal != Constants.COM_OPERATION_SUCCESS)
                 {
-                    this.mLogFile.LogData(Constants.LOGFILE_PATH, "objIRS232ModbusRTU.Request06 failed in ERCConfiguration.cs, preMPKWriteInstData() Method-" + list.PNU + "-" + value + "-" + retVal);
+                    this.mLogFile.LogData(Constants.LOGFILE_PATH, "objIRS232ModbusRTU.Request06 failed in ERCConfiguration.cs, preMPKWriteInstData() Method-" + entry.PNU + "-" + value + "-" + retVal);
                     retVal = Constants.READ_INST_FAIL;
                     break;
                 }
@@ -1208,22 +1208,22 @@ namespace MPKLibrary
             objMpkList.Add(new MPKDATA { PNU = 10, Value = writeFlag });
             objMpkList.Add(new MPKDATA { PNU = 11, Value = writeFlag });
 
-            foreach (MPKDATA list in objMpkList)
+            foreach (MPKDATA entry in objMpkList)
             {
                 int value = 0;
-                value = (int)Math.Round(list.Value * 1.0);
+                value = (int)Math.Round(entry.Value * 1.0);
                 int retryCount = 0;
 
                 while (retryCount < 3)
                 {
-                    retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)list.PNU, value, out objReceivedResponseInfo);
+                    retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)entry.PNU, value, out objReceivedResponseInfo);
                     this.isFirstTimeWriting = false;
 
                     if (retVal != Constants.COM_OPERATION_SUCCESS)
                     {
                         retryCount++;
                         System.Threading.Thread.Sleep(500);
-                        this.mLogFile.LogData(Constants.LOGFILE_PATH, "objIRS232ModbusRTU.Request06 failed in MPKConfigurationMgr.cs, preMPKWriteInstData() Method-" + list.PNU + "-" + value + "-" + retVal);
+                        this.mLogFile.LogData(Constants.LOGFILE_PATH, "objIRS232ModbusRTU.Request06 failed in MPKConfigurationMgr.cs, preMPKWriteInstData() Method-" + entry.PNU + "-" + value + "-" + retVal);
                         retVal = Constants.READ_INST_FAIL;
                     }
                     else
@@ -1268,15 +1268,15 @@ namespace MPKLibrary
             {new MPKDATA { PNU = 10, Value = 1 }}
             };
 
-            foreach (MPKDATA list in objMpkList)
+            foreach (MPKDATA entry in objMpkList)
             {
                 int value = 0;
-                value = (int)Math.Round(list.Value * 1.0);
-                retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)list.PNU, value, out objReceivedResponseInfo);
+                value = (int)Math.Round(entry.Value * 1.0);
+                retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)entry.PNU, value, out objReceivedResponseInfo);
                 this.isFirstTimeWriting = false;
                 if (retVal != Constants.COM_OPERATION_SUCCESS)
                 {
-                    this.mLogFile.LogData(Constants.LOGFILE_PATH, "objIRS232ModbusRTU.Request06 failed in ERCConfiguration.cs, preMPKWriteInstData() Method-" + list.PNU + "-" + value + "-" + retVal);
+                    this.mLogFile.LogData(Constants.LOGFILE_PATH, "objIRS232ModbusRTU.Request06 failed in ERCConfiguration.cs, preMPKWriteInstData() Method-" + entry.PNU + "-" + value + "-" + retVal);
                     retVal = Constants.READ_INST_FAIL;
                     break;
                 }
@@ -1307,7 +1307,7 @@ namespace MPKLibrary
             // The recent project list must hold at least one entry. Otherwise ElementAt(0) throws,
             // even when IPARAMETER is null.
             projectKey = sharedFolderReProjects.ElementAt(0).Key;
-            ResponseInfo objField;
+            ResponseInfo objResponseInfo;
             if (IPARAMETER != null)
             {
 
@@ -1360,7 +1360,7 @@ namespace MPKLibrary
 
 
                         }
-                        retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, paramPNU, sendValue, out objField);
+                        retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, paramPNU, sendValue, out objResponseInfo);
                         iParamCount++;
                         // The result of the trailer replaces the result of the parameter write. On
                         // that call, a failed trailer is reported, but a failed parameter write is
@@ -1507,12 +1507,12 @@ namespace MPKLibrary
                 if (!string.IsNullOrEmpty(visibility))
                 {
                     string[] splitData = visibility.Split(' ');
-                    for (int temp = 0; temp < splitData.Count(); temp++)
+                    for (int i = 0; i < splitData.Count(); i++)
                     {
-                        visibility = splitData[temp];
+                        visibility = splitData[i];
                         if (!string.IsNullOrEmpty(visibility) && Char.IsLetter(visibility[0]))
                         {
-                            string vis = splitData[temp].ToString();
+                            string vis = splitData[i].ToString();
                             vis = vis.Replace("(", "");
                             if (!VisibilityParameterList.ContainsKey(vis))
                                 VisibilityParameterList.Add(vis, ParameterRow);
