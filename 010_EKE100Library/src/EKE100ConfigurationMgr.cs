@@ -696,7 +696,7 @@ namespace EKE100Library
             {
                 string[] name = paramkey.Split('#');
                 IParameter baseParameter = null;
-                mParameterCollection.TryGetValue(name[0].ToString(), out baseParameter);
+                mParameterCollection.TryGetValue(name[0], out baseParameter);
                 if (baseParameter != null)
                 {
                     IParameter objParameter = new Parameter(baseParameter);
@@ -834,10 +834,10 @@ namespace EKE100Library
             {
                 for (int i = 0; i < parameterKeys.Count; i++)
                 {
-                    if (mParameterCollection.ContainsKey(parameterKeys[i].ToString()))
+                    if (mParameterCollection.ContainsKey(parameterKeys[i]))
                     {
                         IParameter objParameter = null;
-                        mParameterCollection.TryGetValue(parameterKeys[i].ToString(), out objParameter);
+                        mParameterCollection.TryGetValue(parameterKeys[i], out objParameter);
                         objParameter.ReadOnly = 1;
                         result = 1;
                     }
@@ -968,16 +968,14 @@ namespace EKE100Library
             int result = SUCCESS;
             if (mParameterCollection != null && NewConvSetCollection != null)
             {
-                Dictionary<string, IParameter> ParameterCollection = mParameterCollection;
-                Dictionary<string, IParameter> ConversionParameterCollection = NewConvSetCollection;
                 DiffParameterKeyList = new List<string>();
 
                 IParameter ParameterCollectionobjectParameter;
                 IParameter ConversionParameterCollectionobjectParameter = null;
 
-                var addedKeys = ConversionParameterCollection.Keys.Except(ParameterCollection.Keys);
-                var deletedKeys = ParameterCollection.Keys.Except(ConversionParameterCollection.Keys);
-                var commonKeys = ConversionParameterCollection.Keys.Intersect(ParameterCollection.Keys);
+                var addedKeys = NewConvSetCollection.Keys.Except(mParameterCollection.Keys);
+                var deletedKeys = mParameterCollection.Keys.Except(NewConvSetCollection.Keys);
+                var commonKeys = NewConvSetCollection.Keys.Intersect(mParameterCollection.Keys);
 
                 var deletedKeyList = deletedKeys.ToList();
                 var commonKeyList = commonKeys.ToList();
@@ -1320,8 +1318,7 @@ namespace EKE100Library
                                 StartApplicationCommand();
                                 mVariable.mEKE100FirmareResponse = result;
                                 mTimer.Dispose();
-                                int mCounter = 100;
-                                ReportFWProgress(mCounter);
+                                ReportFWProgress(100);
                                 mVariable.mFWprogress = 0;
                             }
                         }
@@ -1332,8 +1329,7 @@ namespace EKE100Library
                         StartApplicationCommand();
                         mVariable.mEKE100FirmareResponse = result;
                         mTimer.Dispose();
-                        int mCounter = 100;
-                        ReportFWProgress(mCounter);
+                        ReportFWProgress(100);
                         mVariable.mFWprogress = 0;
                     }
                 }

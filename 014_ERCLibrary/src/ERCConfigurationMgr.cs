@@ -178,24 +178,24 @@ namespace ERCLibrary
 
                 //To Get ERC Firmware Version Information
                 mdotercSWVersion = dotErc[1].Split(':');
-                mCommonFeatureERC.SetDotERCSWVersion(mdotercSWVersion[1].ToString());
+                mCommonFeatureERC.SetDotERCSWVersion(mdotercSWVersion[1]);
 
                 // The first six lines are header lines. Parameter rows start at index 6, and only
                 // rows with at least eight ';' fields are used.
                 for (int it = 6; it < dotErc.Length; it++)
                 {
-                    string[] strItem = dotErc[it].ToString().Split(';');
+                    string[] strItem = dotErc[it].Split(';');
 
                     if (strItem.Length > 7)
                     {
-                        float.TryParse(strItem[3].ToString(), out float fItemValue);
-                        if (strItem[7].ToString() == "F")
+                        float.TryParse(strItem[3], out float fItemValue);
+                        if (strItem[7] == "F")
                         {
                             // Rows typed "F" store the value multiplied by 100 in the file, so
                             // "235" is read as 2.35.
                             fItemValue /= 100;
                         }
-                        String sItemValue = strItem[1].ToString();
+                        String sItemValue = strItem[1];
                         // Keyed by PNU (field 1). A repeated PNU overwrites the earlier row, so
                         // the last one wins.
                         dictDeviceFileInfo[sItemValue] = fItemValue;
@@ -260,7 +260,7 @@ namespace ERCLibrary
             foreach (string innerContent in arrErcFile)
             {
                 string lineContent = innerContent;
-                string ercContents = lineContent.ToString().Trim();
+                string ercContents = lineContent.Trim();
                 if (ercContents != "" && ercContents != null)
                 {
                     string[] arrERCContent = ercContents.Split(';');
@@ -277,7 +277,7 @@ namespace ERCLibrary
                         decimal decvalue = Convert.ToDecimal(fValue);
                         // Mirror of the read side: a float row is written back multiplied by 100
                         // with no decimals, e.g. 2.35 is stored as "235".
-                        if (arrERCContent[7].ToString() == "F")
+                        if (arrERCContent[7] == "F")
                         {
                             decvalue *= 100;
                             ParameterValue = decvalue.ToString("F0");
@@ -1395,11 +1395,11 @@ namespace ERCLibrary
                                                     // accepted only if this matches mName0.
                                                     if (productType.Contains("ERC11") || productType.Contains("ERC21"))
                                                     {
-                                                        productName = productType.Substring(0, 5).ToString() + "x";
+                                                        productName = productType.Substring(0, 5) + "x";
                                                     }
                                                     else
                                                     {
-                                                        productName = productType.Substring(0, 3).ToString();
+                                                        productName = productType.Substring(0, 3);
                                                     }
 
                                                     if (productName == mName0)
@@ -1447,7 +1447,7 @@ namespace ERCLibrary
                                         mName2 = objResponseInfo.OrderNumberHigh + objResponseInfo.OrderNumberLow;
                                         mName3 = objResponseInfo.OrderNumberHigh + objResponseInfo.OrderNumberLow;
                                         string sFWVersion = objResponseInfo.FWVersion.ToString("0.00").Replace(",", ".");
-                                        mName4 = sFWVersion.ToString(CultureInfo.InvariantCulture);
+                                        mName4 = sFWVersion;
 
                                         DeviceType = mName0 + "/" + mName1 + "/" + CommName + "/" +
                                          ProtocolName + "/" + CommPort + "/" + mName2 + "/" + mName3 + "/" + mName4;
@@ -1591,7 +1591,7 @@ namespace ERCLibrary
             // have been opened first.
             if (version.ToString() == "0")
             {
-                version = float.Parse(mdotercSWVersion[1].ToString());
+                version = float.Parse(mdotercSWVersion[1]);
             }
             return version;
         }
@@ -1644,7 +1644,7 @@ namespace ERCLibrary
                 // Read-only flags 1, 2 and 9 are left out of the export.
                 if (!readOnly.Equals("1") && !readOnly.Equals("2") && !readOnly.Equals("9"))
                 {
-                    switch (parameter.DataType.ToString().ToUpper())
+                    switch (parameter.DataType.ToUpper())
                     {
                         case "FLOAT":
                             {
@@ -1948,7 +1948,7 @@ namespace ERCLibrary
                         for (int iteratorIndex = 0; iteratorIndex < mParameterCollection.Count; iteratorIndex++)
                         {
                             IParameter tmpIParameter = mParameterCollection.ElementAt(iteratorIndex).Value;
-                            string paramIndex = mParameterCollection.ElementAt(iteratorIndex).Key.ToString();
+                            string paramIndex = mParameterCollection.ElementAt(iteratorIndex).Key;
                             string tmpPNUNumber = string.Empty;
 
                             tmpIParameter.GetColumnValue("PNU", out tmpPNUNumber);
@@ -2227,7 +2227,7 @@ namespace ERCLibrary
                 }
                 else
                 {
-                    paramValue = (float)Value / (float)ScaleValue;
+                    paramValue = (float)Value / ScaleValue;
                 }
             }
             return paramValue;
@@ -2451,7 +2451,7 @@ namespace ERCLibrary
         {
             // The project code number must be at least eight characters long. Only its first eight
             // are compared with the device's.
-            if (mProjectInfo.Name3.Substring(0, 8).ToString() == mConnectedDeviceInfo.Name3)
+            if (mProjectInfo.Name3.Substring(0, 8) == mConnectedDeviceInfo.Name3)
             {
 
                 if (!string.IsNullOrEmpty(mProjectInfo.Name4) && !string.IsNullOrEmpty(mConnectedDeviceInfo.Name4))
@@ -2755,26 +2755,26 @@ namespace ERCLibrary
                         if (dotErc.Count() > 10)
                         {
                             //To Check version  
-                            string[] dotERCVersion = (dotErc[1].ToString().Split(':'));
+                            string[] dotERCVersion = (dotErc[1].Split(':'));
 
                             // Skips the six header lines and the last 18 lines, which hold the
                             // group table written at export.
                             for (int it = 6; it < dotErc.Length - 18; it++)
                             {
-                                string[] strItem = dotErc[it].ToString().Split(';');
-                                float.TryParse(strItem[3].ToString(), out float fItemValue);
-                                if (strItem[7].ToString() == "F")
+                                string[] strItem = dotErc[it].Split(';');
+                                float.TryParse(strItem[3], out float fItemValue);
+                                if (strItem[7] == "F")
                                 {
                                     fItemValue /= 100;
                                 }
                                 // Add throws on a duplicate PNU. The catch below then reports
                                 // ErrorDataOperation.
-                                deviceFileInfo.Add(strItem[1].ToString(), fItemValue);
+                                deviceFileInfo.Add(strItem[1], fItemValue);
 
                             }
 
                             //passing model number based on SW version
-                            getModelNumber(dotERCVersion[1].ToString(), out ModelNumber);
+                            getModelNumber(dotERCVersion[1], out ModelNumber);
 
                             // Work around to distinguish the 112C or 112D by the HX parameter
                             if (ModelNumber == "ERC213" && deviceFileInfo.ContainsKey("32868"))
@@ -2989,17 +2989,15 @@ namespace ERCLibrary
         private int checkDeviceVariantForBLE(ref int ParameterValue)
         {
             int iReturn = (int)Status.Error_NoData;
-            string DeviceInfo = string.Empty;
             string bleResult = string.Empty;
             Task.Run(async () =>
             {
                 bleResult = await mBleObject.GetDeviceInformationDetails(mBleObject.selectedServiceDeviceInfo);
             }).Wait();
 
-            DeviceInfo = bleResult;
             // The BLE reply is "product/version/order". The variant is accepted only when the
             // product part matches mName1, ignoring case.
-            if (!string.IsNullOrEmpty(DeviceInfo) && DeviceInfo.Split('/')[0].ToString().ToUpper() == mName1.ToUpper())
+            if (!string.IsNullOrEmpty(bleResult) && bleResult.Split('/')[0].ToUpper() == mName1.ToUpper())
             {
                 GetParameterValue(mName1, mName4, out ParameterValue);
                 iReturn = (int)Status.NoError;
@@ -3360,9 +3358,9 @@ namespace ERCLibrary
                         // before lookup.
                         for (int j = 0; j < visiValue.Count(); j++)
                         {
-                            if (visiValue[j].ToString().Contains("_"))
+                            if (visiValue[j].Contains("_"))
                             {
-                                string tempRuleKey = visiValue[j].ToString().TrimStart('(');
+                                string tempRuleKey = visiValue[j].TrimStart('(');
                                 mParameterCollection.TryGetValue(tempRuleKey, out IParameter tempParameter);
                                 if (tempParameter != null && !DependantParameterCollection.ContainsKey(tempRuleKey))
                                 {
@@ -3884,8 +3882,7 @@ namespace ERCLibrary
                 if (iRval == (int)Status.NoError)
                 {
                     mTimer.Dispose();
-                    int progressValue = 100;
-                    ReportFWProgress(progressValue);
+                    ReportFWProgress(100);
 
                     mVariable.mEETFirmareResponse = iRval;
                 }
@@ -4034,7 +4031,7 @@ namespace ERCLibrary
                         // visibility rule.
                         if (!(string.IsNullOrEmpty(value)) && Char.IsLetter(value[0]))
                         {
-                            string conditionValue = valueRule[i].ToString();
+                            string conditionValue = valueRule[i];
                             conditionValue = conditionValue.Replace("(", "");
                             if (!VisibilityParameterList.ContainsKey(conditionValue))
                             {
@@ -4076,9 +4073,9 @@ namespace ERCLibrary
                 // Needs at least three '/'-separated parts. BLE mode is enabled only when the
                 // product family matches mName0.
                 string[] deviceInfo = DeviceType.Split('/');
-                productType = deviceInfo[0].ToString();
-                nverVal = deviceInfo[1].ToString();
-                OrderNumber = deviceInfo[2].ToString();
+                productType = deviceInfo[0];
+                nverVal = deviceInfo[1];
+                OrderNumber = deviceInfo[2];
             }
             else
             {
@@ -4099,11 +4096,11 @@ namespace ERCLibrary
 
             if (productType.Contains("ERC11") || productType.Contains("ERC21"))
             {
-                productName = productType.Substring(0, 5).ToString() + "x";
+                productName = productType.Substring(0, 5) + "x";
             }
             else
             {
-                productName = productType.Substring(0, 3).ToString();
+                productName = productType.Substring(0, 3);
             }
 
             if (productName == mName0)

@@ -314,7 +314,7 @@ namespace ERCLibrary
             {
                 // mName1 must have at least seven characters in this branch, because characters 5
                 // and 6 are read by index. Shorter values throw.
-                if (mName1.Substring(0, 4).ToString().ToUpper() == "EETC")
+                if (mName1.Substring(0, 4).ToUpper() == "EETC")
                 {
                     // Character 5 picks the list of shared codes (11, 15 or 12, 14, 15), and
                     // character 6 adds code 1 or 2. For example, "EETC?21" selects codes 1, 12, 14
@@ -337,7 +337,7 @@ namespace ERCLibrary
                 }
                 // The "3W" variant selects bit 2, and all other EETA variants select bit 1. These
                 // queries do not exclude MUX rows.
-                if (mName1.Substring(0, 4).ToString().ToUpper() == "EETA")
+                if (mName1.Substring(0, 4).ToUpper() == "EETA")
                 {
                     if (mName1.ToUpper().Contains("3W"))
                     {

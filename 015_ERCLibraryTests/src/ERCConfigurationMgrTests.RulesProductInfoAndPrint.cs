@@ -26,18 +26,18 @@ namespace ERCLibrary.Tests
             // TryGetValue leaves the out parameter null when the key is absent. In that case the
             // method under test receives a null parameter object.
             mock.ERC_MOCK_mParameterCollection.TryGetValue(mock.ERC_MOCK_ParameterName_EET, out mock.ERC_MOCK_objIParameter);
-            mock.ERC_MOCK_Result = objERCConfigurationMgr.GetParameterEDRule(mock.ERC_MOCK_ParameterName_EET, (float)mock.ERC_MOCK_Value, mock.ERC_MOCK_objIParameter, mock.ERC_MOCK_WriteParameterCollection, out mock.ERC_MOCK_Rule);
+            mock.ERC_MOCK_Result = objERCConfigurationMgr.GetParameterEDRule(mock.ERC_MOCK_ParameterName_EET, mock.ERC_MOCK_Value, mock.ERC_MOCK_objIParameter, mock.ERC_MOCK_WriteParameterCollection, out mock.ERC_MOCK_Rule);
             Assert.AreEqual(1, mock.ERC_MOCK_Result);
 
             mock.ERC_MOCK_mParameterCollection.TryGetValue(mock.ERC_MOCK_ParameterName_MainVoltage, out mock.ERC_MOCK_objIParameter);
-            mock.ERC_MOCK_Result = objERCConfigurationMgr.GetParameterEDRule(mock.ERC_MOCK_ParameterName_MainVoltage, (float)mock.ERC_MOCK_Value, mock.ERC_MOCK_objIParameter, mock.ERC_MOCK_WriteParameterCollection, out mock.ERC_MOCK_Rule);
+            mock.ERC_MOCK_Result = objERCConfigurationMgr.GetParameterEDRule(mock.ERC_MOCK_ParameterName_MainVoltage, mock.ERC_MOCK_Value, mock.ERC_MOCK_objIParameter, mock.ERC_MOCK_WriteParameterCollection, out mock.ERC_MOCK_Rule);
             // A result of 0 together with the no-rule data means this parameter has no enable or
             // disable rule. A result of 1 means a rule was found and returned.
             Assert.AreEqual(0, mock.ERC_MOCK_Result);
             CollectionAssert.AreEqual(mock.ERC_MOCK_Rule, mock.ERC_MOCK_NoRule_Data);
 
             mock.ERC_MOCK_mParameterCollection.TryGetValue(mock.ERC_MOCK_Parameter_Relay1Switch, out mock.ERC_MOCK_objIParameter);
-            mock.ERC_MOCK_Result = objERCConfigurationMgr.GetParameterEDRule(mock.ERC_MOCK_Parameter_Relay1Switch, (float)mock.ERC_MOCK_Value, mock.ERC_MOCK_objIParameter, mock.ERC_MOCK_WriteParameterCollection, out mock.ERC_MOCK_Rule);
+            mock.ERC_MOCK_Result = objERCConfigurationMgr.GetParameterEDRule(mock.ERC_MOCK_Parameter_Relay1Switch, mock.ERC_MOCK_Value, mock.ERC_MOCK_objIParameter, mock.ERC_MOCK_WriteParameterCollection, out mock.ERC_MOCK_Rule);
             Assert.AreEqual(0, mock.ERC_MOCK_Result);
             CollectionAssert.AreEqual(mock.ERC_MOCK_Rule, mock.ERC_MOCK_NoRule_Data);
 

@@ -934,7 +934,7 @@ namespace MPKLibrary
 
                     await Task.Run(() =>
                     {
-                        firmwareResult = this.updateMPKFirmware((uint)deviceAddressForMPK, mpkDataBuckets, (int)iIndex, takeIndex);
+                        firmwareResult = this.updateMPKFirmware(deviceAddressForMPK, mpkDataBuckets, iIndex, takeIndex);
                     });
 
                     if (firmwareResult == Constants.COM_OPERATION_SUCCESS)
@@ -960,13 +960,12 @@ namespace MPKLibrary
                 {
                     dataChunk = qLoop * takeIndex;
                     mpkDataBuckets = mpkDataBytes.Skip(dataChunk).Take(remainingDataIndex).ToArray();
-                    firmwareResult = this.updateMPKFirmware((uint)deviceAddressForMPK, mpkDataBuckets, (int)qLoop, remainingDataIndex);
+                    firmwareResult = this.updateMPKFirmware(deviceAddressForMPK, mpkDataBuckets, qLoop, remainingDataIndex);
                 }
                 if (firmwareResult == Constants.COM_OPERATION_SUCCESS)
                 {
                     mTimer_MPK.Dispose();
-                    int progress = 100;
-                    ReportMPKFWProgress(progress);
+                    ReportMPKFWProgress(100);
                     mVariable.mEETFirmareResponse = firmwareResult;
                     this.restartCommand();
                 }
@@ -1018,8 +1017,7 @@ namespace MPKLibrary
         private int updateMPKFirmware(uint deviceAddress, byte[] dataBuckets, int blockCount, int index)
         {
             ResponseInfo RESPONSEINFO;
-            int retVal = ((IRS232ModbusRTU)this.mCommObject).Request15(deviceAddress, dataBuckets, blockCount, index, out RESPONSEINFO);
-            return retVal;
+            return ((IRS232ModbusRTU)this.mCommObject).Request15(deviceAddress, dataBuckets, blockCount, index, out RESPONSEINFO);
         }
 
         public int WriteEKE100Firmware(FirmwareData FirmwareData, IController Controller)
@@ -1134,7 +1132,7 @@ namespace MPKLibrary
             hex = new StringBuilder();
             objMpkList.Add(new MPKDATA { PNU = 5, Value = monthValue });
 
-            int yearValue = int.Parse(dateFirmware.Substring(4, 4).ToString());
+            int yearValue = int.Parse(dateFirmware.Substring(4, 4));
             objMpkList.Add(new MPKDATA { PNU = 6, Value = yearValue });
 
             // Dots and commas are removed, and the remaining digits are sent as one integer, so
@@ -1149,7 +1147,7 @@ namespace MPKLibrary
             {
                 int value = 0;
                 value = (int)Math.Round(entry.Value * 1.0);
-                retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)entry.PNU, value, out objResponseInfo);
+                retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, entry.PNU, value, out objResponseInfo);
 
                 this.isFirstTimeWriting = false;
                 if (retVal != Constants.COM_OPERATION_SUCCESS)
@@ -1216,7 +1214,7 @@ namespace MPKLibrary
 
                 while (retryCount < 3)
                 {
-                    retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)entry.PNU, value, out objReceivedResponseInfo);
+                    retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, entry.PNU, value, out objReceivedResponseInfo);
                     this.isFirstTimeWriting = false;
 
                     if (retVal != Constants.COM_OPERATION_SUCCESS)
@@ -1272,7 +1270,7 @@ namespace MPKLibrary
             {
                 int value = 0;
                 value = (int)Math.Round(entry.Value * 1.0);
-                retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, (int)entry.PNU, value, out objReceivedResponseInfo);
+                retVal = objIRS232ModbusRTU.Request06(this.mVariable.mDeviceAddress, entry.PNU, value, out objReceivedResponseInfo);
                 this.isFirstTimeWriting = false;
                 if (retVal != Constants.COM_OPERATION_SUCCESS)
                 {
@@ -1512,7 +1510,7 @@ namespace MPKLibrary
                         visibility = splitData[i];
                         if (!string.IsNullOrEmpty(visibility) && Char.IsLetter(visibility[0]))
                         {
-                            string vis = splitData[i].ToString();
+                            string vis = splitData[i];
                             vis = vis.Replace("(", "");
                             if (!VisibilityParameterList.ContainsKey(vis))
                                 VisibilityParameterList.Add(vis, ParameterRow);
