@@ -276,7 +276,7 @@ namespace EKE100Library
             IRS232ModbusRTU objIRS232ModbusRTU = (IRS232ModbusRTU)mCommObject;
             objIRS232ModbusRTU.UnInit();
             objIRS232ModbusRTU.UnRegister(mDeviceKey);
-            return 1;
+            return SUCCESS;
         }
 
         //Initialiozes the function level variables
@@ -302,7 +302,7 @@ namespace EKE100Library
                 mVisibilityRuleEKE100 = new VisibilityRule();
                 mVisibilityRuleEKE100.InitVisibility(mName0, this.mName1, mName2, mXmlFilename, mMapMgr, mProductConfig);
                 binaryParserUtils = new BinaryParserUtils();
-                successResultValue = 1;// Success
+                successResultValue = SUCCESS;// Success
             }
             catch
             {
@@ -319,7 +319,7 @@ namespace EKE100Library
                 this.mProductConfig = null;
                 this.mSettings = null;
                 this.mMapMgr = null;
-                successResultValue = 1;//Success
+                successResultValue = SUCCESS;//Success
             }
             catch
             {
@@ -634,14 +634,14 @@ namespace EKE100Library
 
         public int SaveParametersInFileOffline(ConcurrentDictionary<string, IParameter> WriteParameterCollection)
         {
-            int result = 1;
+            int result = SUCCESS;
             IParameter objWriteParameter = null;
             foreach (string key in WriteParameterCollection.Keys)
             {
                 WriteParameterCollection.TryGetValue(key, out objWriteParameter);
                 float value = objWriteParameter.Value;
                 // Offline save
-                if (AutoSave(key, value.ToString(CultureInfo.InvariantCulture.NumberFormat)) != 1)
+                if (AutoSave(key, value.ToString(CultureInfo.InvariantCulture.NumberFormat)) != SUCCESS)
                 {
                     result = 0;
                     break;
@@ -652,7 +652,7 @@ namespace EKE100Library
 
         public int WriteParameterInControllerOnline(ConcurrentDictionary<string, IParameter> WriteParameterCollection)
         {
-            int result = 1;
+            int result = SUCCESS;
             foreach (string key in mParameterCollection.Keys)
             {
                 IParameter objWriteParameter = null;
@@ -662,7 +662,7 @@ namespace EKE100Library
                     if (key.Contains("#"))
                     {
                         result = WriteParameterWithHash(key, objWriteParameter, result);
-                        if (1 == result)
+                        if (SUCCESS == result)
                         {
                             continue;
                         }
@@ -670,14 +670,14 @@ namespace EKE100Library
                         break;
                     }
 
-                    if (1 == WriteInstData(objWriteParameter))
+                    if (SUCCESS == WriteInstData(objWriteParameter))
                     {
                         // Offline save
                         mParameterCollection[key].Value = objWriteParameter.Value;
                     }
                     else
                     {
-                        result = -207;
+                        result = WRITE_INST_FAIL;
                         break;
                     }
                 }
@@ -701,14 +701,14 @@ namespace EKE100Library
                 {
                     IParameter objParameter = new Parameter(baseParameter);
                     objParameter.Value = objWriteParameter.Value;
-                    if (1 == WriteInstData(objParameter))
+                    if (SUCCESS == WriteInstData(objParameter))
                     {
                         // Offline save
                         mParameterCollection[paramkey].Value = objWriteParameter.Value;
                     }
                     else
                     {
-                        result = -207;
+                        result = WRITE_INST_FAIL;
                     }
                 }
             }
@@ -839,7 +839,7 @@ namespace EKE100Library
                         IParameter objParameter = null;
                         mParameterCollection.TryGetValue(parameterKeys[i], out objParameter);
                         objParameter.ReadOnly = 1;
-                        result = 1;
+                        result = SUCCESS;
                     }
                 }
             }
@@ -1223,7 +1223,7 @@ namespace EKE100Library
             Thread.Sleep(1000);
             mVariable.mDeviceAddress = this.mDeviceAddress;
             mVariable.mEKE100FirmareResponse = result;
-            if (StartEKE100PreInitialize() == 1)
+            if (StartEKE100PreInitialize() == SUCCESS)
             {
                 writeFirmware(FirmwareData);
             }
@@ -1466,7 +1466,7 @@ namespace EKE100Library
                     if (mParameterCollection.TryGetValue(parameterKeys[i], out objParameter))
                     {
                         objParameter.ReadOnly = 0;
-                        result = 1;
+                        result = SUCCESS;
                     }
                 }
             }

@@ -2297,7 +2297,7 @@ namespace ERCLibrary
         /// </returns>
         public int FactoryReset(Dictionary<string, IParameter> mParameterCollection, string Operation, string Devicekey, out Dictionary<string, IParameter> ParametersToFactoryReset)
         {
-            int iReturn = 1;
+            int iReturn = (int)Status.NoError;
             IParameter parameter = null;
             ParametersToFactoryReset = new Dictionary<string, IParameter>();
             if (mName0 == "EET")
@@ -3801,7 +3801,7 @@ namespace ERCLibrary
                     paramCollection.TryGetValue("Main switch", out MainSwitch);
                     // A main switch value of 2 counts as ON. The tolerance avoids an exact float
                     // comparison.
-                    if (Math.Abs(MainSwitch.Value - 2) < 0.000001)
+                    if (Math.Abs(MainSwitch.Value - (int)ParameterStatus.OperatingsettingStart) < 0.000001)
                     {
                         iRval = (int)Status.NoError;
                     }

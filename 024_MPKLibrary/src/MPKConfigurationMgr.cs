@@ -57,7 +57,7 @@ namespace MPKLibrary
 
         public int AddCheckSumValue(string ConfigFilePath)
         {
-            return 1;
+            return Constants.COM_OPERATION_SUCCESS;
         }
 
         public int AddFactoryResetParameters()
@@ -110,7 +110,7 @@ namespace MPKLibrary
                 // The link is fixed at 19200 baud, even parity, one stop bit and 8 data bits. The
                 // BaudRate overload of ConnectDevice does not use these settings.
                 retVal = this.objIRS232ModbusRTU.Init(CommPort, 19200, Parity.Even, StopBits.One, 8, this.mName0, this.mLogFile, this.mProductConfig, this.mSettings, this.mMapMgr);
-                if (retVal == 1)
+                if (retVal == Constants.COM_OPERATION_SUCCESS)
                 {
                     this.objIRS232ModbusRTU.Register(this.mVariable.mDeviceKey);
 
@@ -166,7 +166,7 @@ namespace MPKLibrary
                 if (!this.objIRS232ModbusRTU.IsOpen())
                 {
                     retVal = this.objIRS232ModbusRTU.Init(CommPort, 19200, Parity.Even, StopBits.One, 8, this.mName0, this.mLogFile, this.mProductConfig, this.mSettings, this.mMapMgr);
-                    if (retVal == 1)
+                    if (retVal == Constants.COM_OPERATION_SUCCESS)
                     {
                         // The registration key here is mName0 followed by the port name.
                         // ConnectDevice uses mDeviceKey instead, and DisconnectDevice unregisters
@@ -365,7 +365,7 @@ namespace MPKLibrary
             out string[] Rule)
         {
             Rule = null;
-            return 1;
+            return Constants.COM_OPERATION_SUCCESS;
         }
 
         public Dictionary<string, string> GetPrimaryInfoForPrint(Dictionary<string, string> ProductInfo)
@@ -490,7 +490,7 @@ namespace MPKLibrary
                 mVariable.mFWPNU = 2003;
                 mVariable.mApplicationId = 2077;
                 mCommonFeatureMPK = new CommonFeatures();
-                retVal = 1;
+                retVal = Constants.COM_OPERATION_SUCCESS;
             }
             catch
             {
@@ -604,7 +604,7 @@ namespace MPKLibrary
             ParameterValue = string.Empty;
 
             int retVal = IPARAMETER.GetColumnValue("Name", out paramName);
-            if (retVal == 1)
+            if (retVal == Constants.COM_OPERATION_SUCCESS)
             {
                 IPARAMETER.GetColumnValue("PNU", out paramPNU);
                 IPARAMETER.GetColumnValue("ReadOnly", out paramReadOnly);
@@ -700,7 +700,7 @@ namespace MPKLibrary
                 IPARAMETER.GetColumnValue("BitPosition", out bitPosition);
                 bitArray = new BitArray(new[] { lsb, msb });
                 OutputValue = convertToOnOff(bitArray[int.Parse(bitPosition)]);
-                retVal = 1;
+                retVal = Constants.COM_OPERATION_SUCCESS;
             }
             if (IPARAMETER.DataType.ToUpper() == "ENUM")
             {
@@ -852,7 +852,7 @@ namespace MPKLibrary
             this.eraseMPKData();
             this.mVariable.mEETFirmareResponse = -207;
             Task.Run(() => this.writeMPKFirmware(MPKFirmwareData, ControllerData)).Wait();
-            if (this.mVariable.mEETFirmareResponse == 1)
+            if (this.mVariable.mEETFirmareResponse == Constants.COM_OPERATION_SUCCESS)
             {
                 retVal = this.mVariable.mEETFirmareResponse;
             }
@@ -1415,13 +1415,13 @@ namespace MPKLibrary
                 if (writeParam != null)
                 {
                     int result = WriteInstData(writeParam);
-                    if (result == 1)
+                    if (result == Constants.COM_OPERATION_SUCCESS)
                     {
                         mParameterCollection[PNUKey].Value = writeParam.Value;
                     }
                     else
                     {
-                        retVal = -207;
+                        retVal = Constants.WRITE_INST_FAIL;
                         break;
                     }
                 }
