@@ -302,7 +302,7 @@ namespace ERCLibrary.Tests
             mock.ERC_MOCK_ProjectInfo.Name3 = mock.ERC_MOCK_Name3;
             // The device Name3 holds only the first 8 characters of the project Name3. Substring
             // throws if the source is shorter than 8 characters.
-            mock.ERC_MOCK_ConnectedDeviceInfo.Name3 = mock.ERC_MOCK_Name3.Substring(0, 8); ;
+            mock.ERC_MOCK_ConnectedDeviceInfo.Name3 = mock.ERC_MOCK_Name3.Substring(0, 8);
             mock.ERC_MOCK_ProjectInfo.Name4 = mock.ERC_MOCK_Name4;
             mock.ERC_MOCK_ProjectInfo.Name5 = mock.ERC_MOCK_Name5;
             mock.ERC_MOCK_ConnectedDeviceInfo.Name4 = mock.ERC_MOCK_Name4;

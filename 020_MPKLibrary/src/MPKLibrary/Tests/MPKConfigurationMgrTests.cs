@@ -121,7 +121,7 @@ namespace MPKLibrary.Tests
             {
                 // Starts empty so that ToUpper below has a string to work on even before
                 // GetColumnValue fills it.
-                string strDataType = ""; ;
+                string strDataType = "";
                 mock.MPK_MOCK_mParameterCollection.ElementAt(i).Value.GetColumnValue(mock.MPK_MOCK_mDatatypeColumnName, out strDataType);
 
                 // The data type comparison ignores case because the text is upper-cased first.
