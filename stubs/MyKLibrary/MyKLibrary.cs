@@ -1,5 +1,5 @@
 // Stand-in for MyKLibrary, the driver of the "MyK" USB CAN/CANopen gateway, which can't be had here.
-// It carries only the members that 009 ChannelInterface and 004 USBMyK call, and behaves as the
+// It carries only the members that RPCCommunication ChannelInterface and DorreviaCore USBMyK call, and behaves as the
 // driver does with no gateway plugged in: no gateway is found, nothing connects, no node answers,
 // and every request is answered with the CANopen SDO abort code "general error" (0x08000000).
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for the SevenZipExtractor package (not served here, and it needs a native 7z library).
-// It carries only what 008 BinaryParserUtils calls: open an archive and extract it to a folder.
+// It carries only what DorreviaUtility BinaryParserUtils calls: open an archive and extract it to a folder.
 // The extraction itself is handed on to SharpCompress.
 using System;
 using System.IO;

@@ -1,6 +1,6 @@
 // Stand-in for the Windows Runtime Bluetooth LE API (Windows.Devices.Bluetooth, .Enumeration,
 // .GenericAttributeProfile, Windows.Storage.Streams and the AsBuffer/ToArray buffer extensions),
-// which exists only on Windows 10 and later. It carries only the members that 004 BluetoothLE,
+// which exists only on Windows 10 and later. It carries only the members that DorreviaCore BluetoothLE,
 // BleUuidMatching and Utilities call, and behaves as a machine with no Bluetooth adapter: a device
 // opened by id is never reached, so every GATT query and read/write answers with the API's own
 // failure form (GattCommunicationStatus.Unreachable and no services or characteristics).
