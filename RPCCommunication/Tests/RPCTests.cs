@@ -24,12 +24,6 @@ namespace RPCCommunicationTests
                 Assert.IsTrue(request.SetPayload(ref data));
                 Assert.AreEqual(0, data.Length);
 
-                var reply = new RPCMessage();
-                reply.messageHeader.SetHeaderFormatBit(RPCLTMessageHeader.HeaderFormatBit.DeviceIdIncluded, true);
-                reply.messageHeader.SetMessageCategory(RPCLTMessageHeader.MessageCategory.Response);
-                reply.messageHeader.msdId.SetValue(request.messageHeader.msdId.GetValue());
-                reply.messageHeader.serviceType.SetValue(6);
-                reply.messageHeader.serviceRequest.SetValue(4);
                 var values = new RPCLTReadParameterValuesResponse();
                 foreach (RPCUInt32 id in ((RPCReadParameterValuesRequest)request.applicationPayload).parameterIdList)
                 {
@@ -42,9 +36,8 @@ namespace RPCCommunicationTests
                     values.parameterRecordList.Add(record);
                 }
                 values.numberOfItems.SetValue((ushort)values.parameterRecordList.Count);
-                reply.applicationPayload = values;
 
-                byte[] bytes = reply.GetPayload();
+                byte[] bytes = Reply(request, 6, 4, values).GetPayload();
                 DataReceived(new ChannelEventArgs(bytes.Take(bytes.Length - cutReply).ToArray(), 10));
                 return true;
             }
@@ -89,9 +82,7 @@ namespace RPCCommunicationTests
 
         private static List<ReadParameterValuesResponseItem> ReadParameters(FakeDevice device)
         {
-            var manager = new RPCManager();
-            manager.SetRPCCommunicator(device);
-            manager.SetWaitResponseTimeoutMs(100);
+            var manager = Manager(device);
             var items = new List<ReadParameterValueRequestItem> { new ReadParameterValueRequestItem { id = 1048578u }, new ReadParameterValueRequestItem { id = 7u } };
             return manager.ReadParameterValues(3, 0, 0x1234, items, CancellationToken.None);
         }
