@@ -421,7 +421,7 @@ namespace AKCCLibrary {
                                                 parameterData.Value = float.Parse(ParameterValue, CultureInfo.InvariantCulture.NumberFormat);
                                             }
                                             string serializeBackUp = string.Empty;
-                                            if (mName0 == "AK-CC25") {
+                                            if (mName0 == "AK-CC25" && jsoFileParser.OperationMode != null) {
                                                 serializeBackUp = JsonConvert.SerializeObject(jsoFileParser, Newtonsoft.Json.Formatting.None);
                                             }
                                             else {
@@ -1717,7 +1717,7 @@ namespace AKCCLibrary {
                                     mExtractCBK.ParseCBKFile(ConfigFilePath, out mBCKFileName, out mJSOFileName, out mChksumFileName);
                                 }
                             }
-                            mBCKFileName = mName0 == "AK-CC25" && mColumnName == "OEM Set1" || mColumnName == "OEM Set2" ? mJSOFileName : mBCKFileName;
+                            mBCKFileName = mName0 == "AK-CC25" && (mColumnName == "OEM Set1" || mColumnName == "OEM Set2") ? mJSOFileName : mBCKFileName;
                             if (mParameterCollection.Count > 0) {
                                 using (StreamReader sr = new StreamReader(mBCKFileName)) {
                                     try {
@@ -1949,10 +1949,10 @@ namespace AKCCLibrary {
                 if (isCaseToBeFound && currentLineData.Contains("SetVar")) {
                     string[] splitedString = currentLineData.Split(',');
                     // For example "SetVar(Id_12, 4.5);" gives the key "Id_12" and the value 4.5.
-                    // float.Parse uses the current culture here, unlike the invariant parsing
-                    // elsewhere. The key must exist in the collection.
+                    // The script's decimals are read with the invariant culture. The key must
+                    // exist in the collection.
                     string unID = splitedString[0].Split('(')[1];
-                    float newValue = float.Parse(splitedString[1].Split(')')[0]);
+                    float newValue = float.Parse(splitedString[1].Split(')')[0], CultureInfo.InvariantCulture);
                     mParameterCollection.TryGetValue(unID, out ValueParameter);
                     ValueParameter.GetColumnValue("Datatype", out datatype);
                     if (!mTempQWCollection.ContainsKey(unID)) {
@@ -2560,10 +2560,10 @@ namespace AKCCLibrary {
                             if (result == 1) {
                                 if (Datatype == "FLOAT") {
                                     // For FLOAT, the float's bit pattern is reinterpreted as an
-                                    // Int32 and stored back into IPARAMETER.Value. The in-memory
-                                    // Value no longer holds the engineering value after this call.
+                                    // Int32 and written. IPARAMETER.Value keeps the engineering
+                                    // value.
                                     byte[] bytes = BitConverter.GetBytes(IPARAMETER.Value);
-                                    IPARAMETER.Value = BitConverter.ToInt32(bytes, 0);
+                                    ParameterValue = BitConverter.ToInt32(bytes, 0);
                                 }
                                 else {
                                     // Non-FLOAT values are truncated toward zero, so 3.9 is

@@ -2079,7 +2079,7 @@ namespace AKCCLibrary
                     objtblParameters.EnumDanishValue = "";
                     objtblParameters.EnumVisibility = "";
                 }
-                else if (parameterItems.Text == "" || parameterItems.Label == "Constants.CORE_APPLOCATION_MENUCODE")
+                else if (parameterItems.Text == "" || parameterItems.Label == Constants.CORE_APPLOCATION_MENUCODE)
                 {
                     var enumValues = objCDFFileParser.Enumerations[parameterItems.EnumIdx].Values;
                     List<string> enumList = new List<string>();

@@ -565,6 +565,20 @@ namespace AKCCLibrary.Tests
         }
 
         /// <summary>
+        /// The application mode parameter (label o61) names the application's unique ID, which
+        /// the variant list takes.
+        /// </summary>
+        [TestMethod]
+        public void AddParameterCollectionApplicationModeTest()
+        {
+            string application = "{\"Idx\":0,\"UniqueID\":1056893,\"EngUnitIdx\":-1,\"StorageType\":2,\"EnumIdx\":0,\"ItemType\":\"S\",\"CopyType\":\"\",\"Default\":1,\"Min\":1,\"Max\":2,\"DynMinIdx\":-1,\"DynMaxIdx\":-1,\"Vid\":102,\"Label\":\"o61\",\"Text\":\"Application\",\"TextIdx\":-1}";
+            PrivateObject parser = groupDeviceFile(deviceFileText(application, "", "{\"Index\":0,\"ItemType\":\"P\"}")
+                .Replace("\"Enumerations\":[]", "\"Enumerations\":[{\"Idx\":0,\"Values\":[{\"Text\":\"Cabinet\",\"TextIdx\":-1,\"Value\":1},{\"Text\":\"Coldroom\",\"TextIdx\":-1,\"Value\":2}]}]"));
+
+            Assert.AreEqual("Id_1056893", parser.GetField("mApplicationUID"));
+        }
+
+        /// <summary>
         /// A parameter placed directly in the root group has no group name. It is left out of the
         /// database, and the parameters in named groups are still saved.
         /// </summary>

@@ -1,6 +1,7 @@
 using AKCCLibrary;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using System.Diagnostics.CodeAnalysis;
+using System.IO;
 using Moq;
 using Dorrevia.Framework;
 using Dorrevia.Utility;
@@ -149,6 +150,10 @@ namespace AKCCLibrary.Tests
 
             mock.AKCC_MOCK_Result = objAKCCConfigurationMgr.OpenConfiguration(mock.AKCC_MOCK_SingleCoil_ConfigFile, ref mParameterCollection, out mock.AKCC_MOCK_Des, mock.AKCC_MOCK_m_ParameterCollection);
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
+            // An OEM column left selected does not turn an AK-CC55 open to OPMODE.JSO.
+            objAKCCConfigurationMgr.SetSelectedColumnName("OEM Set2", "OEM Set2", mock.AKCC_MOCK_SingleCoil_ConfigFile);
+            mock.AKCC_MOCK_Result = objAKCCConfigurationMgr.OpenConfiguration(mock.AKCC_MOCK_SingleCoil_ConfigFile, ref mParameterCollection, out mock.AKCC_MOCK_Des, mock.AKCC_MOCK_m_ParameterCollection);
+            Assert.AreEqual(1, mock.AKCC_MOCK_Result);
 
             mock.AKCC_MOCK_Result = objAKCCConfigurationMgr.OpenConfiguration(mock.AKCC_MOCK_NumericFilePath, ref mParameterCollection, out mock.AKCC_MOCK_Des, mock.AKCC_MOCK_m_ParameterCollection);
             Assert.AreEqual(-11, mock.AKCC_MOCK_Result);
@@ -246,6 +251,9 @@ namespace AKCCLibrary.Tests
             objAKCCConfigurationMgr.SetSelectedColumnName("FactoryResetAllColumns", "FactoryResetAllColumns", mock.AKCC25_MOCK_CBKFilePath);
             mock.AKCC_MOCK_Result = objAKCCConfigurationMgr.AutoSave(mock.AKCC25_MOCK_ParameterName, mock.AKCC25_MOCK_ParameterValue);
             Assert.AreEqual(1, mock.AKCC_MOCK_Result);
+            // A factory reset of an id that SETTINGS.BCK does not hold leaves its parameter list.
+            objAKCCConfigurationMgr.AutoSave(mock.AKCC_MOCK_Parameter_Id_1053671, mock.AKCC25_MOCK_ParameterValue);
+            StringAssert.Contains(File.ReadAllText(Path.Combine(Path.GetDirectoryName(mock.AKCC25_MOCK_CBKFilePath), "BCKFILE", "AKCC25XML", "SETTINGS.BCK")), "\"Parameters\"");
 
             objAKCCConfigurationMgr.SetSelectedColumnName("OEM Set1", "OEM Set1", mock.AKCC25_MOCK_CBKFilePath);
             mock.AKCC_MOCK_Result = objAKCCConfigurationMgr.AutoSave(mock.AKCC25_MOCK_ParameterName, mock.AKCC25_MOCK_ParameterValue);

@@ -94,6 +94,27 @@ namespace AKCCLibrary.Tests
         }
 
         /// <summary>
+        /// A FLOAT parameter is sent as the bits of its float and keeps its value.
+        /// </summary>
+        [TestMethod]
+        public void WriteInstDataFloatTest()
+        {
+            pc.Init();
+            nDa.Init(mock.AKCC_MOCK_mName0, mock.AKCC_MOCK_mName1, mock.AKCC_MOCK_mName2, mock.AKCC_MOCK_mName3, mock.AKCC_MOCK_mName4, mock.AKCC_MOCK_mName5, nL, pc, s, map, mock.AKCC_MOCK_User_Id, objHelpMgr, IPROJECTMGR);
+            objAKCCConfigurationMgr.Init(mock.AKCC_MOCK_mName0, mock.AKCC_MOCK_mName1, mock.AKCC_MOCK_mName2, mock.AKCC_MOCK_mName3, mock.AKCC_MOCK_mName4, mock.AKCC_MOCK_mName5, nL, pc, s, map, nDa, mock.AKCC_MOCK_User_Id, IPROJECTMGR);
+            objAKCCConfigurationMgr.CreateNewConfiguration(mock.AKCC_MOCK_User_Id, out mParameterCollection, mock.AKCC_MOCK_EmptyCbkFile, mock.AKCC_MOCK_Alphabetics, ref mock.AKCC_MOCK_m_ParameterCollection);
+            IParameter parameter = mParameterCollection[mock.AKCC_MOCK_Parameter_Id_1053671];
+            parameter.Value = 4.5f;
+            var mockObj = new Mock<IUSBMyK>();
+            mockObj.Setup(r => r.WriteSingleParameterValue(It.IsAny<int>(), It.IsAny<int>(), It.IsAny<long>())).Returns(1);
+            AKCCConfigurationMgr aKCCConfigurationMgr = new AKCCConfigurationMgr(mockObj.Object);
+            aKCCConfigurationMgr.SetName4("1");
+            Assert.AreEqual(1, aKCCConfigurationMgr.WriteInstData(parameter));
+            mockObj.Verify(r => r.WriteSingleParameterValue(1, It.IsAny<int>(), BitConverter.ToInt32(BitConverter.GetBytes(4.5f), 0)));
+            Assert.AreEqual(4.5f, parameter.Value);
+        }
+
+        /// <summary>
         /// This method is used for WriteRPCSingleData
         /// </summary>
         [TestMethod]

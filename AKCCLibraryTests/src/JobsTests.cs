@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Dorrevia.Core;
 using Dorrevia.Framework;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -79,6 +81,35 @@ namespace AKCCLibrary.Tests
                 Assert.IsTrue(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configurations", statusFile)));
                 dm.CloseDevice(path);
             });
+        }
+
+        /// <summary>
+        /// The quick-setup script writes decimals with a point, and they keep their value where
+        /// the culture writes a comma.
+        /// </summary>
+        [TestMethod]
+        public void QuickSetupDecimalCommaCultureTest()
+        {
+            string script = Path.Combine(Constants.AppDataPath, "QuickWizard_60_1.06.txt"), text = File.ReadAllText(script);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            File.WriteAllText(script, text.Replace("SetVar(Id_1053671, 4);", "SetVar(Id_1053671, 4.5);"));
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                inProjectFolder(dm =>
+                {
+                    var collection = new Dictionary<string, IParameter>();
+                    string path;
+                    Assert.AreEqual(1, dm.CreateNewConfiguration("AK-CC25", "AK-CC25 Pro", "1.06", "084B4022-AK-CC25 Pro", "", "", "QuickSetupCommaTest", ref collection, out path, "", new Dictionary<string, string>()));
+                    Assert.AreEqual(4.5f, collection["Id_1053671"].Value);
+                    dm.CloseDevice(path);
+                });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                File.WriteAllText(script, text);
+            }
         }
 
         /// <summary>

@@ -306,6 +306,10 @@ namespace Dorrevia.Framework
         public const string GROUP_NAME = GroupnameColumn;
         public const string NAME_TAG = "Name";
         public const string MENUCODE = "MenuCode";
+        /// <summary>
+        /// Label (menu code) of the AK-CC application-mode parameter.
+        /// </summary>
+        public const string CORE_APPLOCATION_MENUCODE = "o61";
 
         /// <summary>
         /// tblParameters columns read from a parameter's data row.
