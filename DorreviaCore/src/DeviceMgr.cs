@@ -47,13 +47,13 @@ namespace Dorrevia.Core
         /// Keys are config file paths for offline projects and name-plus-port strings for connected
         /// controllers, so one dictionary holds both kinds. Created lazily in Init.
         /// </summary>
-        private Dictionary<String, IDevice> mDeviceDictionary;
+        private ConcurrentDictionary<String, IDevice> mDeviceDictionary;
         /// <summary>
         /// Keys are port names, or Name0 plus the last path segment of a VCP port for EKE1X and
         /// AK-CC55. A comm object can be shared by several devices, so CloseDevice checks its
         /// registration count before calling UnInit.
         /// </summary>
-        private Dictionary<String, ICommObject> mCommDictionary;
+        private ConcurrentDictionary<String, ICommObject> mCommDictionary;
         private IController mController;
         private String mUser = String.Empty;
         /// <summary>
@@ -218,7 +218,7 @@ namespace Dorrevia.Core
                 if (!mDeviceDictionary.ContainsKey(deviceKey))
                 {
                     device = new Device();
-                    mDeviceDictionary.Add(deviceKey, device);
+                    mDeviceDictionary.TryAdd(deviceKey, device);
                     status = (int)Error.NONE;
                 }
                 else
@@ -250,19 +250,19 @@ namespace Dorrevia.Core
                     if (commName == "RS232ModbusRTU")
                     {
                         commObject = new RS232ModbusRTU();
-                        mCommDictionary.Add(commKey, commObject);
+                        mCommDictionary.TryAdd(commKey, commObject);
                         status = (int)Error.NONE;
                     }
                     else if (commName == "RS232ETC1H")
                     {
                         commObject = new RS232ETC1H();
-                        mCommDictionary.Add(commKey, commObject);
+                        mCommDictionary.TryAdd(commKey, commObject);
                         status = (int)Error.NONE;
                     }
                     else if (commName == "USBMYK")
                     {
                         commObject = new USBMyK();
-                        mCommDictionary.Add(commKey, commObject);
+                        mCommDictionary.TryAdd(commKey, commObject);
                         status = (int)Error.NONE;
                     }
                 }
@@ -356,7 +356,7 @@ namespace Dorrevia.Core
                     {
                         device.DisconnectDevice();
                     }
-                    mDeviceDictionary.Remove(DeviceKey);
+                    mDeviceDictionary.TryRemove(DeviceKey, out _);
                     ICommObject commObject = null;
                     Int32 deviceCount = 0;
                     getComm(commKey, out commObject);
@@ -371,7 +371,7 @@ namespace Dorrevia.Core
                         // The comm entry is removed even when other devices still use it, because
                         // UnInit was skipped. A later getComm for that port will build a new comm
                         // object.
-                        mCommDictionary.Remove(commKey);
+                        mCommDictionary.TryRemove(commKey, out _);
                     }
 
                     mLogFile.LogData(Constants.LOGFILE_PATH, "Close Device is successfull from device manager");
@@ -2153,12 +2153,12 @@ namespace Dorrevia.Core
                     // already open.
                     if (mDeviceDictionary == null)
                     {
-                        mDeviceDictionary = new Dictionary<String, IDevice>();
+                        mDeviceDictionary = new ConcurrentDictionary<String, IDevice>();
                     }
 
                     if (mCommDictionary == null)
                     {
-                        mCommDictionary = new Dictionary<String, ICommObject>();
+                        mCommDictionary = new ConcurrentDictionary<String, ICommObject>();
                     }
 
                     mLogFile = new LogFile();

@@ -72,17 +72,20 @@ namespace Dorrevia.Core
             ILogFile ObjILogFile, IProductConfig ObjIProductConfig, ISettings ObjISettings, IMAPMgr ObjIMapMgr)
         {
             int ret = 0;
-            mRS232Sync = new RS232Sync();
-            mETC1HMaster = new ETC1HMaster();
-            mRegisteredObjects = new Dictionary<object, object>();
+            if (mStatus == false)
+            {
+                mRS232Sync = new RS232Sync();
+                mETC1HMaster = new ETC1HMaster();
+                mRegisteredObjects = new Dictionary<object, object>();
+            }
 
             mName0 = Name0;
             mLogFile = ObjILogFile;
             mProductConfig = ObjIProductConfig;
             mSettings = ObjISettings;
             mMapMgr = ObjIMapMgr;
-            // The port opens only once. A second Init while open replaces the helper objects but
-            // keeps mStatus set.
+            // The port opens only once. A second Init while open keeps the open port, its helper
+            // objects and registrations, and returns 0.
             if (!string.IsNullOrEmpty(PortNumber) && mStatus == false)
             {
                 ret = mRS232Sync.Init(PortNumber, BaudRate, ParityBit, StopBit, DataBit);

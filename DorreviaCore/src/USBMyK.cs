@@ -179,17 +179,17 @@ namespace Dorrevia.Core
 
             var protocol = "MYK";
 
-            // Init blocks by busy-spinning while a connection is already marked open. It only
-            // continues after UnInit or SetStatus(false) clears mStatus, and it never sleeps while
-            // it waits.
+            // Init waits while a connection is already marked open, checking every 10 ms. It only
+            // continues after UnInit or SetStatus(false) clears mStatus.
             while (mStatus)
             {
                 // Sync to avoid simultaneous calls
+                Thread.Sleep(10);
             }
 
             // The channel is built only once for each RPCManager. UnInit sets objRPCManager to
-            // null, so a later Init can choose a different transport. A second Init without UnInit
-            // returns SUCCESS without reconfiguring anything.
+            // null, so a later Init can choose a different transport. An Init after
+            // SetStatus(false) without UnInit returns 0 without reconfiguring anything.
             if (objRPCManager == null)
             {
                 objRPCManager = new RPCManager();

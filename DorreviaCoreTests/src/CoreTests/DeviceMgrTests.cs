@@ -1,9 +1,11 @@
 namespace Dorrevia.CoreTests
 {
+    using System.Collections;
     using System.Data;
     using System.Globalization;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using System.Threading;
     using System.Xml;
     using Dorrevia.Core;
@@ -96,6 +98,28 @@ namespace Dorrevia.CoreTests
         }
 
         [TestMethod]
+        public void FractionalColumnReadsAsFloatUnderACommaCulture()
+        {
+            // The databases hold Min, Max and DefaultValue as REAL; a window may run in the user's culture.
+            DataTable table = new DataTable();
+            table.Columns.Add("Min", typeof(double));
+            table.Rows.Add(2.5);
+            Parameter parameter = new Parameter();
+            parameter.SetDataRow(table.Rows[0]);
+            CultureInfo kept = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.AreEqual(1, parameter.GetColumnValue("Min", out float min));
+                Assert.AreEqual(2.5f, min);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = kept;
+            }
+        }
+
+        [TestMethod]
         public void FahrenheitOfAWholeScaleKeepsTheValue()
         {
             DataTable table = new DataTable();
@@ -151,6 +175,40 @@ namespace Dorrevia.CoreTests
 
             CollectionAssert.AreEqual(new[] { Constants.CORE_ENGINESTARTED, Constants.CORE_ENGINESTOPPED },
                 receiver.Invocations.Select(call => (int)call.Arguments[0]).ToArray());
+        }
+
+        [TestMethod]
+        public void DevicesAddedFromSeveralThreadsAreAllKept()
+        {
+            // Discovery stores its last controller through SetXMLValue, which adds a device for an
+            // unknown key, while other threads add theirs; the file here does not exist.
+            DeviceMgr deviceMgr = new DeviceMgr();
+            Assert.AreEqual(1, deviceMgr.Init());
+            string file = Path.Combine(Constants.AppDataPath, "NoSuchFile.xml");
+            string failure = null;
+            Thread[] threads = Enumerable.Range(0, 4).Select(t => new Thread(() =>
+            {
+                try
+                {
+                    for (int i = 0; i < 5000; i++)
+                    {
+                        deviceMgr.SetXMLValue("Device" + t + "_" + i, "Admin", "USER", file);
+                    }
+                }
+                catch (System.Exception e)
+                {
+                    failure = e.ToString();
+                }
+            }) { IsBackground = true }).ToArray();
+            foreach (Thread thread in threads)
+            {
+                thread.Start();
+            }
+
+            Assert.IsTrue(threads.All(thread => thread.Join(60000)), "adding the devices did not end");
+            Assert.IsNull(failure, failure);
+            ICollection devices = (ICollection)typeof(DeviceMgr).GetField("mDeviceDictionary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(deviceMgr);
+            Assert.AreEqual(20000, devices.Count);
         }
 
         [TestMethod]

@@ -237,9 +237,9 @@ namespace Dorrevia.Framework
             float Lint_Val = 0;
             if (!String.IsNullOrEmpty(ColumnName))
             {
-                // Parsed with the invariant culture, so "1.5" reads as 1.5 regardless of the
-                // machine's locale; unparsable text yields 0 with result 1.
-                float.TryParse(ParameterDataRow[ColumnName].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out Lint_Val);
+                // Written and parsed with the invariant culture, so 1.5 reads as 1.5 regardless of
+                // the thread's culture; unparsable text yields 0 with result 1.
+                float.TryParse(Convert.ToString(ParameterDataRow[ColumnName], CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out Lint_Val);
                 Lint_Result = 1;
             }
             Value = Lint_Val;

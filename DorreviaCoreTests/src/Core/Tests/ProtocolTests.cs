@@ -1,5 +1,10 @@
 namespace Dorrevia.Core.Tests
 {
+    using System;
+    using System.Diagnostics;
+    using System.IO.Ports;
+    using System.Reflection;
+    using System.Threading;
     using Dorrevia.Framework;
     using Dorrevia.Protocol;
     using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -87,6 +92,28 @@ namespace Dorrevia.Core.Tests
         }
 
         [TestMethod]
+        public void Etc1HSecondInitKeepsTheOpenPortTest()
+        {
+            // A port answering every read with a reply stands in for the one a first Init opened.
+            var etc = (IRS232ETC1H)Activator.CreateInstance(typeof(ETC1HMaster).Assembly.GetType("Dorrevia.Core.RS232ETC1H"), true);
+            etc.Init(string.Empty, 9600, Parity.None, StopBits.One, 8, "ETC", null, null, null, null);
+            var port = new Mock<IRS232Sync>();
+            port.Setup(p => p.WriteData(It.IsAny<byte[]>(), It.IsAny<int>())).Returns(1);
+            port.Setup(p => p.ReadData(ref It.Ref<byte[]>.IsAny, ref It.Ref<int>.IsAny))
+                .Callback(new ReadDataCallback((ref byte[] buffer, ref int length) => { buffer = new byte[] { 0x0A, 0x00, 0x05, 0x0F }; length = 4; }))
+                .Returns(1);
+            etc.GetType().GetField("mRS232Sync", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(etc, port.Object);
+            etc.SetStatus(true);
+            etc.Register("ETC1");
+
+            Assert.AreEqual(0, etc.Init("COM1", 9600, Parity.None, StopBits.One, 8, "ETC", null, null, null, null));
+            Assert.AreEqual(Constants.ERR_SUCCESS, etc.Request40(10, 8, out ETCResponseInfo info));
+            Assert.AreEqual(5, info.Value);
+            etc.GetNumberOfRegisterdObjects(out int registered);
+            Assert.AreEqual(1, registered);
+        }
+
+        [TestMethod]
         public void Eke100FirmwareBucketSendsItsTailTest()
         {
             // 300 bytes go out as pieces of 128, 128 and 44.
@@ -111,6 +138,23 @@ namespace Dorrevia.Core.Tests
             eke.Init(new RS232ModbusRTU(), new Mock<ILogFile>().Object);
             Assert.AreNotEqual(Constants.ERR_SUCCESS, eke.BootLoaderCommand(1, 1, 1));
             Assert.AreNotEqual(Constants.ERR_SUCCESS, eke.CheckBootLoaderStateCommand());
+        }
+
+        [TestMethod]
+        public void MykInitWaitsForAnOpenLinkWithoutSpinningTest()
+        {
+            // Another caller holds the link open; Init waits until that caller closes it.
+            USBMyK myk = new USBMyK();
+            myk.SetStatus(true);
+            Thread init = new Thread(() => { try { myk.Init(0, "COM1", "EKE1x", null); } catch { } }) { IsBackground = true };
+            TimeSpan used = Process.GetCurrentProcess().TotalProcessorTime;
+            init.Start();
+            Thread.Sleep(1000);
+            used = Process.GetCurrentProcess().TotalProcessorTime - used;
+            myk.SetStatus(false);
+            Assert.IsTrue(init.Join(10000), "Init went on waiting after the link closed");
+            myk.UnInit();
+            Assert.IsTrue(used.TotalMilliseconds < 500, "the wait took " + used.TotalMilliseconds + " ms of processor time");
         }
     }
 }
