@@ -98,8 +98,7 @@ namespace Dorrevia.Utility.CDF_Parser
         public int ParseCdfFile(bool IsDbCreated, string FilePath, string Name0)
         {
             // -806 is returned when the file is missing or cannot be unpacked. On success the
-            // value from the manual IO step is overwritten with 1, and any exception leaves the
-            // last value set.
+            // value from the manual IO step is overwritten with 1, and any exception gives -806.
             int retValue = -806;
             mName0 = Name0;
             if (!string.IsNullOrEmpty(FilePath) && File.Exists(FilePath))
@@ -154,6 +153,7 @@ namespace Dorrevia.Utility.CDF_Parser
                 }
                 catch (Exception exception)
                 {
+                    retValue = -806;
                     Console.WriteLine(exception.Message.ToString());
                 }
                 finally
@@ -1557,9 +1557,9 @@ namespace Dorrevia.Utility.CDF_Parser
                     cmd.Parameters.AddWithValue("@deText", germanText);
                     cmd.Parameters.AddWithValue("@ptText", brazilText);
                     cmd.Parameters.AddWithValue("@PNU", item.PNU.ToString());
-                    cmd.Parameters.AddWithValue("@Default", item.Default.ToString());
-                    cmd.Parameters.AddWithValue("@Min", item.Min.ToString());
-                    cmd.Parameters.AddWithValue("@Max", item.Max.ToString());
+                    cmd.Parameters.AddWithValue("@Default", item.Default.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    cmd.Parameters.AddWithValue("@Min", item.Min.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    cmd.Parameters.AddWithValue("@Max", item.Max.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     cmd.Parameters.AddWithValue("@DynMin", item.DynMin.ToString());
                     cmd.Parameters.AddWithValue("@DynMax", item.DynMax.ToString());
                     cmd.Parameters.AddWithValue("@ItemType", item.ItemType.ToString());
@@ -1986,7 +1986,7 @@ namespace Dorrevia.Utility.CDF_Parser
                 objtblParameters.ParameterName = parameterItems.Text;
                 objtblParameters.Default = parameterItems.Default;
                 objtblParameters.Min = parameterItems.Min;
-                objtblParameters.Max = parameterItems.Max;
+                objtblParameters.Max = (float)parameterItems.Max;
                 objtblParameters.DynMin = string.Empty;
                 objtblParameters.DynMax = string.Empty;
                 objtblParameters.ItemCategory = parameterItems.ItemCategory;

@@ -170,11 +170,10 @@ namespace Dorrevia.Utility.cdf_models
             public double Default { get; set; }
             public double Min { get; set; }
             /// <summary>
-            /// Max is a long while Min and Default are doubles, so a large integer bound keeps its
-            /// exact value here. Any other numeric type can also be read into it, as long as the
-            /// JSON value is a whole number.
+            /// Max is a double like Min and Default, so a fractional bound of a parameter with
+            /// decimals is read as it stands.
             /// </summary>
-            public long Max { get; set; }
+            public double Max { get; set; }
             public int DynMinIdx { get; set; }
             public int DynMaxIdx { get; set; }
             public string ItemCategory { get; set; }
@@ -204,7 +203,7 @@ namespace Dorrevia.Utility.cdf_models
             public int PNU { get; set; }
             public double Default { get; set; }
             /// <summary>
-            /// Max is a float here, so copying a long Parameters.Max into it rounds values above
+            /// Max is a float here, so copying a double Parameters.Max into it rounds values above
             /// 2^24. For example, 16777217 becomes 16777216, so exact large bounds do not survive
             /// this row.
             /// </summary>
@@ -257,7 +256,7 @@ namespace Dorrevia.Utility.cdf_models
             public double Default { get; set; }
             /// <summary>
             /// This is a float like TblParameters.Max, so the same rounding applies when a large
-            /// long Max is copied in.
+            /// double Max is copied in.
             /// </summary>
             public float Max { get; set; }
             public double Min { get; set; }
