@@ -8,6 +8,7 @@ using Dorrevia.Core;
 using Dorrevia.Framework;
 using ETCLibrary;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
 
 namespace ETCLibraryTests
 {
@@ -57,6 +58,14 @@ namespace ETCLibraryTests
             Assert.AreEqual(1, mDeviceMgr.CreateNewConfiguration("ETC1Hx", "ETC1H1", "STANDARD", "Not Used", "Not Used", "Not Used",
                 name, ref collection, out string path, "ETC1Hx test", info));
             return path;
+        }
+
+        private static ETCConfigurationMgr createManager(string application, IDAMgr daMgr)
+        {
+            // Made directly: ProductConfig.xml here offers only STANDARD.
+            ETCConfigurationMgr manager = new ETCConfigurationMgr();
+            manager.Init("ETC1Hx", "ETC1H1", application, "077F0000", "", "", null, null, null, null, daMgr, "User", null);
+            return manager;
         }
 
         private static Dictionary<string, IParameter> open(string path, out string name1, out string name2)
@@ -116,6 +125,8 @@ namespace ETCLibraryTests
             string dpfPath = Path.ChangeExtension(path, ".dpf");
 
             Assert.AreEqual(1, mDeviceMgr.ExportExtensionFiles(path, collection, dpfPath));
+            // The file holds the count; the open collection keeps the percentage.
+            Assert.AreEqual(50f, collection["Default Temp Set"].Value);
 
             Dictionary<string, IParameter> opened = open(dpfPath, out string name1, out string name2);
             Assert.AreEqual("ETC1H1", name1);
@@ -123,6 +134,82 @@ namespace ETCLibraryTests
             Assert.AreEqual(50f, opened["Default Temp Set"].Value);
             Assert.AreEqual(10.5f, opened["Defrost Terminate Temperature"].Value);
             Assert.AreEqual(2051f, opened["Stop function"].Value);
+        }
+
+        [TestMethod]
+        public void GetDeviceFileModel_ReadsExportedSetpointAsPercent()
+        {
+            string path = createNew("ETC_Model", out Dictionary<string, IParameter> collection);
+            collection["Default Temp Set"].Value = 80;
+            string dpfPath = Path.ChangeExtension(path, ".dpf");
+            Assert.AreEqual(1, mDeviceMgr.ExportExtensionFiles(path, collection, dpfPath));
+            Dictionary<string, float> fileInfo = null;
+
+            Assert.AreEqual(1, mDeviceMgr.GetDeviceFileModel(path, dpfPath, out _, ref fileInfo));
+
+            // 80 percent is written as count 205 and read back as 80.
+            Assert.AreEqual(80f, fileInfo["Default Temp Set"]);
+        }
+
+        [TestMethod]
+        public void OpenConfiguration_MedicineCoolerSetpointKeepsExportedValue()
+        {
+            // The medicine cooler reads, writes and exports its setpoint (PNU 12) as is, not as a count.
+            ETCConfigurationMgr manager = createManager("MEDICINECOOLER", new Mock<IDAMgr>().Object);
+            DataTable table = new DataTable();
+            table.Columns.Add("Name"); table.Columns.Add("Unit"); table.Columns.Add("ReadOnly"); table.Columns.Add("PNU");
+            IParameter setpoint = new Parameter { ParameterDataRow = table.Rows.Add("Default Temp Set", "%", "0", "12"), DataType = "INT", Value = 30 };
+            Dictionary<string, IParameter> collection = new Dictionary<string, IParameter> { { "Default Temp Set", setpoint } };
+            string dpfPath = Path.Combine(mFolder, "ETC_Medicine.dpf");
+            Assert.AreEqual(1, manager.ExportDeviceSpecificExtensionFiles(collection, dpfPath));
+            setpoint.Value = 0;
+
+            Assert.AreEqual(1, manager.OpenConfiguration(dpfPath, ref collection, out _, new Dictionary<string, string>()));
+            Assert.AreEqual(30f, setpoint.Value);
+            Assert.AreEqual(1, manager.AutoSave("Default Temp Set", "40"));
+            Dictionary<string, float> fileInfo = null;
+            Assert.AreEqual(1, manager.GetDeviceFileModel(dpfPath, out _, ref fileInfo));
+            Assert.AreEqual(40f, fileInfo["Default Temp Set"]);
+        }
+
+        [TestMethod]
+        public void GetDeviceFileModel_ReadsWineCoolerRemoteFlag()
+        {
+            ETCConfigurationMgr manager = createManager("WINECOOLER", null);
+            // A remote flag bit (PNU 60); wine cooler files name its row "Remote Flag".
+            DataTable table = new DataTable();
+            table.Columns.Add("Name"); table.Columns.Add("Unit"); table.Columns.Add("ReadOnly"); table.Columns.Add("PNU"); table.Columns.Add("BitPosition");
+            Dictionary<string, IParameter> collection = new Dictionary<string, IParameter>
+            {
+                { "Remote Lock at Defrost", new Parameter { ParameterDataRow = table.Rows.Add("Remote Lock at Defrost", "", "0", "60", "2"), DataType = "BIT", Value = 4 } },
+            };
+            manager.SetParameterCollection(collection);
+            string dpfPath = Path.Combine(mFolder, "ETC_Remote.dpf");
+            Assert.AreEqual(1, manager.ExportDeviceSpecificExtensionFiles(collection, dpfPath));
+            Dictionary<string, float> fileInfo = null;
+
+            Assert.AreEqual(1, manager.GetDeviceFileModel(dpfPath, out _, ref fileInfo));
+
+            Assert.AreEqual(4f, fileInfo["Remote Lock at Defrost"]);
+        }
+
+        [TestMethod]
+        public void WriteInstData_FloatKeepsItsFraction()
+        {
+            // 1.5 with Decimal 10 is sent as 15 and stays 1.5 after the write.
+            DataTable table = new DataTable();
+            table.Columns.Add("Name"); table.Columns.Add("PNU"); table.Columns.Add("Decimal");
+            IParameter parameter = new Parameter { ParameterDataRow = table.Rows.Add("Defrost Terminate Temperature", "27", "10"), DataType = "Float", Value = 1.5f };
+            ETCResponseInfo reply;
+            Mock<IRS232ETC1H> port = new Mock<IRS232ETC1H>();
+            port.Setup(p => p.Request41(10, 27, 15, out reply)).Returns(1);
+            ICommObject commObject = port.Object;
+            ETCConfigurationMgr manager = createManager("STANDARD", null);
+            manager.SetCommObject("COM1", ref commObject);
+
+            Assert.AreEqual(1, manager.WriteInstData(parameter));
+
+            Assert.AreEqual(1.5f, parameter.Value);
         }
 
         [TestMethod]

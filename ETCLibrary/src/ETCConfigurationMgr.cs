@@ -162,7 +162,7 @@ namespace ETCLibrary
                                     {
                                         functionFlagVal = (int)values;
                                     }
-                                    else if (parametername == "RemoteFlag" || parametername == "Refrigerator RemoteFlag")
+                                    else if (parametername == "RemoteFlag" || parametername == "Refrigerator RemoteFlag" || parametername == "Remote Flag")
                                     {
                                         remotFlagVal = (int)values;
                                     }
@@ -190,8 +190,9 @@ namespace ETCLibrary
                                         // Setpoints are stored as a 10-bit count that falls as the
                                         // percentage rises: percent = 100 - count/1023*100. For
                                         // example, count 512 gives 100 - 50.05 = 49.95, which
-                                        // rounds to 50.
-                                        if (parametername == "Default Temp Set" || parametername == "Temp Set Top" || parametername == "Temp Set Bottom Low" || parametername == "Temp Set Bottom" || parametername == "Refrigerator User Setpoint" || parametername == "Freezer User Setpoint")
+                                        // rounds to 50. MEDICINECOOLER files hold the value itself,
+                                        // as the export and the device read treat it.
+                                        if ((parametername == "Default Temp Set" || parametername == "Temp Set Top" || parametername == "Temp Set Bottom Low" || parametername == "Temp Set Bottom" || parametername == "Refrigerator User Setpoint" || parametername == "Freezer User Setpoint") && mName2 != "MEDICINECOOLER")
                                         {
                                             // The masked value is overwritten on the next line, so
                                             // the conversion uses the unmasked float.
@@ -379,7 +380,7 @@ namespace ETCLibrary
                         // Throws KeyNotFoundException if a line contains the name but the
                         // parameter is not in the collection.
                         mParameterCollection[ParameterName].Value = values;
-                        if (ParameterName == "Default Temp Set" || ParameterName == "Temp Set Top" || ParameterName == "Temp Set Bottom Low" || ParameterName == "Temp Set Bottom" || ParameterName == "Refrigerator User Setpoint" || ParameterName == "Freezer User Setpoint")
+                        if ((ParameterName == "Default Temp Set" || ParameterName == "Temp Set Top" || ParameterName == "Temp Set Bottom Low" || ParameterName == "Temp Set Bottom" || ParameterName == "Refrigerator User Setpoint" || ParameterName == "Freezer User Setpoint") && mName2 != "MEDICINECOOLER")
                         {
                             // Inverse of the read conversion: count = 1023 - percent/100*1023. For
                             // example, 50 gives 511.5, which rounds to 512 because Math.Round
@@ -391,7 +392,7 @@ namespace ETCLibrary
                     }
 
                 }
-                else if (line.Contains("RemoteFlag"))
+                else if (line.Contains("RemoteFlag") || line.Contains("Remote Flag"))
                 {
                     if (remotflagparameterlist.Contains(ParameterName))
                     {
@@ -1241,14 +1242,14 @@ namespace ETCLibrary
                                 break;
 
                             case "INT":
+                                float intvalue = IParameter.Value;
                                 if (parameterName == "Default Temp Set" || parameterName == "Refrigerator User Setpoint" || parameterName == "Temp Set Top" || parameterName == "Temp Set Bottom" || parameterName == "Freezer User Setpoint")
                                 {
                                     if (mName2 != "WINECOOLER" && mName2 != "MEDICINECOOLER")
                                     {
-                                        // Converts percent back to a count in the parameter object
-                                        // itself. After export, these parameters hold counts, not
-                                        // percentages.
-                                        IParameter.Value = (int)Math.Round(1023f - ((IParameter.Value / 100f) * 1023f));
+                                        // Converts percent back to a count for the file only; the
+                                        // parameter keeps its percentage.
+                                        intvalue = (int)Math.Round(1023f - ((intvalue / 100f) * 1023f));
                                         units = "Count";
                                     }
                                 }
@@ -1259,12 +1260,12 @@ namespace ETCLibrary
                                 {
                                     if (mName2 == "WINECOOLER")
                                     {
-                                        IParameter.Value = (int)Math.Round(1023f - ((IParameter.Value / 100f) * 1023f));
+                                        intvalue = (int)Math.Round(1023f - ((intvalue / 100f) * 1023f));
                                         units = "Count";
                                     }
                                 }
 
-                                value = IParameter.Value.ToString();
+                                value = intvalue.ToString();
                                 break;
 
                             case "BIN":
@@ -1453,8 +1454,8 @@ namespace ETCLibrary
                     {
                         int data = 0;
                         // Captured before any in-place conversion. On a successful write, Value is
-                        // reset to it, truncated to an int.
-                        int actualvalue = (int)IPARAMETER.Value;
+                        // reset to it.
+                        float actualvalue = IPARAMETER.Value;
 
                         if (IPARAMETER.DataType == "Float" || IPARAMETER.DataType == "float")
                         {
@@ -2026,7 +2027,7 @@ namespace ETCLibrary
                             {
                                 functionFlagVal = (int)values;
                             }
-                            else if (parametername == "RemoteFlag" || parametername == "Refrigerator RemoteFlag")
+                            else if (parametername == "RemoteFlag" || parametername == "Refrigerator RemoteFlag" || parametername == "Remote Flag")
                             {
                                 remotFlagVal = (int)values;
                             }
@@ -2036,20 +2037,20 @@ namespace ETCLibrary
                                 {
                                     if (mName2 != "WINECOOLER" && mName2 != "MEDICINECOOLER")
                                     {
-                                        // Count to percent over 1024: count 512 gives 50.
-                                        // openDPFFile uses 1023 and inverts the scale.
-                                        values = ((values / 1024.0f) * 100);
+                                        // Count to percent as in openDPFFile, the inverse of the
+                                        // export: count 205 gives 80.
+                                        values = (float)Math.Round((100.0f) - ((values / 1023.0f) * 100), MidpointRounding.AwayFromZero);
                                     }
                                 }
                                 if (parametername == "Temp Set Bottom count")
                                 {
                                     parametername = "Temp Set Bottom";
-                                    values = ((values / 1024.0f) * 100);
+                                    values = (float)Math.Round((100.0f) - ((values / 1023.0f) * 100), MidpointRounding.AwayFromZero);
                                 }
                                 else if (parametername == "Temp Set Top count")
                                 {
                                     parametername = "Temp Set Top";
-                                    values = ((values / 1024.0f) * 100);
+                                    values = (float)Math.Round((100.0f) - ((values / 1023.0f) * 100), MidpointRounding.AwayFromZero);
                                 }
                                 else if (parametername == "Sensor Type (number)")
                                 {
