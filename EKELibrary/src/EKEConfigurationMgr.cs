@@ -3257,13 +3257,14 @@ namespace EKELibrary
             this.SkipFactoryResetParameters();
 
             // Parameters are written in the order of the stored collection, and only those also
-            // present in WriteParameterCollection. The first failed write stops the download with
-            // WRITING_FAILED, so later parameters are not sent.
+            // present in WriteParameterCollection and not marked read-only in the stored
+            // collection, so the skipped parameters are not sent. The first failed write stops
+            // the download with WRITING_FAILED, so later parameters are not sent.
             foreach (string key in mParameterCollection.Keys)
             {
                 IParameter tempiparameter = null;
                 WriteParameterCollection.TryGetValue(key, out tempiparameter);
-                if (tempiparameter != null)
+                if (tempiparameter != null && mParameterCollection[key].ReadOnly != 1)
                 {
                     if (1 == WriteInstData(tempiparameter))
                     {

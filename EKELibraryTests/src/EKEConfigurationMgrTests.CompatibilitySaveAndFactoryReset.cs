@@ -206,6 +206,9 @@ namespace EKELibrary.Tests
             // With every mocked device write returning 1, the online save returns 1.
             mock.EKE_MOCK_Result = EKEMgrOnline.SaveCollection(WriteParameterCollection, "ONLINE", mock.EKE_MOCK_mConfigFilePath);
             Assert.AreEqual(1, mock.EKE_MOCK_Result);
+            // Par_CAN_baudrate (PNU 3010) is listed in EKESkipParameters.xml, so the download must
+            // not send it to the controller.
+            USBTestOnline.Verify(r => r.WriteSingleParameterValue(It.IsAny<int>(), 3010, It.IsAny<long>()), Times.Never());
 
             mock.EKE_MOCK_ProductSpecificInfo.Clear();
             var USBTestOnline2 = new Mock<IUSBMyK>();
@@ -220,8 +223,9 @@ namespace EKELibrary.Tests
             EKEMgrOnline2.Init(mock.EKE_MOCK_mName0, mock.EKE_MOCK_mName1, mock.EKE_MOCK_mName2, mock.EKE_MOCK_mName3, mock.EKE_MOCK_mName4, mock.EKE_MOCK_mName5, nL, pc, s, map, nDa, mock.EKE_MOCK_UserName, IPROJECTMGR);
             EKEMgrOnline2.CreateNewConfiguration(mock.EKE_MOCK_ConfigName, out mock.EKE_MOCK_mParameterCollection, mock.EKE_MOCK_mConfigFilePath, mock.EKE_MOCK_Description, ref mock.EKE_MOCK_ProductSpecificInfo);
             EKEMgrOnline2.SetName4("1");
-            mock.EKE_MOCK_mParameterCollection.TryGetValue("Par_CAN_baudrate", out mock.EKE_MOCK_objIParameter);
-            WriteParameterCollection.TryAdd("Par_CAN_baudrate", mock.EKE_MOCK_objIParameter);
+            // A parameter that is not skipped, so the download really writes it.
+            mock.EKE_MOCK_mParameterCollection.TryGetValue("Par_Refrigerant_A1", out mock.EKE_MOCK_objIParameter);
+            WriteParameterCollection.TryAdd("Par_Refrigerant_A1", mock.EKE_MOCK_objIParameter);
             mock.EKE_MOCK_Result = EKEMgrOnline2.SaveCollection(WriteParameterCollection, "ONLINE", mock.EKE_MOCK_mConfigFilePath);
             // A failed single-parameter write must surface as -207 from SaveCollection.
             Assert.AreEqual(-207, mock.EKE_MOCK_Result);

@@ -156,6 +156,9 @@ namespace EKELibrary.Tests
 		[TestMethod]
 		public void ReorderBaudRateIndexTest()
 		{
+			// The reorder reads the last-rate file, so it is written here (50000) rather than left
+			// to an earlier test; run alone, the test found no file.
+			nL.LogLastBaudRate(Constants.LASTBAUDRATE_PATH, "50000");
 			// With all six rates from 20000 to 1000000 the result is 1.
 			List<int> items = new List<int> { 20000, 50000, 125000, 250000, 500000, 1000000 };
 			//action

@@ -289,8 +289,11 @@ namespace ERCLibrary.Tests
             // runs with ERC21X even though Init used the 2X names.
             objERCConfigurationMgr.SetName0("ERC21X");
             objERCConfigurationMgr.getERCHeaderInformation(mock.ERC_MOCK_ParameterCollection, mock.ERC_MOCK_ParameterValue, mock.ERC_MOCK_objIParameter);
-            // The value read here stays 0 after the header call.
-            Assert.AreEqual(0, mock.ERC_MOCK_ParameterValue);
+            // The header is appended to the export text. For ERC21X the software version is the
+            // database version of ERC211 (2.02), not the 0 passed in, and the model number is the
+            // value of "Order No Low".
+            string header = new PrivateObject(objERCConfigurationMgr).GetField("sb").ToString();
+            StringAssert.StartsWith(header, "[INFO]" + Environment.NewLine + "Software version:2.02" + Environment.NewLine + "Model number:" + mock.ERC_MOCK_objIParameter.Value + Environment.NewLine);
         }
 
         /// <summary>
