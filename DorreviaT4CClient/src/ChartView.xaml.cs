@@ -1651,6 +1651,9 @@ namespace Dorrevia.T4CClient
                 mChart.Series.Clear();
                 mChart.Serializer.Load(FileName);
                 UnInit();
+                // UnInit drops mChart, but the window goes on showing the loaded graph, so Reset
+                // view, Save and Print keep using the chart in the host.
+                mChart = (System.Windows.Forms.DataVisualization.Charting.Chart)charthost.Child;
             }
             catch (Exception lEx)
             {

@@ -982,9 +982,8 @@ namespace Dorrevia.T4CClient
 			// with no exact file matches "QuickWizard_<id>_2.1*.txt". mName2 must contain a '.'
 			// followed by at least one character.
 			string scriptFile = (File.Exists(exactScriptFile) ? exactScriptFile : Directory.GetFiles(appDataFolder, "QuickWizard_" + aKCCAppId + "_" + mName2.Split('.')[0] + "." + minorFirstDigit + "*.txt").FirstOrDefault());
-			// With no matching script scriptFile is null and ReadAllLines throws, so a
-			// QuickWizard file must exist whenever a value is applied.
-			string[] scriptLines = File.ReadAllLines(scriptFile);
+			// With no matching script scriptFile is null, and only the edited value is recorded.
+			string[] scriptLines = scriptFile == null ? new string[0] : File.ReadAllLines(scriptFile);
 			bool inBlock = false;
 			IParameter objParameter = null;
 			string enumList = string.Empty;

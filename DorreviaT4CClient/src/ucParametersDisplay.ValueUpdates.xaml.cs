@@ -90,14 +90,14 @@ namespace Dorrevia.T4CClient
             {
                 // The fallback needs name2 to contain a dot followed by at least one character.
                 // Example: name2 "1.23" searches for "QuickWizard_<appType>_1.2*.txt" and takes
-                // the first match, which must exist for the read below.
+                // the first match. With no match no dependent values are added.
                 string firstSetting = name2.Split('.')[1][0].ToString();
                 string directoryPath = Path.GetDirectoryName(fileName);
                 fileName = Directory.GetFiles(directoryPath, $"QuickWizard_{appType}_{name2.Split('.')[0] + "." + firstSetting}*.txt").FirstOrDefault();
             }
 
             // Read whole Lines of the file
-            var source = File.ReadAllLines(fileName);
+            var source = fileName == null ? new string[0] : File.ReadAllLines(fileName);
 
             bool oncaseFlag = false;
             IParameter mSelectedParameter = null;

@@ -560,19 +560,19 @@ namespace Dorrevia.T4CClient.Utility
                     {
                         Console.WriteLine("No internet connection detected. Using local fallback...");
                         
-                        firmwarePath = GetLocalFirmwarePath();
+                        firmwarePath = GetLocalFirmwarePath(device);
                     }
 
             }
             catch (WebException)
             {
                 Console.WriteLine("Download failed due to network issue. Using local fallback...");
-                firmwarePath = GetLocalFirmwarePath();
+                firmwarePath = GetLocalFirmwarePath(device);
             }
             catch (Exception ex)
             {
                 Console.WriteLine($"Unexpected error: {ex.Message}");
-                firmwarePath = GetLocalFirmwarePath();
+                firmwarePath = GetLocalFirmwarePath(device);
 
             }
             return firmwarePath;
@@ -645,9 +645,10 @@ namespace Dorrevia.T4CClient.Utility
 
         }
         // Local fallback method
-        private string GetLocalFirmwarePath()
+        private string GetLocalFirmwarePath(string device)
         {
-            string firmwarePath = Path.Combine(defaultConfigPath, "Firmware_Extracted");
+            // The last download of this device was extracted here by DownloadZipFileAsync.
+            string firmwarePath = Path.Combine(defaultConfigPath, device);
             if (Directory.Exists(firmwarePath))
             {
                 Console.WriteLine($"Local firmware found at: {firmwarePath}");

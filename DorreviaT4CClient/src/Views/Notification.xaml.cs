@@ -621,13 +621,6 @@ namespace Dorrevia.T4CClient.Views
                     }
                     //clean up the target before moving the file - sometimes the normal delete anyway will show some penidning and finally device unsafe error
                     string targetFile = Path.Combine(targetRoot, "080N0403.bin");
-
-                    // File.Move on .NET Framework throws if the destination exists, so any old
-                    // image is removed before the move.
-                    if (File.Exists(targetFile))
-                    {
-                        File.Delete(targetFile);
-                    }
                     int ret = 0;
                     this.IsKoolKeyAutoUpdateTriggered = true;
                     mHomePage.isAutoFirmwareUpdateProgress = true;
@@ -646,6 +639,12 @@ namespace Dorrevia.T4CClient.Views
                     }
                     if (ret == 1 || deviceInfo.Name4 == "0.10" || deviceInfo.Name5 == "PV--")
                     {
+                        // File.Move on .NET Framework throws if the destination exists, so any old
+                        // image is removed before the move, and only once the copy will follow.
+                        if (File.Exists(targetFile))
+                        {
+                            File.Delete(targetFile);
+                        }
                         // Temp is on a different volume from the key, so the move copies the file
                         // and then deletes the temp copy.
                         File.Move(decryptedTempPath, targetFile);
