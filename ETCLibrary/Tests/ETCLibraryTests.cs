@@ -122,33 +122,22 @@ namespace ETCLibraryTests
         {
             string path = createNew("ETC_Export", out Dictionary<string, IParameter> collection);
             collection["Defrost Terminate Temperature"].Value = 10.5f;
+            collection["Default Temp Set"].Value = 80;
             string dpfPath = Path.ChangeExtension(path, ".dpf");
 
             Assert.AreEqual(1, mDeviceMgr.ExportExtensionFiles(path, collection, dpfPath));
-            // The file holds the count; the open collection keeps the percentage.
-            Assert.AreEqual(50f, collection["Default Temp Set"].Value);
+            // The file holds the count (80 percent is count 205); the open collection keeps the percentage.
+            Assert.AreEqual(80f, collection["Default Temp Set"].Value);
+            Dictionary<string, float> fileInfo = null;
+            Assert.AreEqual(1, mDeviceMgr.GetDeviceFileModel(path, dpfPath, out _, ref fileInfo));
+            Assert.AreEqual(80f, fileInfo["Default Temp Set"]);
 
             Dictionary<string, IParameter> opened = open(dpfPath, out string name1, out string name2);
             Assert.AreEqual("ETC1H1", name1);
             Assert.AreEqual("STANDARD", name2);
-            Assert.AreEqual(50f, opened["Default Temp Set"].Value);
+            Assert.AreEqual(80f, opened["Default Temp Set"].Value);
             Assert.AreEqual(10.5f, opened["Defrost Terminate Temperature"].Value);
             Assert.AreEqual(2051f, opened["Stop function"].Value);
-        }
-
-        [TestMethod]
-        public void GetDeviceFileModel_ReadsExportedSetpointAsPercent()
-        {
-            string path = createNew("ETC_Model", out Dictionary<string, IParameter> collection);
-            collection["Default Temp Set"].Value = 80;
-            string dpfPath = Path.ChangeExtension(path, ".dpf");
-            Assert.AreEqual(1, mDeviceMgr.ExportExtensionFiles(path, collection, dpfPath));
-            Dictionary<string, float> fileInfo = null;
-
-            Assert.AreEqual(1, mDeviceMgr.GetDeviceFileModel(path, dpfPath, out _, ref fileInfo));
-
-            // 80 percent is written as count 205 and read back as 80.
-            Assert.AreEqual(80f, fileInfo["Default Temp Set"]);
         }
 
         [TestMethod]
