@@ -289,6 +289,8 @@ namespace AKCCLibrary {
                     var filestream = entry.Open();
                     var hash = md5.ComputeHash(filestream);
                     filestream.Close();
+                    md5.Dispose();
+                    contents.Dispose();
                     // The hash is given as 32 lowercase hex characters without dashes, the same
                     // form GenerateMD5Hash produces.
                     CaculatedCheckSumValue = BitConverter.ToString(hash).Replace("-", string.Empty).ToLower();
@@ -631,6 +633,7 @@ namespace AKCCLibrary {
                             Outcome = data.MD5Checksum.Equals(backupMD5);
                         }
                     }
+                    contents.Dispose();
                 }
             }
             return Outcome;
@@ -648,6 +651,8 @@ namespace AKCCLibrary {
             var stream = entryToRead.Open();
             byte[] hash = md5.ComputeHash(stream);
             stream.Close();
+            md5.Dispose();
+            archive.Dispose();
             var MD5Hash = BitConverter.ToString(hash).Replace("-", string.Empty).ToLower();
             return MD5Hash;
         }

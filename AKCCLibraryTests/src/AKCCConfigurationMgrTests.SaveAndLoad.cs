@@ -415,6 +415,8 @@ namespace AKCCLibrary.Tests
             exCBK.ParseCBKFile(data, out DeviceTypeID, out _, out Version);
             mock.AKCC_MOCK_BoolResult = objAKCCConfigurationMgr.ISValidCheckSum(mock.AKCC_MOCK_SingleCoil_IsValidChecksum);
             Assert.IsTrue(mock.AKCC_MOCK_BoolResult);
+            // The check leaves the project free to be overwritten.
+            File.Open(mock.AKCC_MOCK_SingleCoil_IsValidChecksum, FileMode.Open, FileAccess.Write).Dispose();
 
             #endregion
 

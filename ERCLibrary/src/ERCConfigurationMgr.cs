@@ -1126,7 +1126,7 @@ namespace ERCLibrary
 
             if (!string.IsNullOrEmpty(originalassemblyname))
             {
-                foreach (Type type in Assembly.LoadFrom(assemblyFile: originalassemblyname + ".dll").GetTypes())
+                foreach (Type type in Assembly.LoadFrom(assemblyFile: Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), originalassemblyname + ".dll")).GetTypes())
                 {
                     if (typeof(System.Windows.Forms.ImageList).IsAssignableFrom(type))
                     {

@@ -101,8 +101,18 @@ namespace ERCLibrary.Tests
             mock.ERC_MOCK_Result = objERCConfigurationMgr.CreateNewConfiguration(mock.ERC_MOCK_ConfigName, out mock.ERC_MOCK_ParameterCollection, mock.ERC_MOCK_TxtFile, mock.ERC_MOCK_Description, ref mock.ERC_MOCK_ProductSpecificInfo);
             Assert.AreEqual(1, mock.ERC_MOCK_Result);
             mock.ERC_MOCK_ProductSpecificInfo.Clear();
-            // LoadImage runs only after the default configuration has been created.
-            objERCConfigurationMgr.LoadImage(out mock.ERC_MOCK_ImageList);
+            // LoadImage runs only after the default configuration has been created, here from
+            // another working directory, as for a program started from another folder.
+            string workingDirectory = System.IO.Directory.GetCurrentDirectory();
+            System.IO.Directory.SetCurrentDirectory(System.IO.Path.GetTempPath());
+            try
+            {
+                objERCConfigurationMgr.LoadImage(out mock.ERC_MOCK_ImageList);
+            }
+            finally
+            {
+                System.IO.Directory.SetCurrentDirectory(workingDirectory);
+            }
         }
 
         /// <summary>

@@ -183,12 +183,14 @@ namespace ETCLibraryTests
         }
 
         [TestMethod]
-        public void WriteInstData_FloatKeepsItsFraction()
+        public void WriteInstData_ParameterKeepsItsDisplayValue()
         {
-            // 1.5 with Decimal 10 is sent as 15 and stays 1.5 after the write.
+            // 1.5 with Decimal 10 is sent as 15 and stays 1.5 after the write. 80 % is sent as a count;
+            // when the port does not answer, the setpoint still holds 80 for the retry.
             DataTable table = new DataTable();
             table.Columns.Add("Name"); table.Columns.Add("PNU"); table.Columns.Add("Decimal");
             IParameter parameter = new Parameter { ParameterDataRow = table.Rows.Add("Defrost Terminate Temperature", "27", "10"), DataType = "Float", Value = 1.5f };
+            IParameter setpoint = new Parameter { ParameterDataRow = table.Rows.Add("Default Temp Set", "12", "1"), DataType = "INT", Value = 80 };
             ETCResponseInfo reply;
             Mock<IRS232ETC1H> port = new Mock<IRS232ETC1H>();
             port.Setup(p => p.Request41(10, 27, 15, out reply)).Returns(1);
@@ -197,8 +199,26 @@ namespace ETCLibraryTests
             manager.SetCommObject("COM1", ref commObject);
 
             Assert.AreEqual(1, manager.WriteInstData(parameter));
+            Assert.AreNotEqual(1, manager.WriteInstData(setpoint));
 
             Assert.AreEqual(1.5f, parameter.Value);
+            Assert.AreEqual(80f, setpoint.Value);
+        }
+
+        [TestMethod]
+        public void LoadImage_FromAnotherWorkingDirectory()
+        {
+            // A program started from another folder still finds this library beside itself.
+            string workingDirectory = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            try
+            {
+                Assert.AreEqual(0, createManager("STANDARD", null).LoadImage(out _));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(workingDirectory);
+            }
         }
 
         [TestMethod]

@@ -805,7 +805,7 @@ namespace ETCLibrary
 
             if (!string.IsNullOrEmpty(assemblyname))
             {
-                Assembly myAssembly = Assembly.LoadFrom(assemblyname + ".dll");
+                Assembly myAssembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), assemblyname + ".dll"));
                 Type[] types = myAssembly.GetTypes();
                 foreach (Type t in types)
                 {
@@ -1453,8 +1453,8 @@ namespace ETCLibrary
                     if (result == 1)
                     {
                         int data = 0;
-                        // Captured before any in-place conversion. On a successful write, Value is
-                        // reset to it.
+                        // Captured before any in-place conversion. After the write, failed or not,
+                        // Value is reset to it.
                         float actualvalue = IPARAMETER.Value;
 
                         if (IPARAMETER.DataType == "Float" || IPARAMETER.DataType == "float")
@@ -1509,11 +1509,7 @@ namespace ETCLibrary
                         {
                             result = mStdRs232.Request41(10, pnuval, data, out mResponseInfo);
                         }
-                        if (result == 1)
-                        {
-                            IPARAMETER.Value = actualvalue;
-
-                        }
+                        IPARAMETER.Value = actualvalue;
                     }
                 }
                 else
